@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; attaching it adds no behaviour.
+/// </summary>
+public class CloseEffect : MonoBehaviour {
+}

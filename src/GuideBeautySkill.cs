@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Runtime.CompilerServices;
+
+public class GuideBeautySkill : MonoBehaviour
+{
+    void Awake()
+    {
+        CSystemEventManager.AddListener(ESystemEventType.DunResult, DunResult);
+        // Overwrites any other onPlotPlayed handler. The guide advances only when plot number 1
+        // ends.
+        Battle.onPlotPlayed = (Battle.TimeType type, int num) =>
+        {
+            if (type == Battle.TimeType.end)
+            {
+                if (1 == num)
+                {
+                    GuideMgr.instance.Next(GuideMgr.Evt.ClickButton);
+                }
+            }
+        };
+    }
+
+    void DunResult(object o)
+    {
+        GuideMgr.instance.QuitGuide();
+    }
+
+    void OnDestroy()
+    {
+        CSystemEventManager.RemoveListener(ESystemEventType.DunResult, DunResult);
+        Battle.onPlotPlayed = null;
+    }
+}

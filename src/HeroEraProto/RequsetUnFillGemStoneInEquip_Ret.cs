@@ -1,0 +1,32 @@
+using ProtoBuf;
+using System;
+
+namespace HeroEraProto
+{
+    /// <summary>
+    /// Reply to RequsetUnFillGemStoneInEquip, carrying a result code only.
+    /// </summary>
+    [Serializable, ProtoContract(Name="RequsetUnFillGemStoneInEquip_Ret")]
+    public class RequsetUnFillGemStoneInEquip_Ret : IExtensible
+    {
+
+        private int _is_seccuss;
+
+        [ProtoMember(1, IsRequired=true, Name="is_seccuss", DataFormat=DataFormat.TwosComplement)]
+        public int is_seccuss
+        {
+            get
+            {
+                return this._is_seccuss;
+            }
+            set
+            {
+                this._is_seccuss = value;
+            }
+        }
+
+        private IExtension extensionObject;
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing); }
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Invoking a null VoidCallback throws, so check it before calling.
+/// </summary>
+public delegate void VoidCallback();

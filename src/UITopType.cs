@@ -1,0 +1,7 @@
+public enum UITopType
+{
+	Power = 0,
+	Grade,
+	Beauty,
+	Max,
+}

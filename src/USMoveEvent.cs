@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Desc: An easy move effect.
+/// </summary>
+[USequencerEvent("Sequence/Move uSequence")]
+[USequencerFriendlyName("Move uSequence")]
+public class USMoveEvent : USEventBase
+{
+    /// <summary>
+    /// Offset is zero until SetTargetDir sets it, which happens only while the event has an
+    /// AffectedObject; without that, the event does not move anything.
+    /// </summary>
+    public iTween.EaseType EaseType = iTween.EaseType.linear;
+    public float Distance = 25f;
+    Vector3 Offset = Vector3.zero;
+
+    public override void FireEvent()
+    {
+        if (AffectedObject != null)
+        {
+            Vector3 target = Offset + AffectedObject.transform.position;
+            iTween.MoveTo(AffectedObject, iTween.Hash("time", Duration, "position", target, "easetype", EaseType, "islocal", true));
+        }
+        else
+        {
+            Main.LogError("Invalid movable or target : {0}", AffectedObject);
+        }
+    }
+
+    public override void ProcessEvent(float deltaTime)
+    {
+    }
+
+    /// <summary>
+    /// At the end, the object is shifted by Offset once more from where it already is.
+    /// </summary>
+    public override void EndEvent()
+    {
+        if (AffectedObject != null)
+        {
+            AffectedObject.transform.position = Offset + AffectedObject.transform.position;
+        }
+        base.EndEvent();
+    }
+
+    /// <summary>
+    /// Offset is normalDir times Distance, so a unit direction of (1,0,0) with the default 25 gives
+    /// (25,0,0).
+    /// </summary>
+    public static void SetTargetDir(USSequencer go, Vector3 normalDir)
+    {
+        USMoveEvent evt = go.GetComponentInChildren<USMoveEvent>();
+        if (evt.AffectedObject != null)
+        {
+            evt.Offset = normalDir * evt.Distance;
+        }
+    }
+}
