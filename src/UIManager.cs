@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// Opens and closes the windows. It sits on the NGUI root; a window is the view "UI/&lt;WinID&gt;" instantiated below
 /// it, whose root carries the UIWin subclass of the same name. Closing the window on top brings the one below
 /// back to the front (OnOpen again with FromOpen false). CloseAll spares the resident bars and the home window.
+/// A view holds no references, so a script's unset reference field (a component, GameObject or Transform set in the
+/// inspector of the prefab) is bound on load to the node below the script named like the field.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -57,7 +60,8 @@ public class UIManager : MonoBehaviour
 
     public static bool CheckEscape()
     {
-        return !EscapeUsed && Input.GetKeyDown(KeyCode.Escape);
+        // 27: the Escape key (the back key on Android)
+        return !EscapeUsed && Input.GetKeyDown((KeyCode)27);
     }
 
     public static UIWin GetUI(WinID id)
@@ -115,7 +119,7 @@ public class UIManager : MonoBehaviour
         GameObject view = Resources.Load("UI/" + id) as GameObject;
         if (view == null)
         {
-            Main.LogError("UIManager: no view UI/{0}", id);
+            Debug.LogError("UIManager: no view UI/" + id);
             return null;
         }
         GameObject go = Instantiate(view) as GameObject;
@@ -125,10 +129,11 @@ public class UIManager : MonoBehaviour
         t.localPosition = view.transform.localPosition;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
+        BindFields(go);
         win = go.GetComponent<UIWin>();
         if (win == null)
         {
-            Main.LogError("UIManager: view UI/{0} has no window", id);
+            Debug.LogError("UIManager: view UI/" + id + " has no window");
             UnityEngine.Object.Destroy(go);
             return null;
         }
@@ -136,6 +141,59 @@ public class UIManager : MonoBehaviour
         windows[id] = win;
         win.Init();
         return win;
+    }
+
+    static void BindFields(GameObject root)
+    {
+        foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(true))
+        {
+            for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    bool reference = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
+                    if (!reference || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.GetValue(mb) as UnityEngine.Object != null)
+                    {
+                        continue;
+                    }
+                    Transform node = FindNode(mb.transform, f.Name);
+                    if (node == null)
+                    {
+                        continue;
+                    }
+                    if (f.FieldType == typeof(GameObject))
+                    {
+                        f.SetValue(mb, node.gameObject);
+                    }
+                    else
+                    {
+                        Component c = node.GetComponent(f.FieldType);
+                        if (c != null)
+                        {
+                            f.SetValue(mb, c);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    static Transform FindNode(Transform parent, string name)
+    {
+        for (int i = 0; i < parent.childCount; ++i)
+        {
+            Transform child = parent.GetChild(i);
+            if (child.name == name)
+            {
+                return child;
+            }
+            Transform found = FindNode(child, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
     }
 
     public UIWin OpenWindow(WinID id, params object[] args)

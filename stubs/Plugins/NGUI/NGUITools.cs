@@ -1,4 +1,5 @@
 // Stands in for NGUI (the UI plug-in): NGUITools, NGUIMath and RealTime, the helpers the game calls.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,7 +38,7 @@ static public class NGUITools
 
     static public GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = Object.Instantiate(prefab) as GameObject;
+        GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
         if (go != null && parent != null)
         {
             Transform t = go.transform;
@@ -72,7 +73,7 @@ static public class NGUITools
     static public Camera FindCameraForLayer(int layer)
     {
         int layerMask = 1 << layer;
-        foreach (Camera cam in Object.FindObjectsOfType(typeof(Camera)))
+        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
         {
             if ((cam.cullingMask & layerMask) != 0)
             {
@@ -113,12 +114,10 @@ static public class NGUIMath
             Vector3 size = w.transform.localScale;
             Vector3 lo = pos - size * 0.5f;
             Vector3 hi = pos + size * 0.5f;
-            min = Vector3.Min(min, lo);
-            max = Vector3.Max(max, hi);
+            min = new Vector3(Math.Min(min.x, lo.x), Math.Min(min.y, lo.y), Math.Min(min.z, lo.z));
+            max = new Vector3(Math.Max(max.x, hi.x), Math.Max(max.y, hi.y), Math.Max(max.z, hi.z));
         }
-        Bounds b = new Bounds(min, Vector3.zero);
-        b.Encapsulate(max);
-        return b;
+        return new Bounds((min + max) * 0.5f, max - min);
     }
 }
 

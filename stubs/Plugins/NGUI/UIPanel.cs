@@ -17,7 +17,7 @@ public class UIDrawCall : MonoBehaviour
 public class UIPanel : MonoBehaviour
 {
     [SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
-    [SerializeField] Vector4 mClipRange = Vector4.zero;
+    [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 0f, 0f);
     [SerializeField] Vector2 mClipSoftness = new Vector2(40f, 40f);
 
     public UIDrawCall.Clipping clipping

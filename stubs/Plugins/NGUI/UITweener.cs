@@ -1,5 +1,6 @@
 // Stands in for NGUI (the UI plug-in): the tweens (UITweener, TweenAlpha, TweenColor, TweenPosition, TweenScale).
 // They run over their duration, driven by Update and Time, and report onUpdate (the game's addition) and onFinished.
+using System;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -20,7 +21,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public delegate void OnFinished(UITweener tween);
-    public delegate void OnUpdate(bool finished);
+    public delegate void UpdateDelegate(bool finished);
 
     public Method method = Method.Linear;
     public Style style = Style.Once;
@@ -30,7 +31,7 @@ public abstract class UITweener : MonoBehaviour
     public int tweenGroup = 0;
     public OnFinished onFinished;
     /// <summary>Called after each step with whether the tween has just finished.</summary>
-    public OnUpdate onUpdate;
+    public UpdateDelegate onUpdate;
     public GameObject eventReceiver;
     public string callWhenFinished;
 
@@ -47,7 +48,7 @@ public abstract class UITweener : MonoBehaviour
             if (mDuration != duration)
             {
                 mDuration = duration;
-                mAmountPerDelta = Mathf.Abs(duration > 0f ? 1f / duration : 1000f) * Mathf.Sign(mAmountPerDelta);
+                mAmountPerDelta = Math.Abs(duration > 0f ? 1f / duration : 1000f) * (mAmountPerDelta < 0f ? -1f : 1f);
             }
             return mAmountPerDelta;
         }
@@ -77,19 +78,19 @@ public abstract class UITweener : MonoBehaviour
         mFactor += amountPerDelta * delta;
         if (style == Style.Loop)
         {
-            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
+            if (mFactor > 1f) mFactor -= (float)Math.Floor(mFactor);
         }
         else if (style == Style.PingPong)
         {
             if (mFactor > 1f)
             {
-                mFactor = 1f - (mFactor - Mathf.Floor(mFactor));
+                mFactor = 1f - (mFactor - (float)Math.Floor(mFactor));
                 mAmountPerDelta = -mAmountPerDelta;
             }
             else if (mFactor < 0f)
             {
                 mFactor = -mFactor;
-                mFactor -= Mathf.Floor(mFactor);
+                mFactor -= (float)Math.Floor(mFactor);
                 mAmountPerDelta = -mAmountPerDelta;
             }
         }
@@ -123,16 +124,16 @@ public abstract class UITweener : MonoBehaviour
         float val = Mathf.Clamp01(factor);
         if (method == Method.EaseIn)
         {
-            val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
+            val = 1f - (float)Math.Sin(0.5 * Math.PI * (1f - val));
         }
         else if (method == Method.EaseOut)
         {
-            val = Mathf.Sin(0.5f * Mathf.PI * val);
+            val = (float)Math.Sin(0.5 * Math.PI * val);
         }
         else if (method == Method.EaseInOut)
         {
-            const float pi2 = Mathf.PI * 2f;
-            val = val - Mathf.Sin(val * pi2) / pi2;
+            double pi2 = Math.PI * 2.0;
+            val = val - (float)(Math.Sin(val * pi2) / pi2);
         }
         OnUpdate(val, isFinished);
     }
