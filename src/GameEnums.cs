@@ -12,20 +12,6 @@ public enum AttackType
     Max = 7,
 }
 
-public enum BagGoodsType
-{
-    Unknown = 0,
-    Prop = 1,
-    Equip = 2,
-    Piece = 3,
-    Hero = 4,
-    Soul = 5,
-    Data = 6,
-    Rune = 7,
-    Gem = 8,
-    SkillPiece = 9,
-}
-
 public enum ButtonDelegate
 {
     btnLeft = 0,

@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum TipDialogType
-{
-    OKAndCancel,
-    OK,
-    Buy,
-    OnlyCancel,
-    Max
-}
-
 public class TipDialogInfo
 {
     /// <summary>
