@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Proto;
+using HeroEraProto;
 
 /// <summary>
 /// Runs in the editor as well, so the route line and markers can be laid out without entering play

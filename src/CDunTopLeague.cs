@@ -1,5 +1,5 @@
 using UnityEngine;
-using ProtoMessage;
+using HeroEraProto;
 /// <summary>
 /// Top resource bar showing league level, gold, diamonds, energy and a prestige progress bar.
 /// </summary>

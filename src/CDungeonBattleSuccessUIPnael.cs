@@ -1,6 +1,6 @@
 using UnityEngine;
 using cmd;
-using ProtoMessage;
+using HeroEraProto;
 
 /// <summary>
 /// Victory screen part showing earned stars, the star bonus and the gold and prestige rewards.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Proto;
+using HeroEraProto;
 
 /// <summary>
 /// Holds template fields for one heroine entry.
