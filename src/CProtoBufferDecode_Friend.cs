@@ -86,7 +86,7 @@ public class CProtoBufferDecode_Friend : ProtobufTransform
                 }
             case (int)cmd.CmdMainType.ROOTFRIEND_SC_UPDATE_FRIEND_POINT:		
                 {
-                    return new ProtobufCommand(head, ProtoBuf.Serializer.Deserialize<HeroEraProto.UpdateFriendPoint>(stream));
+                    return new ProtobufCommand(head, ProtoBuf.Serializer.Deserialize<HeroEraProto.UpdateFriendPointToC>(stream));
                 }
             case (int)cmd.CmdMainType.ROOTFRIEND_SC_UPDATE_LIKE_LEV:		
                 {

@@ -719,8 +719,8 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 
 	private void InitFriendShip(ProtobufCommand comm)
 	{
-		UpdateFriendPoint ret = (UpdateFriendPoint)comm.Object;
-		FriendShip = ret.value;
+		UpdateFriendPointToC ret = (UpdateFriendPointToC)comm.Object;
+		FriendShip = ret.point;
 		CSystemEventManager.Invoke(ESystemEventType.EN_MODEL_TIP_INFORM, null);
 	}
 
