@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Sellelio.Unity.Net.IO;
-using Utils;
 
 
 namespace Sellelio.Unity.Net.Client

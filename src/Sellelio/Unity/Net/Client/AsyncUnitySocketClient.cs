@@ -8,8 +8,6 @@ using ProtoBuf;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using PCustomDataType;
-using Sellelio.Common;
 
 namespace Sellelio.Unity.Net.Client
 {
