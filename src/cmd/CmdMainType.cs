@@ -1347,7 +1347,37 @@ namespace cmd
 		/// comma here, and a ProtoEnum attribute whose Value equals its C# value.
 		/// </summary>
 		[global::ProtoBuf.ProtoEnum(Name = @"ROOTSYSTEM_SC_BUY_INVEST", Value = 9)]
-		ROOTSYSTEM_SC_BUY_INVEST = 9
+		ROOTSYSTEM_SC_BUY_INVEST = 9,
+		
+		/// <summary>
+		/// Names used by the network manager and some data managers. CMD_NONE (0) means no reply
+		/// command; CMD_MAIN and CMT_ACE are only passed with no reply handler. Hero, Summon and
+		/// CMD_HERO_ERA hold module numbers (hero 16, main system 23). The two FRIEND_ names are
+		/// commands of the dungeon module.
+		/// </summary>
+		[global::ProtoBuf.ProtoEnum(Name = @"CMD_NONE", Value = 0)]
+		CMD_NONE = 0,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"CMD_MAIN", Value = 0)]
+		CMD_MAIN = 0,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"CMT_ACE", Value = 0)]
+		CMT_ACE = 0,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"Hero", Value = 16)]
+		Hero = 16,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"Summon", Value = 23)]
+		Summon = 23,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"CMD_HERO_ERA", Value = 23)]
+		CMD_HERO_ERA = 23,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"FRIEND_SC_REWARD_RESULT", Value = 7)]
+		FRIEND_SC_REWARD_RESULT = 7,
+		
+		[global::ProtoBuf.ProtoEnum(Name = @"FRIEND_SC_OPEN_POKER_RETURN", Value = 8)]
+		FRIEND_SC_OPEN_POKER_RETURN = 8
 	}
 	
 }

@@ -84,6 +84,58 @@ namespace cmd
         /// server.
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name=@"CMD_ROOT_INVEST", Value=31)]
-        CMD_ROOT_INVEST = 31
+        CMD_ROOT_INVEST = 31,
+        /// <summary>
+        /// The names the network manager uses: CMD_NONE (0) marks no category, the others are
+        /// second names of the categories above.
+        /// </summary>
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_NONE", Value=0)]
+        CMD_NONE = 0,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_LOGIN", Value=1)]
+        CMD_LOGIN = 1,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_TIPS", Value=2)]
+        CMD_TIPS = 2,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_LEAGUE", Value=3)]
+        CMD_LEAGUE = 3,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_CHAT", Value=4)]
+        CMD_CHAT = 4,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_FRIEND", Value=9)]
+        CMD_FRIEND = 9,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_TOP", Value=14)]
+        CMD_TOP = 14,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_BEAUTY", Value=15)]
+        CMD_BEAUTY = 15,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_HERO", Value=16)]
+        CMD_HERO = 16,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_HEROFORMATION", Value=17)]
+        CMD_HEROFORMATION = 17,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_BAG", Value=18)]
+        CMD_BAG = 18,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_DUNGEON", Value=19)]
+        CMD_DUNGEON = 19,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_TASK", Value=20)]
+        CMD_TASK = 20,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_BATTLE", Value=21)]
+        CMD_BATTLE = 21,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_MAIL", Value=22)]
+        CMD_MAIL = 22,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_MAINSYSTEM", Value=23)]
+        CMD_MAINSYSTEM = 23,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_CD", Value=24)]
+        CMD_CD = 24,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_DISCONNECT", Value=25)]
+        CMD_DISCONNECT = 25,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_SHOP", Value=26)]
+        CMD_SHOP = 26,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_ACTIVE", Value=27)]
+        CMD_ACTIVE = 27,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_PVP", Value=28)]
+        CMD_PVP = 28,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_NOBILITY", Value=29)]
+        CMD_NOBILITY = 29,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_EXT_ACTIVITY", Value=30)]
+        CMD_EXT_ACTIVITY = 30,
+        [global::ProtoBuf.ProtoEnum(Name=@"CMD_INVEST", Value=31)]
+        CMD_INVEST = 31
     }
 }
