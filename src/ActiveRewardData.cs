@@ -1,7 +1,6 @@
 using Sellelio.Unity.Net.Client;
 using System;
 using System.Collections.Generic;
-using Config;
 using UnityEngine;
 using cmd = CNetwork.CNetCmd;
 

@@ -1,4 +1,3 @@
-using Config;
 using HeroEraProto;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DataTable;
 
 // 爵位信息
 public class UINobilityInfoNextLevel : UIWin

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Shop that spends conquer coin, with up to MaxItemNum slots; the first refreshes are free and
