@@ -532,7 +532,7 @@ public class Config
     /// </summary>
     private static IEnumerable<string[]> ReadLines(string name)
     {
-        var asset = Resources.Load(kFolder + name) as TextAsset;
+        TextAsset asset = Resources.Load<TextAsset>(kFolder + name);
         if (asset == null || string.IsNullOrEmpty(asset.text))
         {
             yield break;
