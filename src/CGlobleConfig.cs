@@ -20,6 +20,7 @@ public class CGlobleConfig : ISingleton<CGlobleConfig> {
     public static int SERVER_RESULT_SUCCESS = 0;
 
     public void Init() {
+        LoadConfig(Resources.Load(strGameConfigPath_), EResult.EN_RET_SUCCESS);
     }
 
     /// <summary>

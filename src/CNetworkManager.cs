@@ -246,7 +246,7 @@ public class CNetworkManager : MonoSingleton<CNetworkManager>
             if (!PlatformPlugin.IsEnable)
             {
                 AddServer("203.0.113.10", "外网", NetState.Maintenance);
-                AddServer("192.168.1.14", "内网", NetState.Normal);
+                AddServer(CGlobleConfig.strLoginServer_, "内网", NetState.Normal);
                 AddServer("192.168.1.15", "压测", NetState.CloseServer);
                 AddServer("192.168.3.68", "赵一", NetState.Normal);
                 AddServer("192.168.3.235", "钱二", NetState.Normal);

@@ -1034,7 +1034,7 @@ public class ResourceMgr : MonoBehaviour
             {
                 if (!PlatformPlugin.IsEnable)
                 {
-                    ResourceServerAddress = "http://203.0.113.14/ClientResource/res/Pkg/";
+                    ResourceServerAddress = CGlobleConfig.strAssetWebServerPath_;
                 }
                 else
                 {
