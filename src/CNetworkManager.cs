@@ -147,7 +147,7 @@ public class CNetworkManager : MonoSingleton<CNetworkManager>
                     serverID = 0;
                     PlayerPrefs.SetInt("Server", serverID);
                     Debug.LogError("there is no any server at all!");
-                    return new ServerInfo();
+                    return servers.TryGetValue(serverID, out lastServer) ? lastServer : new ServerInfo();
                 }
                 return servers[serverID];
             }
