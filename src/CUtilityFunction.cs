@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CUtilityFunction
+public static class CUtilityFunction
 {
     public static short CombineByteToShort(byte num1, byte num2)
     {
@@ -412,7 +412,7 @@ public class CUtilityFunction
         return childTrans.gameObject;
     }
 
-    public static GameObject GetGameObjectFindChild(GameObject gameobject, string child)
+    public static GameObject GetGameObjectFindChild(this GameObject gameobject, string child)
     {
 
         if (gameobject == null)
@@ -424,7 +424,7 @@ public class CUtilityFunction
         return GetGameObjectFindChild(gameobject.transform, child);
     }
 
-    public static UILabel GetUILabelFindChild(GameObject gameobject, string child)
+    public static UILabel GetUILabelFindChild(this GameObject gameobject, string child)
     {
         GameObject childGameObject = GetGameObjectFindChild(gameobject, child);
         if (childGameObject == null)
@@ -440,7 +440,7 @@ public class CUtilityFunction
         return label;
     }
 
-    public static UISprite GetUISpriteFindChild(GameObject gameobject, string child)
+    public static UISprite GetUISpriteFindChild(this GameObject gameobject, string child)
     {
         GameObject childGameObject = GetGameObjectFindChild(gameobject, child);
         if (childGameObject == null)

@@ -524,7 +524,7 @@ public class UIHeroSummon : UIWin
 
     void InitStars()
     {
-        starRoot.CopyFixNumChild(StarNum);
+        Utils.CopyFixNumChild(starRoot, StarNum);
         for (int i = 0; i < StarNum; i++)
         {
             starPic[i] = starRoot.GetChild(i).GetComponent<UISprite>();

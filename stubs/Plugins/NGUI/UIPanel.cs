@@ -51,6 +51,11 @@ public class UIPanel : MonoBehaviour
             && Mathf.Abs(pos.y - mClipRange.y) <= mClipRange.w * 0.5f;
     }
 
+    public bool IsVisible(UIWidget w)
+    {
+        return w != null && IsVisible(w.transform.position);
+    }
+
     /// <summary>Moves the panel by <paramref name="offset"/> (local) and its clip rectangle back, so the view scrolls.</summary>
     public void MoveRelative(Vector3 offset)
     {
@@ -256,5 +261,22 @@ public class UICenterOnChild : MonoBehaviour
     {
         if (onFinished != null) onFinished();
         if (OnReCenter != null) OnReCenter();
+    }
+}
+
+/// <summary>The project's variant of the draggable panel driven by CustomUIDragPanelContents: it scrolls by the current touch's delta.</summary>
+public class CustomUIDraggablePanel : UIDraggablePanel
+{
+    public float scrollWheelFactor = 0.25f;
+
+    public void Drag()
+    {
+        Vector2 delta = UICamera.currentTouch != null ? UICamera.currentTouch.delta : Vector2.zero;
+        Drag(delta);
+    }
+
+    public void Scroll(float delta)
+    {
+        Drag(new Vector2(0f, delta * scrollWheelFactor * 100f));
     }
 }
