@@ -223,7 +223,8 @@ public class UICenterOnChild : MonoBehaviour
     /// <summary>Finds the child nearest to the centre of the scrolling panel and springs the panel onto it.</summary>
     public void Recenter()
     {
-        UIPanel panel = NGUITools.FindInParents<UIPanel>(transform.parent != null ? transform.parent.gameObject : gameObject);
+        UIDraggablePanel drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+        UIPanel panel = drag != null ? drag.panel : null;
         if (panel == null)
         {
             return;
@@ -250,8 +251,7 @@ public class UICenterOnChild : MonoBehaviour
         }
         mCenteredObject = closest.gameObject;
         Vector3 offset = center - closestPos;
-        UIDraggablePanel drag = panel.GetComponent<UIDraggablePanel>();
-        if (drag != null) offset = Vector3.Scale(offset, new Vector3(drag.scale.x != 0f ? 1f : 0f, drag.scale.y != 0f ? 1f : 0f, 0f));
+        offset = Vector3.Scale(offset, new Vector3(drag.scale.x != 0f ? 1f : 0f, drag.scale.y != 0f ? 1f : 0f, 0f));
         offset.z = 0f;
         SpringPanel sp = SpringPanel.Begin(panel.gameObject, panel.transform.localPosition + offset, 8f);
         sp.onFinished = Finished;
