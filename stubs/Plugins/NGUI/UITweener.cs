@@ -220,6 +220,15 @@ public class TweenPosition : UITweener
         set { transform.localPosition = value; }
     }
 
+    void Awake()
+    {
+        // a tween added without values (as views add it) holds the object where it is
+        if (from == Vector3.zero && to == Vector3.zero)
+        {
+            from = to = position;
+        }
+    }
+
     protected override void OnUpdate(float factor, bool isFinished)
     {
         position = from * (1f - factor) + to * factor;
