@@ -277,7 +277,12 @@ namespace UnityEngine
         byte[] data;
         string failure;
 
-        public WWW(string url)
+        public WWW(string url) : this(url, null)
+        {
+        }
+
+        // With postData an http(s) URL is posted to (form-encoded, as Unity does).
+        public WWW(string url, byte[] postData)
         {
             this.url = url;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
@@ -293,7 +298,20 @@ namespace UnityEngine
             }
             else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
-                download = http.GetByteArrayAsync(url);
+                if (postData == null)
+                {
+                    download = http.GetByteArrayAsync(url);
+                }
+                else
+                {
+                    ByteArrayContent body = new ByteArrayContent(postData);
+                    body.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+                    download = http.PostAsync(url, body).ContinueWith(t =>
+                    {
+                        t.Result.EnsureSuccessStatusCode();
+                        return t.Result.Content.ReadAsByteArrayAsync().Result;
+                    });
+                }
             }
             else
             {
