@@ -35,6 +35,7 @@ namespace HeroEraProto
 			get { return _active_info; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -61,6 +62,7 @@ namespace HeroEraProto
 			get { return _active_info; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -80,6 +82,7 @@ namespace HeroEraProto
 			set { _reward_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -107,6 +110,7 @@ namespace HeroEraProto
 			set { _reward_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -126,6 +130,7 @@ namespace HeroEraProto
 			set { _task_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}

@@ -30,6 +30,7 @@ namespace HeroEraProto
 			set { _if_sign = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -49,6 +50,7 @@ namespace HeroEraProto
 			set { _retcode = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -84,6 +86,7 @@ namespace HeroEraProto
 			set { _if_fetch = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -95,6 +98,7 @@ namespace HeroEraProto
 	public class SevenDayFetchRequest : IExtensible
 	{
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -122,6 +126,7 @@ namespace HeroEraProto
 			set { _total_fetch_day = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -157,6 +162,7 @@ namespace HeroEraProto
 			set { _bSecond = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -192,6 +198,7 @@ namespace HeroEraProto
 			set { _item_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -227,6 +234,7 @@ namespace HeroEraProto
 			set { _left_time = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -254,6 +262,7 @@ namespace HeroEraProto
 			set { _fetch_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -271,6 +280,7 @@ namespace HeroEraProto
 			get { return _id; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -290,6 +300,7 @@ namespace HeroEraProto
 			set { _fetch_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -317,6 +328,7 @@ namespace HeroEraProto
 			set { _fetch_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -336,6 +348,7 @@ namespace HeroEraProto
 			set { _is_fetch = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -363,6 +376,7 @@ namespace HeroEraProto
 			set { _buy_num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}

@@ -39,6 +39,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -56,6 +57,7 @@ namespace HeroEraProto
 			get { return _common_item_arr; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -83,6 +85,7 @@ namespace HeroEraProto
 			set { _item_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -141,6 +144,7 @@ namespace HeroEraProto
 			get { return _stone_arr; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -158,6 +162,7 @@ namespace HeroEraProto
 			get { return _equips_arr; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -169,6 +174,7 @@ namespace HeroEraProto
 	public class RuneProp : IExtensible
 	{
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -180,6 +186,7 @@ namespace HeroEraProto
 	public class Send_Runes_ToC : IExtensible
 	{
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -215,6 +222,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -242,6 +250,7 @@ namespace HeroEraProto
 			set { _lev = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -253,6 +262,7 @@ namespace HeroEraProto
 	public class Send_ItemChangeExp_ToC : IExtensible
 	{
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -280,6 +290,7 @@ namespace HeroEraProto
 			set { _item_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -299,6 +310,7 @@ namespace HeroEraProto
 			set { _item_uid = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -324,6 +336,7 @@ namespace HeroEraProto
 			get { return _item_uid; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -351,6 +364,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -385,6 +399,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -428,6 +443,7 @@ namespace HeroEraProto
 			set { _grab_num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -445,6 +461,7 @@ namespace HeroEraProto
 			get { return _chip_arr; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -472,6 +489,7 @@ namespace HeroEraProto
 			set { _grab_num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -491,6 +509,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -518,6 +537,7 @@ namespace HeroEraProto
 			set { _pos = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -535,6 +555,7 @@ namespace HeroEraProto
 			get { return _pos_change; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -562,6 +583,7 @@ namespace HeroEraProto
 			set { _pos = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -590,6 +612,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -625,6 +648,7 @@ namespace HeroEraProto
 			set { _up_lev = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -644,6 +668,7 @@ namespace HeroEraProto
 			set { _item_uid = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -661,6 +686,7 @@ namespace HeroEraProto
 			get { return _item; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -729,6 +755,7 @@ namespace HeroEraProto
 			set { _ndiamond = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}

@@ -45,6 +45,7 @@ namespace HeroEraProto
 			get { return _effect; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -103,6 +104,7 @@ namespace HeroEraProto
 			get { return _data; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -122,6 +124,7 @@ namespace HeroEraProto
 			set { _npc_team_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -158,6 +161,7 @@ namespace HeroEraProto
 			set { _war_type = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -183,6 +187,7 @@ namespace HeroEraProto
 			get { return _data; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -202,6 +207,7 @@ namespace HeroEraProto
 			set { _gird_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -227,6 +233,7 @@ namespace HeroEraProto
 			get { return _gird_id; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -246,6 +253,7 @@ namespace HeroEraProto
 			set { _npc_team_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -289,6 +297,7 @@ namespace HeroEraProto
 			set { _num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -306,6 +315,7 @@ namespace HeroEraProto
 			get { return _drop; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -317,6 +327,7 @@ namespace HeroEraProto
 	public class WarGetMaxHPRequest : IExtensible
 	{
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -344,6 +355,7 @@ namespace HeroEraProto
 			set { _max_hp = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -369,6 +381,7 @@ namespace HeroEraProto
 			get { return _hp_info; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -394,6 +407,7 @@ namespace HeroEraProto
 			get { return _data; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}

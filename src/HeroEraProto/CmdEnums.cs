@@ -1,5 +1,3 @@
-using System;
-using System.ComponentModel;
 using ProtoBuf;
 
 // Command ids and task states that the client names under HeroEraProto.

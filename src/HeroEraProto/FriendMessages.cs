@@ -30,6 +30,7 @@ namespace HeroEraProto
 			set { _league_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -49,6 +50,7 @@ namespace HeroEraProto
 			set { _league_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -92,6 +94,7 @@ namespace HeroEraProto
 			set { _add_like_lvl = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -111,6 +114,7 @@ namespace HeroEraProto
 			set { _league_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -130,6 +134,7 @@ namespace HeroEraProto
 			set { _league_id = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -149,6 +154,7 @@ namespace HeroEraProto
 			set { _buy_type = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -176,6 +182,7 @@ namespace HeroEraProto
 			set { _buy_num = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -201,6 +208,7 @@ namespace HeroEraProto
 			get { return _friend_info; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -228,6 +236,7 @@ namespace HeroEraProto
 			set { _league_name = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -247,6 +256,7 @@ namespace HeroEraProto
 			set { _info = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -281,6 +291,7 @@ namespace HeroEraProto
 			get { return _info; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -308,6 +319,7 @@ namespace HeroEraProto
 			set { _value = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -319,6 +331,7 @@ namespace HeroEraProto
 	public class ReqAgreeAllApp : IExtensible
 	{
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
@@ -338,6 +351,7 @@ namespace HeroEraProto
 			set { _nSucNum = value; }
 		}
 		private IExtension extensionObject;
+
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
