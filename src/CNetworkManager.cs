@@ -1,5 +1,4 @@
 using cmd;
-using JsonFx.Json;
 using LITJson;
 using Sellelio.Unity.Net.Client;
 using System;
@@ -9,7 +8,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
-using DG.Tweening;
 
 public delegate void MsgHandle(ProtobufCommand data);
 

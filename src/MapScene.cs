@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using UMGameAnalyticsLib;
 
 //用于设置灯光贴图的配置
 public class MapScene : MonoBehaviour

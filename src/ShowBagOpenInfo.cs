@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Data for the bag-open info popup: goodsList entries are int arrays, and the text fields are

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Task shortcut window with tabs. Its open animation and close button advance the guide.

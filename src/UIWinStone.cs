@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vectrosity;
 
 /// <summary>
 /// Event window for a draw paid in diamonds; five digit reels reveal the income, one digit per
