@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Config;
 using Net;
 using UnityEngine;
 using ProtoBuf;
@@ -525,7 +524,7 @@ public class UIHeroSummon : UIWin
 
     void InitStars()
     {
-        starRoot.CopyFixNumChild(StarNum);
+        Utils.CopyFixNumChild(starRoot, StarNum);
         for (int i = 0; i < StarNum; i++)
         {
             starPic[i] = starRoot.GetChild(i).GetComponent<UISprite>();
