@@ -50,6 +50,7 @@ public static class Start
             {
                 if (cmd.Trim() == "quit")
                 {
+                    Application.Quit();
                     return;
                 }
                 waitFrames = Run(cmd.Trim().Split(new[] { ' ' }, 3));
