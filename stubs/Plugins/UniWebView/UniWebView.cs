@@ -50,7 +50,7 @@ public class UniWebView : MonoBehaviour
     public void Load()
     {
         string target = url ?? string.Empty;
-        loading = Task.Run(() => Fetch(target));
+        loading = System.Threading.Tasks.Task.Run(() => Fetch(target));
     }
 
     void Update()
