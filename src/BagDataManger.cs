@@ -34,6 +34,7 @@ public enum PropType
     VipExperience = 6,
     FlowerBag = 7,
     GoddessExperience = 8,
+    Material = 9,
 }
 public enum NormalDataType
 {
@@ -41,6 +42,8 @@ public enum NormalDataType
     Pve,
     Pvp,
     Max,
+    // What BagGoods.GetNormalDataTypeByID gives for goods outside its list.
+    NoType,
 }
 /// <summary>
 /// 装备类型
@@ -51,6 +54,9 @@ public enum EquipType
     Coat = 2,
     Ornament = 3,
     Shoe = 4,
+    // The names Equip uses: the defence piece (the coat) and the jewelry (the ornament).
+    Defence = Coat,
+    Jewelry = Ornament,
 }
 /// <summary>
 /// 碎片类型
@@ -90,6 +96,16 @@ public enum HeroProfession
     Magician = 3,
     Archer = 4,
     Supporter = 5,
+    // The professions as the game names them (BaseHero.GetProfessionIcon); the first four share the
+    // numbers of the older names above.
+    Guardian = Tank,
+    Mage = Magician,
+    Hunter = Archer,
+    Priest = Supporter,
+    Paladin = 6,
+    Rogue = 7,
+    Shaman = 8,
+    Warlock = 9,
 }
 /// <summary>
 /// 特殊数据道具类型
@@ -108,10 +124,17 @@ public enum SpecialDataType
     Leaguecoin,
     Legion = 10,
     Chance = 11,
-    Gold,
+    // The goods as the game uses them: 600001 is the gold, 600002 the diamond (SpecialDataGoodsID).
+    Gold = 0,
+    GoldCoin = Gold,
+    Diamond = 1,
+    // The resource the produce rate scales in rewards: the gold, as OnlineRwd scales it.
+    ProduceResource = Gold,
     //剩余资源标志位
     Residual = 51,
     Max,
+    // What GetSpecialDataGoodsTypeByID gives for goods outside the list: ordinary goods.
+    NONE = Max,
 }
 
 /// <summary>
@@ -815,8 +838,8 @@ public class BagDataManager : MonoSingleton<BagDataManager>
         return true;
     }
     /// <summary>
-    /// The list index is the SpecialDataType value, so the order must match that enum. Gold is at
-    /// index 12, which is why 600016 follows 600011.
+    /// The list index is the SpecialDataType value, so the order must match that enum: index 0 is
+    /// Gold, 1 Diamond, and 600016 (the conquest coin) follows 600011 at index 11.
     /// </summary>
     List<int> SpecialDataGoodsID = new List<int>
     {

@@ -20,7 +20,18 @@ public class Battle : MonoBehaviour
     public enum TimeType
     {
         BeforeWave,
-        AfterWave
+        AfterWave,
+        // The end of a wave's plot, as GuideBeautySkill names it.
+        end = AfterWave
+    }
+
+    /// <summary>
+    /// Sides of a battle, numbered as HeroEraProto.CampType: 1 the player's, 2 the enemy's.
+    /// </summary>
+    public enum Camp
+    {
+        Ally = 1,
+        Rival = 2
     }
 
     public enum Type
@@ -1591,7 +1602,7 @@ public class Battle : MonoBehaviour
         PreloadFullResource(onloaded);
     }
 
-    public static void InitBattle(Type type, int dunID)
+    public static void InitBattle(Type type, int dunID = 0)
     {
         Instance.transform.position = Vector3.zero;
         Instance.transform.localRotation = Quaternion.identity;

@@ -472,5 +472,8 @@ public class BattlePath : FightPath
         Invalid,
         Conquering,
         Conquered,
+        // The names MapScene uses: a reachable node still to take, and a node already passed.
+        Valid = Conquering,
+        Passed = Conquered,
     }
 }

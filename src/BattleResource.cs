@@ -159,7 +159,7 @@ public class BattleResource {
 		/// Hero templates missing from the table are logged and left out; NPC ids go straight to
 		/// GetNPCResource.
 		/// </summary>
-		public static List<ResourceMgr.PreloadInfo> GetResourcesPreloadInfo(IEnumerable<int> templates, bool isNpc) 
+		public static List<ResourceMgr.PreloadInfo> GetResourcesPreloadInfo(IEnumerable<int> templates, bool isNpc = false) 
 		{
 				var preloadResources = new List<ResourceMgr.PreloadInfo>();
 				if (!isNpc) {
@@ -268,7 +268,7 @@ public class BattleResource {
 		/// Second skill.
 		/// </param>
 		public static List<ResourceMgr.PreloadInfo> GetGoddessResources(int model,
-		                                                            int skill, int secondSkill, GamePoolType type) {
+		                                                            int skill, int secondSkill, GamePoolType type = GamePoolType.Battle) {
 				var preloadResources = new List<ResourceMgr.PreloadInfo>();
 				// The model is added to the given pool, while the skill sequences always go to the
 				// battle pool. For example, model 12 with both skills adds "12", "Seq12_2" and

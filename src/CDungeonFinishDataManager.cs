@@ -155,7 +155,7 @@ public class CDungeonFinishDataManager : MonoSingleton<CDungeonFinishDataManager
     string seqDunFinishName;
     public void OnGetDungeonBattleFinishCallBack(RetCodeType reType)
     {
-        if (reType == RetCodeType.RetSuccess)
+        if (reType == RetCodeType.RET_SUCCESS)
         {
             seqDunFinishName = "SeqWin";
             // A league upgrade event may have come before the result; keep its window type instead

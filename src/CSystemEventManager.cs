@@ -37,7 +37,7 @@ public static class CSystemEventManager {
     /// <summary>
     /// 发生一个指定类型的事件
     /// </summary>
-    public static void Invoke(ESystemEventType enEventType, object arg1) {
+    public static void Invoke(ESystemEventType enEventType, object arg1 = null) {
         try {
             Delegate tmpDelegate;
             if(mEventTable.TryGetValue(enEventType, out tmpDelegate)) {

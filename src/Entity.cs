@@ -1605,7 +1605,7 @@ public abstract class Entity : MonoBehaviour
 						DoDamage (effect, totalCombo, remainCombo);
 
 						playHurt = effect.value < 0;
-						playShake = effect.id == (int)HeroEraProto.DamageType.damage_type_Critical && effect.value < 0;
+						playShake = effect.id == (int)HeroEraProto.DamageType.damage_type_Bash && effect.value < 0;
 					}
                         break;
                     case HeroEraProto.SkillEffectType.skill_effect_type_Buff:

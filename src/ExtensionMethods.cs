@@ -9,4 +9,14 @@ public static class ExtensionMethods
         return string.Format("[{0:X2}{1:X2}{2:X2}]",
             (int)(color.r * 255), (int)(color.g * 255), (int)(color.b * 255));
     }
+
+    public static T ToEnum<T>(this string s, T def)
+    {
+        return Utils.ToEnum<T>(s, def);
+    }
+
+    public static string[] SplitString(this string value, char cSeparator)
+    {
+        return CUtilityFunction.SplitString(value, cSeparator);
+    }
 }

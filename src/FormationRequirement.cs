@@ -119,7 +119,7 @@ public class FormationRequirement : Requirement
             {
                 //狂战士帕宁族卡特琳娜秘境嫦娥三生劫
                 int[] filteredHero = { 2247, 2248, 2249, 2250 };
-                foreach (var hero in HeroDataManager.instance.HeroList)
+                foreach (Hero hero in HeroDataManager.instance.HeroList)
                 {
                     if (FormationDataManager.instance.OnFormation(hero.onlyID))
                     {

@@ -52,6 +52,9 @@ public enum CheckResult
     GoodsNotExist = 1,
     TimesIsUP = 2,
     Full = 3,
+    // Older names of OK that callers of ShopDataManager.CheckBuy use.
+    SUCCUSS = OK,
+    Yes = OK,
 }
 
 internal enum Condition
@@ -182,4 +185,326 @@ public enum EBattleWinShowPanelType
     EN_BATTLE_NORMAL_WIN_TYPE = 3,
     EN_BATTLE_ELITE_WIN_TYPE = 4,
     EN_BATTLE_COUNT_FRIEND_TYPE = 5,
+}
+
+/// <summary>
+/// Kinds of skill effect in EffectData.skill_effect_type that CBattleSpecialEffectAction looks at.
+/// A player attribute change comes as the effect kind (HeroEraProto.SkillEffectType 3), as
+/// Entity.ExecuteSkillEffect reads it too.
+/// </summary>
+public enum BattleEffectType
+{
+    BET_PLAYER_ATTR = 3,
+}
+
+/// <summary>
+/// Buff effect ids of the Buff table's Effect column and of the effect ids the server sends with
+/// skill_effect_type_Effect (Entity.ExecuteSkillEffect).
+/// </summary>
+public enum EBuffEffectType
+{
+    INCREASE_HP = 1,
+    ADD_HP_PER_ROUND = 2,
+    BAN_MOVE = 3,
+    END_MOVE = 4,
+    ADD_CHARM_RATIO = 5,
+    WAVE_TO_ANOTHER = 6,
+    CHANME_OCCUP = 7,
+}
+
+/// <summary>
+/// Kind of a dungeon open condition: the first number of a condition pair in the dungeon tables.
+/// </summary>
+public enum EConditionType
+{
+    EN_CT_NORMAL_DUPLICATE = 1,
+    EN_CT_ELITE_DUPLICATE = 2,
+    EN_CT_LEAGUE_LEVEL = 3,
+}
+
+public enum EDonateVitalityType
+{
+    EN_VITALITY_DONATE_AVAILABLE = 0,
+    EN_VITALITY_DONATE_OVER = 1,
+    EN_VITALITY_DONATE_TIMES_FULL = 2,
+}
+
+/// <summary>
+/// State of a count-down (CDownTimeData): not shown, not started yet, running, hidden.
+/// </summary>
+public enum EDownTimeType
+{
+    ETimeNoShow = 0,
+    ETimeNoStart = 1,
+    ETimeStarting = 2,
+    ETimeNoVisible = 3,
+}
+
+public enum EEnemyHatredType
+{
+    NONE = 0,
+    EN_ENEMY_HATRED_FIRST = 1,
+}
+
+/// <summary>
+/// Favour band of a friend (FriendDataManager.GetFriendFavourState): ZERO below the first band,
+/// FIRST to FIFTH the bands of the friend config ids 2 to 6, NONE at or above id 7.
+/// </summary>
+public enum EFriendFavourType
+{
+    EN_FRIEND_FAVOUR_ZERO = 0,
+    EN_FRIEND_FAVOUR_FIRST = 1,
+    EN_FRIEND_FAVOUR_SECOND = 2,
+    EN_FRIEND_FAVOUR_THIRD = 3,
+    EN_FRIEND_FAVOUR_FOURTH = 4,
+    EN_FRIEND_FAVOUR_FIFTH = 5,
+    NONE = 6,
+}
+
+public enum EGetVitalityType
+{
+    EN_GRAY = 0,
+    EN_VITALITY_GET_AVAILABLE = 1,
+    EN_VITALITY_GET_OVER = 2,
+    EN_VITALITY_GET_TIMES_FULL = 3,
+}
+
+public enum ERelationShipType
+{
+    EN_FRIEND = 0,
+    EN_ENEMY = 1,
+    EN_BLACKLIST = 2,
+}
+
+/// <summary>
+/// Player attributes sent as EffectData.id with BattleEffectType.BET_PLAYER_ATTR. Charisma is the
+/// effect id that Entity.ExecuteSkillEffect takes as EBuffEffectType.ADD_CHARM_RATIO: both store
+/// cur_hp as the camp's charisma.
+/// </summary>
+public enum eRoleAttr
+{
+    eRoleAttrCharismatic = 5,
+}
+
+/// <summary>
+/// A hero's skill slots in the order of the "Skills" children of HeroProperty: slot 2 is the fury
+/// skill.
+/// </summary>
+public enum ESkillType
+{
+    HeroSkill = 0,
+    HeaderSkill = 1,
+    FurySkill = 2,
+}
+
+/// <summary>
+/// Tabs of UIHeroExchange, parsed from the tab panels' names; Max stands for no tab.
+/// </summary>
+public enum ExchangeType
+{
+    Hero = 0,
+    Derbris = 1,
+    Max = 2,
+}
+
+/// <summary>
+/// Formation kinds as the server numbers formation_id; FormationData takes 0 to 2.
+/// </summary>
+public enum FormationsType
+{
+    Team = 0,
+}
+
+/// <summary>
+/// Slot codes of Equip.Gems that are not gem ids: 0 an open empty slot, -1 a slot not yet opened,
+/// -2 no slot at all.
+/// </summary>
+public enum GemStatus
+{
+    Lock = -2,
+    Disable = -1,
+    Empty = 0,
+}
+
+/// <summary>
+/// Gem kinds of the Gem table's Type column; Max is past every kind.
+/// </summary>
+public enum GemType
+{
+    BashDamage = 1,
+    DeBash = 2,
+    PVPOutput = 3,
+    PVPInput = 4,
+    Max = 5,
+}
+
+/// <summary>
+/// Goods ids that UITabSeries passes where an int is expected.
+/// </summary>
+public static class GoodsType
+{
+    public const int GOLD = 600001;
+    public const int TITLE = 600005;
+}
+
+/// <summary>
+/// A hero's attack kind, set from the profession (BaseHero): physical or magical.
+/// </summary>
+public enum HeroAttackType
+{
+    Phy = 0,
+    Mag = 1,
+}
+
+/// <summary>
+/// Why a hero can or cannot evolve (HeroDataManager.GetHeroEvolveCondition); None means it can.
+/// </summary>
+public enum HeroItemTips
+{
+    None = 0,
+    ActiveHero,
+    MaxQuality,
+    LackLevel,
+    LackGold,
+    LackMaterial,
+}
+
+/// <summary>
+/// Hero quality grades compared with a hero's QualityType; UR is the grade above SSR.
+/// </summary>
+public static class HeroQualityType
+{
+    public const QualityType UR = QualityType.Orange;
+}
+
+/// <summary>
+/// Summon kinds of UIHeroSummon, passed as its first open argument.
+/// </summary>
+public enum HeroSummon
+{
+    None = 0,
+    Diamond = 1,
+    Friend = 2,
+}
+
+public enum MailUnitType
+{
+    EN_MAIL_UNIT_NONE = 0,
+    EN_MAIL_UNIT_ATTACH,
+    EN_MAIL_UNIT_CHECK,
+    EN_MAIL_UNIT_ENEMY,
+    EN_MAIL_UNIT_GET_PACK,
+}
+
+/// <summary>
+/// Model roots of ModelView, which indexes an array of 9 roots by these values and parses the
+/// roots' names: Team0 to Team4 are the formation members (member i is Team0 + i), Team the whole
+/// formation after them, Max the count and the "no view" value.
+/// </summary>
+public enum ModelViewType
+{
+    Team0 = 0,
+    Team1 = 1,
+    Team2 = 2,
+    Team3 = 3,
+    Team4 = 4,
+    Team = 5,
+    Hero = 6,
+    Beauty = 7,
+    Summon = 8,
+    Max = 9,
+}
+
+/// <summary>
+/// Grids a unit covers, as the Size column of its table gives it.
+/// </summary>
+public enum OccupyType
+{
+    One = 1,
+    Four = 4,
+    Nine = 9,
+}
+
+/// <summary>
+/// Sweep kinds opened in UIDunPassFight: once or ten times.
+/// </summary>
+public enum PassFightType
+{
+    ONE_PASS = 1,
+    TEN_PASS = 10,
+}
+
+public enum PieceState
+{
+    NoCombine = 0,
+    Combine = 1,
+    CanRob = 2,
+}
+
+public enum PlatformCode
+{
+    FAILED = 1,
+}
+
+/// <summary>
+/// Prompt table's Type column.
+/// </summary>
+public enum PromptType
+{
+    Elemental = 1,
+}
+
+/// <summary>
+/// Second open argument of UITop: PvpRank (0) opens it in PVP mode.
+/// </summary>
+public enum PVPRank
+{
+    PvpRank = 0,
+}
+
+public enum RandomCopyState
+{
+    Begin = 0,
+    End = 1,
+}
+
+/// <summary>
+/// Rows of the SystemLev table, each a system's unlock level.
+/// </summary>
+public enum SystemLevel
+{
+    SystemEquipInSer = 32,
+}
+
+/// <summary>
+/// Rows of the SystemLev table, each a system's unlock level.
+/// </summary>
+public enum SystemModuleType
+{
+    HeroActive = 5,
+    DayGuide = 8,
+}
+
+/// <summary>
+/// Rows of the SystemLev table, passed where an int row id is expected.
+/// </summary>
+public static class SystemSwitch
+{
+    public const int UntradeMissing = 9;
+}
+
+/// <summary>
+/// Equip.teamPos values: 0 means the item is not worn.
+/// </summary>
+public static class TeamPos
+{
+    public const int Null = 0;
+}
+
+/// <summary>
+/// Resource goods ids passed where an int is expected.
+/// </summary>
+public static class ZiYuanType
+{
+    public const int EN_ZY_DIAMOND = 600002;
 }

@@ -182,7 +182,7 @@ public class Grid : MonoBehaviour
         entity = null;
     }
 
-    public void SetFury(float cur, float max)
+    public void SetFury(float cur, float max = 1f)
     {
         // The ratio is clamped to 0..1; with max at zero a positive cur clamps to 1 and zero over
         // zero gives NaN.

@@ -1036,7 +1036,7 @@ public class HeroDataManager : MonoSingleton<HeroDataManager>
     public int GetEatHeroNum()
     {
         int count = 0;
-        foreach (var hero in HeroList)
+        foreach (Hero hero in HeroList)
         {
             // Locked heroes and heroes on a formation are not counted. Every other hero in the bag
             // is counted.
@@ -1083,7 +1083,7 @@ public class HeroDataManager : MonoSingleton<HeroDataManager>
         if (hero == null) return string.Empty;
         string attack = string.Empty;
         // Normal-attack heroes show physical attack. Every other attack type shows magic attack.
-        if (hero.AttackType == AttackType.NormalAttack)
+        if (hero.AttackType == HeroAttackType.Phy)
         {
             int phy_def = formationUnit == null ? hero.phyAttack : formationUnit.phyAttack;
             attack = Config.Instance.GetTextById(13009) + "：" + phy_def;

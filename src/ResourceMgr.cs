@@ -486,7 +486,7 @@ public class ResourceMgr : MonoBehaviour
         resID = input.Substring(sepPos + 1);
     }
 
-    public void UnLoadBundle(string strPkg, bool unloadAllLoadedObjects)
+    public void UnLoadBundle(string strPkg, bool unloadAllLoadedObjects = false)
     {
         if (cache != null)
         {
@@ -833,7 +833,7 @@ public class ResourceMgr : MonoBehaviour
         return GamePoolManager.Instance().GetPool(poolType);
     }
     
-    public void DestroyPools(GamePoolType[] exclusionPoolTypes)
+    public void DestroyPools(params GamePoolType[] exclusionPoolTypes)
     {
         for (int i = 0; i < 7; i++)
         {

@@ -250,7 +250,7 @@ public class SaleDataManager : MonoSingleton<SaleDataManager>
     public List<Hero> SortSaleHero(Hero upgradeHero)
     {
         heroList.Clear();
-        List<Hero> tempHeroList = MonoSingleton<HeroDataManager>.instance.HeroList;
+        List<BagGoods> tempHeroList = MonoSingleton<HeroDataManager>.instance.HeroList;
         foreach (Hero hero in tempHeroList)
         {
             if (upgradeHero == hero || MonoSingleton<FormationDataManager>.instance.OnFormation(hero.onlyID) || hero.locked)

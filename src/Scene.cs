@@ -318,7 +318,7 @@ public class Scene : MonoBehaviour
     /// 查询场景中的摄像机是否是当前的工作摄像机
     /// 这里将允许传进来一个cameras
     /// </summary>
-    public bool IsInclusionCurrentCamera(string[] cameras)
+    public bool IsInclusionCurrentCamera(params string[] cameras)
     {
         if (CurCamera == null)
         { return false; }
@@ -423,7 +423,7 @@ public class Scene : MonoBehaviour
     }
 
 
-    public void MoveMainCameraCtrlTo(Transform target, Action callback, float movingTime = 1f)
+    public void MoveMainCameraCtrlTo(Transform target, Action callback = null, float movingTime = 1f)
     {
         var cc = Main.instance.CameraCtrl;
         Action<iTween, object> onComplete = (it, obj) =>
@@ -523,7 +523,7 @@ public class Scene : MonoBehaviour
         LoadDynamicAssets(DynamicAssets, null, cb);
     }
 
-    public static void LoadDynamicAssets(BaseAsset[] assets, Action<string> callback, VoidCallback onCompleted)
+    public static void LoadDynamicAssets(BaseAsset[] assets, Action<string> callback = null, VoidCallback onCompleted = null)
     {
         if (assets == null || assets.Length == 0)
         {

@@ -176,7 +176,7 @@ public class TabEvolve : WinItem
 
         info[0].text = string.Format("{0}: {1}/{2}", Config.Instance.GetTextById(13006), hero.lev, hero.MaxLev);
         info[1].text = string.Format("{0}: {1}", Config.Instance.GetTextById(13008), hero.hp);
-        info[2].text = hero.AttackType == EAttackType.Phy
+        info[2].text = hero.AttackType == HeroAttackType.Phy
             ? string.Format("{0}: {1}", Config.Instance.GetTextById(13009), hero.phyAttack) : string.Format("{0}: {1}", Config.Instance.GetTextById(13010), hero.magAttack);
         info[3].text = string.Format("{0}: {1}", Config.Instance.GetTextById(13011), hero.phyDefence);
         info[4].text = string.Format("{0}: {1}", Config.Instance.GetTextById(13012), hero.magDefence);
@@ -215,7 +215,7 @@ public class TabEvolve : WinItem
 
         info[0].text = string.Format("{0}/{1}", NextHero.lev, NextHero.MaxLev);
         info[1].text = string.Format("{0}{1}","+", NextHero.hp - Prvhero.hp);
-        info[2].text = NextHero.AttackType == EAttackType.Phy ? string.Format("{0}{1}", "+", NextHero.phyAttack - Prvhero.phyAttack) : string.Format("{0}{1}", "+", NextHero.magAttack - Prvhero.magAttack);
+        info[2].text = NextHero.AttackType == HeroAttackType.Phy ? string.Format("{0}{1}", "+", NextHero.phyAttack - Prvhero.phyAttack) : string.Format("{0}{1}", "+", NextHero.magAttack - Prvhero.magAttack);
         info[3].text = string.Format("{0}{1}", "+", NextHero.phyDefence - Prvhero.phyDefence);
         info[4].text = string.Format("{0}{1}", "+", NextHero.magDefence - Prvhero.magDefence);
         info[5].text = string.Format("{0}{1}", "+", NextHero.Command - Prvhero.Command);

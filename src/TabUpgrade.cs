@@ -148,7 +148,7 @@ public class TabUpgrade : WinItem
             hero.hp);
         nextInfos[0].text = string.Format("+{0}", nextLevHero.hp - hero.hp);
 
-        if (hero.AttackType == Hero.AtkTp.PHY)
+        if (hero.AttackType == HeroAttackType.Phy)
         {
             curInfos[1].text = string.Format("{0}:{1}", Config.Instance.GetTextById(13009),
                 hero.phyAttack);

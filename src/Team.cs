@@ -69,7 +69,7 @@ public class Team : WinItem
 			// slot opens the member picker if unlocked, otherwise the unlock-level tip.
 			System.Action<Transform, int> func = (trans, i) => 
 			{
-				ModelViewType type = Utils.ToEnum<ModelViewType>(trans.parent.name);
+				ModelViewType type = Utils.ToEnum<ModelViewType>(trans.parent.name, ModelViewType.Max);
 				if (type != ModelViewType.Max && type == mv.CurType)
 				{
 					UITeam.instance.ShowProperty();

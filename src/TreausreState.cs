@@ -5,5 +5,7 @@ public enum TreausreState
 	/// </summary>
 	TS_LOCK = 0,
 	TS_AVAILABEL = 1,
-	TS_GOT = 2
+	TS_GOT = 2,
+	// Older name of TS_LOCK: the box cannot be taken yet (UITop).
+	TS_NOT_AVAILABLE = TS_LOCK
 }

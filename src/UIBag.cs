@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class UIBag : UIWin
@@ -99,11 +100,11 @@ public class UIBag : UIWin
         tab.Init();
         tab.DefaultTab = UIBagType.Goods.ToString();
 
-        for (int i = 0; i < tab.Items.Count; ++i)
+        for (int i = 0; i < tab.Items.Count(); ++i)
         {
             try
             {
-                WinItem item = tab.Items[i];
+                WinItem item = tab.Items.ElementAt(i);
                 // Each tab item's GameObject name must match a UIBagType member exactly; a name
                 // that fails to parse throws and the empty catch skips that tab silently, leaving
                 // its slot in itemPages null.

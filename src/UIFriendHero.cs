@@ -268,7 +268,7 @@ public class UIFriendHero : UIWin
         labelHP.text = hero.hp.ToString();
         // Only one attack value is shown; physical heroes show phyAttack and all other attack
         // types fall back to magic attack.
-        if (hero.AttackType == HeroAttackType.PHYSICAL_ATTACK)
+        if (hero.AttackType == HeroAttackType.Phy)
         {
             labelAttack.text = hero.phyAttack.ToString();
             labelAttackName.text = Config.instance.GetTextById(13009) + ":";

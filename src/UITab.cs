@@ -12,6 +12,11 @@ public class UITab : WinItem
     {
         public UISprite icon;
         public WinItem item;
+
+        public T ToIndex<T>(T def = default(T))
+        {
+            return UITab.ToIndex(this, def);
+        }
     }
 
     public Action<TabItem> onSwitchTab;
@@ -60,7 +65,7 @@ public class UITab : WinItem
         }
     }
 
-    public static T ToIndex<T>(TabItem item, T def)
+    public static T ToIndex<T>(TabItem item, T def = default(T))
     {
         if (item == null)
         {

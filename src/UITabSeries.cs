@@ -215,7 +215,7 @@ public class UITabSeries : UIWin
                 Utils.SetButtonEanble(dayReward, true);
                 readyReward = true;
             }
-            else if (value == HeroEraProto.GetStatus.get_status_Not_Ready)
+            else if (value == HeroEraProto.GetStatus.get_status_Can_Not_Get)
             {
                 Utils.SetButtonEanble(dayReward, true);
                 readyReward = false;
@@ -266,7 +266,7 @@ public class UITabSeries : UIWin
                 }
             }, info);
         }
-        else if (DayRewardStatue == HeroEraProto.GetStatus.get_status_Not_Ready)
+        else if (DayRewardStatue == HeroEraProto.GetStatus.get_status_Can_Not_Get)
         {
             UIManager.Instance().OpenWindow(WinID.UITabSeriesReward);
         }

@@ -1091,7 +1091,7 @@ public class Utils : MonoBehaviour
         PlaySound(audioSrc, packageName, sound, volumn, true);
     }
 
-    public static void PlayEffectSound(AudioSource audioSrc, string packageName, string sound, float volumn = 1f)
+    public static void PlayEffectSound(AudioSource audioSrc, string packageName, string sound = "@", float volumn = 1f)
     {
         if (string.IsNullOrEmpty(sound.Trim()))
         {
@@ -1254,7 +1254,7 @@ public class Utils : MonoBehaviour
     /// <param name="obj"></param>
     /// <param name="cdTime"></param>
     /// <returns></returns>
-    public bool CheckCDTime(GameObject obj, float cdTime, bool showTip = false)
+    public bool CheckCDTime(GameObject obj, float cdTime = 2f, bool showTip = false)
     {
         if (!obj || cdTime <= 0)
             return true;
@@ -1285,7 +1285,7 @@ public class Utils : MonoBehaviour
     /// Same rule as CheckCDTime, but state lives in a CDTime component on the object, which also
     /// greys it while cooling.
     /// </summary>
-    public static bool CheckCDWithGray(GameObject obj, float cdTime, bool showTip = false)
+    public static bool CheckCDWithGray(GameObject obj, float cdTime = 2f, bool showTip = false)
     {
         if (!obj || cdTime <= 0)
             return true;
@@ -1553,7 +1553,7 @@ public class Utils : MonoBehaviour
     
     public System.Action actionTouch;
     
-    public static void PlayNumAddEffect(string strKey, int newCount, int OldCount, bool showMinus = false)
+    public static void PlayNumAddEffect(string strKey, int newCount, int OldCount = 0, bool showMinus = false)
     {
         // Values that change while in battle, logging in or loading are not shown as gains.
         if (Main.instance.CurStage == StageType.Battle || Main.instance.CurStage == StageType.Login)

@@ -8,6 +8,9 @@ public enum WinID
 	/// Zero, so a WinID that was never set reads as EN_UIWID_NONE.
 	/// </summary>
 	EN_UIWID_NONE = 0,
+	// Names of the same "no window" value that callers bound their checks with.
+	Null = EN_UIWID_NONE,
+	Unknown = EN_UIWID_NONE,
 
 	UIFriend = 1,			//好友 1
 	UIHome = 2,				//首页	2
