@@ -8,7 +8,8 @@ using UnityEngine;
 /// it, whose root carries the UIWin subclass of the same name. Closing the window on top brings the one below
 /// back to the front (OnOpen again with FromOpen false). CloseAll spares the resident bars and the home window.
 /// A view holds no references, so a script's unset reference field (a component, GameObject or Transform set in the
-/// inspector of the prefab) is bound on load to the node below the script named like the field.
+/// inspector of the prefab) is bound on load to the node below the script named like the field; its unset arrays and
+/// lists are empty, as in a loaded prefab.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -151,8 +152,23 @@ public class UIManager : MonoBehaviour
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.IsNotSerialized || f.IsInitOnly)
+                    {
+                        continue;
+                    }
+                    // as in a loaded prefab, a serialized array or list is empty rather than null
+                    if (f.FieldType.IsArray && f.GetValue(mb) == null)
+                    {
+                        f.SetValue(mb, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                        continue;
+                    }
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(mb) == null)
+                    {
+                        f.SetValue(mb, Activator.CreateInstance(f.FieldType));
+                        continue;
+                    }
                     bool reference = f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType);
-                    if (!reference || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.GetValue(mb) as UnityEngine.Object != null)
+                    if (!reference || f.GetValue(mb) as UnityEngine.Object != null)
                     {
                         continue;
                     }
