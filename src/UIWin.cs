@@ -115,15 +115,12 @@ public class UIWin : MonoBehaviour
     {
     }
 
-    /// <summary>Collects the window's items that take part in the opening animation: every WinItem below it.</summary>
+    /// <summary>Collects the window's items for the opening animation: every WinItem below it (each plays after its
+    /// own AnimDelay; -1, the default, plays nothing).</summary>
     protected virtual void InitActiveItems()
     {
         activeItems.Clear();
-        foreach (WinItem item in GetComponentsInChildren<WinItem>())
-        {
-            item.AnimDelay = itemAnimInterval * activeItems.Count;
-            activeItems.Add(item);
-        }
+        activeItems.AddRange(GetComponentsInChildren<WinItem>());
     }
 
     /// <summary>Items below <paramref name="grid"/> that are shown in <paramref name="panel"/> animate one after another; the others not.</summary>
