@@ -172,38 +172,27 @@ public class UIManager : MonoBehaviour
                     {
                         continue;
                     }
-                    Transform node = FindNode(mb.transform, f.Name);
-                    if (node == null)
+                    Transform node = FindNode(mb.transform, f.Name, f.FieldType);
+                    if (node != null)
                     {
-                        continue;
-                    }
-                    if (f.FieldType == typeof(GameObject))
-                    {
-                        f.SetValue(mb, node.gameObject);
-                    }
-                    else
-                    {
-                        Component c = node.GetComponent(f.FieldType);
-                        if (c != null)
-                        {
-                            f.SetValue(mb, c);
-                        }
+                        f.SetValue(mb, f.FieldType == typeof(GameObject) ? (object)node.gameObject : node.GetComponent(f.FieldType));
                     }
                 }
             }
         }
     }
 
-    static Transform FindNode(Transform parent, string name)
+    /// <summary>The first node below <paramref name="parent"/> named <paramref name="name"/> that can give a <paramref name="type"/>.</summary>
+    static Transform FindNode(Transform parent, string name, Type type)
     {
         for (int i = 0; i < parent.childCount; ++i)
         {
             Transform child = parent.GetChild(i);
-            if (child.name == name)
+            if (child.name == name && (type == typeof(GameObject) || child.GetComponent(type) != null))
             {
                 return child;
             }
-            Transform found = FindNode(child, name);
+            Transform found = FindNode(child, name, type);
             if (found != null)
             {
                 return found;
