@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Config;
 using UnityEngine;
-using cmd = CNetwork.CNetCmd;
 
 #region others
 /// <summary>

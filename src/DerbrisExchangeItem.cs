@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Sellelio.Common;
 using GameUtils;
-using Hero;
 
 /// <summary>
 /// Lists fragment exchange entries, with ids from 500000 up to but not including 600000, in a grid

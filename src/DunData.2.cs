@@ -6,7 +6,6 @@ using Sellelio.Common.UI;
 using Sellelio.Common.UI.ScreenSolutions;
 using Sellelio.Resource;
 using HeroEraProto;
-using Utils = Sellelio.Common.Utils;
 
 public class DunData : MonoSingleton<DunData>
 {

@@ -37,7 +37,7 @@ public class HelpItem : MonoBehaviour
         friendMark = CUtilityFunction.GetUILabelFindChild(go2, "friendMark");
     }
          
-    public void SetItemInfo(BattleHelper friend, bool isCountFriend)
+    public void SetItemInfo(BattleHelper friend, bool isCountFriend = true)
     {
         // leagueID is stored before the template check, so it updates even when the row is not
         // shown.

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Sellelio.Common;
 using GameUtils;
-using Hero;
 using Guidance;
 
 /// <summary>
@@ -90,7 +89,7 @@ public class HeroExchangeItem : WinItem
                 // Relies on CreateExchangeList having renamed the row to the item id; before that,
                 // parsing the name fails.
                 int id = int.Parse(go.transform.parent.name);
-                Hero.Hero hero = MonoSingleton<BagDataManager>.instance.Create<Hero.Hero>(id);
+                Hero hero = MonoSingleton<BagDataManager>.instance.Create<Hero>(id);
                 UIManager.Instance().OpenWindow(WinID.UIHeroShow, null, hero, UIHeroShowType.HeroShow);
 
             };

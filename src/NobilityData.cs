@@ -73,7 +73,7 @@ public class NobilityData : MonoSingleton<NobilityData>
 		MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(29, 6, new MsgHandle(OnConqueCoinChanged), -1f, null);
 	}
 
-	public void RequestNobilityLevel(System.Action recall)
+	public void RequestNobilityLevel(System.Action recall = null)
 	{
 		// Null replies are dropped silently and the callback is not run.
 		MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)29, (ushort)1, new MsgHandle((ret) => {

@@ -113,7 +113,7 @@ public abstract class PlatformPlugin : MonoBehaviour
         DontDestroyOnLoad(this);
     }
 
-    public bool Call(U3DCallback api, Action<JsonData> callback, params object[] datas)
+    public bool Call(U3DCallback api, Action<JsonData> callback = null, params object[] datas)
     {
         // When disabled, the callback runs at once with null and the result is still true, so
         // handlers must accept a null reply.
@@ -217,7 +217,7 @@ public abstract class PlatformPlugin : MonoBehaviour
         return false;
     }
 
-    public virtual void OnNotify(U3DCallback api, JsonData hashTable)
+    public virtual void OnNotify(U3DCallback api, JsonData hashTable = null)
     {
 
     }
@@ -228,7 +228,7 @@ public abstract class PlatformPlugin : MonoBehaviour
     /// <param name="type"></param>
     /// <param name="code"></param>
     /// <param name="data"></param>
-    public virtual void OnNotify(U3DCallback type, PlatformCode code, JsonData data)
+    public virtual void OnNotify(U3DCallback type, PlatformCode code, JsonData data = null)
     {
         Main.Log(string.Format("OnNotify:(type:{0}, code:{1}, data:{2})", type, code, data));
     }

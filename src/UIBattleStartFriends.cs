@@ -529,7 +529,7 @@ public class UIBattleStartFriends : UIWin
                 {
                     UITipManager.Instance().ShowTip(15009);
                 }
-            }, count * price);
+            }, null, null, null, 3f, count * price);
         }
         else
         {
@@ -567,7 +567,7 @@ public class UIBattleStartFriends : UIWin
         // Ten sweeps require VIP level 3 or higher. The 3 is passed to the tip as its parameter.
         if (MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.vip_level < 3)
         {
-            UITipManager.Instance().ShowTip(37056, 3);
+            UITipManager.Instance().ShowTip(37056, null, null, null, null, 3f, 3);
             return;
         }
 

@@ -106,12 +106,12 @@ public class UILeagueHero : UIWin
             }
            
             friendData.formation[i] = new FormationUnit(
-                position: i,
+                pos: i,
                 templateId: info.unit[i].template_id,
                 level: info.unit[i].level,
-                qualityType: info.unit[i].quality,
-                equipIDlist: equipIDList,
-                equipionStrLevel: strength_level);
+                qualityId: info.unit[i].quality,
+                equipTemplateIDs: equipIDList,
+                equipLevs: strength_level);
         }
     }
 

@@ -295,7 +295,7 @@ public class UIPVP : UIWin
         }
     }
 
-    public static void SetItemEnable(GameObject item, bool enable, string strEnable, string strDisable)
+    public static void SetItemEnable(GameObject item, bool enable, string strEnable = "", string strDisable = "")
     {
     }
 

@@ -153,7 +153,7 @@ public class UIRandomCopyFinsh : UIWin
         MapScene.selDunID = item.dunID;
         MapScene.selRouteID = item.routeID;
         MapScene.selZoneID = item.zoneID;
-        MapScene.selRouteIndex = (uint)item.routeIndex;
+        MapScene.selRouteIndex = (int)item.routeIndex;
         MonoSingleton<BattleHelperData>.Instance().RequestBattleHelperList(() =>
         {
             MonoSingleton<BattleHelperData>.Instance().SelectRandFriendBattle();

@@ -190,7 +190,7 @@ public class UISceneLoading : MonoBehaviour
         CSystemEventManager.Invoke(ESystemEventType.SceneChange, true);
     }
 
-    public static void Show(bool active)
+    public static void Show(bool active = true)
     {
         if (!Instance)
         {

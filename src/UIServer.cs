@@ -145,7 +145,7 @@ public class UIServer : UIWin
         {
             UITipManager.Instance().ShowTip(request.forbid_endtime, (b) => {
                 Main.ReLogin();
-            }, ok: Config.instance.GetTextById(12103));
+            }, midStr: Config.instance.GetTextById(12103));
         }
     }
 

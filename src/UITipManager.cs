@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MyCompany.Player;
 using System.Linq;
-using Data;
 using retcode;
 using Sellelio.Unity.Net.Client;
 
