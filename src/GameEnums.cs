@@ -508,3 +508,12 @@ public static class ZiYuanType
 {
     public const int EN_ZY_DIAMOND = 600002;
 }
+
+/// <summary>
+/// Button text ids of a chest reward window (ShowBagOpenInfo.btnNameID), passed as ints: None is
+/// no text.
+/// </summary>
+public static class kChest
+{
+    public const int None = 0;
+}

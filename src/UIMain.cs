@@ -81,7 +81,7 @@ public class UIMain:UIWin
 
 	void OnModelViewChanged(object type)
 	{
-		if((int)type != (int)eModelView.DUN) {
+		if((int)type != (int)ModelViewType.Max) {
 			btnTask.SetActive(false);
 		} else {
 			btnTask.SetActive(true);

@@ -280,7 +280,7 @@ public class UITeam : UIWin
                     ModelView.Current.ShowSingle();
                 }
                 Tips.SetActive(false);
-                heroProperty.Open(this, hero, type);
+                heroProperty.Open(this, hero);
                 desc.text = string.Format("{0}", Config.instance.GetTextById(hero.ProfessionDesID));
                 ShowHeroRelation(hero);
             }
