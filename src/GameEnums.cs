@@ -217,9 +217,9 @@ public enum EBuffEffectType
 /// </summary>
 public enum EConditionType
 {
-    EN_CT_NORMAL_DUPLICATE = 1,
-    EN_CT_ELITE_DUPLICATE = 2,
-    EN_CT_LEAGUE_LEVEL = 3,
+    EN_CT_LEAGUE_LEVEL = 1,
+    EN_CT_NORMAL_DUPLICATE = 2,
+    EN_CT_ELITE_DUPLICATE = 3,
 }
 
 public enum EDonateVitalityType
@@ -308,11 +308,12 @@ public enum ExchangeType
 }
 
 /// <summary>
-/// Formation kinds as the server numbers formation_id; FormationData takes 0 to 2.
+/// Formation kinds as the server numbers formation_id, the numbers of HeroEraProto.FormationType
+/// (formation_type_team = 1); FormationData keeps the ids below 3.
 /// </summary>
 public enum FormationsType
 {
-    Team = 0,
+    Team = 1,
 }
 
 /// <summary>
