@@ -2,7 +2,6 @@ using Sellelio.Unity.Net.Client;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using cmd = CNetwork.CNetCmd;
 
 #region others
 /// <summary>
