@@ -270,7 +270,7 @@ namespace UnityEngine
         {
             foreach (PendingDestroy p in destroyQueue.ToArray())
             {
-                if (p.due <= Time.time)
+                if (Time.Reached(p.due))
                 {
                     destroyQueue.Remove(p);
                     DestroyNow(p.target);
@@ -504,7 +504,7 @@ namespace UnityEngine
         {
             foreach (InvokeEntry e in invokes.ToArray())
             {
-                if (e.due > Time.time || !invokes.Contains(e))
+                if (!Time.Reached(e.due) || !invokes.Contains(e))
                 {
                     continue;
                 }
@@ -617,7 +617,7 @@ namespace UnityEngine
             }
             if (wait is WaitForSeconds)
             {
-                return Time.time >= co.resumeTime;
+                return Time.Reached(co.resumeTime);
             }
             return Time.frameCount > co.yieldFrame;
         }
@@ -694,12 +694,27 @@ namespace UnityEngine
     public static class Time
     {
         static float scale = 1f;
+        static double scaledTime;
+        static double realTime;
 
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static float fixedTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
+
+        public static float time
+        {
+            get { return (float)scaledTime; }
+        }
+
+        public static float fixedTime
+        {
+            get { return (float)scaledTime; }
+        }
+
+        /// <summary>The sum of the unscaled frame times given to EngineLoop.Step.</summary>
+        public static float realtimeSinceStartup
+        {
+            get { return (float)realTime; }
+        }
 
         public static float timeScale
         {
@@ -711,18 +726,22 @@ namespace UnityEngine
         {
             frameCount++;
             deltaTime = dt * scale;
-            time += deltaTime;
-            fixedTime = time;
-            realtimeSinceStartup += dt;
+            scaledTime += (double)dt * scale;
+            realTime += dt;
+        }
+
+        // Timers due at t have come when the clock reaches t (allowing for rounding in the float sums).
+        internal static bool Reached(float t)
+        {
+            return scaledTime + 1e-5 >= t;
         }
 
         internal static void Reset()
         {
             scale = 1f;
             deltaTime = 0f;
-            time = 0f;
-            fixedTime = 0f;
-            realtimeSinceStartup = 0f;
+            scaledTime = 0.0;
+            realTime = 0.0;
             frameCount = 0;
         }
     }
