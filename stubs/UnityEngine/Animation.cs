@@ -56,6 +56,11 @@ namespace UnityEngine
         {
             get { return clip == null ? 0f : clip.length; }
         }
+
+        public static implicit operator bool(AnimationState state)
+        {
+            return state != null;
+        }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -109,6 +114,11 @@ namespace UnityEngine
             return this[animation] != null;
         }
 
+        public bool Play(string animation, AnimationPlayMode mode)
+        {
+            return this[animation] != null;
+        }
+
         public void CrossFade(string animation)
         {
         }
@@ -126,7 +136,7 @@ namespace UnityEngine
             return this[animation];
         }
 
-        public AnimationState PlayQueued(string animation, QueueMode queue)
+        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers)
         {
             return this[animation];
         }
@@ -237,15 +247,15 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public void Play()
+        public void Play(bool withChildren = true)
         {
         }
 
-        public void Stop()
+        public void Stop(bool withChildren = true)
         {
         }
 
-        public void Clear()
+        public void Clear(bool withChildren = true)
         {
         }
     }

@@ -380,5 +380,6 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
     }
 }

@@ -413,6 +413,11 @@ namespace UnityEngine
         public string text { get; set; }
     }
 
+    public class GUITexture : Behaviour
+    {
+        public Texture texture { get; set; }
+    }
+
     /// <summary>Immediate-mode GUI: nothing is drawn and no control is ever used.</summary>
     public class GUI
     {
