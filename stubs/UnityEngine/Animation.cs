@@ -39,7 +39,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
     }
 
     public class AnimationState
@@ -49,8 +48,6 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float time { get; set; }
         public float speed { get; set; }
-        public float weight { get; set; }
-        public WrapMode wrapMode { get; set; }
 
         public float length
         {
@@ -68,8 +65,6 @@ namespace UnityEngine
         readonly List<AnimationState> states = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; }
-        public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
         {
@@ -79,7 +74,7 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState { clip = clip, name = newName, speed = 1f, weight = 1f });
+            states.Add(new AnimationState { clip = clip, name = newName, speed = 1f });
         }
 
         public AnimationClip GetClip(string name)

@@ -328,7 +328,6 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase { get; set; }
-        public Vector2 position { get; set; }
     }
 
     /// <summary>No keyboard, mouse or touch here: the host delivers clicks through the UI instead.</summary>

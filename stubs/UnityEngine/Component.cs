@@ -61,11 +61,6 @@ namespace UnityEngine
             return owner.GetComponent(type);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            return owner.GetComponents(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return owner.GetComponents<T>();
@@ -121,11 +116,6 @@ namespace UnityEngine
             owner.SendMessage(methodName, value, options);
         }
 
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            owner.BroadcastMessage(methodName, parameter, options);
-        }
-
         // Shortcuts to the components Unity 4 exposed as properties.
         public Animation animation { get { return owner.animation; } }
         public AudioSource audio { get { return owner.audio; } }
@@ -152,10 +142,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return enabledFlag && owner != null && owner.activeCached; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -230,9 +216,5 @@ namespace UnityEngine
             EngineLoop.StopCoroutines(this, c => true);
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -146,15 +146,5 @@ namespace UnityEngine
             return EngineLoop.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            List<Object> all = EngineLoop.FindObjects(type);
-            return all.Count > 0 ? all[0] : null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
     }
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public Color backgroundColor;
         public RenderTexture targetTexture;
 
         /// <summary>The first enabled camera tagged "MainCamera" in the scene.</summary>
@@ -59,7 +58,7 @@ namespace UnityEngine
             }
         }
 
-        public float aspect
+        float aspect
         {
             get { return (float)Screen.width / Screen.height; }
         }
@@ -74,7 +73,6 @@ namespace UnityEngine
             orthographicSize = other.orthographicSize;
             nearClipPlane = other.nearClipPlane;
             farClipPlane = other.farClipPlane;
-            backgroundColor = other.backgroundColor;
             targetTexture = other.targetTexture;
             transform.position = other.transform.position;
             transform.rotation = other.transform.rotation;
@@ -447,8 +445,6 @@ namespace UnityEngine
 
     public sealed class Gizmos
     {
-        public static Color color { get; set; }
-
         public static void DrawSphere(Vector3 center, float radius)
         {
         }
