@@ -592,13 +592,14 @@ namespace UnityEngine
             co.waitingOn = wait;
         }
 
+        // A coroutine goes on at the earliest in the frame after it yielded (WaitForEndOfFrame: at the end of this one).
         static bool Ready(Coroutine co, bool endOfFrame)
         {
-            if (co.atEndOfFrame)
+            if (co.atEndOfFrame || endOfFrame)
             {
-                return endOfFrame;
+                return co.atEndOfFrame && endOfFrame;
             }
-            if (endOfFrame)
+            if (Time.frameCount <= co.yieldFrame)
             {
                 return false;
             }
@@ -619,7 +620,7 @@ namespace UnityEngine
             {
                 return Time.Reached(co.resumeTime);
             }
-            return Time.frameCount > co.yieldFrame;
+            return true;
         }
 
         static void RunCoroutines(bool endOfFrame)
