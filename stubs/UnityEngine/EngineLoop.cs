@@ -60,11 +60,15 @@ namespace UnityEngine
         /// <summary>Destroys the whole scene and clears timers, coroutines, the clock and the engine's caches.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in scene.ToArray())
+            // OnDestroy may create objects again (a singleton looked up once more): those go too.
+            for (int pass = 0; pass < 10 && scene.Count > 0; pass++)
             {
-                if (go.transform.parent == null)
+                foreach (GameObject go in scene.ToArray())
                 {
-                    DestroyNow(go);
+                    if (go.transform.parent == null)
+                    {
+                        DestroyNow(go);
+                    }
                 }
             }
             scene.Clear();
