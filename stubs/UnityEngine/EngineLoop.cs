@@ -60,11 +60,15 @@ namespace UnityEngine
         /// <summary>Destroys the whole scene and clears timers, coroutines, the clock and the engine's caches.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in scene.ToArray())
+            // OnDestroy may create objects again (a singleton looked up once more): those go too.
+            for (int pass = 0; pass < 10 && scene.Count > 0; pass++)
             {
-                if (go.transform.parent == null)
+                foreach (GameObject go in scene.ToArray())
                 {
-                    DestroyNow(go);
+                    if (go.transform.parent == null)
+                    {
+                        DestroyNow(go);
+                    }
                 }
             }
             scene.Clear();
@@ -592,13 +596,14 @@ namespace UnityEngine
             co.waitingOn = wait;
         }
 
+        // A coroutine goes on at the earliest in the frame after it yielded (WaitForEndOfFrame: at the end of this one).
         static bool Ready(Coroutine co, bool endOfFrame)
         {
-            if (co.atEndOfFrame)
+            if (co.atEndOfFrame || endOfFrame)
             {
-                return endOfFrame;
+                return co.atEndOfFrame && endOfFrame;
             }
-            if (endOfFrame)
+            if (Time.frameCount <= co.yieldFrame)
             {
                 return false;
             }
@@ -619,7 +624,7 @@ namespace UnityEngine
             {
                 return Time.Reached(co.resumeTime);
             }
-            return Time.frameCount > co.yieldFrame;
+            return true;
         }
 
         static void RunCoroutines(bool endOfFrame)
