@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Proto;
+using HeroEraProto;
 
 /// <summary>
 /// Runs in the editor as well, so the route line and markers can be laid out without entering play
@@ -472,5 +472,8 @@ public class BattlePath : FightPath
         Invalid,
         Conquering,
         Conquered,
+        // The names MapScene uses: a reachable node still to take, and a node already passed.
+        Valid = Conquering,
+        Passed = Conquered,
     }
 }
