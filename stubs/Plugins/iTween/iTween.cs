@@ -1,7 +1,7 @@
 // Stand-in for the iTween tweening library: each call adds an iTween component to the target that
 // moves, rotates, scales, shakes or counts a value over time from its Update, calling "onupdate"
-// each frame and "oncomplete" at the end with (iTween, value). The camera fade keeps its amount on
-// the CameraFade object; nothing is drawn.
+// each frame and "oncomplete" at the end with (iTween, value). The camera fade is a tween of a fade
+// amount on the CameraFade object; nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
