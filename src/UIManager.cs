@@ -201,17 +201,22 @@ public class UIManager : MonoBehaviour
         return null;
     }
 
-    public UIWin OpenWindow(WinID id, params object[] args)
+    /// <summary>Opens the window <paramref name="id"/> with <paramref name="args"/>; <paramref name="onClose"/> gets the message it closes with.</summary>
+    public UIWin OpenWindow(WinID id, Action<object> onClose = null, params object[] args)
     {
-        return Open(id, null, false, args);
+        return Open(id, onClose, args);
     }
 
-    public UIWin OpenWindow(WinID id, Action<object> onClose, params object[] args)
+    /// <summary>The form some callers use with the arguments only: OpenWindow(id, new object[] { ... }). Generic, so
+    /// that OpenWindow(id, null) still means "no callback".</summary>
+    public UIWin OpenWindow<T>(WinID id, T[] args)
     {
-        return Open(id, onClose, true, args);
+        object[] a = new object[args.Length];
+        Array.Copy(args, a, args.Length);
+        return Open(id, null, a);
     }
 
-    UIWin Open(WinID id, Action<object> onClose, bool setCallback, object[] args)
+    UIWin Open(WinID id, Action<object> onClose, object[] args)
     {
         UIWin win = Load(id);
         if (win == null)
@@ -221,7 +226,7 @@ public class UIManager : MonoBehaviour
         bool wasOpen = win.IsOpen();
         opened.Remove(win);
         opened.Add(win);
-        if (setCallback || !wasOpen)
+        if (onClose != null || !wasOpen)
         {
             win.onClose = onClose;
         }

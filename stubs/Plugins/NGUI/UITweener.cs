@@ -21,7 +21,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public delegate void OnFinished(UITweener tween);
-    public delegate void UpdateDelegate(bool finished);
 
     public Method method = Method.Linear;
     public Style style = Style.Once;
@@ -31,7 +30,7 @@ public abstract class UITweener : MonoBehaviour
     public int tweenGroup = 0;
     public OnFinished onFinished;
     /// <summary>Called after each step with whether the tween has just finished.</summary>
-    public UpdateDelegate onUpdate;
+    public Action<bool> onUpdate;
     public GameObject eventReceiver;
     public string callWhenFinished;
 
