@@ -40,7 +40,7 @@ public class UIActive : UIWin
     {
         // The reply handler is registered on the same channel and id (3, 5) that OnSubmitEvent
         // sends on.
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(3, 5, new Sellelio.Common.MsgHandle(this.ActiviationResultHandle), -1, null);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(3, 5, new MsgHandle(this.ActiviationResultHandle), -1, null);
     }
 
     /// <summary>
