@@ -16,30 +16,16 @@ public class UIGrid : MonoBehaviour
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool repositionNow = false;
     public bool sorted = false;
-    public bool hideInactive = true;
     /// <summary>Order of the children when <see cref="sorted"/> is set (by name when null).</summary>
     public Comparison<Transform> comparison;
 
-    bool mStarted = false;
-
     void Start()
     {
-        mStarted = true;
         Reposition();
     }
 
-    void Update()
-    {
-        if (repositionNow)
-        {
-            repositionNow = false;
-            Reposition();
-        }
-    }
-
-    static public int SortByName(Transform a, Transform b)
+    static int SortByName(Transform a, Transform b)
     {
         return string.Compare(a.name, b.name, StringComparison.Ordinal);
     }
@@ -51,7 +37,8 @@ public class UIGrid : MonoBehaviour
         for (int i = 0; i < myTrans.childCount; ++i)
         {
             Transform t = myTrans.GetChild(i);
-            if (t != null && (!hideInactive || t.gameObject.activeSelf))
+            // hidden children take no cell
+            if (t != null && t.gameObject.activeSelf)
             {
                 list.Add(t);
             }

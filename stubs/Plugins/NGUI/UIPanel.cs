@@ -18,7 +18,6 @@ public class UIPanel : MonoBehaviour
 {
     [SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
     [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 0f, 0f);
-    [SerializeField] Vector2 mClipSoftness = new Vector2(40f, 40f);
 
     public UIDrawCall.Clipping clipping
     {
@@ -31,12 +30,6 @@ public class UIPanel : MonoBehaviour
     {
         get { return mClipRange; }
         set { mClipRange = value; }
-    }
-
-    public Vector2 clipSoftness
-    {
-        get { return mClipSoftness; }
-        set { mClipSoftness = value; }
     }
 
     /// <summary>Whether a world position lies inside the clip rectangle (always true without clipping).</summary>
@@ -68,8 +61,6 @@ public class UIPanel : MonoBehaviour
 public class UIRoot : MonoBehaviour
 {
     public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
 
     public float pixelSizeAdjustment
     {
@@ -83,29 +74,13 @@ public class UIRoot : MonoBehaviour
 
 public class UIAnchor : MonoBehaviour
 {
-    public enum Side
-    {
-        BottomLeft,
-        Left,
-        TopLeft,
-        Top,
-        TopRight,
-        Right,
-        BottomRight,
-        Bottom,
-        Center,
-    }
-
     public Camera uiCamera;
-    public Side side = Side.Center;
     public bool runOnlyOnce = true;
-    public Vector2 relativeOffset = Vector2.zero;
 }
 
 public class UIDraggablePanel : MonoBehaviour
 {
     public Vector3 scale = new Vector3(1f, 0f, 0f);
-    public bool restrictWithinPanel = true;
 
     public UIPanel panel
     {
@@ -267,7 +242,7 @@ public class UICenterOnChild : MonoBehaviour
 /// <summary>The project's variant of the draggable panel driven by CustomUIDragPanelContents: it scrolls by the current touch's delta.</summary>
 public class CustomUIDraggablePanel : UIDraggablePanel
 {
-    public float scrollWheelFactor = 0.25f;
+    const float scrollWheelFactor = 0.25f;
 
     public void Drag()
     {

@@ -5,54 +5,20 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method
-    {
-        Linear,
-        EaseIn,
-        EaseOut,
-        EaseInOut,
-    }
-
-    public enum Style
-    {
-        Once,
-        Loop,
-        PingPong,
-    }
-
     public delegate void OnFinished(UITweener tween);
 
-    public Method method = Method.Linear;
-    public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
-    public int tweenGroup = 0;
     public OnFinished onFinished;
     /// <summary>Called after each step with whether the tween has just finished.</summary>
     public Action<bool> onUpdate;
-    public GameObject eventReceiver;
-    public string callWhenFinished;
 
     bool mStarted = false;
     float mStartTime = 0f;
-    float mDuration = 0f;
-    float mAmountPerDelta = 1f;
+    float mDirection = 1f;
     float mFactor = 0f;
 
-    public float amountPerDelta
-    {
-        get
-        {
-            if (mDuration != duration)
-            {
-                mDuration = duration;
-                mAmountPerDelta = Math.Abs(duration > 0f ? 1f / duration : 1000f) * (mAmountPerDelta < 0f ? -1f : 1f);
-            }
-            return mAmountPerDelta;
-        }
-    }
-
+    /// <summary>How far the tween has run, 0 to 1.</summary>
     public float tweenFactor
     {
         get { return mFactor; }
@@ -65,51 +31,30 @@ public abstract class UITweener : MonoBehaviour
 
     void Update()
     {
-        float delta = Time.deltaTime;
-        float time = Time.time;
         if (!mStarted)
         {
             mStarted = true;
-            mStartTime = time + delay;
+            mStartTime = Time.time + delay;
         }
-        if (time < mStartTime) return;
-
-        mFactor += amountPerDelta * delta;
-        if (style == Style.Loop)
+        if (Time.time < mStartTime)
         {
-            if (mFactor > 1f) mFactor -= (float)Math.Floor(mFactor);
+            return;
         }
-        else if (style == Style.PingPong)
+        mFactor += mDirection * (duration > 0f ? Time.deltaTime / duration : 1f);
+        bool finished = mDirection > 0f ? mFactor >= 1f : mFactor <= 0f;
+        mFactor = Mathf.Clamp01(mFactor);
+        OnUpdate(mFactor, finished);
+        if (finished)
         {
-            if (mFactor > 1f)
-            {
-                mFactor = 1f - (mFactor - (float)Math.Floor(mFactor));
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-            else if (mFactor < 0f)
-            {
-                mFactor = -mFactor;
-                mFactor -= (float)Math.Floor(mFactor);
-                mAmountPerDelta = -mAmountPerDelta;
-            }
-        }
-
-        if (style == Style.Once && (mFactor > 1f || mFactor < 0f))
-        {
-            mFactor = Mathf.Clamp01(mFactor);
-            Sample(mFactor, true);
             enabled = false;
-            if (onUpdate != null) onUpdate(true);
-            if (onFinished != null) onFinished(this);
-            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-            {
-                eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-            }
         }
-        else
+        if (onUpdate != null)
         {
-            Sample(mFactor, false);
-            if (onUpdate != null) onUpdate(false);
+            onUpdate(finished);
+        }
+        if (finished && onFinished != null)
+        {
+            onFinished(this);
         }
     }
 
@@ -118,44 +63,25 @@ public abstract class UITweener : MonoBehaviour
         mStarted = false;
     }
 
+    /// <summary>Sets the tweened value to where it is at <paramref name="factor"/> (0: from, 1: to).</summary>
     public void Sample(float factor, bool isFinished)
     {
-        float val = Mathf.Clamp01(factor);
-        if (method == Method.EaseIn)
-        {
-            val = 1f - (float)Math.Sin(0.5 * Math.PI * (1f - val));
-        }
-        else if (method == Method.EaseOut)
-        {
-            val = (float)Math.Sin(0.5 * Math.PI * val);
-        }
-        else if (method == Method.EaseInOut)
-        {
-            double pi2 = Math.PI * 2.0;
-            val = val - (float)(Math.Sin(val * pi2) / pi2);
-        }
-        OnUpdate(val, isFinished);
+        OnUpdate(Mathf.Clamp01(factor), isFinished);
     }
 
+    /// <summary>Runs the tween towards "to" (forward) or back towards "from".</summary>
     public void Play(bool forward)
     {
-        mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        if (!forward) mAmountPerDelta = -mAmountPerDelta;
+        mDirection = forward ? 1f : -1f;
         enabled = true;
     }
 
+    /// <summary>Back to the start of the current direction.</summary>
     public void Reset()
     {
         mStarted = false;
-        mFactor = (mAmountPerDelta < 0f) ? 1f : 0f;
+        mFactor = mDirection < 0f ? 1f : 0f;
         Sample(mFactor, false);
-    }
-
-    public void Toggle()
-    {
-        if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-        else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-        enabled = true;
     }
 
     abstract protected void OnUpdate(float factor, bool isFinished);
@@ -165,10 +91,9 @@ public abstract class UITweener : MonoBehaviour
         T comp = go.GetComponent<T>();
         if (comp == null) comp = go.AddComponent<T>();
         comp.mStarted = false;
-        comp.duration = duration;
         comp.mFactor = 0f;
-        comp.mAmountPerDelta = Mathf.Abs(comp.mAmountPerDelta);
-        comp.style = Style.Once;
+        comp.mDirection = 1f;
+        comp.duration = duration;
         comp.enabled = true;
         return comp;
     }

@@ -21,7 +21,6 @@ public class UIWidget : MonoBehaviour
 
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected Pivot mPivot = Pivot.Center;
-    [SerializeField] protected int mDepth = 0;
     [SerializeField] protected Material mMat;
     [SerializeField] protected Texture mTex;
 
@@ -43,12 +42,6 @@ public class UIWidget : MonoBehaviour
         set { mPivot = value; }
     }
 
-    public int depth
-    {
-        get { return mDepth; }
-        set { mDepth = value; }
-    }
-
     public virtual Material material
     {
         get { return mMat; }
@@ -66,10 +59,6 @@ public class UIWidget : MonoBehaviour
     {
         get { return Vector2.one; }
     }
-
-    public virtual void MarkAsChanged()
-    {
-    }
 }
 
 public class UILabel : UIWidget
@@ -80,8 +69,6 @@ public class UILabel : UIWidget
     [SerializeField] UIFont mFont;
     [SerializeField] string mText = "";
     [SerializeField] int mTextID;
-    [SerializeField] int mMaxLineWidth = 0;
-    [SerializeField] bool mMultiline = true;
 
     public UIFont font
     {
@@ -107,18 +94,6 @@ public class UILabel : UIWidget
                 text = textSource(value);
             }
         }
-    }
-
-    public int lineWidth
-    {
-        get { return mMaxLineWidth; }
-        set { mMaxLineWidth = value; }
-    }
-
-    public bool multiLine
-    {
-        get { return mMultiline; }
-        set { mMultiline = value; }
     }
 
     /// <summary>Width and height of the text in characters: longest line (without [RRGGBB] colour codes) and line count.</summary>
@@ -210,15 +185,9 @@ public class UITexture : UIWidget
 
 public class UISpriteAnimation : MonoBehaviour
 {
-    [SerializeField] int mFPS = 30;
-    [SerializeField] string mPrefix = "";
     int mIndex = 0;
 
-    public int frameIndex
-    {
-        get { return mIndex; }
-    }
-
+    /// <summary>Restarts the animation at its first frame.</summary>
     public void Reset()
     {
         mIndex = 0;
@@ -248,9 +217,7 @@ public class UIAtlas : MonoBehaviour
     [Serializable]
     public class Sprite
     {
-        public string name = "Unity Bug";
-        public Rect outer = new Rect(0f, 0f, 1f, 1f);
-        public Rect inner = new Rect(0f, 0f, 1f, 1f);
+        public string name = "";
     }
 
     [SerializeField] Material material;
@@ -260,12 +227,6 @@ public class UIAtlas : MonoBehaviour
     {
         get { return material; }
         set { material = value; }
-    }
-
-    public List<Sprite> spriteList
-    {
-        get { return sprites; }
-        set { sprites = value; }
     }
 
     public Texture texture
