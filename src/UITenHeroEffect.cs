@@ -80,7 +80,7 @@ public class UITenHeroEffect : UIWin
             }
         }
 
-        heroIconParent = win.transform.Find("Bottom/HeroIcons/Content");
+        heroIconParent = win.transform.Find("Panel/Bottom/HeroIcons/Content");
     }
 
     protected override void OnOpen(object[] args)
