@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using LitJson;
 
 /// <summary>
 /// Store window: builds one ChargeItem per row of the Charging table, shows VIP level and progress,
