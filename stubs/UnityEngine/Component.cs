@@ -56,19 +56,9 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(string type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return owner.GetComponents<T>();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return owner.GetComponentInChildren(type);
         }
 
         public T GetComponentInChildren<T>()
@@ -79,16 +69,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return owner.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return owner.GetComponentsInChildren(type);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return owner.GetComponentsInChildren(type, includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -141,7 +121,6 @@ namespace UnityEngine
                 EngineLoop.EnabledChanged(this);
             }
         }
-
     }
 
     public class MonoBehaviour : Behaviour
@@ -215,6 +194,5 @@ namespace UnityEngine
         {
             EngineLoop.StopCoroutines(this, c => true);
         }
-
     }
 }

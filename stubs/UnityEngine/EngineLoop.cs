@@ -703,7 +703,7 @@ namespace UnityEngine
         static double realTime;
 
         public static float deltaTime { get; private set; }
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         public static float time
         {

@@ -118,12 +118,6 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(string className)
-        {
-            Type t = EngineLoop.FindType(className);
-            return t == null ? null : AddComponent(t);
-        }
-
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
@@ -140,18 +134,6 @@ namespace UnityEngine
         {
             Component c = GetComponent(typeof(T));
             return c == null ? default(T) : (T)(object)c;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (!c.destroyed && c.GetType().Name == type)
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         public Component[] GetComponents(Type type)
@@ -172,12 +154,12 @@ namespace UnityEngine
             return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
         }
 
-        public Component GetComponentInChildren(Type type)
+        internal Component GetComponentInChildren(Type type)
         {
             return GetComponentInChildren(type, false);
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        internal Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy && !isAsset)
             {
@@ -213,12 +195,12 @@ namespace UnityEngine
             return c == null ? default(T) : (T)(object)c;
         }
 
-        public Component[] GetComponentsInChildren(Type type)
+        internal Component[] GetComponentsInChildren(Type type)
         {
             return GetComponentsInChildren(type, false);
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> list = new List<Component>();
             CollectInChildren(type, includeInactive, list);
@@ -246,25 +228,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = trans; t != null; t = t.parent)
-            {
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            Component c = GetComponentInParent(typeof(T));
-            return c == null ? default(T) : (T)(object)c;
         }
 
         public void SendMessage(string methodName)

@@ -145,6 +145,5 @@ namespace UnityEngine
         {
             return EngineLoop.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
         }
-
     }
 }
