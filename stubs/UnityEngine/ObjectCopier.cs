@@ -21,7 +21,7 @@ namespace UnityEngine
             GameObject go = comp != null ? comp.gameObject : original as GameObject;
             if (go == null)
             {
-                Object copy = (Object)CopyValue(original, new Dictionary<Object, Object>(), 0, true);
+                Object copy = original is Material ? new Material((Material)original) : (Object)CopyValue(original, new Dictionary<Object, Object>(), 0, true);
                 copy.NewIdentity();
                 copy.name = original.name + "(Clone)";
                 return copy;
@@ -95,8 +95,9 @@ namespace UnityEngine
             return copy;
         }
 
-        // Unity copies what it serializes: public or [SerializeField] fields that are not [NonSerialized]; the other
-        // fields keep what the new component's field initializers gave them. Built-in engine components copy all.
+        // Unity copies what it serializes: public or [SerializeField] fields that are not [NonSerialized], of a type it
+        // can serialize; the other fields keep what the new component's field initializers gave them (so a Dictionary
+        // is never shared between original and copy). Built-in engine components copy all their fields.
         static List<FieldInfo> SerializedFields(Type type)
         {
             List<FieldInfo> fields;
@@ -111,7 +112,8 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool builtIn = t.Assembly == engine;
-                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly;
+                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false)
+                        && !f.IsInitOnly && CanSerialize(f.FieldType);
                     if ((builtIn || serialized) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
                     {
                         fields.Add(f);
@@ -120,6 +122,25 @@ namespace UnityEngine
             }
             fieldCache[type] = fields;
             return fields;
+        }
+
+        static bool CanSerialize(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t) || t.Assembly == typeof(Object).Assembly)
+            {
+                return true;
+            }
+            if (t.IsArray)
+            {
+                return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && CanSerialize(t.GetElementType());
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type e = t.GetGenericArguments()[0];
+                return !e.IsArray && !(e.IsGenericType && e.GetGenericTypeDefinition() == typeof(List<>)) && CanSerialize(e);
+            }
+            return t.IsClass && !t.IsAbstract && !t.IsGenericType && t.Assembly != typeof(object).Assembly
+                && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         static void CopyFields(object source, object target, Dictionary<Object, Object> map)
@@ -171,7 +192,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (top || (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsValueType && !(value is IEnumerable)))
+            if (top || (type.IsClass && CanSerialize(type)))
             {
                 object copy = MemberwiseCopy(value);
                 foreach (FieldInfo f in SerializedFields(type))
