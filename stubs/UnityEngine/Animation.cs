@@ -39,7 +39,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
     }
 
     public class AnimationState
@@ -49,12 +48,15 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float time { get; set; }
         public float speed { get; set; }
-        public float weight { get; set; }
-        public WrapMode wrapMode { get; set; }
 
         public float length
         {
             get { return clip == null ? 0f : clip.length; }
+        }
+
+        public static implicit operator bool(AnimationState state)
+        {
+            return state != null;
         }
     }
 
@@ -63,8 +65,6 @@ namespace UnityEngine
         readonly List<AnimationState> states = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; }
-        public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
         {
@@ -74,7 +74,7 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             states.RemoveAll(s => s.name == newName);
-            states.Add(new AnimationState { clip = clip, name = newName, speed = 1f, weight = 1f });
+            states.Add(new AnimationState { clip = clip, name = newName, speed = 1f });
         }
 
         public AnimationClip GetClip(string name)
@@ -109,6 +109,11 @@ namespace UnityEngine
             return this[animation] != null;
         }
 
+        public bool Play(string animation, AnimationPlayMode mode)
+        {
+            return this[animation] != null;
+        }
+
         public void CrossFade(string animation)
         {
         }
@@ -126,7 +131,7 @@ namespace UnityEngine
             return this[animation];
         }
 
-        public AnimationState PlayQueued(string animation, QueueMode queue)
+        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers)
         {
             return this[animation];
         }
@@ -237,15 +242,15 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public void Play()
+        public void Play(bool withChildren = true)
         {
         }
 
-        public void Stop()
+        public void Stop(bool withChildren = true)
         {
         }
 
-        public void Clear()
+        public void Clear(bool withChildren = true)
         {
         }
     }

@@ -56,24 +56,9 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(string type)
-        {
-            return owner.GetComponent(type);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return owner.GetComponents(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return owner.GetComponents<T>();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return owner.GetComponentInChildren(type);
         }
 
         public T GetComponentInChildren<T>()
@@ -84,16 +69,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return owner.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return owner.GetComponentsInChildren(type);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return owner.GetComponentsInChildren(type, includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -121,11 +96,6 @@ namespace UnityEngine
             owner.SendMessage(methodName, value, options);
         }
 
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            owner.BroadcastMessage(methodName, parameter, options);
-        }
-
         // Shortcuts to the components Unity 4 exposed as properties.
         public Animation animation { get { return owner.animation; } }
         public AudioSource audio { get { return owner.audio; } }
@@ -150,11 +120,6 @@ namespace UnityEngine
                 enabledFlag = value;
                 EngineLoop.EnabledChanged(this);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledFlag && owner != null && owner.activeCached; }
         }
     }
 
@@ -228,11 +193,6 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             EngineLoop.StopCoroutines(this, c => true);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }
