@@ -125,6 +125,8 @@ public class Main : MonoSingleton<Main>
 
     /// <summary>
     /// The managers that own push handlers must exist before login, or the pushes find no handler.
+    /// TopDataManager and ActDataManager read the league and the server time as they are made, so
+    /// they come after login, at their first use.
     /// </summary>
     void CreateManagers()
     {
@@ -134,9 +136,9 @@ public class Main : MonoSingleton<Main>
             HeroDataManager.Instance(), FormationDataManager.Instance(), BagDataManager.Instance(),
             BeautyDataManager.Instance(), DayGuideDataManager.Instance(), GuideMgr.Instance(),
             HelperDataManager.Instance(), FriendDataManager.Instance(), MailDataManager.Instance(),
-            ChatDataManager.Instance(), ShopDataManager.Instance(), TopDataManager.Instance(),
-            NobilityData.Instance(), DunData.Instance(), BattleHelperData.Instance(),
-            CDungeonFinishDataManager.Instance(), ActDataManager.Instance(), ActiveRewardData.Instance(),
+            ChatDataManager.Instance(), ShopDataManager.Instance(), NobilityData.Instance(),
+            DunData.Instance(), BattleHelperData.Instance(), CDungeonFinishDataManager.Instance(),
+            ActiveRewardData.Instance(),
         };
         CNetworkManager.instance.keepAlive = () => Utils.Instance.RequestHeartBeat(null);
     }
