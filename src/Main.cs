@@ -159,12 +159,14 @@ public class Main : MonoSingleton<Main>
 
     /// <summary>
     /// Back to the login screen with fresh managers, whose Init registers their handlers again.
-    /// The scene manager stays: it knows the scene to unload.
+    /// The scene manager stays: it knows the scene to unload. CloseAll spares the resident bars;
+    /// the main stage's Quit closes UIMain, UILeague is closed here.
     /// </summary>
     public static void ReLogin()
     {
         CNetworkManager.instance.UnInit();
         UIManager.Instance().CloseAll();
+        UIManager.Instance().CloseWindow(WinID.UILeague);
         foreach (MonoBehaviour m in instance.managers)
         {
             if (m && !(m is SceneManager))
