@@ -1,5 +1,4 @@
 using cmd;
-using JsonFx.Json;
 using LITJson;
 using Sellelio.Unity.Net.Client;
 using System;
@@ -9,7 +8,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
-using DG.Tweening;
 
 public delegate void MsgHandle(ProtobufCommand data);
 
@@ -147,7 +145,7 @@ public class CNetworkManager : MonoSingleton<CNetworkManager>
                     serverID = 0;
                     PlayerPrefs.SetInt("Server", serverID);
                     Debug.LogError("there is no any server at all!");
-                    return new ServerInfo();
+                    return servers.TryGetValue(serverID, out lastServer) ? lastServer : new ServerInfo();
                 }
                 return servers[serverID];
             }
@@ -246,7 +244,7 @@ public class CNetworkManager : MonoSingleton<CNetworkManager>
             if (!PlatformPlugin.IsEnable)
             {
                 AddServer("203.0.113.10", "外网", NetState.Maintenance);
-                AddServer("192.168.1.14", "内网", NetState.Normal);
+                AddServer(CGlobleConfig.strLoginServer_, "内网", NetState.Normal);
                 AddServer("192.168.1.15", "压测", NetState.CloseServer);
                 AddServer("192.168.3.68", "赵一", NetState.Normal);
                 AddServer("192.168.3.235", "钱二", NetState.Normal);
