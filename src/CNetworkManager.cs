@@ -1,5 +1,5 @@
 using cmd;
-using LITJson;
+using LitJson;
 using Sellelio.Unity.Net.Client;
 using System;
 using System.Collections.Generic;

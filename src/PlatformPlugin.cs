@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using LitJson;
 
 /// <summary>
 /// 平台插件基类

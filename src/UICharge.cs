@@ -1,3 +1,4 @@
+using LitJson;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
