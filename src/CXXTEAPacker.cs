@@ -8,16 +8,25 @@ public static class CXXTEAPacker
 {
     private const uint Delta = 0x9E3779B9;
 
-    private static readonly uint[] cachedBlock = new uint[2];
+    [System.ThreadStatic]
+    private static uint[] cachedBlock;
 
     /// <summary>
     /// Xors length bytes from offset with the keystream of keyArray. With isUseCacheObject_ the
-    /// counter block is a shared scratch array (the send path, on one thread); otherwise a new one
-    /// is made (the receive path, on the socket thread).
+    /// counter block is a scratch array kept per thread (the send path); otherwise a new one is
+    /// made (the receive path).
     /// </summary>
     public static void Encrypt(ref byte[] data, int offset, int length, ref uint[] keyArray, bool isUseCacheObject_)
     {
-        uint[] block = isUseCacheObject_ ? cachedBlock : new uint[2];
+        uint[] block;
+        if (isUseCacheObject_)
+        {
+            block = cachedBlock ?? (cachedBlock = new uint[2]);
+        }
+        else
+        {
+            block = new uint[2];
+        }
         uint counter = 0;
         for (int pos = 0; pos < length; pos += 8, ++counter)
         {
