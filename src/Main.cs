@@ -125,6 +125,8 @@ public class Main : MonoSingleton<Main>
 
     /// <summary>
     /// The managers that own push handlers must exist before login, or the pushes find no handler.
+    /// TopDataManager and ActDataManager read the league and the server time as they are made, so
+    /// they come after login, at their first use.
     /// </summary>
     void CreateManagers()
     {
@@ -134,9 +136,9 @@ public class Main : MonoSingleton<Main>
             HeroDataManager.Instance(), FormationDataManager.Instance(), BagDataManager.Instance(),
             BeautyDataManager.Instance(), DayGuideDataManager.Instance(), GuideMgr.Instance(),
             HelperDataManager.Instance(), FriendDataManager.Instance(), MailDataManager.Instance(),
-            ChatDataManager.Instance(), ShopDataManager.Instance(), TopDataManager.Instance(),
-            NobilityData.Instance(), DunData.Instance(), BattleHelperData.Instance(),
-            CDungeonFinishDataManager.Instance(), ActDataManager.Instance(), ActiveRewardData.Instance(),
+            ChatDataManager.Instance(), ShopDataManager.Instance(), NobilityData.Instance(),
+            DunData.Instance(), BattleHelperData.Instance(), CDungeonFinishDataManager.Instance(),
+            ActiveRewardData.Instance(),
         };
         CNetworkManager.instance.keepAlive = () => Utils.Instance.RequestHeartBeat(null);
     }
@@ -157,12 +159,14 @@ public class Main : MonoSingleton<Main>
 
     /// <summary>
     /// Back to the login screen with fresh managers, whose Init registers their handlers again.
-    /// The scene manager stays: it knows the scene to unload.
+    /// The scene manager stays: it knows the scene to unload. CloseAll spares the resident bars;
+    /// the main stage's Quit closes UIMain, UILeague is closed here.
     /// </summary>
     public static void ReLogin()
     {
         CNetworkManager.instance.UnInit();
         UIManager.Instance().CloseAll();
+        UIManager.Instance().CloseWindow(WinID.UILeague);
         foreach (MonoBehaviour m in instance.managers)
         {
             if (m && !(m is SceneManager))
