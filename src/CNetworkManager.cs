@@ -846,7 +846,7 @@ public class CNetworkManager : MonoSingleton<CNetworkManager>
         return false;
     }
 
-    public bool SendMessageWithCD<T>(T message, CmdRootType msgType, CmdMainType msgID, float cdTime, MsgHandle handler = null, CmdMainType retMsgType = CmdMainType.CMD_NONE, float timeoutTime = 10)
+    public bool SendMessageWithCD<T>(T message, CmdRootType msgType, CmdMainType msgID, float cdTime = 1.5f, MsgHandle handler = null, CmdMainType retMsgType = CmdMainType.CMD_NONE, float timeoutTime = 10)
     {
         try
         {
