@@ -564,8 +564,18 @@ namespace HeroEraProto
         private int _fb_type = default(int);
         private int _area_fb_id = default(int);
         private int _fb_id = default(int);
+        /// <summary>
+        /// The battle's result code (100: won without loss).
+        /// </summary>
+        [ProtoMember(7, IsRequired = false, Name = "fight_result", DataFormat=DataFormat.TwosComplement)]
+        public int fight_result
+        {
+            get { return this._fight_result; }
+            set { this._fight_result = value; }
+        }
         private int _star = default(int);
         private readonly List<PokerItem> _item = new List<PokerItem>();
+        private int _fight_result = default(int);
         private IExtension extensionObject;
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)
         { 

@@ -390,11 +390,105 @@ namespace HeroEraProto
 	}
 
 	/// <summary>
-	/// 28/16 reply with the arena battle records. The client reads no field of it.
+	/// 28/16 reply with the arena battle records.
 	/// </summary>
 	[Serializable, ProtoContract(Name=@"GetRankWarReportReturn")]
 	public class GetRankWarReportReturn : IExtensible
 	{
+		private readonly List<WarReport> _data = new List<WarReport>();
+		[ProtoMember(1, Name=@"data", DataFormat = DataFormat.Default)]
+		public List<WarReport> data
+		{
+			get { return _data; }
+		}
+		private IExtension extensionObject;
+
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	/// <summary>
+	/// 28/7 request: the hunt list for a time point.
+	/// </summary>
+	[Serializable, ProtoContract(Name=@"DailyKillListRequest")]
+	public class DailyKillListRequest : IExtensible
+	{
+		private int _time_point = default(int);
+		[DefaultValue(default(int))]
+		[ProtoMember(1, IsRequired = false, Name=@"time_point", DataFormat = DataFormat.TwosComplement)]
+		public int time_point
+		{
+			get { return _time_point; }
+			set { _time_point = value; }
+		}
+		private IExtension extensionObject;
+
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	/// <summary>
+	/// 28/8 request: challenge a league of the hunt list.
+	/// </summary>
+	[Serializable, ProtoContract(Name=@"DailyKillChallengeRequest")]
+	public class DailyKillChallengeRequest : IExtensible
+	{
+		private int _league_id = default(int);
+		[DefaultValue(default(int))]
+		[ProtoMember(1, IsRequired = false, Name=@"league_id", DataFormat = DataFormat.TwosComplement)]
+		public int league_id
+		{
+			get { return _league_id; }
+			set { _league_id = value; }
+		}
+		private IExtension extensionObject;
+
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	/// <summary>
+	/// 28/13 request: fight for a chest of the given type.
+	/// </summary>
+	[Serializable, ProtoContract(Name=@"StrengthChestChallengeRequest")]
+	public class StrengthChestChallengeRequest : IExtensible
+	{
+		private int _league_id = default(int);
+		[DefaultValue(default(int))]
+		[ProtoMember(1, IsRequired = false, Name=@"league_id", DataFormat = DataFormat.TwosComplement)]
+		public int league_id
+		{
+			get { return _league_id; }
+			set { _league_id = value; }
+		}
+		private StrengthChestType _type = default(StrengthChestType);
+		[DefaultValue(default(StrengthChestType))]
+		[ProtoMember(2, IsRequired = false, Name=@"type", DataFormat = DataFormat.TwosComplement)]
+		public StrengthChestType type
+		{
+			get { return _type; }
+			set { _type = value; }
+		}
+		private IExtension extensionObject;
+
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{ return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	/// <summary>
+	/// 28/15 request: take the reward of a chest type.
+	/// </summary>
+	[Serializable, ProtoContract(Name=@"StrengthChestAwardRequest")]
+	public class StrengthChestAwardRequest : IExtensible
+	{
+		private StrengthChestType _type = default(StrengthChestType);
+		[DefaultValue(default(StrengthChestType))]
+		[ProtoMember(1, IsRequired = false, Name=@"type", DataFormat = DataFormat.TwosComplement)]
+		public StrengthChestType type
+		{
+			get { return _type; }
+			set { _type = value; }
+		}
 		private IExtension extensionObject;
 
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
