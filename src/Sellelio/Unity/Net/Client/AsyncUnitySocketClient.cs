@@ -137,6 +137,11 @@ namespace Sellelio.Unity.Net.Client
                 connectArgs.Completed += new EventHandler<SocketAsyncEventArgs>(connectArgs_Completed);               
                 connectArgs.RemoteEndPoint = new IPEndPoint(ip, port);
                 bool flagInProgress = clientSocket.ConnectAsync(connectArgs);
+                if (!flagInProgress)
+                {
+                    // Completed at once: no Completed event follows.
+                    connectArgs_Completed(clientSocket, connectArgs);
+                }
 
                 // On success the result is taken from clientSocket.Connected, because the
                 // completion handler may have closed the socket on error.
@@ -210,7 +215,8 @@ namespace Sellelio.Unity.Net.Client
         private void StartListen()
         {
             //设置接收完成后所触发的事件
-            receiveArgs.Completed += (sender, e) =>
+            EventHandler<SocketAsyncEventArgs> received = null;
+            received = (sender, e) =>
             {
                 if (e.SocketError == SocketError.Success)
                 {
@@ -229,9 +235,10 @@ namespace Sellelio.Unity.Net.Client
                     }
                     
                     //继续接收。经测试，必须要继续投递接收请求，否则接收回调就不会被再次触发。
-                    if (clientSocket.Connected)
+                    // A receive that completes at once raises no Completed event.
+                    if (clientSocket.Connected && !clientSocket.ReceiveAsync(receiveArgs))
                     {
-                        clientSocket.ReceiveAsync(receiveArgs);
+                        received(sender, e);
                     }
                 }
                 else
@@ -242,8 +249,12 @@ namespace Sellelio.Unity.Net.Client
             };
 
             // A single shared 4096-byte buffer is used for every receive.
+            receiveArgs.Completed += received;
             receiveArgs.SetBuffer(receiveBuffer, 0, receiveBuffer.Length);
-            clientSocket.ReceiveAsync(receiveArgs);
+            if (!clientSocket.ReceiveAsync(receiveArgs))
+            {
+                received(clientSocket, receiveArgs);
+            }
         }
         private void TestSendBuffer()
         {
