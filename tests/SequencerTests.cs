@@ -1,6 +1,3 @@
-// Waits for SequencerPlay.cs to compile (it needs Main, ResourceMgr, Utils and the pools, which are still
-// in Game.csproj's remove list); define SEQUENCER_PLAY_BUILDS or drop this #if once it does.
-#if SEQUENCER_PLAY_BUILDS
 using UnityEngine;
 using Xunit;
 
@@ -73,4 +70,4 @@ public class SequencerTests
         }
     }
 }
-#endif
+
