@@ -168,8 +168,18 @@ namespace UnityEngine
 
         internal static Component CreateComponent(Type type, GameObject go)
         {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            // The owner is set before the constructor runs, so a constructor may already use its
+            // gameObject (start a coroutine, for one).
+            Component c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             c.owner = go;
+            try
+            {
+                type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(c, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
             return c;
         }
 
