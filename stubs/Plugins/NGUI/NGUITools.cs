@@ -23,22 +23,17 @@ static public class NGUITools
 
     static public GameObject AddChild(GameObject parent)
     {
-        GameObject go = new GameObject();
-        if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
+        return Attach(new GameObject(), parent);
     }
 
     static public GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+        return Attach(UnityEngine.Object.Instantiate(prefab) as GameObject, parent);
+    }
+
+    // Puts go under parent with an identity local transform and the parent's layer.
+    static GameObject Attach(GameObject go, GameObject parent)
+    {
         if (go != null && parent != null)
         {
             Transform t = go.transform;
