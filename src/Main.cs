@@ -138,7 +138,7 @@ public class Main : MonoSingleton<Main>
             HelperDataManager.Instance(), FriendDataManager.Instance(), MailDataManager.Instance(),
             ChatDataManager.Instance(), ShopDataManager.Instance(), NobilityData.Instance(),
             DunData.Instance(), BattleHelperData.Instance(), CDungeonFinishDataManager.Instance(),
-            ActiveRewardData.Instance(),
+            ActiveRewardData.Instance(), PVPDataManager.Instance(),
         };
         CNetworkManager.instance.keepAlive = () => Utils.Instance.RequestHeartBeat(null);
     }
