@@ -157,6 +157,7 @@ public static class GameServer
             { 23 << 16 | 16, typeof(ReqHeartBeat) },
             { 16 << 16 | 13, typeof(HeroLock) },
             { 24 << 16 | 1, typeof(GetCDTimeRequest) },
+            { 23 << 16 | 10, typeof(NewGuidePropDB) },
         };
 
         public Requests()
@@ -263,6 +264,11 @@ public static class GameServer
                         Send(stream, module, command, req);
                     }
                 }
+            }
+            else if (c.Object is NewGuidePropDB)
+            {
+                // The guide's steps as the client last wrote them; pushed on 23/9 at the next login.
+                leagues[user][23 << 16 | 9] = c.Object;
             }
             else if (c.Object is GetCDTimeRequest)
             {
