@@ -70,14 +70,15 @@ public static class GameServer
     static readonly Dictionary<int, string> decoders = new Dictionary<int, string>
     {
         { 3, "League" }, { 9, "Friend" }, { 15, "Beauty" }, { 16, "Hero" }, { 17, "Formations" }, { 18, "Bag" }, { 20, "Task" },
-        { 23, "MainSystem" }, { 24, "CD" }, { 26, "Shop" }, { 27, "Active" }, { 30, "Activity" },
+        { 22, "Mail" }, { 23, "MainSystem" }, { 24, "CD" }, { 26, "Shop" }, { 27, "Active" }, { 29, "Nobility" }, { 30, "Activity" },
     };
 
     /// <summary>Pushed after a league logs in, in this order (heroes before the formation that names them).</summary>
     static readonly int[] pushes =
     {
         16 << 16 | 1, 17 << 16 | 1, 15 << 16 | 1, 18 << 16 | 1, 18 << 16 | 2, 18 << 16 | 16, 18 << 16 | 19, 18 << 16 | 27,
-        18 << 16 | 37, 20 << 16 | 1, 23 << 16 | 9, 23 << 16 | 4, 23 << 16 | 2, 23 << 16 | 8, 23 << 16 | 15,
+        18 << 16 | 37, 20 << 16 | 1, 23 << 16 | 9, 23 << 16 | 4, 23 << 16 | 2, 23 << 16 | 8, 23 << 16 | 15, 22 << 16 | 3,
+        9 << 16 | 5, 29 << 16 | 6,
     };
 
     /// <summary>Requests answered on their own id with the player's message (the home screen's start-up burst).</summary>
