@@ -14,18 +14,7 @@ public abstract class USEventBase : MonoBehaviour
     /// </summary>
     public USTimelineContainer TimelineContainer
     {
-        get
-        {
-            for (Transform t = transform.parent; t != null; t = t.parent)
-            {
-                USTimelineContainer container = t.GetComponent<USTimelineContainer>();
-                if (container != null)
-                {
-                    return container;
-                }
-            }
-            return null;
-        }
+        get { return Above<USTimelineContainer>(); }
     }
 
     /// <summary>
@@ -48,18 +37,21 @@ public abstract class USEventBase : MonoBehaviour
 
     internal USSequencer Sequence
     {
-        get
+        get { return Above<USSequencer>(); }
+    }
+
+    // The nearest T on an object above this event's.
+    T Above<T>() where T : Component
+    {
+        for (Transform t = transform.parent; t != null; t = t.parent)
         {
-            for (Transform t = transform.parent; t != null; t = t.parent)
+            T found = t.GetComponent<T>();
+            if (found != null)
             {
-                USSequencer seq = t.GetComponent<USSequencer>();
-                if (seq != null)
-                {
-                    return seq;
-                }
+                return found;
             }
-            return null;
         }
+        return null;
     }
 
     public abstract void FireEvent();

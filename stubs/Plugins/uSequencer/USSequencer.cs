@@ -4,6 +4,7 @@
 // PlaybackFinished at the end.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class USSequencer : MonoBehaviour
@@ -58,18 +59,8 @@ public class USSequencer : MonoBehaviour
                     list.Add(container);
                 }
             }
-            // Stable sort by Index keeps the child order among equal indices.
-            List<USTimelineContainer> sorted = new List<USTimelineContainer>(list.Count);
-            foreach (USTimelineContainer container in list)
-            {
-                int at = sorted.Count;
-                while (at > 0 && sorted[at - 1].Index > container.Index)
-                {
-                    at--;
-                }
-                sorted.Insert(at, container);
-            }
-            return sorted.ToArray();
+            // OrderBy is stable: the child order stays among equal indices.
+            return list.OrderBy(container => container.Index).ToArray();
         }
     }
 
@@ -237,16 +228,6 @@ public class USSequencer : MonoBehaviour
                 }
             }
         }
-        List<USEventBase> sorted = new List<USEventBase>(list.Count);
-        foreach (USEventBase evt in list)
-        {
-            int at = sorted.Count;
-            while (at > 0 && sorted[at - 1].FireTime > evt.FireTime)
-            {
-                at--;
-            }
-            sorted.Insert(at, evt);
-        }
-        events = sorted;
+        events = list.OrderBy(evt => evt.FireTime).ToList();
     }
 }
