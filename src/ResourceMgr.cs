@@ -348,7 +348,8 @@ public class ResourceMgr : MonoBehaviour
         AsyncOperation async = addtive ? Application.LoadLevelAdditiveAsync(level) : Application.LoadLevelAsync(level);
         async.allowSceneActivation = allowSceneActivation;
         yield return async;
-        cb(true);
+        // A level that brought no Scene (not in this build) is a failed load.
+        cb(FindObjectsOfType<Scene>().Length > 0);
     }
 
     public CatcheBundle Cache
