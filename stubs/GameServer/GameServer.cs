@@ -28,6 +28,14 @@ public static class GameServer
     {
         port = int.Parse(Read("server.txt")[0][1]);
         seed = Read("player.txt");
+        List<string[]> accounts = seed.FindAll(l => l[0] == "account");
+        seed.RemoveAll(l => l[0] == "account");
+        foreach (string[] line in accounts)
+        {
+            userIds[line[1]] = userIds.Count + 1;
+            leagues[line[1]] = NewPlayer();
+            ((LeagueLoginReturn)leagues[line[1]][3 << 16 | 1]).league_basic_info.league_id = userIds[line[1]];
+        }
         TcpListener listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Console.WriteLine("listening on " + listener.LocalEndpoint);
