@@ -167,6 +167,7 @@ public class Main : MonoSingleton<Main>
         CNetworkManager.instance.UnInit();
         UIManager.Instance().CloseAll();
         UIManager.Instance().CloseWindow(WinID.UILeague);
+        UIManager.Instance().CloseWindow(WinID.UIHome);
         foreach (MonoBehaviour m in instance.managers)
         {
             if (m && !(m is SceneManager))
