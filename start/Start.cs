@@ -53,14 +53,15 @@ public static class Start
                     Application.Quit();
                     return;
                 }
-                waitFrames = Run(cmd.Trim().Split(new[] { ' ' }, 3));
+                waitFrames = Run(cmd);
             }
         }
     }
 
     /// <summary>Runs one command; returns the frames to wait.</summary>
-    static int Run(string[] cmd)
+    public static int Run(string line)
     {
+        string[] cmd = line.Trim().Split(new[] { ' ' }, 3);
         try
         {
             switch (cmd[0])
@@ -106,7 +107,7 @@ public static class Start
     }
 
     /// <summary>The first active object under the UI root whose path is NAME or ends with /NAME.</summary>
-    static Transform Find(string name)
+    public static Transform Find(string name)
     {
         foreach (Transform t in UIRoot().GetComponentsInChildren<Transform>())
         {
