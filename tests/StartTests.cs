@@ -13,6 +13,8 @@ using Xunit;
 [Collection("Engine")]
 public class StartTests : IDisposable
 {
+    readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+
     static StartTests()
     {
         new Thread(() => GameServer.Main(new string[0])) { IsBackground = true }.Start();
@@ -23,7 +25,7 @@ public class StartTests : IDisposable
     {
         EngineLoop.Reset();
         // A new player on a new device: no saved account or server.
-        PlayerPrefs.FolderPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        PlayerPrefs.FolderPath = prefs;
         LoginScene.SelectCharacter = false;
         new GameObject("Main", typeof(Main));
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
@@ -35,6 +37,10 @@ public class StartTests : IDisposable
         MonoSingleton<CNetworkManager>.instance.UnInit();
         MonoSingleton<CNetworkManager>.instance.Disconnect();
         EngineLoop.Reset();
+        if (Directory.Exists(prefs))
+        {
+            Directory.Delete(prefs, true);
+        }
     }
 
     static void StepUntil(Func<bool> done)
