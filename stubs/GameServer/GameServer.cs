@@ -33,8 +33,7 @@ public static class GameServer
         foreach (string[] line in accounts)
         {
             userIds[line[1]] = userIds.Count + 1;
-            leagues[line[1]] = NewPlayer();
-            ((LeagueLoginReturn)leagues[line[1]][3 << 16 | 1]).league_basic_info.league_id = userIds[line[1]];
+            NewLeague(line[1]);
         }
         TcpListener listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
@@ -147,6 +146,16 @@ public static class GameServer
         return messages;
     }
 
+    /// <summary>A league for the user from player.txt, under the user's id; returns its basic info.</summary>
+    static LeagueBasicInfo NewLeague(string user)
+    {
+        Dictionary<int, object> player = NewPlayer();
+        LeagueBasicInfo league = ((LeagueLoginReturn)player[3 << 16 | 1]).league_basic_info;
+        league.league_id = userIds.ContainsKey(user) ? userIds[user] : leagues.Count + 1;
+        leagues[user] = player;
+        return league;
+    }
+
     static int Now()
     {
         return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -242,12 +251,9 @@ public static class GameServer
             else if (c.Object is CreateLeagueRequest)
             {
                 CreateLeagueRequest req = (CreateLeagueRequest)c.Object;
-                Dictionary<int, object> player = NewPlayer();
-                LeagueBasicInfo league = ((LeagueLoginReturn)player[3 << 16 | 1]).league_basic_info;
-                league.league_id = userIds.ContainsKey(user) ? userIds[user] : leagues.Count + 1;
+                LeagueBasicInfo league = NewLeague(user);
                 league.league_name = req.league_name;
                 league.league_icon = req.league_icon;
-                leagues[user] = player;
                 Send(stream, module, command, new CreateLeagueReturn());
                 SendLeague(stream, user);
             }
