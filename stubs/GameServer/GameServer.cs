@@ -1,11 +1,13 @@
 // Stands in for the game server: the login server and the game server on one loopback port (its
 // setting server.txt). It speaks the client's framing with the client's own packet classes, answers
 // the login path and the home screen's start-up requests, and sends the pushes the client waits for
-// after login. A new league gets its messages from player.txt; players live in memory.
+// after login. A new league gets its messages from player.txt; players live in memory. Each area's
+// answers are methods marked [Answers] in a file of its own (partial class GameServer).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -14,7 +16,7 @@ using HeroEraProto;
 using ProtoBuf;
 using Sellelio.Unity.Net.Client;
 
-public static class GameServer
+public static partial class GameServer
 {
     static int port;
     static List<string[]> seed;
@@ -76,8 +78,10 @@ public static class GameServer
 
     static readonly Dictionary<int, string> decoders = new Dictionary<int, string>
     {
-        { 3, "League" }, { 9, "Friend" }, { 15, "Beauty" }, { 16, "Hero" }, { 17, "Formations" }, { 18, "Bag" }, { 20, "Task" },
-        { 22, "Mail" }, { 23, "MainSystem" }, { 24, "CD" }, { 26, "Shop" }, { 27, "Active" }, { 29, "Nobility" }, { 30, "Activity" },
+        { 1, "Login" }, { 2, "Tips" }, { 3, "League" }, { 4, "Chat" }, { 9, "Friend" }, { 14, "Top" }, { 15, "Beauty" }, { 16, "Hero" },
+        { 17, "Formations" }, { 18, "Bag" }, { 19, "Bungeon" }, { 20, "Task" }, { 21, "Battle" }, { 22, "Mail" }, { 23, "MainSystem" },
+        { 24, "CD" }, { 25, "Disconnect" }, { 26, "Shop" }, { 27, "Active" }, { 28, "PVP" }, { 29, "Nobility" }, { 30, "Activity" },
+        { 31, "Invest" },
     };
 
     /// <summary>Pushed after a league logs in, in this order (heroes before the formation that names them).</summary>
@@ -86,13 +90,6 @@ public static class GameServer
         16 << 16 | 1, 17 << 16 | 1, 15 << 16 | 1, 18 << 16 | 1, 18 << 16 | 2, 18 << 16 | 16, 18 << 16 | 19, 18 << 16 | 27,
         18 << 16 | 37, 20 << 16 | 1, 23 << 16 | 9, 23 << 16 | 4, 23 << 16 | 2, 23 << 16 | 8, 23 << 16 | 15, 22 << 16 | 3,
         9 << 16 | 5, 29 << 16 | 6,
-    };
-
-    /// <summary>Requests answered on their own id with the player's message (the home screen's start-up burst).</summary>
-    static readonly int[] answered =
-    {
-        30 << 16 | 1, 30 << 16 | 5, 30 << 16 | 7, 30 << 16 | 9, 30 << 16 | 11, 30 << 16 | 13, 30 << 16 | 15, 30 << 16 | 17,
-        30 << 16 | 19, 27 << 16 | 1, 23 << 16 | 15, 9 << 16 | 3, 9 << 16 | 1,
     };
 
     /// <summary>
@@ -162,25 +159,13 @@ public static class GameServer
     }
 
     /// <summary>
-    /// Decodes the requests of the login path, as the client's handler decodes replies.
+    /// Decodes each request into the class its answering method takes (see Answers), as the client's
+    /// handler decodes replies.
     /// </summary>
     class Requests : GoogleProtobufNetPackageHandler, ProtobufTransform
     {
-        static readonly Dictionary<int, Type> types = new Dictionary<int, Type>
-        {
-            { 1 << 16 | 2, typeof(UserLonginRequest) },
-            { 3 << 16 | 1, typeof(LeagueLoginRequest) },
-            { 3 << 16 | 2, typeof(CreateLeagueRequest) },
-            { 23 << 16 | 5, typeof(ServerTimeRequest) },
-            { 23 << 16 | 16, typeof(ReqHeartBeat) },
-            { 16 << 16 | 13, typeof(HeroLock) },
-            { 24 << 16 | 1, typeof(GetCDTimeRequest) },
-            { 23 << 16 | 10, typeof(NewGuidePropDB) },
-        };
-
         public Requests()
         {
-            Add(1, this);
             foreach (int module in decoders.Keys)
             {
                 Add((ushort)module, this);
@@ -189,119 +174,228 @@ public static class GameServer
 
         public ICommand Transform(MessageHead head, Stream stream)
         {
-            Type type;
-            types.TryGetValue(head.ModuleID << 16 | head.CommandId, out type);
+            MethodInfo method;
+            Type type = null;
+            if (handlers.TryGetValue(head.ModuleID << 16 | head.CommandId, out method) && method.GetParameters().Length > 1)
+            {
+                type = method.GetParameters()[1].ParameterType;
+            }
             return new ProtobufCommand(head, type == null ? null : Serializer.NonGeneric.Deserialize(type, stream));
         }
     }
 
+    /// <summary>
+    /// Marks a method that answers the request module/command: static void M(Session s) or
+    /// M(Session s, TRequest request), the request decoded as TRequest. Unless BeforeLeague is set, it
+    /// runs only for a connection whose user has a league. Each area of the stand-in keeps its own
+    /// methods in its own file (partial class GameServer).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public class Answers : Attribute
+    {
+        public readonly int Id;
+        public bool BeforeLeague;
+
+        public Answers(int module, int command)
+        {
+            Id = module << 16 | command;
+        }
+    }
+
+    static readonly Dictionary<int, MethodInfo> handlers = FindHandlers();
+
+    static Dictionary<int, MethodInfo> FindHandlers()
+    {
+        Dictionary<int, MethodInfo> found = new Dictionary<int, MethodInfo>();
+        foreach (MethodInfo method in typeof(GameServer).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+        {
+            foreach (Answers a in method.GetCustomAttributes<Answers>())
+            {
+                found.Add(a.Id, method);
+            }
+        }
+        return found;
+    }
+
+    /// <summary>One connection: its stream, its user and the request being answered.</summary>
+    public class Session
+    {
+        public NetworkStream Stream;
+        public TcpClient Client;
+        public string User;
+        public ushort Module, Command;
+
+        /// <summary>The user's messages by id (module &lt;&lt; 16 | command).</summary>
+        public Dictionary<int, object> Player
+        {
+            get { return leagues[User]; }
+        }
+
+        /// <summary>The player's message for this id, or a blank one of the class the client reads.</summary>
+        public T Get<T>(int module, int command)
+        {
+            return (T)Message(User, module << 16 | command);
+        }
+
+        public void Send(int module, int command, object message)
+        {
+            GameServer.Send(Stream, (ushort)module, (ushort)command, message);
+        }
+
+        /// <summary>Answers on the request's own id.</summary>
+        public void Reply(object message)
+        {
+            Send(Module, Command, message);
+        }
+    }
+
+    /// <summary>The connections whose user has logged in, for what one player sends to others.</summary>
+    static readonly List<Session> sessions = new List<Session>();
+
     static void Serve(TcpClient client)
     {
-        NetworkStream stream = client.GetStream();
+        Session session = new Session { Stream = client.GetStream(), Client = client };
         Requests requests = new Requests();
-        string user = null;
         byte[] buffer = new byte[4096];
         int n;
         try
         {
-            while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
+            while ((n = session.Stream.Read(buffer, 0, buffer.Length)) > 0)
             {
                 foreach (ProtobufCommand c in requests.Put(buffer, 0, n))
                 {
-                    user = Answer(stream, client, c, user);
+                    Answer(session, c);
                 }
             }
         }
         catch (IOException)
         {
         }
+        lock (leagues)
+        {
+            sessions.Remove(session);
+        }
         client.Close();
     }
 
-    /// <summary>
-    /// Answers one request; returns the user the connection belongs to.
-    /// </summary>
-    static string Answer(NetworkStream stream, TcpClient client, ProtobufCommand c, string user)
+    /// <summary>Answers one request through its method, if any.</summary>
+    static void Answer(Session s, ProtobufCommand c)
     {
-        ushort module = c.MessageHead.ModuleID, command = c.MessageHead.CommandId;
-        Console.WriteLine("{0}/{1} {2}", module, command, c.Object);
+        s.Module = c.MessageHead.ModuleID;
+        s.Command = c.MessageHead.CommandId;
+        Console.WriteLine("{0}/{1} {2}", s.Module, s.Command, c.Object);
+        MethodInfo method;
+        Answers answers;
         lock (leagues)
         {
-            if (c.Object is UserLonginRequest)
+            if (!handlers.TryGetValue(s.Module << 16 | s.Command, out method))
             {
-                user = ((UserLonginRequest)c.Object).user_name;
-                if (!userIds.ContainsKey(user))
-                {
-                    userIds[user] = userIds.Count + 1;
-                }
-                Send(stream, module, command, new UserLonginReturn
-                {
-                    server_ip = ((IPEndPoint)client.Client.LocalEndPoint).Address.ToString(),
-                    server_port = port,
-                    user_id = userIds[user],
-                    time_key = new Random().Next(),
-                    user_name = user,
-                });
+                return;
             }
-            else if (c.Object is LeagueLoginRequest)
+            answers = method.GetCustomAttributes<Answers>().First(a => a.Id == (s.Module << 16 | s.Command));
+            if (!answers.BeforeLeague && (s.User == null || !leagues.ContainsKey(s.User)))
             {
-                user = ((LeagueLoginRequest)c.Object).user_name;
-                SendLeague(stream, user);
+                return;
             }
-            else if (c.Object is CreateLeagueRequest)
+            try
             {
-                CreateLeagueRequest req = (CreateLeagueRequest)c.Object;
-                LeagueBasicInfo league = NewLeague(user);
-                league.league_name = req.league_name;
-                league.league_icon = req.league_icon;
-                Send(stream, module, command, new CreateLeagueReturn());
-                SendLeague(stream, user);
+                method.Invoke(null, method.GetParameters().Length > 1 ? new[] { s, c.Object } : new object[] { s });
             }
-            else if (c.Object is ServerTimeRequest)
+            catch (TargetInvocationException e)
             {
-                Send(stream, module, command, new ServerTimeReturn { serv_time = Now(), open_time = openTime });
-            }
-            else if (c.Object is ReqHeartBeat)
-            {
-                Send(stream, module, command, new RetHeartBeat { tick = ((ReqHeartBeat)c.Object).tick });
-            }
-            else if (user == null || !leagues.ContainsKey(user))
-            {
-            }
-            else if (c.Object is HeroLock)
-            {
-                HeroLock req = (HeroLock)c.Object;
-                foreach (HeroEraProto.Hero hero in ((SendAllHero)leagues[user][16 << 16 | 1]).hero)
-                {
-                    if (hero.recruit_id == req.recruit_id)
-                    {
-                        hero.lock_flag = req.isLock == 1;
-                        Send(stream, module, command, req);
-                    }
-                }
-            }
-            else if (c.Object is NewGuidePropDB)
-            {
-                // The guide's steps as the client last wrote them; pushed on 23/9 at the next login.
-                leagues[user][23 << 16 | 9] = c.Object;
-            }
-            else if (c.Object is GetCDTimeRequest)
-            {
-                // No cooldown runs in this stand-in: it ends now.
-                Send(stream, module, command, new GetCDTimeReturn { type = ((GetCDTimeRequest)c.Object).type, end_time = Now() });
-            }
-            else if (module == 26 && command == 1)
-            {
-                sendShopInfo shop = (sendShopInfo)Message(user, 26 << 16 | 2);
-                shop.serverTime = Now();
-                Send(stream, 26, 2, shop);
-            }
-            else if (Array.IndexOf(answered, module << 16 | command) >= 0)
-            {
-                Send(stream, module, command, Message(user, module << 16 | command));
+                Console.WriteLine(e.InnerException);
             }
         }
-        return user;
+    }
+
+    [Answers(1, 2, BeforeLeague = true)]
+    static void UserLogin(Session s, UserLonginRequest req)
+    {
+        s.User = req.user_name;
+        if (!userIds.ContainsKey(s.User))
+        {
+            userIds[s.User] = userIds.Count + 1;
+        }
+        s.Reply(new UserLonginReturn
+        {
+            server_ip = ((IPEndPoint)s.Client.Client.LocalEndPoint).Address.ToString(),
+            server_port = port,
+            user_id = userIds[s.User],
+            time_key = new Random().Next(),
+            user_name = s.User,
+        });
+    }
+
+    [Answers(3, 1, BeforeLeague = true)]
+    static void LeagueLogin(Session s, LeagueLoginRequest req)
+    {
+        s.User = req.user_name;
+        SendLeague(s);
+    }
+
+    [Answers(3, 2, BeforeLeague = true)]
+    static void CreateLeague(Session s, CreateLeagueRequest req)
+    {
+        LeagueBasicInfo league = NewLeague(s.User);
+        league.league_name = req.league_name;
+        league.league_icon = req.league_icon;
+        s.Reply(new CreateLeagueReturn());
+        SendLeague(s);
+    }
+
+    [Answers(23, 5, BeforeLeague = true)]
+    static void ServerTime(Session s, ServerTimeRequest req)
+    {
+        s.Reply(new ServerTimeReturn { serv_time = Now(), open_time = openTime });
+    }
+
+    [Answers(23, 16, BeforeLeague = true)]
+    static void HeartBeat(Session s, ReqHeartBeat req)
+    {
+        s.Reply(new RetHeartBeat { tick = req.tick });
+    }
+
+    [Answers(16, 13)]
+    static void LockHero(Session s, HeroLock req)
+    {
+        foreach (HeroEraProto.Hero hero in s.Get<SendAllHero>(16, 1).hero)
+        {
+            if (hero.recruit_id == req.recruit_id)
+            {
+                hero.lock_flag = req.isLock == 1;
+                s.Reply(req);
+            }
+        }
+    }
+
+    /// <summary>The guide's steps as the client last wrote them; pushed on 23/9 at the next login.</summary>
+    [Answers(23, 10)]
+    static void SaveGuide(Session s, NewGuidePropDB req)
+    {
+        s.Player[23 << 16 | 9] = req;
+    }
+
+    /// <summary>No cooldown runs in this stand-in: it ends now.</summary>
+    [Answers(24, 1)]
+    static void CDTime(Session s, GetCDTimeRequest req)
+    {
+        s.Reply(new GetCDTimeReturn { type = req.type, end_time = Now() });
+    }
+
+    [Answers(26, 1)]
+    static void ShopInfo(Session s)
+    {
+        sendShopInfo shop = s.Get<sendShopInfo>(26, 2);
+        shop.serverTime = Now();
+        s.Send(26, 2, shop);
+    }
+
+    /// <summary>Requests answered on their own id with the player's message (the home screen's start-up burst).</summary>
+    [Answers(30, 1), Answers(30, 5), Answers(30, 7), Answers(30, 9), Answers(30, 11), Answers(30, 13), Answers(30, 15), Answers(30, 17)]
+    [Answers(30, 19), Answers(27, 1), Answers(23, 15), Answers(9, 3), Answers(9, 1)]
+    static void Stored(Session s)
+    {
+        s.Reply(Message(s.User, s.Module << 16 | s.Command));
     }
 
     /// <summary>The player's message for this id, or a blank one of the class the client reads.</summary>
@@ -312,17 +406,21 @@ public static class GameServer
     }
 
     /// <summary>3/1: the league of the user, or none yet (the client then creates a role); then the pushes.</summary>
-    static void SendLeague(NetworkStream stream, string user)
+    static void SendLeague(Session s)
     {
-        if (!leagues.ContainsKey(user))
+        if (!leagues.ContainsKey(s.User))
         {
-            Send(stream, 3, 1, new LeagueLoginReturn());
+            s.Send(3, 1, new LeagueLoginReturn());
             return;
         }
-        Send(stream, 3, 1, Message(user, 3 << 16 | 1));
+        if (!sessions.Contains(s))
+        {
+            sessions.Add(s);
+        }
+        s.Send(3, 1, Message(s.User, 3 << 16 | 1));
         foreach (int id in pushes)
         {
-            Send(stream, (ushort)(id >> 16), (ushort)id, Message(user, id));
+            s.Send(id >> 16, id & 0xffff, Message(s.User, id));
         }
     }
 
