@@ -434,14 +434,17 @@ public class UIHero : UIWin
 
     void OnClickButton(GameObject go)
     {
-        // Only the sale button acts on each tab; the split button has its handler but leads to
-        // nothing here.
+        // The sale button acts on each tab; the split button dismisses heroes on the hero tab.
         switch (tabIndex)
         {
             case UIHeroType.Heros:
                 if (go.name == btnSale.name)
                 {
                     UIManager.Instance().OpenWindow(WinID.UISale, null, UISaleType.Heros);
+                }
+                else if (go.name == btnSpilt.name)
+                {
+                    UIManager.Instance().OpenWindow(WinID.UIHeroDepot, null, UIHeroDepotType.ResolveHero);
                 }
                 break;
             case UIHeroType.Souls:

@@ -74,7 +74,11 @@ public static class Start
                     Console.WriteLine("--");
                     return 0;
                 case "click":
-                    UICamera.Notify(Find(cmd[1]).gameObject, "OnClick", null);
+                    // a tap, as NGUI delivers it: press, release, click
+                    GameObject go = Find(cmd[1]).gameObject;
+                    UICamera.Notify(go, "OnPress", true);
+                    UICamera.Notify(go, "OnPress", false);
+                    UICamera.Notify(go, "OnClick", null);
                     return 0;
                 case "type":
                     Find(cmd[1]).GetComponent<UIInput>().text = cmd.Length > 2 ? cmd[2] : string.Empty;

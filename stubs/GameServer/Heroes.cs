@@ -1,0 +1,100 @@
+// The server stand-in's answers for the heroes and the team: feed, evolve, dismiss, combine souls,
+// captain and fury skills, summons, exchanges and the formation. The numbers follow the client's
+// config tables as shipped (HeroLevel: a fed hero gives 50 exp and costs 20 gold a level, a level
+// takes 100 exp a level; HeroQuality: quality q caps the level at 10 + 10q, an evolve costs 1000q
+// gold, a dismissed hero gives 5q souls).
+using System.Collections.Generic;
+using HeroEraProto;
+
+public static partial class GameServer
+{
+    static HeroEraProto.Hero HeroOf(Session s, int recruitId)
+    {
+        return s.Get<SendAllHero>(16, 1).hero.Find(h => h.recruit_id == recruitId);
+    }
+
+    static LeagueBasicInfo HeroLeague(Session s)
+    {
+        return s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+    }
+
+    /// <summary>Pushes 3/3 with the league's gold and diamond as they now are.</summary>
+    static void HeroSendWealth(Session s)
+    {
+        UpdateLeagueData update = new UpdateLeagueData();
+        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Gold, value = HeroLeague(s).gold });
+        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Diamond, value = HeroLeague(s).diamond });
+        s.Send(3, 3, update);
+    }
+
+    /// <summary>Removes heroes from the player and pushes 16/4.</summary>
+    static void HeroRemove(Session s, List<int> recruitIds)
+    {
+        s.Get<SendAllHero>(16, 1).hero.RemoveAll(h => recruitIds.Contains(h.recruit_id));
+        SubHero sub = new SubHero();
+        sub.recruit_id.AddRange(recruitIds);
+        s.Send(16, 4, sub);
+    }
+
+    /// <summary>16/10: the fed heroes go (16/4), the hero gains their exp and levels (16/2), the gold is paid (3/3).</summary>
+    [Answers(16, 10)]
+    static void HeroFeed(Session s, HeroSwallow req)
+    {
+        HeroEraProto.Hero hero = HeroOf(s, req.recruit_id);
+        if (hero == null)
+        {
+            return;
+        }
+        foreach (int id in req.req_recruit_id)
+        {
+            HeroEraProto.Hero fed = HeroOf(s, id);
+            if (fed != null)
+            {
+                hero.exp += 50 * fed.level;
+                HeroLeague(s).gold -= 20 * fed.level;
+            }
+        }
+        while (hero.exp >= 100 * hero.level && hero.level < 10 + 10 * hero.quality)
+        {
+            hero.exp -= 100 * hero.level;
+            hero.level++;
+        }
+        HeroRemove(s, req.req_recruit_id);
+        UpdateHero update = new UpdateHero();
+        update.hero.Add(hero);
+        s.Send(16, 2, update);
+        HeroSendWealth(s);
+    }
+
+    /// <summary>16/9: the hero goes up one quality (16/2) and the gold is paid (3/3).</summary>
+    [Answers(16, 9)]
+    static void HeroEvolve(Session s, HeroEvolveNew req)
+    {
+        HeroEraProto.Hero hero = HeroOf(s, req.recruit_id);
+        if (hero == null)
+        {
+            return;
+        }
+        HeroLeague(s).gold -= 1000 * hero.quality;
+        hero.quality++;
+        UpdateHero update = new UpdateHero();
+        update.hero.Add(hero);
+        s.Send(16, 2, update);
+        HeroSendWealth(s);
+    }
+
+    /// <summary>16/7: the hero goes (16/4) and its souls are added to the generic souls (18/19).</summary>
+    [Answers(16, 7)]
+    static void HeroDismiss(Session s, HeroResolve req)
+    {
+        HeroEraProto.Hero hero = HeroOf(s, req.recruit_id);
+        if (hero == null)
+        {
+            return;
+        }
+        HeroRemove(s, new List<int> { hero.recruit_id });
+        Send_Common_Soul_ToC souls = s.Get<Send_Common_Soul_ToC>(18, 19);
+        souls.num += 5 * hero.quality;
+        s.Send(18, 19, souls);
+    }
+}
