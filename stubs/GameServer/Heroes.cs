@@ -97,4 +97,58 @@ public static partial class GameServer
         souls.num += 5 * hero.quality;
         s.Send(18, 19, souls);
     }
+
+    /// <summary>The team (formation 1) as the player has it.</summary>
+    static Formation HeroTeam(Session s)
+    {
+        return s.Get<SendAllFormation>(17, 1).formation.Find(f => f.formation_id == 1);
+    }
+
+    /// <summary>17/2: the hero takes the slot (leaving the one it had); answered with its unit.</summary>
+    [Answers(17, 2)]
+    static void HeroPlace(Session s, ChangeFormationRequest req)
+    {
+        List<HeroEraProto.FormationUnit> units = HeroTeam(s).unit;
+        units.RemoveAll(u => u.team_index == req.new_index_id || u.hero_recruit_id == req.hero_recruit_id);
+        HeroEraProto.FormationUnit unit = new HeroEraProto.FormationUnit { hero_recruit_id = req.hero_recruit_id, team_index = req.new_index_id, fb_index = req.new_index_id };
+        units.Add(unit);
+        s.Reply(new ChangeFormationReturn { unit = unit });
+    }
+
+    /// <summary>17/5: the slot is emptied.</summary>
+    [Answers(17, 5)]
+    static void HeroTakeOut(Session s, OutTeamFormationRequest req)
+    {
+        HeroTeam(s).unit.RemoveAll(u => u.team_index == req.index_id);
+        s.Reply(new OutTeamFormationReturn { index = req.index_id });
+    }
+
+    /// <summary>17/6: the hero goes to slot 0 and the old leader to the hero's slot.</summary>
+    [Answers(17, 6)]
+    static void HeroSetLeader(Session s, SetLeaderRequest req)
+    {
+        List<HeroEraProto.FormationUnit> units = HeroTeam(s).unit;
+        HeroEraProto.FormationUnit leader = units.Find(u => u.hero_recruit_id == req.hero_recruit_id);
+        HeroEraProto.FormationUnit other = units.Find(u => u.team_index == 0);
+        if (leader == null)
+        {
+            return;
+        }
+        if (other != null)
+        {
+            other.team_index = leader.team_index;
+        }
+        leader.team_index = 0;
+        s.Reply(new SetLeaderReturn { leader_unit = leader, other_unit = other });
+    }
+
+    /// <summary>17/4: the battle's swapped places are kept.</summary>
+    [Answers(17, 4)]
+    static void HeroSaveTeam(Session s, SaveFormationRequest req)
+    {
+        SendAllFormation all = s.Get<SendAllFormation>(17, 1);
+        all.formation.RemoveAll(f => f.formation_id == req.data.formation_id);
+        all.formation.Add(req.data);
+        s.Reply(new SaveFormationReturn());
+    }
 }
