@@ -1,0 +1,238 @@
+// The server stand-in's answers for the bag, items, equipment and gems (module 18): using an item,
+// selling, combining pieces, wearing and strengthening equipment, gems. Items live in the player's
+// pushed messages (18/1 props, 18/2 equipment, 18/16 pieces, 18/27 gems); what an item gives, sells
+// for or costs is read from the client's own config tables (src/Resources/Config).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using HeroEraProto;
+
+public static partial class GameServer
+{
+    /// <summary>The uid of the next item the bag makes (the bag's range is 100-999).</summary>
+    static int bagNextUid = 900;
+
+    /// <summary>The player's message for this id, kept (a blank one of the class the client reads is stored first).</summary>
+    static T BagMessage<T>(Session s, int module, int command)
+    {
+        if (!s.Player.ContainsKey(module << 16 | command))
+        {
+            s.Player[module << 16 | command] = s.Get<T>(module, command);
+        }
+        return s.Get<T>(module, command);
+    }
+
+    /// <summary>A cell of a config table's row for id, or "" (src/Resources/Config/TABLE.txt).</summary>
+    static string BagCell(string table, int id, string column)
+    {
+        string[] lines = File.ReadAllLines(Path.Combine(UnityEngine.Resources.RootPath, "Config", table + ".txt"));
+        int index = Array.IndexOf(lines[0].Split('\t'), column);
+        foreach (string line in lines)
+        {
+            string[] cells = line.Split('\t');
+            if (cells[0] == id.ToString() && index >= 0 && index < cells.Length)
+            {
+                return cells[index].Trim();
+            }
+        }
+        return string.Empty;
+    }
+
+    static int BagNumber(string table, int id, string column)
+    {
+        int n;
+        return int.TryParse(BagCell(table, id, column), out n) ? n : 0;
+    }
+
+    /// <summary>Changes the player's gold by delta and pushes the new amount (3/3).</summary>
+    static void BagGold(Session s, int delta)
+    {
+        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        league.gold += delta;
+        UpdateLeagueData update = new UpdateLeagueData();
+        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Gold, value = league.gold });
+        s.Send(3, 3, update);
+    }
+
+    /// <summary>Puts num of the item itemId into the bag (gold, props, equipment, pieces, gems) and pushes it.</summary>
+    static void BagGive(Session s, int itemId, int num)
+    {
+        switch (itemId / 100000)
+        {
+            case 6:
+                if (itemId == 600001)
+                {
+                    BagGold(s, num);
+                }
+                break;
+            case 1:
+                foreach (CommonItemProp prop in BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr)
+                {
+                    if (prop.item_id == itemId)
+                    {
+                        prop.num += num;
+                        s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = prop.item_uid, item_id = itemId, num = prop.num });
+                        return;
+                    }
+                }
+                CommonItemProp added = new CommonItemProp { item_uid = bagNextUid++, item_id = itemId, num = num };
+                BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Add(added);
+                s.Send(18, 13, added);
+                break;
+            case 2:
+                for (int i = 0; i < num; i++)
+                {
+                    EquipPropS1 equip = new EquipPropS1 { item_uid = bagNextUid++, item_id = itemId, num = 1 };
+                    BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Add(equip);
+                    s.Send(18, 14, equip);
+                }
+                break;
+            case 8:
+                for (int i = 0; i < num; i++)
+                {
+                    StoneItemInfo gem = new StoneItemInfo { item_uid = bagNextUid++, item_id = itemId };
+                    BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Add(gem);
+                    s.Send(18, 34, gem);
+                }
+                break;
+        }
+    }
+
+    /// <summary>Takes num of a stack of props out of the bag: its new count (18/4), or its removal (18/7).</summary>
+    static void BagTake(Session s, CommonItemProp prop, int num)
+    {
+        prop.num -= num;
+        if (prop.num > 0)
+        {
+            s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = prop.item_uid, item_id = prop.item_id, num = prop.num });
+            return;
+        }
+        BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Remove(prop);
+        s.Send(18, 7, new Send_DeleteItem_ToC { item_uid = prop.item_uid, item_id = prop.item_id });
+    }
+
+    /// <summary>
+    /// 18/9: one of the item is used up; a bag gives what its GoodsList row lists (GiftList "id,num;...")
+    /// and the client is told what came out (18/12, with the bag's type: a gift or level bag shows a
+    /// tip, a diamond bag or random goods the preview). What an item does beyond that belongs to its
+    /// own area (a goddess toy...): UsedItem.
+    /// </summary>
+    [Answers(18, 9)]
+    static void UseItem(Session s, Send_UseItem_ToS req)
+    {
+        CommonItemProp prop = BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Find(p => p.item_uid == req.item_uid);
+        if (prop == null)
+        {
+            return;
+        }
+        BagTake(s, prop, 1);
+        Send_GainItemTips_ToC tips = new Send_GainItemTips_ToC { type = BagNumber("GoodsList", prop.item_id, "Type"), num = 3 };
+        foreach (string gift in BagCell("GoodsList", prop.item_id, "GiftList").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] item = gift.Split(',');
+            BagGive(s, int.Parse(item[0]), int.Parse(item[1]));
+            tips.item_arr.Add(new GainItemTips { item_id = int.Parse(item[0]), num = int.Parse(item[1]) });
+        }
+        if (tips.item_arr.Count > 0)
+        {
+            s.Send(18, 12, tips);
+        }
+        UsedItem(s, prop.item_id);
+    }
+
+    /// <summary>The player's piece of equipment with this uid, or null.</summary>
+    static EquipPropS1 BagEquip(Session s, long uid)
+    {
+        return BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Find(e => e.item_uid == uid);
+    }
+
+    /// <summary>
+    /// Strengthens the equipment up to times levels (0: as many as can be), not past three times the
+    /// league's level, while the gold and diamonds last; each level costs what StrengthenGoldBase
+    /// gives for its level and the equipment's quality, as the client reckons it (Equip.GetStrengConsume).
+    /// The new level and the cost go to the client's answer.
+    /// </summary>
+    static Send_One_Streng_Equip_ToC BagStrengthen(Session s, EquipPropS1 equip, int times)
+    {
+        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        int quality = BagNumber("EquipTemplate", equip.item_id / 10 % 10000, "Quality");
+        Send_One_Streng_Equip_ToC done = new Send_One_Streng_Equip_ToC { item_uid = equip.item_uid };
+        while ((times == 0 || done.up_lev < times) && equip.lev < league.league_level * 3)
+        {
+            int gold = BagNumber("StrengthenGoldBase", equip.lev, "StrengthenGold_" + quality);
+            int diamond = BagNumber("StrengthenGoldBase", equip.lev, "StrengthenDiamond_" + quality);
+            if (league.gold - done.nmoney < gold || league.diamond - done.ndiamond < diamond)
+            {
+                break;
+            }
+            done.nmoney += gold;
+            done.ndiamond += diamond;
+            equip.lev++;
+            done.up_lev++;
+            done.num++;
+        }
+        done.lev = equip.lev;
+        BagGold(s, -done.nmoney);
+        if (done.ndiamond > 0)
+        {
+            league.diamond -= done.ndiamond;
+            UpdateLeagueData update = new UpdateLeagueData();
+            update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Diamond, value = league.diamond });
+            s.Send(3, 3, update);
+        }
+        return done;
+    }
+
+    /// <summary>18/22: strengthen once; answered on 18/23.</summary>
+    [Answers(18, 22)]
+    static void StrengthenEquip(Session s, Send_Streng_Equip_ToS req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.item_uid);
+        if (equip != null)
+        {
+            Send_One_Streng_Equip_ToC done = BagStrengthen(s, equip, 1);
+            s.Send(18, 23, new Send_Streng_Equip_ToC { item_uid = equip.item_uid, lev = done.lev, up_lev = done.up_lev });
+        }
+    }
+
+    /// <summary>18/26: strengthen ten times (num 10) or as far as can be (num 0); answered on 18/26.</summary>
+    [Answers(18, 26)]
+    static void StrengthenEquipMore(Session s, Send_Streng_Equip_ToS req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.item_uid);
+        if (equip != null)
+        {
+            s.Reply(BagStrengthen(s, equip, req.num));
+        }
+    }
+
+    /// <summary>
+    /// 18/21: the equipment goes to the team position pos (0 takes it off); the piece of the same kind
+    /// that was there comes off (18/20 with every change).
+    /// </summary>
+    [Answers(18, 21)]
+    static void WearEquip(Session s, Send_Use_Equip_ToS req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.item_uid);
+        if (equip == null)
+        {
+            return;
+        }
+        Send_Equip_Pos_ToC changes = new Send_Equip_Pos_ToC();
+        string type = BagCell("EquipTemplate", equip.item_id / 10 % 10000, "Type");
+        foreach (EquipPropS1 worn in BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr)
+        {
+            if (req.pos != 0 && worn != equip && worn.pos == req.pos && BagCell("EquipTemplate", worn.item_id / 10 % 10000, "Type") == type)
+            {
+                worn.pos = 0;
+                changes.pos_change.Add(new Equip_Pos { item_uid = worn.item_uid, pos = 0 });
+            }
+        }
+        equip.pos = req.pos;
+        changes.pos_change.Add(new Equip_Pos { item_uid = equip.item_uid, pos = req.pos });
+        s.Send(18, 20, changes);
+    }
+
+    /// <summary>What using the item itemId does in another area of the stand-in (written there, if at all).</summary>
+    static partial void UsedItem(Session s, int itemId);
+}
