@@ -87,9 +87,9 @@ public class UIEquipInsert : UIWin
             equipInfo.Des = string.Empty;
         }
 
-        // Only in NoSelect mode can the equip icon be tapped to choose another item; other modes
-        // clear the handler so a stale one from an earlier open cannot fire.
-        if (type == UIEquipInsertType.NoSelect)
+        // Only in Select mode (as the strengthen window) can the equip icon be tapped to choose
+        // another item; other modes clear the handler so a stale one from an earlier open cannot fire.
+        if (type == UIEquipInsertType.Select)
         {
             UIEventListener.Get(equipInfo.gameObject).onClick = (go) =>
             {

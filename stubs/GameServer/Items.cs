@@ -233,6 +233,185 @@ public static partial class GameServer
         s.Send(18, 20, changes);
     }
 
+    /// <summary>
+    /// 18/11: the bag's items sell for what the client's sale window counts (SaleDataManager: an
+    /// equipment's GoldSellPrice and its StrengthenAllGold for its level and quality, a stack of pieces
+    /// SaleGold each, a gem its Price, props their SellPrice each); they go (18/25) and the gold comes.
+    /// </summary>
+    [Answers(18, 11)]
+    static void SellItem(Session s, Send_SellItem_ToS req)
+    {
+        Send_Delete_ArrItem_ToC sold = new Send_Delete_ArrItem_ToC();
+        int gold = 0;
+        foreach (long uid in req.item_uid)
+        {
+            EquipPropS1 equip = BagEquip(s, uid);
+            ChipProp chip = BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Find(c => c.item_uid == uid);
+            StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == uid);
+            CommonItemProp prop = BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Find(p => p.item_uid == uid);
+            if (equip != null)
+            {
+                int template = equip.item_id / 10 % 10000;
+                gold += BagNumber("EquipTemplate", template, "GoldSellPrice")
+                    + BagNumber("StrengthenGoldBase", equip.lev, "StrengthenAllGold_" + BagNumber("EquipTemplate", template, "Quality"));
+                BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Remove(equip);
+                sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = equip.item_id });
+            }
+            else if (chip != null)
+            {
+                gold += BagNumber("EquipPiece", chip.item_id, "SaleGold") * chip.num;
+                BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Remove(chip);
+                sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = chip.item_id });
+            }
+            else if (gem != null)
+            {
+                gold += BagNumber("Gem", gem.item_id, "Price");
+                BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Remove(gem);
+                sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = gem.item_id });
+            }
+            else if (prop != null)
+            {
+                gold += BagNumber("GoodsList", prop.item_id, "SellPrice") * prop.num;
+                BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Remove(prop);
+                sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = prop.item_id });
+            }
+        }
+        s.Send(18, 25, sold);
+        BagGold(s, gold);
+    }
+
+    /// <summary>
+    /// 18/24: a stack of pieces with at least its PieceQuantity makes the equipment its EquipPiece row
+    /// names (Piece: the template); the client takes the pieces off itself on the answer (18/24), and
+    /// the new equipment comes with 18/14.
+    /// </summary>
+    [Answers(18, 24)]
+    static void CombinePieces(Session s, Send_Compose_Chip_ToC req)
+    {
+        ChipProp chip = BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Find(c => c.item_uid == req.item_uid);
+        int quantity = chip == null ? 0 : BagNumber("EquipPiece", chip.item_id, "PieceQuantity");
+        if (chip == null || chip.num < quantity)
+        {
+            return;
+        }
+        chip.num -= quantity;
+        if (chip.num <= 0)
+        {
+            BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Remove(chip);
+        }
+        s.Reply(req);
+        BagGive(s, 200001 + BagNumber("EquipPiece", chip.item_id, "Piece") * 10, 1);
+    }
+
+    /// <summary>
+    /// 18/35: the equipment's next hole opens for diamonds (50 the first, 150 a further one, as the
+    /// insert window asks); an open hole is a stone of item 0 in its stone_arr.
+    /// </summary>
+    [Answers(18, 35)]
+    static void OpenGemHole(Session s, AddEquipStoneHole req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.equip_uid);
+        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        int price = equip == null || equip.stone_arr.Count == 0 ? 50 : 150 * equip.stone_arr.Count;
+        if (equip == null || league.diamond < price)
+        {
+            s.Reply(new AddEquipStoneHoleRet { equip_uid = req.equip_uid });
+            return;
+        }
+        league.diamond -= price;
+        equip.stone_arr.Add(new StoneItemInfo());
+        UpdateLeagueData update = new UpdateLeagueData();
+        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Diamond, value = league.diamond });
+        s.Send(3, 3, update);
+        s.Reply(new AddEquipStoneHoleRet { equip_uid = req.equip_uid, is_success = 1 });
+    }
+
+    /// <summary>Sets the gem in the equipment's hole and tells the client (18/32).</summary>
+    static void BagSetGem(Session s, EquipPropS1 equip, int index, int gemId)
+    {
+        equip.stone_arr[index].item_id = gemId;
+        s.Send(18, 32, new UpdateGemStoneInfoInEquip { item_uid = equip.item_uid, index = index, stone_id = gemId });
+    }
+
+    /// <summary>Takes the gems out of the bag (18/25).</summary>
+    static void BagTakeGems(Session s, IEnumerable<long> uids)
+    {
+        Send_Delete_ArrItem_ToC taken = new Send_Delete_ArrItem_ToC();
+        foreach (long uid in uids)
+        {
+            StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == uid);
+            if (gem != null)
+            {
+                BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Remove(gem);
+                taken.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = gem.item_id });
+            }
+        }
+        s.Send(18, 25, taken);
+    }
+
+    /// <summary>18/30: a gem of the bag goes into an open hole of the equipment.</summary>
+    [Answers(18, 30)]
+    static void InsertGem(Session s, RequsetFillGemStoneInEquip req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.item_uid);
+        StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == req.stone_uid);
+        if (equip == null || gem == null || req.index >= equip.stone_arr.Count || equip.stone_arr[req.index].item_id != 0)
+        {
+            s.Reply(new RequsetFillGemStoneInEquip_Ret());
+            return;
+        }
+        BagTakeGems(s, new[] { gem.item_uid });
+        BagSetGem(s, equip, req.index, gem.item_id);
+        s.Reply(new RequsetFillGemStoneInEquip_Ret { is_seccuss = 1 });
+    }
+
+    /// <summary>18/31: the equipment's gem goes back to the bag (18/34).</summary>
+    [Answers(18, 31)]
+    static void RemoveGem(Session s, RequsetUnFillGemStoneInEquip req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.item_uid);
+        if (equip == null || req.index >= equip.stone_arr.Count || equip.stone_arr[req.index].item_id == 0)
+        {
+            s.Reply(new RequsetUnFillGemStoneInEquip_Ret());
+            return;
+        }
+        BagGive(s, equip.stone_arr[req.index].item_id, 1);
+        BagSetGem(s, equip, req.index, 0);
+        s.Reply(new RequsetUnFillGemStoneInEquip_Ret { is_seccuss = 1 });
+    }
+
+    /// <summary>18/29: the gems given go into the equipment's gem, which becomes its SynthesisID.</summary>
+    [Answers(18, 29)]
+    static void UpgradeGemInEquip(Session s, RequsetUpLevGemStoneInEquip req)
+    {
+        EquipPropS1 equip = BagEquip(s, req.item_uid);
+        int next = equip == null || req.index >= equip.stone_arr.Count ? 0 : BagNumber("Gem", equip.stone_arr[req.index].item_id, "SynthesisID");
+        if (next == 0)
+        {
+            s.Reply(new RequsetUpLevGemStoneInEquip_Ret());
+            return;
+        }
+        BagTakeGems(s, req.item_arr.ConvertAll(g => g.item_uid));
+        BagSetGem(s, equip, req.index, next);
+        s.Reply(new RequsetUpLevGemStoneInEquip_Ret { is_seccuss = 1 });
+    }
+
+    /// <summary>18/28: the gems given go into the bag's gem, which becomes its SynthesisID (the client changes it itself).</summary>
+    [Answers(18, 28)]
+    static void UpgradeGem(Session s, RequsetUpLevGemStone req)
+    {
+        StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == req.item_uid);
+        int next = gem == null ? 0 : BagNumber("Gem", gem.item_id, "SynthesisID");
+        if (next == 0)
+        {
+            s.Reply(new RequsetUpLevGemStoneRet { item_uid = req.item_uid });
+            return;
+        }
+        BagTakeGems(s, req.item_arr.ConvertAll(g => g.item_uid));
+        gem.item_id = next;
+        s.Reply(new RequsetUpLevGemStoneRet { item_uid = req.item_uid, is_seccuss = 1 });
+    }
+
     /// <summary>What using the item itemId does in another area of the stand-in (written there, if at all).</summary>
     static partial void UsedItem(Session s, int itemId);
 }
