@@ -228,6 +228,8 @@ public class Battle : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        // The grids and camp roots are the prefab's; nothing else parses them.
+        ParseGrids();
     }
 
     void Start()

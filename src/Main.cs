@@ -92,7 +92,8 @@ public class Main : MonoSingleton<Main>
         gameObject.AddComponent<PlatformPluginAdapter>();
 
         CameraCtrl = Child(transform, "CameraControl").AddComponent<CameraControl>();
-        Child(CameraCtrl.transform, "Camera").AddComponent<Camera>();
+        // the boot scene's main camera (Camera.main)
+        Child(CameraCtrl.transform, "Camera").AddComponent<Camera>().tag = "MainCamera";
 
         GameObject uiCamera = Child(Child(transform, "UI Root").transform, "Camera");
         uiCamera.AddComponent<Camera>();

@@ -639,9 +639,11 @@ public class ResourceMgr : MonoBehaviour
                     else
                     {
                         Main.LogError("GetBundle:{0}.{1} failed!", strPkgID, resName);
+                        // no bundles in this build: the art is the engine's blank placeholder
+                        UnityEngine.Object ret = Resources.Load(strPkgID);
                         foreach (var cb in cbs)
                         {
-                            cb(null);
+                            cb(ret);
                         }
                         cbs.Clear();
                     }

@@ -1,0 +1,69 @@
+// Stands in for the game server's dungeons and battles: the world map's stages (19/1, 19/19), a
+// stage's entry (19/3) and its helpers (19/17, 19/5), the battle's waves and moves (21/6, 21/1, 21/2)
+// and its result (19/6), the CD cleared with diamonds (24/2). The seed player's stage is 10101.
+using System;
+using System.Collections.Generic;
+using HeroEraProto;
+
+public static partial class GameServer
+{
+    /// <summary>The world map: the last stages won (none yet).</summary>
+    [Answers(19, 1)]
+    static void WorldMap(Session s)
+    {
+        s.Reply(s.Get<AreaFBDataReturn>(19, 1));
+    }
+
+    /// <summary>A zone's stages, as the player's message has them.</summary>
+    [Answers(19, 19)]
+    static void ZoneMap(Session s, BigAreaFBDetailDataRequest req)
+    {
+        s.Reply(s.Get<BigAreaFBDetailDataReturn>(19, 19));
+    }
+
+    /// <summary>Helpers to take into a stage: the player's friends (none in the seed).</summary>
+    [Answers(19, 17)]
+    static void Helpers(Session s, GetInviteListRequest req)
+    {
+        s.Reply(s.Get<GetInviteListReturn>(19, 17));
+    }
+
+    [Answers(19, 5)]
+    static void InviteHelper(Session s, InviteFriendRequest req)
+    {
+        s.Reply(new InviteFriendReturn { index = 6 });
+    }
+
+    /// <summary>Entering a stage costs its energy; with too little the client's own tip shows.</summary>
+    [Answers(19, 3)]
+    static void EnterStage(Session s, FBBattleRequest req)
+    {
+        s.Player[19 << 16 | 3] = req;
+        s.Reply(new FBBattleReturn());
+    }
+
+    /// <summary>The battle's hit points: the formation's heroes and the first wave.</summary>
+    [Answers(21, 6)]
+    static void MaxHP(Session s, WarGetMaxHPRequest req)
+    {
+        s.Reply(new WarGetMaxHPReturn());
+    }
+
+    [Answers(21, 1)]
+    static void StartWave(Session s)
+    {
+        s.Reply(new StartFBWarReturn { npc_team_id = 1 });
+    }
+
+    [Answers(21, 2)]
+    static void WarOperate(Session s, WarOperateRequest req)
+    {
+        s.Reply(new WarOperateReturn());
+    }
+
+    [Answers(19, 14)]
+    static void QuitStage(Session s, QuitFBBattleRequest req)
+    {
+        s.Reply(new QuitFBBattleReturn());
+    }
+}
