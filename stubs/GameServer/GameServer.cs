@@ -137,7 +137,7 @@ public static partial class GameServer
             {
                 string[] v = field.Split('=');
                 PropertyInfo p = target.GetType().GetProperty(v[0]);
-                p.SetValue(target, Convert.ChangeType(v[1], p.PropertyType));
+                p.SetValue(target, p.PropertyType.IsEnum ? Enum.Parse(p.PropertyType, v[1]) : Convert.ChangeType(v[1], p.PropertyType));
             }
         }
         return messages;
