@@ -100,6 +100,9 @@ public class ResourceMgr : MonoBehaviour
                     UILoading.Instance.StartLoading(1, strMsg, 1, 0);
                     Config.Instance.Init(() =>
                     {
+                        EnemyConfig.Init();
+                        FriendConfig.Init();
+                        FriendValueConfig.Init();
                         cb(true);
                     });
 

@@ -154,13 +154,13 @@ public class UIInteract : UIWin
     protected override void OnOpen(params object[] args)
     {
         base.OnOpen(args);
-        // Opening needs both a page type and a target page number; with fewer arguments the window
-        // shows whatever state it last had.
-        if (args == null || args.Length < 2)
+        // Opening needs a page type (a UIFriendType, as the callers give it); the page number is 0
+        // unless given. Without arguments the window shows whatever state it last had.
+        if (args == null || args.Length < 1)
             return;
 
         pageType = (UIInteractType)args[0];
-        num = (int)args[1];
+        num = args.Length > 1 ? (int)args[1] : 0;
         SwitchTo(pageType);
         // The page must be opened and filled before GoToPage, otherwise there is no data to page
         // through.

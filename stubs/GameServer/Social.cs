@@ -1,0 +1,115 @@
+// The server stand-in's answers for friends (module 9), mail (22), chat (4) and invite codes (23/17,
+// 23/18, 23/21, 23/22), from the player's messages of player.txt. Other players are the ones these
+// messages name (friends, enemies, blacklist, requests) and the leagues of the accounts.
+using System.Collections.Generic;
+using HeroEraProto;
+
+public static partial class GameServer
+{
+    /// <summary>9/1: the friends. In this stand-in every friend has given stamina today, until it is collected.</summary>
+    [Answers(9, 1)]
+    static void FriendList(Session s)
+    {
+        FriendListReturn list = s.Get<FriendListReturn>(9, 1);
+        list.can_fetch_list.Clear();
+        foreach (FriendInfoProp friend in list.friend_info)
+        {
+            if (!list.had_fetch_list.Contains(friend.league_id))
+            {
+                list.can_fetch_list.Add(friend.league_id);
+            }
+        }
+        s.Reply(list);
+    }
+
+    [Answers(9, 2), Answers(9, 4)]
+    static void FriendStored(Session s)
+    {
+        s.Reply(Message(s.User, s.Module << 16 | s.Command));
+    }
+
+    /// <summary>9/11: the player goes from the list the request names.</summary>
+    [Answers(9, 11)]
+    static void DeleteFriend(Session s, ReqDelete req)
+    {
+        if (req.del_type == FriendType.FRIEND_TYPE_FRIEND)
+        {
+            s.Get<FriendListReturn>(9, 1).friend_info.RemoveAll(f => f.league_id == req.league_id);
+        }
+        else if (req.del_type == FriendType.FRIEND_TYPE_ENEMY)
+        {
+            s.Get<EnemyListReturn>(9, 2).enemy_info.RemoveAll(f => f.league_id == req.league_id);
+        }
+        else
+        {
+            s.Get<BlackListReturn>(9, 3).black_info.RemoveAll(f => f.league_id == req.league_id);
+        }
+        s.Reply(new DeleteReturn { del_type = req.del_type, league_id = req.league_id });
+    }
+
+    /// <summary>9/12: stamina given to a friend, once a day; the friend likes the player one step more.</summary>
+    [Answers(9, 12)]
+    static void GiveStamina(Session s, ReqPresent req)
+    {
+        FriendListReturn list = s.Get<FriendListReturn>(9, 1);
+        if (!list.present_list.Contains(req.league_id))
+        {
+            list.present_list.Add(req.league_id);
+        }
+        s.Reply(new ReqPresentReturn { gift_type = GiftType.GIFT_TYPE_PRESENT, update_type = UpdateType.UPDATE_REQ_TYPE_ADD, league_id = req.league_id, add_like_lvl = 1 });
+    }
+
+    /// <summary>9/13: the stamina a friend gave is collected.</summary>
+    [Answers(9, 13)]
+    static void CollectStamina(Session s, ReqFetch req)
+    {
+        FriendListReturn list = s.Get<FriendListReturn>(9, 1);
+        list.can_fetch_list.Remove(req.league_id);
+        if (!list.had_fetch_list.Contains(req.league_id))
+        {
+            list.had_fetch_list.Add(req.league_id);
+        }
+        s.Reply(new ReqFetchReturn { league_id = req.league_id });
+    }
+
+    /// <summary>9/17: a player's team: the hero their list entry names, at the front.</summary>
+    [Answers(9, 17)]
+    static void LookDetail(Session s, ReqLookDetailInfo req)
+    {
+        ReqInfoProp p = FindPlayer(s, req.league_id, req.league_name);
+        LeagueInfoProp info = new LeagueInfoProp { league_id = p.league_id, league_name = p.league_name, league_lvl = p.league_lvl, league_icon = p.league_icon };
+        info.unit.Add(new FormationUnitProp { team_index = 0, template_id = p.template_id, quality = p.quality, level = p.league_lvl });
+        s.Reply(new LookDetailInfoReturn { info = info });
+    }
+
+    /// <summary>
+    /// A player by id or else by name, from the lists of the player's messages (friends, enemies,
+    /// blacklist, requests) and the leagues of the accounts; a blank entry if there is none.
+    /// </summary>
+    static ReqInfoProp FindPlayer(Session s, int id, string name)
+    {
+        List<ReqInfoProp> players = new List<ReqInfoProp>();
+        foreach (FriendInfoProp p in s.Get<FriendListReturn>(9, 1).friend_info)
+        {
+            players.Add(new ReqInfoProp { league_id = p.league_id, league_name = p.league_name, league_lvl = p.league_lvl, template_id = p.template_id, quality = p.quality, league_icon = p.league_icon });
+        }
+        foreach (EnemyInfoProp p in s.Get<EnemyListReturn>(9, 2).enemy_info)
+        {
+            players.Add(new ReqInfoProp { league_id = p.league_id, league_name = p.league_name, league_lvl = p.league_lvl, template_id = p.template_id, quality = p.quality, league_icon = p.league_icon });
+        }
+        foreach (BlackInfoProp p in s.Get<BlackListReturn>(9, 3).black_info)
+        {
+            players.Add(new ReqInfoProp { league_id = p.league_id, league_name = p.league_name, league_lvl = p.league_lvl, template_id = p.template_id, quality = p.quality, league_icon = p.league_icon });
+        }
+        ReqListReturn requests = s.Get<ReqListReturn>(9, 4);
+        players.AddRange(requests.req_info);
+        players.AddRange(requests.req_to_info);
+        foreach (string user in leagues.Keys)
+        {
+            LeagueBasicInfo league = ((LeagueLoginReturn)Message(user, 3 << 16 | 1)).league_basic_info;
+            players.Add(new ReqInfoProp { league_id = league.league_id, league_name = league.league_name, league_lvl = league.league_level, league_icon = league.league_icon });
+        }
+        ReqInfoProp found = players.Find(p => p.league_id == id && id != 0) ?? players.Find(p => p.league_name == name && !string.IsNullOrEmpty(name));
+        return found ?? new ReqInfoProp();
+    }
+}

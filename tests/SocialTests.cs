@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Friends, mail, chat and invite codes from the home screen (README, "Friends, mail, chat and invite codes").</summary>
+public class SocialTests : JobTests
+{
+    /// <summary>The chat's friend button opens the friend window (WinID.UIFriend, class UIInteract).</summary>
+    static void OpenFriends()
+    {
+        Home();
+        Start.Run("click btnChat");
+        Start.Run("click BtnFriend");
+        StepUntil(() => Shows("Friend/Current/0/Objs/Name", "Ayla"));
+    }
+
+    /// <summary>Whether the visible label NAME shows text (false while there is none).</summary>
+    static bool Shows(string name, string text)
+    {
+        try
+        {
+            return Text(name) == text;
+        }
+        catch (System.ArgumentException)
+        {
+            return false;
+        }
+    }
+
+    [Fact]
+    public void FriendListGivesAndCollectsStaminaAndShowsATeam()
+    {
+        OpenFriends();
+        Assert.Equal("Friends", Text("UIFriend/Title/Topic"));
+        Assert.Equal("Level:12", Text("Friend/Current/0/Objs/Level"));
+
+        Start.Run("click Friend/Current/0/Objs/BtnR");
+        StepUntil(() => Text("Friend/Current/0/Objs/BtnR") == "Collected");
+        StepUntil(() => Shows("UITipText/panel/content", "Stamina collected"));
+        Start.Run("click Friend/Current/0/Objs/BtnL");
+        StepUntil(() => Text("Friend/Current/0/Objs/BtnL") == "Given");
+        StepUntil(() => Shows("UITipText/panel/content", "Stamina given"));
+
+        Start.Run("click Friend/Current/0/Objs/BtnLook");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIFriendHero));
+        Assert.Equal("Ayla", Text("UIFriendHero/LeagueInfo/leagueName"));
+        Assert.Equal("LV-12", Text("Formation/Grid/Item1/level"));
+    }
+
+    [Fact]
+    public void AFriendIsDeletedAfterTheQuestion()
+    {
+        OpenFriends();
+        Start.Run("click Friend/Current/1/Objs/BtnDel");
+        Assert.Equal("Remove this friend?", Text("UITipDialog0/panel/content"));
+        Start.Run("click dialog/left");
+        StepUntil(() => Shows("UITipText/panel/content", "Friend removed"));
+        Assert.False(Shows("Friend/Current/1/Objs/Name", "Bram"));
+    }
+}
