@@ -1,0 +1,223 @@
+// The server stand-in's answers for the shop, charge, VIP, activities, investments and daily tasks
+// (modules 20, 26, 27, 30, 31 and 23/1, 23/11-23/13). Prices and rewards come from the client's own
+// config tables (src/Resources/Config); the goods bought or fetched arrive as the league's 3/3
+// update or the bag's pushes. A charge grants nothing: payment stays unpaid.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using HeroEraProto;
+
+public static partial class GameServer
+{
+    /// <summary>The rows of a client config table (tab-separated, a header row of column names).</summary>
+    static List<Dictionary<string, string>> ShopTable(string name)
+    {
+        string[] lines = File.ReadAllLines(Path.Combine(UnityEngine.Resources.RootPath, "Config", name + ".txt"));
+        string[] head = lines[0].Split('\t');
+        List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+        foreach (string line in lines.Skip(1).Where(l => l.Trim().Length > 0))
+        {
+            string[] cells = line.Split('\t');
+            Dictionary<string, string> row = new Dictionary<string, string>();
+            for (int i = 0; i < head.Length; i++)
+            {
+                row[head[i]] = i < cells.Length ? cells[i] : string.Empty;
+            }
+            rows.Add(row);
+        }
+        return rows;
+    }
+
+    static Dictionary<string, string> ShopRow(string table, int id)
+    {
+        return ShopTable(table).FirstOrDefault(r => r["ID"] == id.ToString());
+    }
+
+    static int ShopInt(Dictionary<string, string> row, string column)
+    {
+        int value;
+        return row != null && row.ContainsKey(column) && int.TryParse(row[column], out value) ? value : 0;
+    }
+
+    /// <summary>Goods lists of the tables: "id,num;id,num" or the parallel columns "id;id" and "num;num".</summary>
+    static List<int[]> ShopGoods(string list)
+    {
+        return list.Split(';').Where(p => p.Contains(',')).Select(p => p.Split(',').Select(int.Parse).ToArray()).ToList();
+    }
+
+    static List<int[]> ShopGoods(string ids, string nums)
+    {
+        string[] n = nums.Split(';');
+        return ids.Split(';').Select((id, i) => new[] { int.Parse(id), int.Parse(n[i]) }).ToList();
+    }
+
+    static LeagueBasicInfo ShopLeague(Session s)
+    {
+        return s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+    }
+
+    /// <summary>Tells the client the league's new values (3/3).</summary>
+    static void ShopLeagueUpdate(Session s, params LeagueInfoType[] types)
+    {
+        LeagueBasicInfo league = ShopLeague(s);
+        UpdateLeagueData update = new UpdateLeagueData();
+        foreach (LeagueInfoType type in types)
+        {
+            int value = type == LeagueInfoType.league_basic_info_type_Gold ? league.gold
+                : type == LeagueInfoType.league_basic_info_type_Diamond ? league.diamond
+                : type == LeagueInfoType.league_basic_info_type_PVEEnergy ? league.pve_energy
+                : type == LeagueInfoType.league_basic_info_type_PVPEnergy ? league.pvp_energy
+                : league.prestige;
+            update.update_info.Add(new UpdateLeagueInfo { type_id = type, value = value });
+        }
+        s.Send(3, 3, update);
+    }
+
+    /// <summary>Takes gold (600001) or diamond (600002); false, and nothing taken, when there is too little.</summary>
+    static bool ShopPay(Session s, int costType, int price)
+    {
+        LeagueBasicInfo league = ShopLeague(s);
+        if (costType == 600001 && league.gold >= price)
+        {
+            league.gold -= price;
+            ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Gold);
+            return true;
+        }
+        if (costType == 600002 && league.diamond >= price)
+        {
+            league.diamond -= price;
+            ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+            return true;
+        }
+        return costType != 600001 && costType != 600002;
+    }
+
+    /// <summary>Gives goods: gold, diamond, energy and prestige to the league, anything else to the bag.</summary>
+    static void ShopGrant(Session s, int id, int num)
+    {
+        LeagueBasicInfo league = ShopLeague(s);
+        switch (id)
+        {
+            case 600001:
+                league.gold += num;
+                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Gold);
+                return;
+            case 600002:
+                league.diamond += num;
+                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+                return;
+            case 600003:
+                league.pve_energy += num;
+                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_PVEEnergy);
+                return;
+            case 600004:
+                league.pvp_energy += num;
+                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_PVPEnergy);
+                return;
+            case 600006:
+                league.prestige += num;
+                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Prestige);
+                return;
+        }
+        List<CommonItemProp> items = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr;
+        CommonItemProp item = items.FirstOrDefault(i => i.item_id == id);
+        if (item != null)
+        {
+            item.num += num;
+            s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = item.item_uid, item_id = id, num = item.num });
+            return;
+        }
+        // new goods take uids of the shop's own range, 5000 up
+        long uid = Math.Max(5000, items.Select(i => i.item_uid).Where(u => u >= 5000 && u < 6000).DefaultIfEmpty(4999).Max() + 1);
+        item = new CommonItemProp { item_uid = uid, item_id = id, num = num };
+        items.Add(item);
+        s.Send(18, 13, item);
+    }
+
+    static void ShopGrant(Session s, IEnumerable<int[]> goods)
+    {
+        foreach (int[] g in goods)
+        {
+            ShopGrant(s, g[0], g[1]);
+        }
+    }
+
+    /// <summary>
+    /// 26/5: buys num goods of a Store row at the price the client shows (ShopDataManager.GetPrices:
+    /// the Price table by purchase for the gold and energy rows, else the row's price or its
+    /// discount, whose time windows are open in these tables); 26/6 type 1 when bought.
+    /// </summary>
+    [Answers(26, 5)]
+    static void ShopBuy(Session s, reqBuyGoods req)
+    {
+        Dictionary<string, string> row = ShopRow("Store", req.shopid);
+        sendShopInfo shop = s.Get<sendShopInfo>(26, 2);
+        bool special = req.shopid == 5001 || req.shopid == 5002 || req.shopid == 5003 || req.shopid == 6001;
+        reqBuyGoods bought = shop.myselfLimit.FirstOrDefault(l => l.shopid == req.shopid);
+        int count = req.shopid == 5001 ? shop.BuyPVEnum : req.shopid == 5002 ? shop.BuyPVPnum : req.shopid == 5003 ? shop.buyGoldNum
+            : bought == null ? 0 : bought.num;
+        int price = ShopInt(row, "Price");
+        if (special)
+        {
+            Dictionary<string, string> step = ShopTable("Price").FirstOrDefault(r => r["ID"] == row["Price"] && r["Times"] == (count + 1).ToString());
+            price = ShopInt(step, "Price");
+        }
+        else if (ShopInt(row, "TimeID2") != 0 || ShopInt(row, "Discount") == 1)
+        {
+            price = ShopInt(row, "DiscountPrice");
+        }
+        if (row == null || !ShopPay(s, ShopInt(row, "CostType"), price * req.num))
+        {
+            s.Send(26, 6, new retBuyGoods { type = 0 });
+            return;
+        }
+        // gold of the gold and energy rows comes in the amount the buy window names (BuyGold by league level)
+        int goods = ShopInt(row, "GoodsID");
+        ShopGrant(s, goods, special && goods == 600001 ? ShopInt(ShopRow("BuyGold", ShopLeague(s).league_level), "BagGoldNum") * req.num : req.num);
+        count += req.num;
+        if (req.shopid == 5001 || req.shopid == 5002 || req.shopid == 5003)
+        {
+            if (req.shopid == 5001)
+            {
+                shop.BuyPVEnum = count;
+            }
+            else if (req.shopid == 5002)
+            {
+                shop.BuyPVPnum = count;
+            }
+            else
+            {
+                shop.buyGoldNum = count;
+            }
+            s.Send(26, 3, new updateBuyNumInfo { type = req.shopid == 5003 ? 1 : req.shopid == 5001 ? 2 : 3, num = count });
+        }
+        else
+        {
+            if (bought == null)
+            {
+                shop.myselfLimit.Add(bought = new reqBuyGoods { shopid = req.shopid });
+            }
+            bought.num = count;
+            s.Send(26, 4, new updateLimitNumInfo { type = 2, shopid = req.shopid, num = count });
+        }
+        s.Send(26, 6, new retBuyGoods { type = 1 });
+    }
+
+    /// <summary>20/2: a finished task's reward; the task is done (state 3, pushed on 20/3).</summary>
+    [Answers(20, 2)]
+    static void ShopFetchTask(Session s, FetchTaskRewardRequest req)
+    {
+        TaskPropInfo task = s.Get<SendAllTaskInfo>(20, 1).task_info.FirstOrDefault(t => t.task_id == req.task_id);
+        if (task == null || task.task_state != (int)TaskState.TASK_FINISHED)
+        {
+            return;
+        }
+        task.task_state = 3;
+        Dictionary<string, string> row = ShopRow("Task", req.task_id);
+        ShopGrant(s, ShopGoods(row["Reward"]));
+        UpdateTaskInfo update = new UpdateTaskInfo();
+        update.task_info.Add(task);
+        s.Send(20, 3, update);
+    }
+}
