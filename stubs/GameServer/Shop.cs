@@ -220,4 +220,44 @@ public static partial class GameServer
         update.task_info.Add(task);
         s.Send(20, 3, update);
     }
+
+    /// <summary>27/4: a done activeness row's reward and points; the row is fetched (state 3, pushed on 27/2).</summary>
+    [Answers(27, 4)]
+    static void ShopFetchActiveTask(Session s, FetchActiveTaskRequest req)
+    {
+        ActiveInfoReturn active = s.Get<ActiveInfoReturn>(27, 1);
+        ActiveInfo info = active.active_info.FirstOrDefault(a => a.active_task_id == req.task_id);
+        Dictionary<string, string> row = ShopRow("Activity", req.task_id);
+        if (info == null || info.state == 3 || info.cur_num < ShopInt(row, "Times"))
+        {
+            return;
+        }
+        info.state = 3;
+        active.active += ShopInt(row, "Activity");
+        ShopGrant(s, ShopGoods(row["GoodsReward"]));
+        ShopGrant(s, 600006, ShopInt(row, "ExpReward"));
+        UpdateActiveInfo update = new UpdateActiveInfo { active = active.active };
+        update.active_info.Add(info);
+        s.Send(27, 2, update);
+    }
+
+    /// <summary>27/3: an activeness chest (ActivityReward row) once the points reach it.</summary>
+    [Answers(27, 3)]
+    static void ShopFetchActiveChest(Session s, FetchActiveRequest req)
+    {
+        ActiveInfoReturn active = s.Get<ActiveInfoReturn>(27, 1);
+        Dictionary<string, string> row = ShopRow("ActivityReward", req.reward_id);
+        while (active.reward.Count < 3)
+        {
+            active.reward.Add(false);
+        }
+        if (row == null || active.active < ShopInt(row, "Activity") || active.reward[req.reward_id - 1])
+        {
+            s.Reply(new FetchActiveReturn { ret_code = 1, reward_id = req.reward_id });
+            return;
+        }
+        active.reward[req.reward_id - 1] = true;
+        ShopGrant(s, ShopGoods(row["Reward"], row["Number"]));
+        s.Reply(new FetchActiveReturn { reward_id = req.reward_id });
+    }
 }

@@ -80,6 +80,11 @@ public class USSequencer : MonoBehaviour
             RunningTime = 0;
         }
         CollectEvents();
+        // a sequence whose view sets no length lasts until its last event ends
+        if (Duration <= 0 && events.Count > 0)
+        {
+            Duration = events.Max(evt => evt.FireTime + Mathf.Max(evt.Duration, 0));
+        }
         playing = true;
         backwards = false;
     }
