@@ -17,6 +17,7 @@ public class CGlobleConfig : ISingleton<CGlobleConfig> {
     public static int iGameDunCDTime = 180;
     public static string strAssetWebServerPath_ = "http://192.168.1.14/HttpServer/Game/asset_bundles/";
     public static string strAssetBaseSubPath_ = "/Game/asset_bundles/";
+    public static string strNoticeUrl_ = "http://notice.example/output/NOTICE_ID/1003/index.html";
     public static int SERVER_RESULT_SUCCESS = 0;
 
     public void Init() {
@@ -58,6 +59,8 @@ public class CGlobleConfig : ISingleton<CGlobleConfig> {
                 strAssetWebServerPath_ = words[1].Trim();
             else if(words[0] == "asset_base_sub_path")
                 strAssetBaseSubPath_ = words[1].Trim();
+            else if(words[0] == "notice_url")
+                strNoticeUrl_ = words[1].Trim();
             else if(words[0] == "show_logger")
                 bShowLogger = bool.Parse(words[1].Trim());
         }

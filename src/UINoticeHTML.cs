@@ -93,11 +93,11 @@ public class UINoticeHTML : UIWin {
 	
 	private static string GetNoticeURL()
 	{
-		// When the platform plugin is off, a fixed notice URL is used instead of the per-platform
-		// config.
+		// When the platform plugin is off, the settings file's notice URL is used instead of the
+		// per-platform config.
 		if (!PlatformPlugin.IsEnable)
 		{
-			return "http://notice.example/output/NOTICE_ID/1003/index.html";
+			return CGlobleConfig.strNoticeUrl_;
 		}
 		string urlStr = string.Empty;
 		int platformID = PlatformPlugin.Instance.platformID;

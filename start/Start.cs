@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// What Unity's player does for this game: creates the object "Main", runs frames in real time, and
 /// stands in for the screen and the hands. Commands, one a line on standard input:
-///   show               print the visible labels of the open windows (path, tab, text)
+///   show               print the visible labels of the open windows (path, tab, text) and the
+///                      text of a shown web view
 ///   click NAME         click the object NAME (a name or the end of a path below the UI root)
 ///   type NAME TEXT     put TEXT into the UIInput on NAME
 ///   wait N             let N frames (1/30 s each) pass before the next command
@@ -70,6 +71,13 @@ public static class Start
                     foreach (UILabel label in UIRoot().GetComponentsInChildren<UILabel>())
                     {
                         Console.WriteLine("{0}\t{1}", PathOf(label.transform), label.text);
+                    }
+                    foreach (UniWebView view in UnityEngine.Object.FindObjectsOfType<UniWebView>())
+                    {
+                        if (view.Shown && view.Text != null)
+                        {
+                            Console.WriteLine("web view\t{0}", view.Text);
+                        }
                     }
                     Console.WriteLine("--");
                     return 0;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset, AssetBundle and WWW: assets are files below Resources.RootPath;
-// a `.prefab` file is a view (a GameObject tree, one line a node: `<path below root>: <ComponentType> ...`), any other
+// a `.prefab` file is a view (a GameObject tree, one line a node: `<path below root>: <ComponentType> ...`, a word
+// `field=value` after a type setting that component's field), any other
 // file is a TextAsset. Art that is not there is a blank placeholder object.
 using System;
 using System.Collections.Generic;
@@ -167,16 +168,24 @@ namespace UnityEngine
                     }
                     node = child;
                 }
+                Component last = null;
                 foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     Type type = EngineLoop.FindType(typeName);
-                    if (type == null)
+                    string[] field = typeName.Split('=');
+                    if (field.Length == 2 && last != null)
+                    {
+                        // a serialized value of the component before it, as a scene file holds it
+                        System.Reflection.FieldInfo f = last.GetType().GetField(field[0]);
+                        f.SetValue(last, Convert.ChangeType(field[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
+                    else if (type == null)
                     {
                         Debug.LogWarning("View " + file + ": unknown component type " + typeName);
                     }
                     else if (type != typeof(Transform))
                     {
-                        node.gameObject.AddComponent(type);
+                        last = node.gameObject.AddComponent(type);
                     }
                 }
             }

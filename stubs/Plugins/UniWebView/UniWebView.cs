@@ -1,10 +1,13 @@
 // Stand-in for the UniWebView plug-in (a native web view over the game screen). There is no
-// browser here: Load reads the page at url when it is a local file or on this machine
-// (127.0.0.1 / localhost) and raises OnLoadComplete with the outcome on a later frame; pages on
-// other hosts are not fetched and fail to load. Show and Hide only set whether the view is shown.
+// browser here: Load reads the page at url when it is a local file (a relative path is below the
+// resource folder, as a page shipped with the game) or on this machine (127.0.0.1 / localhost) and
+// raises OnLoadComplete with the outcome on a later frame; pages on other hosts are not fetched and
+// fail to load. Show and Hide only set whether the view is shown; Text is the loaded page's text
+// (what the host's screen shows of a shown view).
 using System;
 using System.IO;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -27,6 +30,14 @@ public class UniWebView : MonoBehaviour
     private bool shown;
     private bool transparent;
     private Task<string> loading;
+
+    public bool Shown
+    {
+        get { return shown; }
+    }
+
+    /// <summary>The text of the loaded page, without its markup (null until a page loads).</summary>
+    public string Text { get; private set; }
 
     public void SetTransparentBackground(bool transparent)
     {
@@ -62,6 +73,10 @@ public class UniWebView : MonoBehaviour
         Task<string> done = loading;
         loading = null;
         string error = done.IsFaulted ? done.Exception.GetBaseException().Message : null;
+        if (error == null)
+        {
+            Text = Regex.Replace(Regex.Replace(done.Result, "<head>.*?</head>|<[^>]*>", " ", RegexOptions.Singleline), "\\s+", " ").Trim();
+        }
         if (OnLoadComplete != null)
         {
             OnLoadComplete(this, error == null, error);
@@ -73,7 +88,7 @@ public class UniWebView : MonoBehaviour
         Uri uri;
         if (!Uri.TryCreate(address, UriKind.Absolute, out uri))
         {
-            return File.ReadAllText(address);
+            return File.ReadAllText(Path.Combine(Resources.RootPath, address));
         }
         if (uri.IsFile)
         {

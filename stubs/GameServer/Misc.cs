@@ -1,0 +1,105 @@
+// The server stand-in's answers for entry, settings and GM commands: the activation code (3/5), the
+// sound settings (23/2), GM commands (23/20, with the league's new figures on 3/3), and the pushes
+// for accounts that player.txt marks: a ban (1/3), an activation code to give (3/4) and the
+// anti-addiction timer (3/6). A mark is a player.txt line of three words, "ban ACCOUNT END-TIME",
+// "activation ACCOUNT CODE" or "unadult ACCOUNT ONLINE-SECONDS" (the seed lines have two); its
+// pushes go to each new login of the account, as soon as it has logged in.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using HeroEraProto;
+
+public static partial class GameServer
+{
+    static readonly List<string[]> marks = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "player.txt"))
+        .Where(l => !l.StartsWith("#")).Select(l => l.Trim().Split('\t')).Where(w => w.Length == 3).ToList();
+    static readonly HashSet<Session> marked = new HashSet<Session>();
+    static readonly Timer markWatch = new Timer(SendMarks, null, 100, 100);
+
+    static string Mark(string kind, string user)
+    {
+        string[] mark = marks.FirstOrDefault(m => m[0] == kind && m[1] == user);
+        return mark == null ? null : mark[2];
+    }
+
+    /// <summary>The pushes for marked accounts, once to each session that has newly logged in.</summary>
+    static void SendMarks(object state)
+    {
+        lock (leagues)
+        {
+            marked.IntersectWith(sessions);
+            foreach (Session s in sessions.Where(s => marked.Add(s)))
+            {
+                string end = Mark("ban", s.User), code = Mark("activation", s.User), online = Mark("unadult", s.User);
+                if (end != null)
+                {
+                    s.Send(1, 3, new ForbidEndTime { forbid_endtime = end });
+                }
+                if (code != null)
+                {
+                    s.Send(3, 4, new InputActivationCode());
+                }
+                if (online != null)
+                {
+                    s.Send(3, 6, new UnAdultInfo { type = 1, online_seconds = int.Parse(online) });
+                }
+            }
+        }
+    }
+
+    /// <summary>The account's code activates it (no more 3/4); an empty or other code is RET_CDK_CUWU.</summary>
+    [Answers(3, 5)]
+    static void Activate(Session s, ActivationCodeRequest req)
+    {
+        bool right = req.activation_code == Mark("activation", s.User);
+        if (right)
+        {
+            marks.RemoveAll(m => m[0] == "activation" && m[1] == s.User);
+        }
+        s.Reply(new ActivationCodeReturn { retcode = right ? 0 : (int)retcode.RetCodeType.RET_CDK_CUWU });
+    }
+
+    /// <summary>The sound switches, kept as the 23/2 push of the next login.</summary>
+    [Answers(23, 2)]
+    static void SaveSound(Session s, UpdateInstallCtoS req)
+    {
+        s.Player[23 << 16 | 2] = new UpdateInstallStoC { beijing_music = req.beijing_music, game_music = req.game_music };
+    }
+
+    /// <summary>GM commands that add to a league figure; the new figure is pushed on 3/3.</summary>
+    [Answers(23, 20)]
+    static void GmCommand(Session s, GmCmdRequest req)
+    {
+        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        LeagueInfoType type;
+        int value;
+        switch (req.cmd)
+        {
+            case GmCmd.gm_cmd_Add_LeagueLevel:
+                type = LeagueInfoType.league_basic_info_type_LeagueLevel;
+                value = league.league_level += req.value;
+                break;
+            case GmCmd.gm_cmd_Add_Good:
+                type = LeagueInfoType.league_basic_info_type_Gold;
+                value = league.gold += req.value;
+                break;
+            case GmCmd.gm_cmd_Add_Diamond:
+                type = LeagueInfoType.league_basic_info_type_Diamond;
+                value = league.diamond += req.value;
+                break;
+            case GmCmd.gm_cmd_Add_PVEEnergy:
+                type = LeagueInfoType.league_basic_info_type_PVEEnergy;
+                value = league.pve_energy += req.value;
+                break;
+            default:
+                s.Reply(new GmCmdReturn { retcode = 1 });
+                return;
+        }
+        UpdateLeagueData update = new UpdateLeagueData();
+        update.update_info.Add(new UpdateLeagueInfo { type_id = type, value = value });
+        s.Send(3, 3, update);
+        s.Reply(new GmCmdReturn());
+    }
+}
