@@ -39,10 +39,7 @@ public class ItemTests : JobTests
         return int.Parse(Text("UIBag/Count").Split(':')[1].Split('/')[0]);
     }
 
-    /// <summary>
-    /// The gold the client keeps (the bar's label counts to a new amount with a sequence,
-    /// Prefab/SeqSetNum, that this build does not have, so it keeps its first amount).
-    /// </summary>
+    /// <summary>The gold the client keeps (the bar's label counts up to a new amount through a sequence).</summary>
     static int Gold()
     {
         return CPlayerDataManger.instance.leagueBasicInfo.gold;

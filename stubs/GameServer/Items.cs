@@ -82,7 +82,7 @@ public static partial class GameServer
             case 2:
                 for (int i = 0; i < num; i++)
                 {
-                    EquipPropS1 equip = new EquipPropS1 { item_uid = bagNextUid++, item_id = itemId, num = 1 };
+                    EquipPropS1 equip = new EquipPropS1 { item_uid = bagNextUid++, item_id = itemId, num = 1, lev = 1 };
                     BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Add(equip);
                     s.Send(18, 14, equip);
                 }
