@@ -236,19 +236,38 @@ public static partial class GameServer
     /// <summary>
     /// 18/11: the bag's items sell for what the client's sale window counts (SaleDataManager: an
     /// equipment's GoldSellPrice and its StrengthenAllGold for its level and quality, a stack of pieces
-    /// SaleGold each, a gem its Price, props their SellPrice each); they go (18/25) and the gold comes.
+    /// SaleGold each, a gem its Price, souls SoulSaleGold and other props their SellPrice each; a hero
+    /// 5% of its quality's and level's SaleGoldFactor); they go (18/25, heroes 16/4) and the gold comes.
     /// </summary>
     [Answers(18, 11)]
     static void SellItem(Session s, Send_SellItem_ToS req)
     {
         Send_Delete_ArrItem_ToC sold = new Send_Delete_ArrItem_ToC();
         int gold = 0;
+        if (req.item_type == (int)SellItemType.ITEM_SELL_TYPE_HERO)
+        {
+            SubHero gone = new SubHero();
+            foreach (long uid in req.item_uid)
+            {
+                HeroEraProto.Hero hero = s.Get<SendAllHero>(16, 1).hero.Find(h => h.recruit_id == uid);
+                if (hero != null)
+                {
+                    gold += (int)((BagNumber("HeroQuality", hero.quality, "SaleGoldFactor") + BagNumber("HeroLevel", hero.level, "SaleGoldFactor")) * 0.05f);
+                    s.Get<SendAllHero>(16, 1).hero.Remove(hero);
+                    gone.recruit_id.Add(hero.recruit_id);
+                }
+            }
+            s.Send(16, 4, gone);
+            BagGold(s, gold);
+            return;
+        }
         foreach (long uid in req.item_uid)
         {
             EquipPropS1 equip = BagEquip(s, uid);
             ChipProp chip = BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Find(c => c.item_uid == uid);
             StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == uid);
-            CommonItemProp prop = BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Find(p => p.item_uid == uid);
+            CommonItemProp prop = BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Find(p => p.item_uid == uid)
+                ?? BagMessage<Send_CommonItem_ToC>(s, 18, 37).common_item_arr.Find(p => p.item_uid == uid);
             if (equip != null)
             {
                 int template = equip.item_id / 10 % 10000;
@@ -271,8 +290,9 @@ public static partial class GameServer
             }
             else if (prop != null)
             {
-                gold += BagNumber("GoodsList", prop.item_id, "SellPrice") * prop.num;
+                gold += (prop.item_id / 100000 == 5 ? BagNumber("HeroSoul", prop.item_id, "SoulSaleGold") : BagNumber("GoodsList", prop.item_id, "SellPrice")) * prop.num;
                 BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Remove(prop);
+                BagMessage<Send_CommonItem_ToC>(s, 18, 37).common_item_arr.Remove(prop);
                 sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = prop.item_id });
             }
         }
