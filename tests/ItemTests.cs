@@ -74,7 +74,7 @@ public class ItemTests : JobTests
 
         StepUntil(() => Shown(bag + "/Objs/Count") == "Owned:" + (bags - 1));
         StepUntil(() => Gold() == gold + 1000);
-        Assert.Equal("Owned:" + (potions + 2), Text(Row("UIBag/Goods/Current", "Small EXP Potion") + "/Objs/Count"));
+        StepUntil(() => Shown(Row("UIBag/Goods/Current", "Small EXP Potion") + "/Objs/Count") == "Owned:" + (potions + 2));
         StepUntil(() => Shown("UITipText/panel/content") == "The item is used up");
     }
 
@@ -144,7 +144,7 @@ public class ItemTests : JobTests
 
         Start.Run("click UIEquipStength/BtnStreng");
 
-        Assert.Equal("Not enough gold", Text("UITipText/panel/content"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Not enough gold");
         Wait(30);
         Assert.Equal("Lv.1", Text("UIEquipStength/Info/Level"));
     }
