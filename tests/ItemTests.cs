@@ -39,10 +39,7 @@ public class ItemTests : JobTests
         return int.Parse(Text("UIBag/Count").Split(':')[1].Split('/')[0]);
     }
 
-    /// <summary>
-    /// The gold the client keeps (the bar's label counts to a new amount with a sequence,
-    /// Prefab/SeqSetNum, that this build does not have, so it keeps its first amount).
-    /// </summary>
+    /// <summary>The gold the client keeps (the bar's label counts up to a new amount through a sequence).</summary>
     static int Gold()
     {
         return CPlayerDataManger.instance.leagueBasicInfo.gold;
@@ -77,7 +74,7 @@ public class ItemTests : JobTests
 
         StepUntil(() => Shown(bag + "/Objs/Count") == "Owned:" + (bags - 1));
         StepUntil(() => Gold() == gold + 1000);
-        Assert.Equal("Owned:" + (potions + 2), Text(Row("UIBag/Goods/Current", "Small EXP Potion") + "/Objs/Count"));
+        StepUntil(() => Shown(Row("UIBag/Goods/Current", "Small EXP Potion") + "/Objs/Count") == "Owned:" + (potions + 2));
         StepUntil(() => Shown("UITipText/panel/content") == "The item is used up");
     }
 
@@ -147,7 +144,7 @@ public class ItemTests : JobTests
 
         Start.Run("click UIEquipStength/BtnStreng");
 
-        Assert.Equal("Not enough gold", Text("UITipText/panel/content"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Not enough gold");
         Wait(30);
         Assert.Equal("Lv.1", Text("UIEquipStength/Info/Level"));
     }
