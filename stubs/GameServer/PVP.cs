@@ -94,10 +94,8 @@ public static partial class GameServer
             return;
         }
         item.state = PvpShopItemState.pvp_shop_state_sell_out;
-        info.pvp_conquest -= price;
-        s.Player[29 << 16 | 6] = new ReturnUpdateConquest { conquest = info.pvp_conquest };
         s.Reply(new ReturnPvpExchange { item_id = req.item_id });
-        s.Send(29, 6, s.Player[29 << 16 | 6]);
+        AddConquest(s, -price);
     }
     #endregion
 
@@ -190,44 +188,69 @@ public static partial class GameServer
         s.Reply(reply);
     }
 
-    /// <summary>Five more attempts for 20 diamonds.</summary>
+    /// <summary>One more attempt for 20 diamonds (the client's price).</summary>
     [Answers(28, 4)]
     static void BuyArenaCount(Session s)
     {
         ArenaChallengeListReturn arena = Arena(s);
         LeagueBasicInfo league = League(s);
-        arena.remain_count += 5;
+        arena.remain_count++;
         arena.had_buy_count++;
         league.diamond -= 20;
         SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
         s.Reply(new BuyArenaCountReturn { remain_count = arena.remain_count, had_buy_count = arena.had_buy_count });
     }
 
-    /// <summary>Yesterday's rank reward of the type asked (award_status_1..3).</summary>
+    /// <summary>
+    /// Yesterday's rank reward of the type asked (award_status_1..3): the gold, diamonds and
+    /// conquest coins of the Arenadaily row of the highest rank not above the player's.
+    /// </summary>
     [Answers(28, 5)]
     static void ArenaAward(Session s, GetArenaAwardRequest req)
     {
         ArenaChallengeListReturn arena = Arena(s);
+        int rank;
         switch (req.type)
         {
             case YesterdayType.yesterday_type_1:
                 arena.award_status_1 = GetStatus.get_status_Had_Get;
+                rank = arena.award_rank_1;
                 break;
             case YesterdayType.yesterday_type_2:
                 arena.award_status_2 = GetStatus.get_status_Had_Get;
+                rank = arena.award_rank_2;
                 break;
             default:
                 arena.award_status_3 = GetStatus.get_status_Had_Get;
+                rank = arena.award_rank_3;
                 break;
         }
+        Property row = Config.instance.GetTable(Config.Table.Arenadaily).Where(r => r.Key <= rank).OrderBy(r => r.Key).Last().Value;
+        LeagueBasicInfo league = League(s);
+        league.gold += row.GetProperty<int>(PID.Gold);
+        league.diamond += row.GetProperty<int>(PID.Diamond);
+        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold), Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        AddConquest(s, row.GetProperty<int>(PID.Conquer));
         s.Reply(new GetArenaAwardReturn());
     }
 
-    /// <summary>A win-streak chest (3, 5 or 10 wins).</summary>
+    /// <summary>Conquest coins change: kept in the title info and pushed on 29/6.</summary>
+    static void AddConquest(Session s, int coins)
+    {
+        ReturnTitleInfo info = s.Get<ReturnTitleInfo>(29, 1);
+        info.pvp_conquest += coins;
+        s.Player[29 << 16 | 6] = new ReturnUpdateConquest { conquest = info.pvp_conquest };
+        s.Send(29, 6, s.Player[29 << 16 | 6]);
+    }
+
+    /// <summary>A win-streak chest (3, 5 or 10 wins): the gold of its Arena row (the items are the bag's).</summary>
     [Answers(28, 6)]
     static void ArenaChest(Session s, GetArenaChestRequest req)
     {
         ArenaChallengeListReturn arena = Arena(s);
+        LeagueBasicInfo league = League(s);
+        league.gold += Config.instance.GetColumn<int>(Config.Table.Arena, (int)req.type, PID.Gold);
+        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold));
         switch (req.type)
         {
             case AraneChestType.arane_chest_type_Win_3:
