@@ -310,10 +310,16 @@ public static partial class GameServer
         s.Reply(new UpdateDailyKillListReturn());
     }
 
+    /// <summary>Yesterday's hunt reward: the gold and exploits of the Beheaded row of yesterday's kills.</summary>
     [Answers(28, 11)]
     static void SeriesReward(Session s)
     {
-        s.Get<DailyKillListReturn>(28, 7).award_flag = GetStatus.get_status_Had_Get;
+        DailyKillListReturn series = s.Get<DailyKillListReturn>(28, 7);
+        LeagueBasicInfo league = League(s);
+        series.award_flag = GetStatus.get_status_Had_Get;
+        league.gold += Config.instance.GetColumn<int>(Config.Table.Beheaded, series.yesterday_kill_num, PID.Gold);
+        league.title += Config.instance.GetColumn<int>(Config.Table.Beheaded, series.yesterday_kill_num, PID.Title);
+        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold), Change(LeagueInfoType.league_basic_info_type_Title, league.title));
         s.Reply(new GetDailyKillAwardReturn());
     }
     #endregion
@@ -334,18 +340,27 @@ public static partial class GameServer
         s.Reply(reply);
     }
 
+    /// <summary>An inspiration for the diamonds of its Price row (133, the count).</summary>
     [Answers(28, 14)]
     static void CupInspire(Session s)
     {
         StrengthChestListReturn cup = s.Get<StrengthChestListReturn>(28, 12);
+        LeagueBasicInfo league = League(s);
         cup.inspire_num++;
+        league.diamond -= Config.instance.GetColumn<int>(Config.Table.Price, 133, cup.inspire_num, PID.Price, 0);
+        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
         s.Reply(new StrengthChestInspireReturn { inspire_num = cup.inspire_num });
     }
 
+    /// <summary>A tier's chest: the gold and conquest coins of its Strength row.</summary>
     [Answers(28, 15)]
     static void CupReward(Session s, StrengthChestAwardRequest req)
     {
+        LeagueBasicInfo league = League(s);
         s.Get<StrengthChestListReturn>(28, 12).list.Find(c => c.type == req.type).status = GetStatus.get_status_Had_Get;
+        league.gold += Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Gold);
+        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold));
+        AddConquest(s, Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Conquer));
         s.Reply(new StrengthChestAwardReturn());
     }
     #endregion
