@@ -39,7 +39,7 @@ public class PVPTests : JobTests
     {
         Hub();
         Start.Run("click Tab/Rank");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabRank) && Text("myRank/Rankcount") == "11");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabRank) && Shown("Grid/2001/Objs/Name") == "Nightfall");
     }
 
     [Fact]
@@ -47,7 +47,8 @@ public class PVPTests : JobTests
     {
         Hub();
 
-        Assert.Equal("[49da23]Squire", Text("militaryrank/labelmilitary"));
+        int level = Player.leagueBasicInfo.title_level;
+        Assert.EndsWith(Config.instance.GetTextById(Config.instance.GetColumn<int>(Config.Table.Title, level, PID.NameID)), Text("militaryrank/labelmilitary"));
         Assert.Equal("Ironwolf", Text("rankList/play1/labelname"));
         Assert.Equal("12", Text("rankList/play1/labelranking"));
         Assert.Equal("Crimson", Text("rankList/play2/labelname"));
@@ -58,9 +59,10 @@ public class PVPTests : JobTests
     {
         Arena();
 
+        // the player's own entry (rank 11, or 8 once the challenge below has won) is not a rival
+        Assert.Equal("1", Text("Grid/2001/Objs/Rank"));
         Assert.Equal("Ironwolf", Text("Grid/2002/Objs/Name"));
-        Assert.Equal("8", Text("Grid/2002/Objs/Rank"));
-        Assert.Equal("2", Text("TopLeft/wincount"));
+        Assert.Equal(MonoSingleton<PVPDataManager>.instance.arenaReturn.win_num.ToString(), Text("TopLeft/wincount"));
         Assert.Throws<System.ArgumentException>(() => Start.Find("Grid/1"));
 
         Start.Run("click Bottom/BtnFightRecord");
@@ -116,7 +118,114 @@ public class PVPTests : JobTests
         Wait(30);
         Start.Run("click TopRight/Reward1");
         Start.Run("click BtnSure");
-        StepUntil(() => Player.leagueBasicInfo.gold == gold + 3000);
-        Assert.Equal(HeroEraProto.GetStatus.get_status_Had_Get, MonoSingleton<PVPDataManager>.instance.arenaReturn.win_3_flag);
+        StepUntil(() => MonoSingleton<PVPDataManager>.instance.arenaReturn.win_3_flag == HeroEraProto.GetStatus.get_status_Had_Get);
+        Assert.Equal(gold + 3000, Player.leagueBasicInfo.gold);
+    }
+
+    [Fact]
+    public void SeriesRewardRefreshAndAFightUpToTheBattle()
+    {
+        Hub();
+        Start.Run("click Tab/Series");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabSeries) && Shown("Grid/2011/Objs/Name") == "Ashlord");
+        Assert.Equal("3", Text("TopLeft/yesterdaykill"));
+        int gold = Player.leagueBasicInfo.gold;
+
+        // yesterday's 3 kills: the Beheaded row 3
+        Start.Run("click TopRight/Reward1");
+        Assert.Equal("+1500", Text("UIGoods/Goods/Grid/0/Objs/Count"));
+        Start.Run("click BtnSure");
+        StepUntil(() => Shown("UITipText/panel/content") == "Claimed");
+        Assert.Equal(gold + 1500, Player.leagueBasicInfo.gold);
+
+        Start.Run("click TopRight/Btn1");
+        Start.Run("click dialog/left");
+        StepUntil(() => Shown("UITipText/panel/content") == "Purchase done");
+
+        Start.Run("click Grid/2011");
+        StepUntil(() => !UIManager.Instance().IsOpen(WinID.UITabSeries));
+    }
+
+    [Fact]
+    public void CupChestInspirationAndAFightUpToTheBattle()
+    {
+        Hub();
+        Start.Run("click Tab/Cup");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabCup) && Shown("Items1/Grid/0/Objs/Name") == "Copperguard");
+        int gold = Player.leagueBasicInfo.gold;
+        int diamond = Player.leagueBasicInfo.diamond;
+
+        // the copper chest: Strength row 1
+        Start.Run("click Reward0");
+        Assert.Equal("+500", Text("UIGoods/Goods/Grid/0/Objs/Count"));
+        Start.Run("click BtnSure");
+        StepUntil(() => Player.leagueBasicInfo.gold == gold + 500);
+
+        Start.Run("click TopLeft/Btn1");
+        Start.Run("click dialog/left");
+        StepUntil(() => Text("TopLeft/Note") == "1/1");
+        Assert.Equal(diamond - 20, Player.leagueBasicInfo.diamond);
+
+        Start.Run("click Items1/Grid/0");
+        StepUntil(() => !UIManager.Instance().IsOpen(WinID.UITabCup));
+    }
+
+    [Fact]
+    public void NobilityRewardAndUpgrade()
+    {
+        Hub();
+        Start.Run("click pvplobby/militaryrank");
+        Assert.Equal("[49da23]Squire", Text("CurrentLevelInfo/Name/label"));
+        Assert.Equal("[3cc6f1]Knight", Text("NextLevelInfo/Name/label"));
+        int gold = Player.leagueBasicInfo.gold;
+
+        // the Squire's daily reward: 1000 gold and 10 diamonds
+        Start.Run("click Reward/BntGetReward");
+        StepUntil(() => Text("Reward/BntGetReward/label") == "Claimed");
+        Assert.Equal(gold + 1000, Player.leagueBasicInfo.gold);
+
+        // Knight needs 500 exploits and 2000 gold
+        Start.Run("click NextLevelInfo/BntUpgrade");
+        StepUntil(() => Text("CurrentLevelInfo/Name/label") == "[3cc6f1]Knight");
+        Assert.Equal(2, Player.leagueBasicInfo.title_level);
+        Assert.Equal(gold - 1000, Player.leagueBasicInfo.gold);
+    }
+
+    [Fact]
+    public void PvpShopExchangesAGoodForCoinsAndRefreshes()
+    {
+        Hub();
+        Start.Run("click militaryrank/BntShop");
+        Assert.Equal("Small EXP Potion", Text("ItemList/Item1/Name"));
+        int coins = MonoSingleton<NobilityData>.instance.conquerCoin;
+        Assert.Equal(coins.ToString(), Text("NeedConquerCoin/num"));
+
+        Start.Run("click Item1/BtnL");
+        StepUntil(() => Text("NeedConquerCoin/num") == (coins - 50).ToString());
+        Assert.Equal(NobilityData.GoodsState.GS_GETTED, MonoSingleton<NobilityData>.instance.listGoodsData[0].state);
+
+        Start.Run("click Bottom/BntRefresh");
+        StepUntil(() => MonoSingleton<NobilityData>.instance.listGoodsData[0].state == NobilityData.GoodsState.GS_NOT_GETTED);
+    }
+
+    [Fact]
+    public void RankingsOfTheArenaFromTheArenaAndAllThreeFromTheGuide()
+    {
+        Arena();
+        Start.Run("click TopLeft/btnRank");
+        StepUntil(() => Shown("Power/Current/2/Objs/Name") == "Seed");
+        Assert.Equal("My rank:3", Text("UITop/Me"));
+        Assert.Throws<System.ArgumentException>(() => Start.Find("Tab/Grade"));
+        Start.Run("click UITop/Close");
+
+        // the guide's menu, as a tap on the home scene's guide object opens it (UIHome.cs:118)
+        UIManager.Instance().OpenWindow(WinID.UIGuide);
+        Start.Run("click UIGuide/2");
+        Start.Run("click Tab/Grade");
+        StepUntil(() => Shown("Grade/Current/1/Objs/Name") == "Ironwolf");
+        Assert.Equal("My rank:3", Text("UITop/Me"));
+        Start.Run("click Tab/Beauty");
+        StepUntil(() => Shown("Beauty/Current/1/Objs/Name") == "Seed");
+        Assert.Equal("My rank:2", Text("UITop/Me"));
     }
 }
