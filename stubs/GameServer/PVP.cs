@@ -9,10 +9,10 @@ using HeroEraProto;
 public static partial class GameServer
 {
     /// <summary>Retcode of a challenge with no attempts left: the Prompt text "No challenges left".</summary>
-    const int NoChallengesLeft = 37063;
+    const int PvpNoChallengesLeft = 37063;
 
     /// <summary>3/3: the league's changed fields, as the client applies them.</summary>
-    static void SendLeagueChange(Session s, params KeyValuePair<LeagueInfoType, int>[] changes)
+    static void SendPvpLeagueChange(Session s, params KeyValuePair<LeagueInfoType, int>[] changes)
     {
         UpdateLeagueData update = new UpdateLeagueData();
         foreach (KeyValuePair<LeagueInfoType, int> c in changes)
@@ -22,12 +22,12 @@ public static partial class GameServer
         s.Send(3, 3, update);
     }
 
-    static KeyValuePair<LeagueInfoType, int> Change(LeagueInfoType type, int value)
+    static KeyValuePair<LeagueInfoType, int> PvpChange(LeagueInfoType type, int value)
     {
         return new KeyValuePair<LeagueInfoType, int>(type, value);
     }
 
-    static LeagueBasicInfo League(Session s)
+    static LeagueBasicInfo PvpLeague(Session s)
     {
         return s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
     }
@@ -44,14 +44,14 @@ public static partial class GameServer
     static void TitleReward(Session s)
     {
         ReturnTitleInfo info = s.Get<ReturnTitleInfo>(29, 1);
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         if (!info.bFetch)
         {
             info.bFetch = true;
             int level = System.Math.Max(league.title_level, 1);
             league.gold += Config.instance.GetColumn<int[]>(Config.Table.Title, level, PID.Reward1)[1];
             league.diamond += Config.instance.GetColumn<int[]>(Config.Table.Title, level, PID.Reward2)[1];
-            SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold), Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+            SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
         }
         s.Reply(new ReturnFetchReward());
     }
@@ -59,10 +59,10 @@ public static partial class GameServer
     [Answers(29, 3)]
     static void UpgradeTitle(Session s)
     {
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         league.title_level = System.Math.Max(league.title_level, 1) + 1;
         league.gold -= Config.instance.GetColumn<int>(Config.Table.Title, league.title_level, PID.NeedGold);
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold), Change(LeagueInfoType.league_basic_info_type_TitleLevel, league.title_level));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_TitleLevel, league.title_level));
         s.Reply(new ReturnUpgradeTitle());
     }
 
@@ -95,16 +95,16 @@ public static partial class GameServer
         }
         item.state = PvpShopItemState.pvp_shop_state_sell_out;
         s.Reply(new ReturnPvpExchange { item_id = req.item_id });
-        AddConquest(s, -price);
+        AddPvpConquest(s, -price);
     }
     #endregion
 
     #region arena (28/1-6, 28/16)
     /// <summary>The arena list with the player's own entry in it (league_id 0 in player.txt stands for the player).</summary>
-    static ArenaChallengeListReturn Arena(Session s)
+    static ArenaChallengeListReturn PvpArena(Session s)
     {
         ArenaChallengeListReturn arena = s.Get<ArenaChallengeListReturn>(28, 2);
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         foreach (AraneRankProp p in arena.data.Where(p => p.league_id == 0))
         {
             p.league_id = league.league_id;
@@ -118,7 +118,7 @@ public static partial class GameServer
     static void PvpMainInfo(Session s)
     {
         MainInfoReturn reply = new MainInfoReturn();
-        foreach (AraneRankProp p in Arena(s).data.OrderBy(p => p.ranking).Take(3))
+        foreach (AraneRankProp p in PvpArena(s).data.OrderBy(p => p.ranking).Take(3))
         {
             reply.data.Add(new PVPHallLeagueProp
             {
@@ -132,14 +132,14 @@ public static partial class GameServer
     [Answers(28, 2)]
     static void ArenaList(Session s)
     {
-        s.Reply(Arena(s));
+        s.Reply(PvpArena(s));
     }
 
     /// <summary>
     /// Both camps of a fight: the player's formation and the rival's leading hero. The player wins:
     /// the fight itself is the battle's.
     /// </summary>
-    static List<PVPCampProp> Camps(Session s, AraneRankProp rival)
+    static List<PVPCampProp> PvpCamps(Session s, AraneRankProp rival)
     {
         PVPCampProp mine = new PVPCampProp { camp_id = CampType.camp_type_My_Army };
         SendAllHero heroes = s.Get<SendAllHero>(16, 1);
@@ -160,13 +160,13 @@ public static partial class GameServer
     [Answers(28, 3)]
     static void ArenaChallenge(Session s, ArenaChallengeRequest req)
     {
-        ArenaChallengeListReturn arena = Arena(s);
-        LeagueBasicInfo league = League(s);
+        ArenaChallengeListReturn arena = PvpArena(s);
+        LeagueBasicInfo league = PvpLeague(s);
         AraneRankProp rival = arena.data.Find(p => p.league_id == req.league_id);
         AraneRankProp me = arena.data.Find(p => p.league_id == league.league_id);
         if (arena.remain_count <= 0 || rival == null)
         {
-            s.Reply(new ArenaChallengeReturn { retcode = NoChallengesLeft });
+            s.Reply(new ArenaChallengeReturn { retcode = PvpNoChallengesLeft });
             return;
         }
         arena.remain_count--;
@@ -182,9 +182,9 @@ public static partial class GameServer
             league_name = rival.league_name, time = Now(), challenge = true, rank_before = before, rank_now = me.ranking, win_flag = true,
         });
         league.title += 10;
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Title, league.title));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Title, league.title));
         ArenaChallengeReturn reply = new ArenaChallengeReturn { win_league_id = league.league_id };
-        reply.camp.AddRange(Camps(s, rival));
+        reply.camp.AddRange(PvpCamps(s, rival));
         s.Reply(reply);
     }
 
@@ -192,12 +192,12 @@ public static partial class GameServer
     [Answers(28, 4)]
     static void BuyArenaCount(Session s)
     {
-        ArenaChallengeListReturn arena = Arena(s);
-        LeagueBasicInfo league = League(s);
+        ArenaChallengeListReturn arena = PvpArena(s);
+        LeagueBasicInfo league = PvpLeague(s);
         arena.remain_count++;
         arena.had_buy_count++;
         league.diamond -= 20;
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
         s.Reply(new BuyArenaCountReturn { remain_count = arena.remain_count, had_buy_count = arena.had_buy_count });
     }
 
@@ -208,7 +208,7 @@ public static partial class GameServer
     [Answers(28, 5)]
     static void ArenaAward(Session s, GetArenaAwardRequest req)
     {
-        ArenaChallengeListReturn arena = Arena(s);
+        ArenaChallengeListReturn arena = PvpArena(s);
         int rank;
         switch (req.type)
         {
@@ -226,16 +226,16 @@ public static partial class GameServer
                 break;
         }
         Property row = Config.instance.GetTable(Config.Table.Arenadaily).Where(r => r.Key <= rank).OrderBy(r => r.Key).Last().Value;
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         league.gold += row.GetProperty<int>(PID.Gold);
         league.diamond += row.GetProperty<int>(PID.Diamond);
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold), Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
-        AddConquest(s, row.GetProperty<int>(PID.Conquer));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        AddPvpConquest(s, row.GetProperty<int>(PID.Conquer));
         s.Reply(new GetArenaAwardReturn());
     }
 
     /// <summary>Conquest coins change: kept in the title info and pushed on 29/6.</summary>
-    static void AddConquest(Session s, int coins)
+    static void AddPvpConquest(Session s, int coins)
     {
         ReturnTitleInfo info = s.Get<ReturnTitleInfo>(29, 1);
         info.pvp_conquest += coins;
@@ -247,10 +247,10 @@ public static partial class GameServer
     [Answers(28, 6)]
     static void ArenaChest(Session s, GetArenaChestRequest req)
     {
-        ArenaChallengeListReturn arena = Arena(s);
-        LeagueBasicInfo league = League(s);
+        ArenaChallengeListReturn arena = PvpArena(s);
+        LeagueBasicInfo league = PvpLeague(s);
         league.gold += Config.instance.GetColumn<int>(Config.Table.Arena, (int)req.type, PID.Gold);
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold));
         switch (req.type)
         {
             case AraneChestType.arane_chest_type_Win_3:
@@ -286,7 +286,7 @@ public static partial class GameServer
         DailyKillListReturn series = s.Get<DailyKillListReturn>(28, 7);
         AraneRankProp rival = series.data.Find(p => p.league_id == req.league_id);
         DailyKillChallengeReturn reply = new DailyKillChallengeReturn();
-        reply.camp.AddRange(Camps(s, rival));
+        reply.camp.AddRange(PvpCamps(s, rival));
         series.today_cur_kill_num++;
         s.Reply(reply);
     }
@@ -315,11 +315,11 @@ public static partial class GameServer
     static void SeriesReward(Session s)
     {
         DailyKillListReturn series = s.Get<DailyKillListReturn>(28, 7);
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         series.award_flag = GetStatus.get_status_Had_Get;
         league.gold += Config.instance.GetColumn<int>(Config.Table.Beheaded, series.yesterday_kill_num, PID.Gold);
         league.title += Config.instance.GetColumn<int>(Config.Table.Beheaded, series.yesterday_kill_num, PID.Title);
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold), Change(LeagueInfoType.league_basic_info_type_Title, league.title));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_Title, league.title));
         s.Reply(new GetDailyKillAwardReturn());
     }
     #endregion
@@ -336,7 +336,7 @@ public static partial class GameServer
     {
         StrengthChestListProp chest = s.Get<StrengthChestListReturn>(28, 12).list.Find(c => c.type == req.type);
         StrengthChestChallengeReturn reply = new StrengthChestChallengeReturn();
-        reply.camp.AddRange(Camps(s, chest.data.Find(p => p.league_id == req.league_id)));
+        reply.camp.AddRange(PvpCamps(s, chest.data.Find(p => p.league_id == req.league_id)));
         s.Reply(reply);
     }
 
@@ -345,10 +345,10 @@ public static partial class GameServer
     static void CupInspire(Session s)
     {
         StrengthChestListReturn cup = s.Get<StrengthChestListReturn>(28, 12);
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         cup.inspire_num++;
         league.diamond -= Config.instance.GetColumn<int>(Config.Table.Price, 133, cup.inspire_num, PID.Price, 0);
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
         s.Reply(new StrengthChestInspireReturn { inspire_num = cup.inspire_num });
     }
 
@@ -356,11 +356,11 @@ public static partial class GameServer
     [Answers(28, 15)]
     static void CupReward(Session s, StrengthChestAwardRequest req)
     {
-        LeagueBasicInfo league = League(s);
+        LeagueBasicInfo league = PvpLeague(s);
         s.Get<StrengthChestListReturn>(28, 12).list.Find(c => c.type == req.type).status = GetStatus.get_status_Had_Get;
         league.gold += Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Gold);
-        SendLeagueChange(s, Change(LeagueInfoType.league_basic_info_type_Gold, league.gold));
-        AddConquest(s, Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Conquer));
+        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold));
+        AddPvpConquest(s, Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Conquer));
         s.Reply(new StrengthChestAwardReturn());
     }
     #endregion
