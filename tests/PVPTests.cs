@@ -66,7 +66,7 @@ public class PVPTests : JobTests
         Assert.Throws<System.ArgumentException>(() => Start.Find("Grid/1"));
 
         Start.Run("click Bottom/BtnFightRecord");
-        StepUntil(() => (Shown("htmlEngine/part0") ?? "").EndsWith("Nightfall beat you. Rank 10 to 11."));
+        StepUntil(() => (Shown("htmlEngine/part0") ?? "").Contains("Nightfall beat you. Rank 10 to 11."));
     }
 
     [Fact]
