@@ -59,7 +59,7 @@ public class PVPTests : JobTests
     {
         Arena();
 
-        // the player's own entry (rank 11, or 8 once the challenge below has won) is not a rival
+        // the player's own entry (rank 11, or 10 once the challenge below has won) is not a rival
         Assert.Equal("1", Text("Grid/2001/Objs/Rank"));
         Assert.Equal("Ironwolf", Text("Grid/2002/Objs/Name"));
         Assert.Equal(MonoSingleton<PVPDataManager>.instance.arenaReturn.win_num.ToString(), Text("TopLeft/wincount"));
@@ -79,7 +79,7 @@ public class PVPTests : JobTests
         StepUntil(() => Text("TopLeft/Note") == "1");
         int title = Player.leagueBasicInfo.title;
 
-        Start.Run("click Grid/2002");
+        Start.Run("click Grid/2004");
 
         // won: 10 exploits, and the arena closes for the battle scene "810001"
         StepUntil(() => Player.leagueBasicInfo.title == title + 10 && !UIManager.Instance().IsOpen(WinID.UITabRank));
