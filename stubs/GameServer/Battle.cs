@@ -42,11 +42,21 @@ public static partial class GameServer
         s.Reply(new FBBattleReturn());
     }
 
-    /// <summary>The battle's hit points: the formation's heroes and the first wave.</summary>
+    /// <summary>The battle's hit points: 100 for each hero of the player's formation, on its grid.</summary>
     [Answers(21, 6)]
     static void MaxHP(Session s, WarGetMaxHPRequest req)
     {
-        s.Reply(new WarGetMaxHPReturn());
+        CampMaxHPInfo mine = new CampMaxHPInfo { camp_id = 1 };
+        foreach (Formation formation in s.Get<SendAllFormation>(17, 1).formation)
+        {
+            foreach (HeroEraProto.FormationUnit unit in formation.unit)
+            {
+                mine.hp_info.Add(new MaxHPInfo { gird_id = unit.fb_index, max_hp = 100 });
+            }
+        }
+        WarGetMaxHPReturn hp = new WarGetMaxHPReturn();
+        hp.data.Add(mine);
+        s.Reply(hp);
     }
 
     [Answers(21, 1)]

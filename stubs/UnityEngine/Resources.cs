@@ -230,6 +230,12 @@ namespace UnityEngine
         {
             get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); }
         }
+
+        // As in Unity, a text asset's string is its text.
+        public override string ToString()
+        {
+            return text;
+        }
     }
 
     public class ScriptableObject : Object

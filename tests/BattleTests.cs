@@ -1,0 +1,117 @@
+using System;
+using HeroEraProto;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Dungeons, the battle, its playback and the guide. The world map is the engine scene MainScene
+/// (not in this build): where a job starts on the map, the test runs the map's own line and goes on
+/// with the host's commands from there.
+/// </summary>
+public class BattleTests : JobTests
+{
+    /// <summary>From the home screen: the world map's data (19/1), then what MapScene.OpenZone runs for zone 1.</summary>
+    static void ZoneBar()
+    {
+        Home();
+        Start.Run("click UIDun");
+        bool zone = false;
+        MonoSingleton<DunData>.instance.RequestZoneMapData(1, () => zone = true);
+        StepUntil(() => zone);
+        UIManager.Instance().OpenWindow(WinID.UIDunBar);
+    }
+
+    [Fact]
+    public void ZoneBarShowsTheZoneStarsAndOpensTheRandomDungeon()
+    {
+        ZoneBar();
+        Assert.Equal("0/3", Text("UIDunBar/Panel/TreasureBox/normalTip"));
+
+        Start.Run("click ButtonAct");
+
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIRandomCopy));
+        Assert.Equal("Opens in 1 h", Text("UIRandomCopy/Desc"));
+        Assert.Equal("+2", Text("UIRandomCopy/Goods/0/Num"));
+    }
+
+    [Fact]
+    public void RandomDungeonEntersItsStageBattleAsFarAsThePath()
+    {
+        ZoneBar();
+        Start.Run("click ButtonAct");
+
+        Start.Run("click BtnRight");
+
+        StepUntil(() => Battle.IsBattling && Battle.IsRunning());
+        Assert.Equal(10101, Battle.Instance.DunID);
+        Assert.Equal(Battle.Type.Normal, Battle.Instance.BattleType);
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIBattleInterface));
+        Assert.Equal(100, Battle.Instance.GetEntity(0, CampType.camp_type_My_Army).MaxHp);
+        Assert.Null(Battle.Instance.Path);
+    }
+
+    [Fact]
+    public void TooLittleEnergyForTheStageShowsTheGamesTip()
+    {
+        ZoneBar();
+        Start.Run("click ButtonAct");
+        // the energy spent on earlier stages (the stage costs 6)
+        MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.pve_energy = 5;
+
+        Start.Run("click BtnRight");
+
+        Assert.Equal("Not enough energy. Buy more?", Text("UITipDialog0/panel/content"));
+        Assert.False(Battle.IsBattling);
+    }
+
+    [Fact]
+    public void ArenaChallengeFightPlaysToItsEnd()
+    {
+        Home();
+        ArenaChallengeReturn fight = new ArenaChallengeReturn { win_league_id = 1 };
+        PVPCampProp mine = new PVPCampProp { camp_id = CampType.camp_type_My_Army };
+        mine.unit.Add(new PVPUnitProp { template_id = 1, quality = 1, gird_id = 1, hp = 100 });
+        PVPCampProp rival = new PVPCampProp { camp_id = CampType.camp_type_Enemy };
+        rival.unit.Add(new PVPUnitProp { template_id = 2, quality = 1, gird_id = 1, hp = 100 });
+        fight.camp.Add(mine);
+        fight.camp.Add(rival);
+        WarData hit = new WarData { camp_id = 1, old_grid_id = 1, new_grid_id = 1, skill_id = 101 };
+        SkillEffectData target = new SkillEffectData { camp_id = 2, gird_id = 1 };
+        target.effect.Add(new EffectData { id = 1, skill_effect_type = 1, value = 100, cur_hp = 0 });
+        hit.data.Add(target);
+        fight.data.Add(hit);
+        Entity struck = null;
+
+        // as UITabRank.Fight does with the challenge's reply
+        VPVP.FightRank(fight, Battle.Type.PVPRank, 2, "Rival", scene => struck = Battle.Instance.GetEntity(1, CampType.camp_type_Enemy), null);
+
+        StepUntil(() => struck != null && struck.CurHp == 0);
+        StepUntil(() => !Battle.IsBattling);
+        Assert.True(struck.IsDead);
+    }
+
+    [Fact]
+    public void OpeningShowcaseReplaysItsRecordToTheEnd()
+    {
+        Home();
+        bool done = false;
+
+        // as UIServer does for a new account
+        MonoSingleton<BattleVideo>.instance.PreviewAll(() => done = true);
+
+        StepUntil(() => Battle.IsInstance && Battle.Instance.BattleType == Battle.Type.Video);
+        StepUntil(() => done);
+        Assert.False(Battle.IsInstance);
+    }
+
+    [Fact]
+    public void GuideKeepsItsStepsAndMakesItsSpotlightAndSkipButtonAtLogin()
+    {
+        Home();
+
+        Assert.NotNull(ScreenFocus.Instance);
+        Assert.False(ScreenFocus.Instance.gameObject.activeSelf);
+        Transform skip = UIManager.Instance().transform.Find("UISkipGuide(Clone)/BtnSkip");
+        Assert.False(skip.gameObject.activeSelf);
+    }
+}
