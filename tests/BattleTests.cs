@@ -25,7 +25,7 @@ public class BattleTests : JobTests
     public void ZoneBarShowsTheZoneStarsAndOpensTheRandomDungeon()
     {
         ZoneBar();
-        Assert.Equal("0/3", Text("UIDunBar/Panel/TreasureBox/normalTip"));
+        Assert.Equal("3/3", Text("UIDunBar/Panel/TreasureBox/normalTip"));
 
         Start.Run("click ButtonAct");
 
@@ -62,6 +62,26 @@ public class BattleTests : JobTests
 
         Assert.Equal("Not enough energy. Buy more?", Text("UITipDialog0/panel/content"));
         Assert.False(Battle.IsBattling);
+    }
+
+    [Fact]
+    public void StageConfirmSweepsAThreeStarStageOnce()
+    {
+        ZoneBar();
+        // what MapScene.EnterDun opens for the stage picked on the zone map
+        MapScene.selDunID = 10101;
+        MapScene.selRouteID = 1;
+        UIManager.Instance().OpenWindow(WinID.UIBattleStartConfirm);
+        Assert.Equal("Forest Road", Text("UIBattleStartConfirm/dunInfo/DunName"));
+        Assert.Equal("6", Text("UIBattleStartConfirm/dunInfo/Energy"));
+
+        Start.Run("click btnNowPass/btn");
+
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIDunPassFight));
+        Assert.StartsWith("Sweep [00FF00]", Text("UIDunPassFight/topTip"));
+        // the sweep's gold and prestige
+        Assert.Contains(":100 ", Text("UIDunPassFight/topTip"));
+        Assert.EndsWith(":10", Text("UIDunPassFight/topTip"));
     }
 
     [Fact]

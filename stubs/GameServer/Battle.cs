@@ -71,6 +71,13 @@ public static partial class GameServer
         s.Reply(new WarOperateReturn());
     }
 
+    /// <summary>A sweep of a stage won with three stars: its gold and prestige.</summary>
+    [Answers(19, 15)]
+    static void Sweep(Session s, UseCDFBBattleRequest req)
+    {
+        s.Reply(new UseCDFBBattleReturn { total_gold = 100, total_prestige = 10 });
+    }
+
     [Answers(19, 14)]
     static void QuitStage(Session s, QuitFBBattleRequest req)
     {
