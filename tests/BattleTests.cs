@@ -35,6 +35,20 @@ public class BattleTests : JobTests
     }
 
     [Fact]
+    public void ZoneStarChestIsClaimed()
+    {
+        ZoneBar();
+        Start.Run("click Panel/TreasureBox/box");
+        Assert.Equal("3/3", Text("UITreasureBox/Normal/Box/0/tip"));
+
+        Start.Run("click Normal/Box/0");
+        Assert.Equal("Stars 3/3", Text("UIGoods/Top/Tips"));
+        Start.Run("click BtnSure");
+
+        StepUntil(() => Text("UITreasureBox/Normal/Box/0/tip") == "Claimed");
+    }
+
+    [Fact]
     public void RandomDungeonEntersItsStageBattleAsFarAsThePath()
     {
         ZoneBar();

@@ -3,6 +3,7 @@
 // and its result (19/6), the CD cleared with diamonds (24/2). The seed player's stage is 10101.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using HeroEraProto;
 
 public static partial class GameServer
@@ -76,6 +77,16 @@ public static partial class GameServer
     static void Sweep(Session s, UseCDFBBattleRequest req)
     {
         s.Reply(new UseCDFBBattleReturn { total_gold = 100, total_prestige = 10 });
+    }
+
+    /// <summary>A zone's star chest: the stars claimed so far become all the zone's stars (3 in the seed).</summary>
+    [Answers(19, 16)]
+    static void StarChest(Session s, GetBigAreaBoxRewardRequest req)
+    {
+        BigAreaFBDetailDataReturn zone = s.Get<BigAreaFBDetailDataReturn>(19, 19);
+        int stars = zone.area_fb_detial.Sum(route => route.fb.Sum(fb => fb.star));
+        zone.common_already_star = stars;
+        s.Reply(new GetBigAreaBoxRewardReturn { type = req.type, already_star = stars });
     }
 
     [Answers(19, 14)]
