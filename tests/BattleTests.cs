@@ -21,6 +21,15 @@ public class BattleTests : JobTests
         UIManager.Instance().OpenWindow(WinID.UIDunBar);
     }
 
+    /// <summary>The zone bar, then what MapScene.EnterDun opens for stage 10101 picked on the zone map.</summary>
+    static void StageConfirm()
+    {
+        ZoneBar();
+        MapScene.selDunID = 10101;
+        MapScene.selRouteID = 1;
+        UIManager.Instance().OpenWindow(WinID.UIBattleStartConfirm);
+    }
+
     [Fact]
     public void ZoneBarShowsTheZoneStarsAndOpensTheRandomDungeon()
     {
@@ -82,11 +91,7 @@ public class BattleTests : JobTests
     [Fact]
     public void StageConfirmSweepsAThreeStarStageOnce()
     {
-        ZoneBar();
-        // what MapScene.EnterDun opens for the stage picked on the zone map
-        MapScene.selDunID = 10101;
-        MapScene.selRouteID = 1;
-        UIManager.Instance().OpenWindow(WinID.UIBattleStartConfirm);
+        StageConfirm();
         Assert.Equal("Forest Road", Text("UIBattleStartConfirm/dunInfo/DunName"));
         Assert.Equal("6", Text("UIBattleStartConfirm/dunInfo/Energy"));
 
@@ -97,6 +102,18 @@ public class BattleTests : JobTests
         // the sweep's gold and prestige
         Assert.Contains(":100 ", Text("UIDunPassFight/topTip"));
         Assert.EndsWith(":10", Text("UIDunPassFight/topTip"));
+    }
+
+    [Fact]
+    public void StageConfirmTeamOpensTheHelperTeamWindow()
+    {
+        StageConfirm();
+
+        Start.Run("click UIBattleStartConfirm/battleTeam");
+
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIBattleStartFriends));
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIBattleStartConfirm));
+        Assert.Equal("Forest Road", Text("UIBattleStartFriends/dunInfo/DunName"));
     }
 
     [Fact]
