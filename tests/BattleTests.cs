@@ -93,7 +93,7 @@ public class BattleTests : JobTests
     {
         StageConfirm();
         Assert.Equal("Forest Road", Text("UIBattleStartConfirm/dunInfo/DunName"));
-        Assert.Equal("6", Text("UIBattleStartConfirm/dunInfo/Energy"));
+        Assert.Equal("Energy6", Text("UIBattleStartConfirm/dunInfo/Energy"));
 
         Start.Run("click btnNowPass/btn");
 

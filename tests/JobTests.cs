@@ -25,6 +25,8 @@ public abstract class JobTests : IDisposable
     protected JobTests()
     {
         EngineLoop.Reset();
+        // each test starts from the players of player.txt
+        GameServer.Seed();
         // A new player on a new device: no saved account or server.
         PlayerPrefs.FolderPath = prefs;
         LoginScene.SelectCharacter = false;

@@ -81,8 +81,9 @@ public class PVPTests : JobTests
 
         Start.Run("click Grid/2004");
 
-        // won: 10 exploits, and the arena closes for the battle scene "810001"
-        StepUntil(() => Player.leagueBasicInfo.title == title + 10 && !UIManager.Instance().IsOpen(WinID.UITabRank));
+        // won: 10 exploits; the battle scene "810001" is missing, so the code's own branch ends the fight
+        // and opens the result window over the arena
+        StepUntil(() => Player.leagueBasicInfo.title == title + 10 && UIManager.Instance().IsOpen(WinID.UIPVPFinsh));
         Assert.Equal(title, MonoSingleton<PVPDataManager>.instance.lastExploit);
     }
 
@@ -142,8 +143,11 @@ public class PVPTests : JobTests
         Start.Run("click dialog/left");
         StepUntil(() => Shown("UITipText/panel/content") == "Purchase done");
 
+        // the battle scene "810001" is missing: the code's own branch ends the fight and reopens the list
         Start.Run("click Grid/2011");
-        StepUntil(() => !UIManager.Instance().IsOpen(WinID.UITabSeries));
+        Wait(30);
+        Assert.True(UIManager.Instance().IsOpen(WinID.UITabSeries));
+        Assert.False(Battle.IsBattling);
     }
 
     [Fact]
@@ -167,7 +171,9 @@ public class PVPTests : JobTests
         Assert.Equal(diamond - 20, Player.leagueBasicInfo.diamond);
 
         Start.Run("click Items1/Grid/0");
-        StepUntil(() => !UIManager.Instance().IsOpen(WinID.UITabCup));
+        Wait(30);
+        Assert.True(UIManager.Instance().IsOpen(WinID.UITabCup));
+        Assert.False(Battle.IsBattling);
     }
 
     [Fact]

@@ -29,14 +29,7 @@ public static partial class GameServer
     public static void Main(string[] args)
     {
         port = int.Parse(Read("server.txt")[0][1]);
-        seed = Read("player.txt");
-        List<string[]> accounts = seed.FindAll(l => l[0] == "account");
-        seed.RemoveAll(l => l[0] == "account");
-        foreach (string[] line in accounts)
-        {
-            userIds[line[1]] = userIds.Count + 1;
-            NewLeague(line[1]);
-        }
+        Seed();
         TcpListener listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Console.WriteLine("listening on " + listener.LocalEndpoint);
@@ -44,6 +37,25 @@ public static partial class GameServer
         {
             TcpClient client = listener.AcceptTcpClient();
             new Thread(() => Serve(client)) { IsBackground = true }.Start();
+        }
+    }
+
+    /// <summary>(Again) gives each account of player.txt its league as player.txt holds it.</summary>
+    public static void Seed()
+    {
+        lock (leagues)
+        {
+            seed = Read("player.txt");
+            List<string[]> accounts = seed.FindAll(l => l[0] == "account");
+            seed.RemoveAll(l => l[0] == "account");
+            foreach (string[] line in accounts)
+            {
+                if (!userIds.ContainsKey(line[1]))
+                {
+                    userIds[line[1]] = userIds.Count + 1;
+                }
+                NewLeague(line[1]);
+            }
         }
     }
 
