@@ -113,6 +113,28 @@ public class ItemTests : JobTests
     }
 
     [Fact]
+    public void WhereToGetAPieceListsItsSources()
+    {
+        Bag("Pieces");
+        string coat = Row("UIBag/Pieces/Current", "Leather Coat");
+        Assert.Equal("Get", Text(coat + "/Objs/Btn/Lbl"));
+
+        Start.Run("click " + coat + "/Objs/Btn");
+
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UICollect));
+        Assert.Equal("Where to get equipment", Text("UICollect/Title"));
+        Assert.Equal("Dungeon drops", Text("UICollect/Contents/Grid/10/Text"));
+        Assert.Equal("Lv1 Forest Road", Text("UICollect/Contents/Grid/10/Grid/11/Text"));
+        Assert.Equal("Sold in the shop", Text("UICollect/Contents/Grid/20/Text"));
+
+        // the go button closes the windows and goes on to the world map's scene, which is not here
+        Start.Run("click UICollect/Contents/Grid/10/Grid/11/Btn");
+        Assert.False(UIManager.Instance().IsOpen(WinID.UICollect));
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIBag));
+        Assert.Null(MapScene.CurrentScene);
+    }
+
+    [Fact]
     public void GearIsStrengthenedOnceThenToTheMax()
     {
         Bag("Equips");
