@@ -151,4 +151,60 @@ public static partial class GameServer
         all.formation.Add(req.data);
         s.Reply(new SaveFormationReturn());
     }
+
+    /// <summary>Adds a new hero of the template (quality 1, level 1) with the next recruit id from 100 on; pushed on 16/3.</summary>
+    static HeroEraProto.Hero HeroAdd(Session s, int templateId)
+    {
+        List<HeroEraProto.Hero> heroes = s.Get<SendAllHero>(16, 1).hero;
+        int id = 100;
+        foreach (HeroEraProto.Hero h in heroes)
+        {
+            id = System.Math.Max(id, h.recruit_id + 1);
+        }
+        HeroEraProto.Hero hero = new HeroEraProto.Hero { recruit_id = id, template_id = templateId, level = 1, quality = 1 };
+        heroes.Add(hero);
+        AddHero add = new AddHero();
+        add.hero.Add(hero);
+        s.Send(16, 3, add);
+        return hero;
+    }
+
+    /// <summary>
+    /// 23/6: gold once (1000 gold), diamond once (free when the timer allows, else 100 diamonds) or
+    /// ten times (900 diamonds). The heroes come one by one (16/3), knights and sorceresses in turn
+    /// (hero items 400011, 400021), then the reply; each hero adds 10 to the exchange count (23/15).
+    /// Prices as in Price.txt; the free timer (23/8) as UIHeroSummon reads it: free 144000 s
+    /// after ntime + 28800.
+    /// </summary>
+    [Answers(23, 6)]
+    static void HeroLottery(Session s, ClientLotteryToS req)
+    {
+        LeagueBasicInfo league = HeroLeague(s);
+        UpdateFreeTimerToC timer = s.Get<UpdateFreeTimerToC>(23, 8);
+        int count = req.types == LotteryType.Lottery_Diamond_10 || req.types == LotteryType.Lottery_Friend_10 ? 10 : 1;
+        if (req.types == LotteryType.Lottery_GOLD_1)
+        {
+            league.gold -= 1000;
+        }
+        else if (req.types == LotteryType.Lottery_Diamond_1 && Now() - (timer.ntime + 28800) >= 144000)
+        {
+            timer.ntime = Now() - 28800;
+            s.Send(23, 8, timer);
+        }
+        else if (req.types == LotteryType.Lottery_Diamond_1 || req.types == LotteryType.Lottery_Diamond_10)
+        {
+            league.diamond -= count == 10 ? 900 : 100;
+        }
+        ClientLotteryToC ret = new ClientLotteryToC { types = req.types };
+        for (int i = 0; i < count; i++)
+        {
+            HeroEraProto.Hero hero = HeroAdd(s, 1 + i % 2);
+            ret.items.Add(new LotteryItem { item_id = 400001 + 10 * hero.template_id, num = 1 });
+        }
+        HeroSendWealth(s);
+        UpdateChangerNum points = s.Get<UpdateChangerNum>(23, 15);
+        points.item_num += 10 * count;
+        s.Send(23, 15, points);
+        s.Reply(ret);
+    }
 }

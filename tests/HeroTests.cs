@@ -1,0 +1,186 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The hero and team jobs from the home screen, with the seed heroes (stubs/GameServer/player.txt,
+/// "heroes and team"): each test finds its own hero's row by name and level, as the server keeps
+/// one player for every test.
+/// </summary>
+public class HeroTests : JobTests
+{
+    static HeroDataManager Heroes
+    {
+        get { return MonoSingleton<HeroDataManager>.instance; }
+    }
+
+    /// <summary>The path of the visible row of LIST whose name holds NAME and whose level starts with LEVEL.</summary>
+    static string Row(string list, string name, string level = "")
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            string row = list + "/Current/" + i + "/Objs/";
+            try
+            {
+                if (Text(row + "Name").Contains(name) && Text(row + "Level").StartsWith(level))
+                {
+                    return row;
+                }
+            }
+            catch (ArgumentException)
+            {
+            }
+        }
+        throw new ArgumentException("no row " + name + " " + level + " in " + list + ": " + string.Join(", ", Heroes.HeroList.ConvertAll(h => h.name + ((Hero)h).lev)));
+    }
+
+    static void OpenHeroes()
+    {
+        Home();
+        Start.Run("click Buttons/UIHero");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIHero));
+    }
+
+    [Fact]
+    public void HeroListThenOneHerosDetailsAndIntroduction()
+    {
+        OpenHeroes();
+        Assert.Equal("Owned:" + Heroes.HeroList.Count + "/100", Text("UIHero/Bottom/Count"));
+        Assert.Equal("[0000ff]In the team", Text(Row("UIHero/Heros", "Knight") + "Info"));
+
+        Start.Run("click " + Row("UIHero/Heros", "Ranger", "Level:20/") + "Icon");
+
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIHeroShow));
+        Assert.Contains("Ranger", Text("UIHeroShow/Property/Name"));
+        Assert.Equal("Level：20", Text("UIHeroShow/Property/Level"));
+        Start.Run("click UIHeroShow/BtnIntroduce");
+        Assert.Contains("Ranger", Text("UIHeroIntroduce/Show/Name"));
+    }
+
+    [Fact]
+    public void FeedingAHeroRaisesItsLevelAndTheFedHeroGoes()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Ranger", "Level:2/") + "BtnR");
+        Start.Run("click Upgrade/BtnAdd");
+        Start.Run("click " + Row("UISale/MergeHeros", "Sorceress", "Level:4/").Replace("/Objs/", ""));
+        Start.Run("click UISale/Bottom/BtnSure");
+        Assert.Equal("Exp gained: 200", Text("Upgrade/AddExp"));
+
+        Start.Run("click Upgrade/BtnUpgrade");
+
+        StepUntil(() => Text("Upgrade/Level") == "3");
+        Assert.Null(Heroes.GetHero(4));
+    }
+
+    [Fact]
+    public void EvolvingAHeroRaisesItsQuality()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Ranger", "Level:20/") + "BtnR");
+        int quality = Heroes.GetHero(5).QualityPerformance;
+        Assert.Equal("+" + quality, Text("Evolve/EvolveInfo/LQuality"));
+
+        Start.Run("click Evolve/BtnEvolve");
+
+        StepUntil(() => Text("Evolve/EvolveInfo/LQuality") == "+" + (quality + 1));
+    }
+
+    [Fact]
+    public void DismissingAHeroTurnsItIntoSouls()
+    {
+        OpenHeroes();
+        int souls = Soul.genericSoulCount;
+        Start.Run("click UIHero/Top/BtnSpilt");
+        Assert.Equal("Dismiss", Text(Row("UIHeroDepot/ResolveHero", "Sentinel") + "Btn/Lbl"));
+        Assert.Equal("In the team", Text(Row("UIHeroDepot/ResolveHero", "Knight") + "Btn/Lbl"));
+
+        Start.Run("click " + Row("UIHeroDepot/ResolveHero", "Sentinel") + "Btn");
+
+        StepUntil(() => Heroes.GetHero(6) == null);
+        StepUntil(() => Soul.genericSoulCount == souls + 5);
+        Assert.Throws<ArgumentException>(() => Row("UIHeroDepot/ResolveHero", "Sentinel"));
+    }
+
+    [Fact]
+    public void LockingAHero()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Ranger", "Level:20/") + "Icon");
+        Assert.Equal("Lock", Text("UIHeroShow/BtnLock/Label"));
+
+        Start.Run("click UIHeroShow/BtnLock");
+
+        StepUntil(() => Text("UIHeroShow/BtnLock/Label") == "Unlock");
+        Assert.True(Heroes.GetHero(5).locked);
+    }
+
+    [Fact]
+    public void PlacingAHeroInTheTeamAndTakingItOut()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Ranger", "Level:20/") + "BtnR");
+        Start.Run("click UIHeroUE/BtnClose");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UITeam));
+        Assert.Equal("", Text("TeamIcons/Current/2/Objs/Level"));
+
+        Start.Run("click TeamIcons/Current/2");
+        Assert.Equal("Join", Text(Row("UITeamChange/UIPage", "Ranger", "Level:20/") + "BtnBattle/Label"));
+        Start.Run("click " + Row("UITeamChange/UIPage", "Ranger", "Level:20/") + "BtnBattle");
+        StepUntil(() => Text("TeamIcons/Current/2/Objs/Level") == "Lv:20");
+        Assert.False(UIManager.Instance().IsOpen(WinID.UITeamChange));
+
+        // a row's button takes one tap in 2 s (Utils.CheckCDTime)
+        Wait(61);
+        Start.Run("click TeamIcons/Current/3");
+        Assert.Equal("Captain", Text(Row("UITeamChange/UIPage", "Knight") + "BtnBattle/Label"));
+        Start.Run("click " + Row("UITeamChange/UIPage", "Ranger", "Level:20/") + "BtnBattle");
+        StepUntil(() => Text("TeamIcons/Current/2/Objs/Level") == "");
+        Assert.False(MonoSingleton<FormationDataManager>.instance.OnFormation(5));
+    }
+
+    /// <summary>
+    /// The summon window opens from the task shortcut (README), which first waits for the world
+    /// map (19/1, the dungeons' answer); here it is opened as the shortcut opens it.
+    /// </summary>
+    static void OpenSummon()
+    {
+        Home();
+        UIManager.Instance().OpenWindow(WinID.UIHeroSummon, null, HeroSummon.Diamond);
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIHeroSummon));
+    }
+
+    [Fact]
+    public void SummoningWithGoldThenOnceFreeWithDiamonds()
+    {
+        OpenSummon();
+        int heroes = Heroes.HeroList.Count;
+        int gold = MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.gold;
+        Assert.Equal("Free", Text("Panel/Bottom/oneDiaCost"));
+
+        Start.Run("click Bottom/btnOneGold");
+        StepUntil(() => Heroes.HeroList.Count == heroes + 1);
+        StepUntil(() => MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.gold == gold - 1000);
+        Assert.Equal("Summons:" + Heroes.SummonCount, Text("Panel/TopRight/summonLabel"));
+
+        // the same request goes once in 1.5 s (MessageCD)
+        Wait(46);
+        Start.Run("click Bottom/btnDOne");
+        StepUntil(() => Heroes.HeroList.Count == heroes + 2);
+        StepUntil(() => Text("Panel/Bottom/oneDiaCost") == "100Diamond");
+        Assert.Equal(100, MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.diamond);
+    }
+
+    [Fact]
+    public void SummoningTenTimesWithTooLittleDiamondSaysSo()
+    {
+        OpenSummon();
+        int heroes = Heroes.HeroList.Count;
+
+        Start.Run("click Bottom/btnTen");
+
+        Assert.Equal("Not enough diamonds. Recharge?", Text("UITipDialog0/panel/content"));
+        Wait(5);
+        Assert.Equal(heroes, Heroes.HeroList.Count);
+    }
+}
