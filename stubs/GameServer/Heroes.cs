@@ -207,4 +207,53 @@ public static partial class GameServer
         s.Send(23, 15, points);
         s.Reply(ret);
     }
+
+    /// <summary>The captain skill each player last drew (recruit id, skill id), kept until saved.</summary>
+    static readonly Dictionary<string, int[]> heroDrawnSkills = new Dictionary<string, int[]>();
+
+    /// <summary>16/15: a new captain skill is drawn (201 or 202, whichever the hero lacks) and a free draw used.</summary>
+    [Answers(16, 15)]
+    static void HeroDrawSkill(Session s, RefreshCaptainSkillRequest req)
+    {
+        HeroEraProto.Hero hero = HeroOf(s, req.recruit_id);
+        if (hero == null)
+        {
+            return;
+        }
+        SendAllHero all = s.Get<SendAllHero>(16, 1);
+        if (all.remain_refresh_num > 0)
+        {
+            all.remain_refresh_num--;
+        }
+        int skill = hero.header_skill == 201 ? 202 : 201;
+        heroDrawnSkills[s.User] = new[] { hero.recruit_id, skill };
+        s.Reply(new RefreshCaptainSkillReturn { skill_id = skill });
+    }
+
+    /// <summary>16/16: the drawn skill becomes the hero's captain skill.</summary>
+    [Answers(16, 16)]
+    static void HeroSaveSkill(Session s, SaveCaptainSkillRequest req)
+    {
+        int[] drawn;
+        if (!heroDrawnSkills.TryGetValue(s.User, out drawn) || HeroOf(s, drawn[0]) == null)
+        {
+            return;
+        }
+        heroDrawnSkills.Remove(s.User);
+        HeroOf(s, drawn[0]).header_skill = drawn[1];
+        s.Reply(new SaveCaptainSkillReturn { recruit_id = drawn[0], skill_id = drawn[1] });
+    }
+
+    /// <summary>16/17: the hero's fury skill is learnt.</summary>
+    [Answers(16, 17)]
+    static void HeroLearnFury(Session s, Learn_Final_skill req)
+    {
+        HeroEraProto.Hero hero = HeroOf(s, req.recruit_id);
+        if (hero == null)
+        {
+            return;
+        }
+        hero.final_skill_flag = true;
+        s.Reply(new Learn_Final_skill_Return { is_success = 1, recruit_id = hero.recruit_id });
+    }
 }
