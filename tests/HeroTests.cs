@@ -116,6 +116,21 @@ public class HeroTests : JobTests
     }
 
     [Fact]
+    public void LearningAHerosFurySkill()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Ranger", "Level:20/") + "Icon");
+        Start.Run("click UIHeroShow/Skills/0");
+        Assert.Equal("Scrolls:1/1", Text("UIFurySkill/Skills/Grid/Item/Num"));
+        Assert.Equal("Learn", Text("UIFurySkill/Skills/Grid/Item/BtnL/Name"));
+
+        Start.Run("click UIFurySkill/Skills/Grid/Item/BtnL");
+
+        StepUntil(() => Text("UIFurySkill/Skills/Grid/Item/BtnL/Name") == "Learnt");
+        Assert.True(Heroes.GetHero(5).finalSkillActive);
+    }
+
+    [Fact]
     public void PlacingAHeroInTheTeamAndTakingItOut()
     {
         OpenHeroes();
@@ -169,6 +184,22 @@ public class HeroTests : JobTests
         StepUntil(() => Heroes.HeroList.Count == heroes + 2);
         StepUntil(() => Text("Panel/Bottom/oneDiaCost") == "100Diamond");
         Assert.Equal(100, MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.diamond);
+    }
+
+    [Fact]
+    public void ExchangingSummonPointsForAHeroAndASoul()
+    {
+        OpenSummon();
+        Start.Run("click Panel/TopRight/btnExchange");
+        int points = Heroes.SummonCount;
+        int heroes = Heroes.HeroList.Count;
+        Assert.Equal("10", Text("Content/Hero/Grid/400021/Num"));
+
+        Start.Run("click Content/Hero/Grid/400021/btn");
+
+        StepUntil(() => Heroes.HeroList.Count == heroes + 1);
+        StepUntil(() => Heroes.SummonCount == points - 10);
+        Assert.Equal("Exchanged", Text("UITipText/panel/content"));
     }
 
     [Fact]

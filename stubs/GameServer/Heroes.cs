@@ -256,4 +256,38 @@ public static partial class GameServer
         hero.final_skill_flag = true;
         s.Reply(new Learn_Final_skill_Return { is_success = 1, recruit_id = hero.recruit_id });
     }
+
+    /// <summary>
+    /// 23/14: a hero (4xxxxx: one of the template, on 16/3) or a soul (5xxxxx: one more, on 18/13)
+    /// for the exchange count (23/15) the HeroExchange table asks; is_succuss 1.
+    /// </summary>
+    [Answers(23, 14)]
+    static void HeroExchange(Session s, RequstChangeHero req)
+    {
+        int cost = req.item_id == 400021 || req.item_id == 500011 ? 10 : 0;
+        UpdateChangerNum points = s.Get<UpdateChangerNum>(23, 15);
+        if (cost == 0 || points.item_num < cost)
+        {
+            s.Reply(new RequstChangeHeroRet());
+            return;
+        }
+        points.item_num -= cost;
+        if (req.item_id / 100000 == 4)
+        {
+            HeroAdd(s, req.item_id / 10 % 1000);
+        }
+        else
+        {
+            List<CommonItemProp> items = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr;
+            CommonItemProp soul = items.Find(i => i.item_id == req.item_id);
+            if (soul == null)
+            {
+                items.Add(soul = new CommonItemProp { item_uid = 7000 + req.item_id % 1000, item_id = req.item_id });
+            }
+            soul.num++;
+            s.Send(18, 13, soul);
+        }
+        s.Send(23, 15, points);
+        s.Reply(new RequstChangeHeroRet { is_succuss = 1 });
+    }
 }
