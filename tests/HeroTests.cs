@@ -200,6 +200,23 @@ public class HeroTests : JobTests
         StepUntil(() => Heroes.HeroList.Count == heroes + 1);
         StepUntil(() => Heroes.SummonCount == points - 10);
         Assert.Equal("Exchanged", Text("UITipText/panel/content"));
+
+        // the same request goes once in 1.5 s (MessageCD)
+        Wait(46);
+        Start.Run("click UIHeroExchange/Tab/Derbris");
+        Start.Run("click Content/Derbris/Grid/500011/btn");
+        StepUntil(() => MonoSingleton<BagDataManager>.instance.GetBagGoods(BagGoodsType.Soul).Exists(g => g.ID == 500011));
+        Assert.Equal(points - 20, Heroes.SummonCount);
+    }
+
+    [Fact]
+    public void PreviewOfTheHeroesASummonMayGive()
+    {
+        OpenSummon();
+
+        Start.Run("click Panel/TopRight/btnPreView");
+
+        Assert.Equal("[ffffff]Ranger", Text("UIHeroPreView/HeroPreviewItem/Grid/400031/Objs/heroName"));
     }
 
     [Fact]

@@ -163,6 +163,13 @@ public static partial class GameServer
         }
         HeroEraProto.Hero hero = new HeroEraProto.Hero { recruit_id = id, template_id = templateId, level = 1, quality = 1 };
         heroes.Add(hero);
+        // a template the compendium lacks is opened there (23/3)
+        List<int> opened = s.Get<SendAllHeroTempStoC>(23, 4).hero_temp;
+        if (!opened.Contains(templateId))
+        {
+            opened.Add(templateId);
+            s.Send(23, 3, new SendOneHeroTempStoC { hero_temp = templateId, hero_pinzi = 1 });
+        }
         AddHero add = new AddHero();
         add.hero.Add(hero);
         s.Send(16, 3, add);
@@ -289,5 +296,32 @@ public static partial class GameServer
         }
         s.Send(23, 15, points);
         s.Reply(new RequstChangeHeroRet { is_succuss = 1 });
+    }
+
+    /// <summary>
+    /// 16/8: the soul item combines into its hero (soul 5000t1: template t), taking the souls the
+    /// hero's quality asks (HeroQuality: 10 for quality 1), the generic souls making up the rest
+    /// when is_select is set (18/13, 18/19); the hero comes on 16/3 and its item id on 16/8.
+    /// </summary>
+    [Answers(16, 8)]
+    static void HeroCombine(Session s, HeroCompose req)
+    {
+        CommonItemProp soul = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Find(i => i.item_uid == req.item_uid);
+        Send_Common_Soul_ToC generic = s.Get<Send_Common_Soul_ToC>(18, 19);
+        int need = 10;
+        if (soul == null || soul.num + (req.is_select == 1 ? generic.num : 0) < need)
+        {
+            return;
+        }
+        int own = System.Math.Min(soul.num, need);
+        soul.num -= own;
+        s.Send(18, 13, soul);
+        if (own < need)
+        {
+            generic.num -= need - own;
+            s.Send(18, 19, generic);
+        }
+        HeroEraProto.Hero hero = HeroAdd(s, soul.item_id / 10 % 1000);
+        s.Reply(new HeroComposeRet { item_id = 400001 + 10 * hero.template_id });
     }
 }
