@@ -4,8 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The hero and team jobs from the home screen, with the seed heroes (stubs/GameServer/player.txt,
-/// "heroes and team"): each test finds its own hero's row by name and level, as the server keeps
-/// one player for every test.
+/// "heroes and team") on the account "heroes", which no other area's tests change; each test finds
+/// its own hero's row by name and level, as the server keeps one player for all these tests.
 /// </summary>
 public class HeroTests : JobTests
 {
@@ -34,9 +34,16 @@ public class HeroTests : JobTests
         throw new ArgumentException("no row " + name + " " + level + " in " + list + ": " + string.Join(", ", Heroes.HeroList.ConvertAll(h => h.name + ((Hero)h).lev)));
     }
 
+    /// <summary>Logs in with the account "heroes" and waits for the home screen.</summary>
+    static void HeroesHome()
+    {
+        LogIn("heroes");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+    }
+
     static void OpenHeroes()
     {
-        Home();
+        HeroesHome();
         Start.Run("click Buttons/UIHero");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIHero));
     }
@@ -160,7 +167,7 @@ public class HeroTests : JobTests
     /// </summary>
     static void OpenSummon()
     {
-        Home();
+        HeroesHome();
         UIManager.Instance().OpenWindow(WinID.UIHeroSummon, null, HeroSummon.Diamond);
         Assert.True(UIManager.Instance().IsOpen(WinID.UIHeroSummon));
     }
@@ -171,6 +178,7 @@ public class HeroTests : JobTests
         OpenSummon();
         int heroes = Heroes.HeroList.Count;
         int gold = MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.gold;
+        int diamond = MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.diamond;
         Assert.Equal("Free", Text("Panel/Bottom/oneDiaCost"));
 
         Start.Run("click Bottom/btnOneGold");
@@ -183,7 +191,7 @@ public class HeroTests : JobTests
         Start.Run("click Bottom/btnDOne");
         StepUntil(() => Heroes.HeroList.Count == heroes + 2);
         StepUntil(() => Text("Panel/Bottom/oneDiaCost") == "100Diamond");
-        Assert.Equal(100, MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.diamond);
+        Assert.Equal(diamond, MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.diamond);
     }
 
     [Fact]
