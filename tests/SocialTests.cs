@@ -56,4 +56,20 @@ public class SocialTests : JobTests
         StepUntil(() => Shows("UITipText/panel/content", "Friend removed"));
         Assert.False(Shows("Friend/Current/1/Objs/Name", "Bram"));
     }
+
+    [Fact]
+    public void AWorldChatLineWithAFaceComesBackAndTheMarqueeAnnouncesIt()
+    {
+        Home();
+        Start.Run("click btnChat");
+        Start.Run("type Left/Panel/Input Hello");
+        Start.Run("click BtnFace");
+        Start.Run("click Icons/Grid/0");
+        Start.Run("click BtnSend");
+
+        // the face atlas is a blank placeholder: the face reads back as its name
+        StepUntil(() => Shows("Content/Root/Html/part2", "  Helloface_1"));
+        Assert.Equal("Seed:", Text("Content/Root/Html/part0"));
+        StepUntil(() => Shows("UIMain/Panel/ad_module/context/Label", "Seed joins the world chat"));
+    }
 }

@@ -112,4 +112,27 @@ public static partial class GameServer
         ReqInfoProp found = players.Find(p => p.league_id == id && id != 0) ?? players.Find(p => p.league_name == name && !string.IsNullOrEmpty(name));
         return found ?? new ReqInfoProp();
     }
+
+    /// <summary>The sessions whose player has said something on the world chat since logging in.</summary>
+    static readonly HashSet<Session> chatted = new HashSet<Session>();
+
+    /// <summary>
+    /// 4/4: a world chat line goes to every player logged in, the sender too. A player's first line
+    /// after logging in is also announced to all on the marquee (4/1, channel 3: general).
+    /// </summary>
+    [Answers(4, 4)]
+    static void Chat(Session s, ChatMsgCtoS req)
+    {
+        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        ChatMsgStoC line = new ChatMsgStoC { nChannel = 1, uidSender = league.league_id, szSender = league.league_name, szContent = req.szContent };
+        bool first = chatted.Add(s);
+        foreach (Session other in sessions)
+        {
+            other.Send(4, 4, line);
+            if (first)
+            {
+                other.Send(4, 1, new BroadMsgStoC { nChannel = 3, szContent = league.league_name + " joins the world chat" });
+            }
+        }
+    }
 }
