@@ -72,4 +72,25 @@ public class SocialTests : JobTests
         Assert.Equal("Seed:", Text("Content/Root/Html/part0"));
         StepUntil(() => Shows("UIMain/Panel/ad_module/context/Label", "Seed joins the world chat"));
     }
+
+    [Fact]
+    public void TheInviteCodeIsShownAnotherIsEnteredAndASpreadRewardTaken()
+    {
+        Home();
+        // as the shortcut bar's invite button does (UIShortcut.cs:88): the bar opens only on the MainScene scene
+        UIManager.Instance().OpenWindow(WinID.UIInvite);
+        StepUntil(() => Shows("Key/Label_Key", "INV1") && Shows("ItemRoot0/0/Objs/Label_Progress", "进度2/1"));
+        Assert.Equal("Invite 1 friends.", Text("ItemRoot0/0/Objs/Label_Invite"));
+        Assert.Equal("进度2/3", Text("ItemRoot0/1/Objs/Label_Progress"));
+
+        Start.Run("type Key/FriendKey INV3001");
+        Start.Run("click Key/Button_Checking");
+        StepUntil(() => Shows("UITipText/panel/content", "Invite code accepted"));
+
+        Transform reward = Start.Find("ItemRoot0/0/Objs");
+        Start.Run("click ItemRoot0/0/Objs/Button_Draw");
+        StepUntil(() => reward.Find("Sprite_Done").gameObject.activeSelf);
+        Assert.Equal("yiwancheng", reward.Find("Sprite_Done").GetComponent<UISprite>().spriteName);
+        Assert.False(reward.Find("Button_Draw").gameObject.activeSelf);
+    }
 }

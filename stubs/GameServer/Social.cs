@@ -135,4 +135,65 @@ public static partial class GameServer
             }
         }
     }
+
+    /// <summary>A player's invite code: the code of player.txt (23/17) followed by the player's league id.</summary>
+    static string InviteCode(Session s, int leagueId)
+    {
+        return s.Get<RetPromotion_Code>(23, 17).code + leagueId;
+    }
+
+    [Answers(23, 17)]
+    static void OwnInviteCode(Session s)
+    {
+        s.Reply(new RetPromotion_Code { code = InviteCode(s, s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id) });
+    }
+
+    /// <summary>The sessions' players who have entered another player's invite code.</summary>
+    static readonly HashSet<string> invited = new HashSet<string>();
+
+    /// <summary>23/18: another known player's code is taken once (code 1); the own code, an unknown one or a second one is not (0).</summary>
+    [Answers(23, 18)]
+    static void EnterInviteCode(Session s, GetPromotion_CodeRward req)
+    {
+        string prefix = s.Get<RetPromotion_Code>(23, 17).code;
+        int id;
+        bool known = req.code != null && req.code.StartsWith(prefix) && int.TryParse(req.code.Substring(prefix.Length), out id)
+            && id != s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id && FindPlayer(s, id, null).league_id == id;
+        s.Reply(new GetPromotion_CodeRward_ret { code = known && invited.Add(s.User) ? 1 : 0 });
+    }
+
+    /// <summary>
+    /// 23/21: the spread info of player.txt (how many players entered the code) with the player's
+    /// code, and for each condition type the rewards taken (flags for branches 1-4).
+    /// </summary>
+    [Answers(23, 21)]
+    static void SpreadInfo(Session s)
+    {
+        Request_SpreadInfo_Ret info = s.Get<Request_SpreadInfo_Ret>(23, 21);
+        info.spread_code = InviteCode(s, s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id);
+        List<int>[] flags = { info.spread_num_flag, info.leaguelev_num_flag, info.leagueviplev_num_flag, info.leaguepayrmb_num_flag };
+        for (int type = 0; type < flags.Length; type++)
+        {
+            while (flags[type].Count < 4)
+            {
+                flags[type].Add(0);
+            }
+        }
+        while (info.leaguelev_num.Count < 4)
+        {
+            info.leaguelev_num.Add(0);
+            info.leagueviplev_num.Add(0);
+        }
+        s.Reply(info);
+    }
+
+    /// <summary>23/22: a spread reward is taken: its flag is set.</summary>
+    [Answers(23, 22)]
+    static void SpreadAward(Session s, Request_SpreadAward req)
+    {
+        Request_SpreadInfo_Ret info = s.Get<Request_SpreadInfo_Ret>(23, 21);
+        List<int>[] flags = { info.spread_num_flag, info.leaguelev_num_flag, info.leagueviplev_num_flag, info.leaguepayrmb_num_flag };
+        flags[(int)req.condition_type - 1][(int)req.condition - 1] = 1;
+        s.Reply(new Request_SpreadAward_Ret { recode = 1, condition_type = req.condition_type, condition = req.condition });
+    }
 }
