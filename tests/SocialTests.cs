@@ -93,4 +93,40 @@ public class SocialTests : JobTests
         Assert.Equal("yiwancheng", reward.Find("Sprite_Done").GetComponent<UISprite>().spriteName);
         Assert.False(reward.Find("Button_Draw").gameObject.activeSelf);
     }
+
+    [Fact]
+    public void MailIsListedItsAttachmentCollectedAndAMailDeleted()
+    {
+        Home();
+        // as the home screen's mail object does (UIHome.cs:57): that object is on the MainScene scene
+        UIManager.Instance().OpenWindow(WinID.UIMail);
+        StepUntil(() => Shows("Mail/Grid/1/Objs/Content", "Gift"));
+        Assert.Equal("Mail:3/20", Text("UIMail/Count"));
+        Assert.Equal("Expires in 14 days", Text("Mail/Grid/1/Objs/Time"));
+
+        Start.Run("click Mail/Grid/1/Objs/BtnCharge");
+        Assert.Equal("+2", Text("UIGoods/Goods/Grid/0/Objs/Count"));
+        Start.Run("click BtnSure");
+        StepUntil(() => Shows("UITipText/panel/content", "Claimed"));
+        Assert.False(Shows("Mail/Grid/1/Objs/BtnCharge/Label", "Claim"));
+
+        Start.Run("click Top/BtnEdit");
+        Start.Run("click Mail/Grid/0/Objs/Check");
+        Start.Run("click Edit/BtnDel");
+        StepUntil(() => Shows("UIMail/Count", "Mail:2/20"));
+        Assert.Equal("Gift", Text("Mail/Grid/0/Objs/Content"));
+    }
+
+    [Fact]
+    public void ASecondChatLineWithinTheCooldownGetsTheGamesTip()
+    {
+        Home();
+        Start.Run("click btnChat");
+        Start.Run("type Left/Panel/Input Hi");
+        Start.Run("click BtnSend");
+        Start.Run("type Left/Panel/Input Again");
+        Start.Run("click BtnSend");
+        StepUntil(() => Shows("UITipText/panel/content", "You are sending too fast, wait a moment"));
+        Assert.Equal("Again", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
+    }
 }

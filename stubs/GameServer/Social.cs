@@ -196,4 +196,49 @@ public static partial class GameServer
         flags[(int)req.condition_type - 1][(int)req.condition - 1] = 1;
         s.Reply(new Request_SpreadAward_Ret { recode = 1, condition_type = req.condition_type, condition = req.condition });
     }
+
+    /// <summary>22/9: the mail list on 22/1. A mail of player.txt without a create time comes at the first request.</summary>
+    [Answers(22, 9)]
+    static void MailList(Session s)
+    {
+        MailListStoC list = s.Get<MailListStoC>(22, 1);
+        foreach (MailSystem mail in list.mail_system)
+        {
+            if (mail.create_time == 0)
+            {
+                mail.create_time = Now();
+            }
+        }
+        s.Send(22, 1, list);
+    }
+
+    /// <summary>22/6: the mails are read; the unread count (pushed on 22/3 at login) follows.</summary>
+    [Answers(22, 6)]
+    static void MailRead(Session s, MailReadCtoS req)
+    {
+        List<MailSystem> mails = s.Get<MailListStoC>(22, 1).mail_system;
+        mails.ForEach(m => m.is_read = req.mail_id.Contains(m.mail_id) ? 1 : m.is_read);
+        s.Get<MailNoReadStoC>(22, 3).num = mails.FindAll(m => m.is_read == 0).Count;
+    }
+
+    /// <summary>22/7: the mail's attachment is collected (it leaves the mail).</summary>
+    [Answers(22, 7)]
+    static void MailAttachment(Session s, MailGetAttachCtoS req)
+    {
+        MailSystem mail = s.Get<MailListStoC>(22, 1).mail_system.Find(m => m.mail_id == req.mail_id);
+        if (mail != null)
+        {
+            mail.mail_attach.Clear();
+            s.Reply(req);
+        }
+    }
+
+    [Answers(22, 5)]
+    static void MailDelete(Session s, MailDeleteCtoS req)
+    {
+        s.Get<MailListStoC>(22, 1).mail_system.RemoveAll(m => req.mail_id.Contains(m.mail_id));
+        MailDeleteStoC reply = new MailDeleteStoC();
+        reply.mail_id.AddRange(req.mail_id);
+        s.Reply(reply);
+    }
 }
