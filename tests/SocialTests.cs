@@ -1,3 +1,8 @@
+using System.IO;
+using System.Net.Sockets;
+using HeroEraProto;
+using ProtoBuf;
+using Sellelio.Unity.Net.Client;
 using UnityEngine;
 using Xunit;
 
@@ -128,5 +133,49 @@ public class SocialTests : JobTests
         Start.Run("click BtnSend");
         StepUntil(() => Shows("UITipText/panel/content", "You are sending too fast, wait a moment"));
         Assert.Equal("Again", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
+    }
+
+    /// <summary>
+    /// The account rival of player.txt logged in on a connection of its own (another device; its
+    /// client would send the same requests), saying LINE on the world chat.
+    /// </summary>
+    static TcpClient Rival(string line)
+    {
+        TcpClient rival = new TcpClient("127.0.0.1", 6001);
+        Send(rival, 1, 2, new UserLonginRequest { user_name = "rival" });
+        Send(rival, 3, 1, new LeagueLoginRequest { user_name = "rival" });
+        Send(rival, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = line });
+        return rival;
+    }
+
+    /// <summary>One request framed as the client frames it.</summary>
+    static void Send(TcpClient client, ushort module, ushort command, object message)
+    {
+        byte[] buffer = new byte[4096];
+        MemoryStream output = new MemoryStream(buffer, 26, buffer.Length - 26);
+        Serializer.NonGeneric.Serialize(output, message);
+        byte[] frame = new AsyncUnitySocketClient().TO_buffer(output, new MessageHead(module, command), buffer);
+        client.GetStream().Write(frame, 0, frame.Length);
+    }
+
+    [Fact]
+    public void AnotherPlayersNameInTheChatOpensTheirInfoForAFriendRequestAndTheBlacklist()
+    {
+        Home();
+        Start.Run("click btnChat");
+        using (Rival("Hello"))
+        {
+            StepUntil(() => Shows("Content/Root/Html/part2", "  Hello"));
+            int rival = (int)MonoSingleton<ChatDataManager>.instance.chatList[0].uidSender;
+            Start.Run("click Content/Root/Html/part0");
+            Assert.Equal("Seed", Text("UIPlayerInfo/name"));
+
+            Start.Run("click btnApply");
+            StepUntil(() => Shows("UITipText/panel/content", "Friend request sent"));
+            Start.Run("click btnEnemy");
+            Assert.Equal("Add Seed to the blacklist?", Text("UITipDialog0/panel/content"));
+            Start.Run("click dialog/left");
+            StepUntil(() => MonoSingleton<FriendDataManager>.instance.GetBlackInfo(rival) != null);
+        }
     }
 }
