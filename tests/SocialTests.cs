@@ -44,6 +44,8 @@ public class SocialTests : JobTests
         Start.Run("click Friend/Current/0/Objs/BtnL");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnL") == "Given");
         StepUntil(() => Shows("UITipText/panel/content", "Stamina given"));
+        StepUntil(() => MonoSingleton<FriendDataManager>.instance.FriendShip == 10);
+        Assert.Equal("[49da23]Acquaintance:11/50", Text("Friend/Current/0/Objs/Favour"));
 
         Start.Run("click Friend/Current/0/Objs/BtnLook");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIFriendHero));

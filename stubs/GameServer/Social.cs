@@ -47,7 +47,10 @@ public static partial class GameServer
         s.Reply(new DeleteReturn { del_type = req.del_type, league_id = req.league_id });
     }
 
-    /// <summary>9/12: stamina given to a friend, once a day; the friend likes the player one step more.</summary>
+    /// <summary>
+    /// 9/12: stamina given to a friend, once a day: the friend likes the player one step more (9/20)
+    /// and the player gets friendship points (23/7).
+    /// </summary>
     [Answers(9, 12)]
     static void GiveStamina(Session s, ReqPresent req)
     {
@@ -57,6 +60,16 @@ public static partial class GameServer
             list.present_list.Add(req.league_id);
         }
         s.Reply(new ReqPresentReturn { gift_type = GiftType.GIFT_TYPE_PRESENT, update_type = UpdateType.UPDATE_REQ_TYPE_ADD, league_id = req.league_id, add_like_lvl = 1 });
+        FriendInfoProp friend = list.friend_info.Find(f => f.league_id == req.league_id);
+        if (friend != null)
+        {
+            friend.like_lvl++;
+            s.Send(9, 20, new UpdateLikeLev { league_id = friend.league_id, value = friend.like_lvl });
+        }
+        // the friendship points for sending energy (the client's table FriendValue, row 2)
+        UpdateFriendPointToC points = s.Get<UpdateFriendPointToC>(23, 7);
+        points.point += 10;
+        s.Send(23, 7, points);
     }
 
     /// <summary>9/13: the stamina a friend gave is collected.</summary>
