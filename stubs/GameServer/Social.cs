@@ -126,6 +126,52 @@ public static partial class GameServer
         return found ?? new ReqInfoProp();
     }
 
+    /// <summary>The session of the logged-in player with this league id, or null.</summary>
+    static Session SessionOf(int leagueId)
+    {
+        return sessions.Find(o => ((LeagueLoginReturn)Message(o.User, 3 << 16 | 1)).league_basic_info.league_id == leagueId);
+    }
+
+    static ReqInfoProp Self(Session s)
+    {
+        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        return new ReqInfoProp { league_id = league.league_id, league_name = league.league_name, league_lvl = league.league_level, league_icon = league.league_icon, req_time = Now() };
+    }
+
+    /// <summary>
+    /// 9/7: a friend request. The sender's list of requests sent gets the player (9/18, to); a
+    /// player logged in gets the request (9/18, from, and the count 9/5).
+    /// </summary>
+    [Answers(9, 7)]
+    static void AskFriend(Session s, ReqBecomeFriend req)
+    {
+        ReqInfoProp target = FindPlayer(s, req.league_id, null);
+        s.Get<ReqListReturn>(9, 4).req_to_info.Add(target);
+        UpdateReqInfo sent = new UpdateReqInfo { type = UpdateType.UPDATE_REQ_TYPE_ADD, req_type = ReqType.REQ_TYPE_TO };
+        sent.info.Add(target);
+        s.Send(9, 18, sent);
+        Session other = SessionOf(req.league_id);
+        if (other != null && other != s)
+        {
+            ReqListReturn requests = other.Get<ReqListReturn>(9, 4);
+            requests.req_info.Add(Self(s));
+            UpdateReqInfo got = new UpdateReqInfo { type = UpdateType.UPDATE_REQ_TYPE_ADD, req_type = ReqType.REQ_TYPE_FROM };
+            got.info.Add(Self(s));
+            other.Send(9, 18, got);
+            other.Send(9, 5, new ReqNumReturn { req_num = requests.req_info.Count });
+        }
+    }
+
+    /// <summary>9/10: the player goes on the blacklist.</summary>
+    [Answers(9, 10)]
+    static void Blacklist(Session s, ReqAddBlack req)
+    {
+        ReqInfoProp p = FindPlayer(s, req.league_id, null);
+        BlackInfoProp black = new BlackInfoProp { league_id = p.league_id, league_name = p.league_name, league_lvl = p.league_lvl, template_id = p.template_id, quality = p.quality, league_icon = p.league_icon, logout_time = -1 };
+        s.Get<BlackListReturn>(9, 3).black_info.Add(black);
+        s.Reply(new AddBlackReturn { black_info = black });
+    }
+
     /// <summary>The sessions whose player has said something on the world chat since logging in.</summary>
     static readonly HashSet<Session> chatted = new HashSet<Session>();
 
@@ -161,7 +207,7 @@ public static partial class GameServer
         s.Reply(new RetPromotion_Code { code = InviteCode(s, s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id) });
     }
 
-    /// <summary>The sessions' players who have entered another player's invite code.</summary>
+    /// <summary>The users who have entered another player's invite code.</summary>
     static readonly HashSet<string> invited = new HashSet<string>();
 
     /// <summary>23/18: another known player's code is taken once (code 1); the own code, an unknown one or a second one is not (0).</summary>
@@ -253,51 +299,5 @@ public static partial class GameServer
         MailDeleteStoC reply = new MailDeleteStoC();
         reply.mail_id.AddRange(req.mail_id);
         s.Reply(reply);
-    }
-
-    /// <summary>The session of the logged-in player with this league id, or null.</summary>
-    static Session SessionOf(int leagueId)
-    {
-        return sessions.Find(o => ((LeagueLoginReturn)Message(o.User, 3 << 16 | 1)).league_basic_info.league_id == leagueId);
-    }
-
-    static ReqInfoProp Self(Session s)
-    {
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
-        return new ReqInfoProp { league_id = league.league_id, league_name = league.league_name, league_lvl = league.league_level, league_icon = league.league_icon, req_time = Now() };
-    }
-
-    /// <summary>
-    /// 9/7: a friend request. The sender's list of requests sent gets the player (9/18, to); a
-    /// player logged in gets the request (9/18, from, and the count 9/5).
-    /// </summary>
-    [Answers(9, 7)]
-    static void AskFriend(Session s, ReqBecomeFriend req)
-    {
-        ReqInfoProp target = FindPlayer(s, req.league_id, null);
-        s.Get<ReqListReturn>(9, 4).req_to_info.Add(target);
-        UpdateReqInfo sent = new UpdateReqInfo { type = UpdateType.UPDATE_REQ_TYPE_ADD, req_type = ReqType.REQ_TYPE_TO };
-        sent.info.Add(target);
-        s.Send(9, 18, sent);
-        Session other = SessionOf(req.league_id);
-        if (other != null && other != s)
-        {
-            ReqListReturn requests = other.Get<ReqListReturn>(9, 4);
-            requests.req_info.Add(Self(s));
-            UpdateReqInfo got = new UpdateReqInfo { type = UpdateType.UPDATE_REQ_TYPE_ADD, req_type = ReqType.REQ_TYPE_FROM };
-            got.info.Add(Self(s));
-            other.Send(9, 18, got);
-            other.Send(9, 5, new ReqNumReturn { req_num = requests.req_info.Count });
-        }
-    }
-
-    /// <summary>9/10: the player goes on the blacklist.</summary>
-    [Answers(9, 10)]
-    static void Blacklist(Session s, ReqAddBlack req)
-    {
-        ReqInfoProp p = FindPlayer(s, req.league_id, null);
-        BlackInfoProp black = new BlackInfoProp { league_id = p.league_id, league_name = p.league_name, league_lvl = p.league_lvl, template_id = p.template_id, quality = p.quality, league_icon = p.league_icon, logout_time = -1 };
-        s.Get<BlackListReturn>(9, 3).black_info.Add(black);
-        s.Reply(new AddBlackReturn { black_info = black });
     }
 }
