@@ -90,6 +90,10 @@ public class SocialTests : JobTests
         Assert.Equal("Invite 1 friends.", Text("ItemRoot0/0/Objs/Label_Invite"));
         Assert.Equal("进度2/3", Text("ItemRoot0/1/Objs/Label_Progress"));
 
+        Start.Run("type Key/FriendKey INV1");
+        Start.Run("click Key/Button_Checking");
+        StepUntil(() => Shows("UITipText/panel/content", "Invalid code"));
+        Wait(65); // the button's 2 s cooldown
         Start.Run("type Key/FriendKey INV3001");
         Start.Run("click Key/Button_Checking");
         StepUntil(() => Shows("UITipText/panel/content", "Invite code accepted"));
