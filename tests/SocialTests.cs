@@ -1,3 +1,8 @@
+using System.IO;
+using System.Net.Sockets;
+using HeroEraProto;
+using ProtoBuf;
+using Sellelio.Unity.Net.Client;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +44,8 @@ public class SocialTests : JobTests
         Start.Run("click Friend/Current/0/Objs/BtnL");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnL") == "Given");
         StepUntil(() => Shows("UITipText/panel/content", "Stamina given"));
+        StepUntil(() => MonoSingleton<FriendDataManager>.instance.FriendShip == 10);
+        Assert.Equal("[49da23]Acquaintance:11/50", Text("Friend/Current/0/Objs/Favour"));
 
         Start.Run("click Friend/Current/0/Objs/BtnLook");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIFriendHero));
@@ -55,5 +62,126 @@ public class SocialTests : JobTests
         Start.Run("click dialog/left");
         StepUntil(() => Shows("UITipText/panel/content", "Friend removed"));
         Assert.False(Shows("Friend/Current/1/Objs/Name", "Bram"));
+    }
+
+    [Fact]
+    public void AWorldChatLineWithAFaceComesBackAndTheMarqueeAnnouncesIt()
+    {
+        Home();
+        Start.Run("click btnChat");
+        Start.Run("type Left/Panel/Input Hello");
+        Start.Run("click BtnFace");
+        Start.Run("click Icons/Grid/0");
+        Start.Run("click BtnSend");
+
+        // the face atlas is a blank placeholder: the face reads back as its name
+        StepUntil(() => Shows("Content/Root/Html/part2", "  Helloface_1"));
+        Assert.Equal("Seed:", Text("Content/Root/Html/part0"));
+        StepUntil(() => Shows("UIMain/Panel/ad_module/context/Label", "Seed joins the world chat"));
+    }
+
+    [Fact]
+    public void TheInviteCodeIsShownAnotherIsEnteredAndASpreadRewardTaken()
+    {
+        Home();
+        // as the shortcut bar's invite button does (UIShortcut.cs:88): the bar opens only on the MainScene scene
+        UIManager.Instance().OpenWindow(WinID.UIInvite);
+        StepUntil(() => Shows("Key/Label_Key", "INV1") && Shows("ItemRoot0/0/Objs/Label_Progress", "进度2/1"));
+        Assert.Equal("Invite 1 friends.", Text("ItemRoot0/0/Objs/Label_Invite"));
+        Assert.Equal("进度2/3", Text("ItemRoot0/1/Objs/Label_Progress"));
+
+        Start.Run("type Key/FriendKey INV1");
+        Start.Run("click Key/Button_Checking");
+        StepUntil(() => Shows("UITipText/panel/content", "Invalid code"));
+        Wait(65); // the button's 2 s cooldown
+        Start.Run("type Key/FriendKey INV3001");
+        Start.Run("click Key/Button_Checking");
+        StepUntil(() => Shows("UITipText/panel/content", "Invite code accepted"));
+
+        Transform reward = Start.Find("ItemRoot0/0/Objs");
+        Start.Run("click ItemRoot0/0/Objs/Button_Draw");
+        StepUntil(() => reward.Find("Sprite_Done").gameObject.activeSelf);
+        Assert.Equal("yiwancheng", reward.Find("Sprite_Done").GetComponent<UISprite>().spriteName);
+        Assert.False(reward.Find("Button_Draw").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MailIsListedItsAttachmentCollectedAndAMailDeleted()
+    {
+        Home();
+        // as the home screen's mail object does (UIHome.cs:57): that object is on the MainScene scene
+        UIManager.Instance().OpenWindow(WinID.UIMail);
+        StepUntil(() => Shows("Mail/Grid/1/Objs/Content", "Gift"));
+        Assert.Equal("Mail:3/20", Text("UIMail/Count"));
+        Assert.Equal("Expires in 14 days", Text("Mail/Grid/1/Objs/Time"));
+
+        Start.Run("click Mail/Grid/1/Objs/BtnCharge");
+        Assert.Equal("+2", Text("UIGoods/Goods/Grid/0/Objs/Count"));
+        Start.Run("click BtnSure");
+        StepUntil(() => Shows("UITipText/panel/content", "Claimed"));
+        Assert.False(Shows("Mail/Grid/1/Objs/BtnCharge/Label", "Claim"));
+
+        Start.Run("click Top/BtnEdit");
+        Start.Run("click Mail/Grid/0/Objs/Check");
+        Start.Run("click Edit/BtnDel");
+        StepUntil(() => Shows("UIMail/Count", "Mail:2/20"));
+        Assert.Equal("Gift", Text("Mail/Grid/0/Objs/Content"));
+    }
+
+    [Fact]
+    public void ASecondChatLineWithinTheCooldownGetsTheGamesTip()
+    {
+        Home();
+        Start.Run("click btnChat");
+        Start.Run("type Left/Panel/Input Hi");
+        Start.Run("click BtnSend");
+        Start.Run("type Left/Panel/Input Again");
+        Start.Run("click BtnSend");
+        StepUntil(() => Shows("UITipText/panel/content", "You are sending too fast, wait a moment"));
+        Assert.Equal("Again", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
+    }
+
+    /// <summary>
+    /// The account rival of player.txt logged in on a connection of its own (another device; its
+    /// client would send the same requests), saying LINE on the world chat.
+    /// </summary>
+    static TcpClient Rival(string line)
+    {
+        TcpClient rival = new TcpClient("127.0.0.1", 6001);
+        Send(rival, 1, 2, new UserLonginRequest { user_name = "rival" });
+        Send(rival, 3, 1, new LeagueLoginRequest { user_name = "rival" });
+        Send(rival, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = line });
+        return rival;
+    }
+
+    /// <summary>One request framed as the client frames it.</summary>
+    static void Send(TcpClient client, ushort module, ushort command, object message)
+    {
+        byte[] buffer = new byte[4096];
+        MemoryStream output = new MemoryStream(buffer, 26, buffer.Length - 26);
+        Serializer.NonGeneric.Serialize(output, message);
+        byte[] frame = new AsyncUnitySocketClient().TO_buffer(output, new MessageHead(module, command), buffer);
+        client.GetStream().Write(frame, 0, frame.Length);
+    }
+
+    [Fact]
+    public void AnotherPlayersNameInTheChatOpensTheirInfoForAFriendRequestAndTheBlacklist()
+    {
+        Home();
+        Start.Run("click btnChat");
+        using (Rival("Hello"))
+        {
+            StepUntil(() => Shows("Content/Root/Html/part2", "  Hello"));
+            int rival = (int)MonoSingleton<ChatDataManager>.instance.chatList[0].uidSender;
+            Start.Run("click Content/Root/Html/part0");
+            Assert.Equal("Seed", Text("UIPlayerInfo/name"));
+
+            Start.Run("click btnApply");
+            StepUntil(() => Shows("UITipText/panel/content", "Friend request sent"));
+            Start.Run("click btnEnemy");
+            Assert.Equal("Add Seed to the blacklist?", Text("UITipDialog0/panel/content"));
+            Start.Run("click dialog/left");
+            StepUntil(() => MonoSingleton<FriendDataManager>.instance.GetBlackInfo(rival) != null);
+        }
     }
 }
