@@ -223,6 +223,8 @@ public class BeautySystem
 
     private void InitListeners()
     {
+        // Init runs again for each new BeautyDataManager (a relogin), on this one instance.
+        OnDestroy();
         CSystemEventManager.AddListener(ESystemEventType.OnGoddessInfoPush, UpdatePatronize);
         CSystemEventManager.AddListener(ESystemEventType.OnGoddessArrowsOnClick, SwitchGoddess);
     }

@@ -110,6 +110,10 @@ public class UIBeauty : UIWin
             {
                 ModelView.Current.SwipeDirectionAction(FingerGestures.SwipeDirection.Right);
             }
+            else
+            {
+                CSystemEventManager.Invoke(ESystemEventType.OnGoddessArrowsOnClick, false);
+            }
         };
 
         UIEventListener.Get(Right.transform.Find("Jiantou").gameObject).onClick = (go) =>
@@ -117,6 +121,10 @@ public class UIBeauty : UIWin
             if ((ModelView.Current))
             {
                 ModelView.Current.SwipeDirectionAction(FingerGestures.SwipeDirection.Left);
+            }
+            else
+            {
+                CSystemEventManager.Invoke(ESystemEventType.OnGoddessArrowsOnClick, true);
             }
         };
 
