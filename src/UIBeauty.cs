@@ -308,7 +308,20 @@ public class UIBeauty : UIWin
 
 
         btnToy = trContent.Find("btnToy").gameObject;
-        UIEventListener.Get(btnToy).onClick = go =>
+        UIDetail.AddListener(btnToy.gameObject, () =>
+        {
+            if (Toy != null)
+            {
+                return Toy.GetInfo();
+            }
+            else
+            {
+                return new string[] { string.Empty };
+            }
+        });
+
+        // Added to the detail listener, which sets onClick, so a tap shows the toy and gives it.
+        UIEventListener.Get(btnToy).onClick += go =>
         {
             if (Toy == null)
             {
@@ -339,18 +352,6 @@ public class UIBeauty : UIWin
 
             }
         };
-
-        UIDetail.AddListener(btnToy.gameObject, () =>
-        {
-            if (Toy != null)
-            {
-                return Toy.GetInfo();
-            }
-            else
-            {
-                return new string[] { string.Empty };
-            }
-        });
 
         // Feeling
         var trFeeling = trContent.Find("Feeling");
@@ -980,13 +981,13 @@ public class UIBeauty : UIWin
 
     private List<Prop> GetToys()
     {
-        // Only bag props whose template ID is in toyIDs are returned, in bag order, each at most
+        // Only bag props whose goods ID is in toyIDs are returned, in bag order, each at most
         // once.
         var list = new List<Prop>(toyIDs.Length);
         var goods = BagDataManager.instance.GetBagGoods(BagGoodsType.Prop);
         for (int i = 0; i < goods.Count; ++i)
         {
-            var templeteId = goods[i].templateID;
+            var templeteId = goods[i].ID;
             for (int j = 0; j < toyIDs.Length; ++j)
             {
                 if (templeteId == toyIDs[j])
