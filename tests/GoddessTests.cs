@@ -1,0 +1,125 @@
+using Xunit;
+
+/// <summary>
+/// The goddess jobs: the hub (from the main bar's task button), her info and advancement, talents.
+/// The hub jobs that change the goddess run on the account "goddess"; the talent jobs leave the
+/// seed's talents as they were.
+/// </summary>
+public class GoddessTests : JobTests
+{
+    /// <summary>Logs in, opens the task shortcut from the main bar and goes to the goddess task's window.</summary>
+    static void Hub(string user)
+    {
+        LogIn(user);
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Start.Run("click btnTask");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
+        Start.Run("click Objs/Btn");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIBeauty));
+    }
+
+    /// <summary>Turns to the next goddess with the arrow until one in battle (or not) is shown.</summary>
+    static void Turn(bool inBattle)
+    {
+        Start.Run("click Right/Jiantou");
+        if (BeautySystem.Instance.CurrentInBattle != inBattle)
+        {
+            Start.Run("click Right/Jiantou");
+        }
+    }
+
+    static bool Shown(string name)
+    {
+        try
+        {
+            return Start.Find(name) != null;
+        }
+        catch (System.ArgumentException)
+        {
+            return false;
+        }
+    }
+
+    [Fact]
+    public void HubSendsAGoddessToBattleShowsThePrayerBuysFlirtsAndGivesAToy()
+    {
+        Hub("goddess");
+        Turn(false);
+        string name = Text("Detail/Name");
+        Assert.False(Shown("Detail/Favor"));
+
+        Start.Run("click BtnBattle");
+        StepUntil(() => Shown("Detail/Favor"));
+        Assert.Equal(name, Text("Detail/Name"));
+
+        Start.Run("click BtnPray");
+        Assert.Equal("Pray 3 days in a row for a reward", Text("Pray/Des"));
+        Assert.True(Shown("Days/0/Heart") && Shown("Days/1/Heart"));
+
+        Start.Run("click Cultivate/Hearts");
+        Assert.Equal("Flirts left: 0", Text("FlirtMenu/Header/lblCount"));
+        Start.Run("click btnBuy");
+        Start.Run("click UITipDialog0/panel/dialog/left");
+        StepUntil(() => Text("FlirtMenu/Header/lblCount") == "Flirts left: 10");
+
+        Assert.Equal("Music Box", Text("btnToy"));
+        Start.Run("click btnToy");
+        Assert.Equal("A toy a goddess likes.", Text("UIDetail/Show/Detail"));
+        Assert.True(Start.Find("btnToy").GetComponent<CDTime>().IsInCD);
+    }
+
+    [Fact]
+    public void InfoShowsTheHaremLevelAndAFlowerAdvancesTheGoddess()
+    {
+        Hub("goddess");
+        Turn(true);
+        Start.Run("click BtnInfo");
+        Assert.Equal("10", Text("UIBeautyInfo/Add/Lev"));
+        Assert.Equal("10", Text("UIBeautyInfo/Add/Speed"));
+        Start.Run("click UIBeautyInfo/BtnClose");
+
+        Start.Run("click Flowers");
+        Assert.Equal("10000", Text("OfferMenu/Options/0/lblGold"));
+        Start.Run("click OfferMenu/Options/0/spFlower");
+
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIBeautyUpgrade));
+        Assert.Equal("Level 10: speed 10, attack +2%, defence +2%", Text("Info/Before"));
+        Assert.Equal("Level 11: speed 11, attack +3%, defence +3%", Text("Info/After"));
+        Assert.Equal("Favor:0/1100", Text("Detail/Favor"));
+    }
+
+    /// <summary>Opens the seed goddess's talent node of level 10.</summary>
+    static void TalentNode()
+    {
+        Hub("seed");
+        Turn(true);
+        Start.Run("click TopRight/GameObject/Talent");
+        Assert.Equal("10", Text("View/Talent0/Lv"));
+        Start.Run("click View/Talent0");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UITalentUpgrade));
+    }
+
+    [Fact]
+    public void TalentsAreResetAndOneIsLearned()
+    {
+        TalentNode();
+        Assert.Equal("1", Text("Slot0/Lv"));
+        Start.Run("click Reset");
+        Start.Run("click UITipDialog0/panel/dialog/left");
+        StepUntil(() => Shown("Slot0/Learn"));
+        Assert.Equal("Talent points left: 1", Text("Remain"));
+
+        Start.Run("click Slot0/Learn");
+        StepUntil(() => Shown("Slot0/Lv"));
+        Assert.Equal("1", Text("Slot0/Lv"));
+        Assert.Equal("Talent points left: 0", Text("Remain"));
+    }
+
+    [Fact]
+    public void RaisingATalentWithoutTalentPointsSaysSo()
+    {
+        TalentNode();
+        Start.Run("click Upgrade");
+        Assert.Equal("Not enough talent points", Text("UITipText/panel/content"));
+    }
+}
