@@ -223,7 +223,7 @@ public class BeautySystem
 
     private void InitListeners()
     {
-        // Init runs again for each new BeautyDataManager (a relogin), on this one instance.
+        // Init runs again for each new BeautyDataManager (a relogin) on this one instance.
         OnDestroy();
         CSystemEventManager.AddListener(ESystemEventType.OnGoddessInfoPush, UpdatePatronize);
         CSystemEventManager.AddListener(ESystemEventType.OnGoddessArrowsOnClick, SwitchGoddess);
@@ -242,8 +242,8 @@ public class BeautySystem
     }
 
     /// <summary>
-    /// Not a MonoBehaviour, so Unity never calls this; the listeners stay registered for the
-    /// lifetime of the singleton.
+    /// Not a MonoBehaviour, so Unity never calls this; InitListeners does, so that the listeners
+    /// stay registered once for the lifetime of the singleton.
     /// </summary>
     private void OnDestroy()
     {
