@@ -260,4 +260,166 @@ public static partial class GameServer
         ShopGrant(s, ShopGoods(row["Reward"], row["Number"]));
         s.Reply(new FetchActiveReturn { reward_id = req.reward_id });
     }
+
+    /// <summary>Requests of this area answered on their own id with the player's message.</summary>
+    [Answers(30, 20), Answers(31, 1), Answers(31, 3), Answers(31, 5), Answers(31, 7)]
+    static void ShopStored(Session s)
+    {
+        s.Reply(Message(s.User, s.Module << 16 | s.Command));
+    }
+
+    /// <summary>30/2: today's sign-in, the Sign row of the next day.</summary>
+    [Answers(30, 2)]
+    static void ShopSignToday(Session s)
+    {
+        EveryDaySignInfoReturn sign = s.Get<EveryDaySignInfoReturn>(30, 1);
+        Dictionary<string, string> row = ShopRow("Sign", sign.total_sign_day + 1);
+        if (sign.if_sign || row == null)
+        {
+            s.Reply(new EveryDayTodaySignReturn { retcode = 1 });
+            return;
+        }
+        sign.if_sign = true;
+        sign.total_sign_day++;
+        ShopGrant(s, ShopInt(row, "GoodsID"), ShopInt(row, "Number"));
+        s.Reply(new EveryDayTodaySignReturn());
+    }
+
+    /// <summary>30/6: the 7-day gift of the next day (Sevenday row).</summary>
+    [Answers(30, 6)]
+    static void ShopSevenDayFetch(Session s)
+    {
+        SevenDayPresntInfoReturn seven = s.Get<SevenDayPresntInfoReturn>(30, 5);
+        Dictionary<string, string> row = ShopRow("Sevenday", seven.total_fetch_day + 1);
+        if (seven.if_fetch || row == null)
+        {
+            s.Reply(new SevenDayFetchReturn { retcode = row == null ? 1700 : 1, total_fetch_day = seven.total_fetch_day });
+            return;
+        }
+        seven.if_fetch = true;
+        seven.total_fetch_day++;
+        ShopGrant(s, ShopGoods(row["Reward"], row["Number"]));
+        s.Reply(new SevenDayFetchReturn { total_fetch_day = seven.total_fetch_day });
+    }
+
+    /// <summary>30/10: the online reward whose time is up; the next one (OnlineReward row) starts counting.</summary>
+    [Answers(30, 10)]
+    static void ShopOnlineFetch(Session s)
+    {
+        OnlineRewardInfoReturn online = s.Get<OnlineRewardInfoReturn>(30, 9);
+        Dictionary<string, string> row = ShopRow("OnlineReward", online.fetch_id);
+        if (online.retcode != 0 || online.left_time > 0 || row == null)
+        {
+            s.Reply(new OnlineRewardFetchReturn { retcode = 1, fetch_id = online.fetch_id });
+            return;
+        }
+        ShopGrant(s, ShopGoods(row["Reward"], row["Number"]));
+        s.Reply(new OnlineRewardFetchReturn { fetch_id = online.fetch_id });
+        Dictionary<string, string> next = ShopRow("OnlineReward", ++online.fetch_id);
+        online.left_time = ShopInt(next, "Time") * 60;
+        online.retcode = next == null ? 1 : 0;
+    }
+
+    /// <summary>30/12: a level reward (Class row) the league's level has reached.</summary>
+    [Answers(30, 12)]
+    static void ShopLevelFetch(Session s, FetchLvlRewardRequest req)
+    {
+        LvlRewardInfoReturn levels = s.Get<LvlRewardInfoReturn>(30, 11);
+        Dictionary<string, string> row = ShopRow("Class", req.fetch_id);
+        if (row == null || levels.id.Contains(req.fetch_id) || ShopLeague(s).league_level < ShopInt(row, "Conditions"))
+        {
+            s.Reply(new FetchLvlRewardReturn { ret_code = 1, fetch_id = req.fetch_id });
+            return;
+        }
+        levels.id.Add(req.fetch_id);
+        ShopGrant(s, ShopGoods(row["GoodsID"], row["Number"]));
+        s.Reply(new FetchLvlRewardReturn { fetch_id = req.fetch_id });
+    }
+
+    /// <summary>30/14: today's login reward (Daily row 1).</summary>
+    [Answers(30, 14)]
+    static void ShopLoginFetch(Session s)
+    {
+        LoginRewardInfoReturn login = s.Get<LoginRewardInfoReturn>(30, 13);
+        if (login.is_fetch)
+        {
+            s.Reply(new FetchLoginRewardReturn { ret_code = 1 });
+            return;
+        }
+        login.is_fetch = true;
+        Dictionary<string, string> row = ShopRow("Daily", 1);
+        ShopGrant(s, ShopGoods(row["GoodsID"], row["Number"]));
+        s.Reply(new FetchLoginRewardReturn());
+    }
+
+    /// <summary>30/16: the rank reward of the league's rank (Grade row), once the ranking has ended.</summary>
+    [Answers(30, 16)]
+    static void ShopRankFetch(Session s)
+    {
+        RankRewardInfoRet rank = s.Get<RankRewardInfoRet>(30, 15);
+        Dictionary<string, string> row = ShopRow("Grade", rank.rank);
+        if (rank.is_fetch || row == null)
+        {
+            s.Reply(new FetchRankRewardRet { ret_code = 1 });
+            return;
+        }
+        rank.is_fetch = true;
+        ShopGrant(s, ShopGoods(row["GoodsID"], row["Number"]));
+        s.Reply(new FetchRankRewardRet());
+    }
+
+    /// <summary>30/18: the first-charge gift (Recharge row 1), only for a league that has paid; no charge is paid here.</summary>
+    [Answers(30, 18)]
+    static void ShopFirstChargeFetch(Session s)
+    {
+        FirstRechargeInfoRet first = s.Get<FirstRechargeInfoRet>(30, 17);
+        if (first.is_fetch || ShopLeague(s).pay_diamond <= 0)
+        {
+            s.Reply(new FetchFirstRewardRet { ret_code = 1 });
+            return;
+        }
+        first.is_fetch = true;
+        Dictionary<string, string> row = ShopRow("Recharge", 1);
+        ShopGrant(s, ShopGoods(row["GoodsID"], row["Number"]));
+        s.Reply(new FetchFirstRewardRet());
+    }
+
+    static readonly string[] shopInvestTables = { "DemondInvest", "GodInvest", "GemInvest", "HeroInvest" };
+
+    /// <summary>31/9: invests in plan buy_type (1 diamond, 2 goddess, 3 gem, 4 hero) at its Invest row's cost in diamonds.</summary>
+    [Answers(31, 9)]
+    static void ShopInvest(Session s, ReqBuyInvest req)
+    {
+        dynamic info = Message(s.User, 31 << 16 | (2 * req.buy_type - 1));
+        Dictionary<string, string> row = ShopRow("Invest", req.buy_type);
+        if (row == null || info.if_buy || !ShopPay(s, 600002, ShopInt(row, "InvestCon")))
+        {
+            s.Reply(new RetBuyInvest { ret_code = 1, buy_type = req.buy_type });
+            return;
+        }
+        info.if_buy = true;
+        s.Player[31 << 16 | (2 * req.buy_type - 1)] = info;
+        s.Reply(new RetBuyInvest { buy_type = req.buy_type });
+    }
+
+    /// <summary>31/2, 31/4, 31/6, 31/8: today's return of an invested plan, the reward row after the last fetched.</summary>
+    [Answers(31, 2), Answers(31, 4), Answers(31, 6), Answers(31, 8)]
+    static void ShopInvestFetch(Session s)
+    {
+        int type = s.Command / 2;
+        dynamic info = Message(s.User, 31 << 16 | (s.Command - 1));
+        dynamic ret = Reply(31 << 16 | s.Command);
+        Dictionary<string, string> row = ShopRow(shopInvestTables[type - 1], info.last_fetch_id + 1);
+        if (!info.if_buy || info.if_fetch || row == null)
+        {
+            ret.ret_code = 1;
+            s.Reply(ret);
+            return;
+        }
+        info.if_fetch = true;
+        info.last_fetch_id = ShopInt(row, "ID");
+        ShopGrant(s, ShopGoods(row["Reward"]));
+        ret.fetch_id = info.last_fetch_id;
+        s.Reply(ret);
+    }
 }
