@@ -422,4 +422,31 @@ public static partial class GameServer
         ret.fetch_id = info.last_fetch_id;
         s.Reply(ret);
     }
+
+    /// <summary>
+    /// 23/1: a gift code. The valid codes are the lines "# gift code&lt;TAB&gt;CODE GOODS" of player.txt
+    /// (GOODS as "id,num;id,num"); each is taken once. Its goods arrive as the league's and the bag's
+    /// pushes, with the tip "claimed"; any other code gets the tip "not valid" (2/1).
+    /// </summary>
+    [Answers(23, 1)]
+    static void ShopGiftCode(Session s, ChangeCDKCtoS req)
+    {
+        string[] code = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "player.txt"))
+            .Where(l => l.StartsWith("# gift code\t")).Select(l => l.Split('\t')[1].Split(' '))
+            .FirstOrDefault(c => c[0] == req.cdk);
+        HashSet<string> used;
+        if (!shopUsedCodes.TryGetValue(s.User, out used))
+        {
+            shopUsedCodes[s.User] = used = new HashSet<string>();
+        }
+        if (code == null || !used.Add(req.cdk))
+        {
+            s.Send(2, 1, new retcode.TipsData { tips_id = 27005 });
+            return;
+        }
+        ShopGrant(s, ShopGoods(code[1]));
+        s.Send(2, 1, new retcode.TipsData { tips_id = 22002 });
+    }
+
+    static readonly Dictionary<string, HashSet<string>> shopUsedCodes = new Dictionary<string, HashSet<string>>();
 }
