@@ -262,7 +262,7 @@ public static partial class GameServer
     }
 
     /// <summary>Requests of this area answered on their own id with the player's message.</summary>
-    [Answers(30, 20), Answers(31, 1), Answers(31, 3), Answers(31, 5), Answers(31, 7)]
+    [Answers(23, 11), Answers(30, 20), Answers(31, 1), Answers(31, 3), Answers(31, 5), Answers(31, 7)]
     static void ShopStored(Session s)
     {
         s.Reply(Message(s.User, s.Module << 16 | s.Command));
@@ -449,4 +449,33 @@ public static partial class GameServer
     }
 
     static readonly Dictionary<string, HashSet<string>> shopUsedCodes = new Dictionary<string, HashSet<string>>();
+
+    /// <summary>
+    /// 23/12: a VIP reward of the VIPPackage row lvl: type 1 the level's gift bag (Goods1ID), type 2
+    /// today's monthly-card reward (Goods2ID), which needs a monthly card.
+    /// </summary>
+    [Answers(23, 12)]
+    static void ShopVipReward(Session s, FetchVipRewardRequest req)
+    {
+        VipRewardInfoReturn info = s.Get<VipRewardInfoReturn>(23, 11);
+        LeagueBasicInfo league = ShopLeague(s);
+        Dictionary<string, string> row = ShopRow("VIPPackage", req.lvl);
+        bool daily = req.type == 2;
+        if (row == null || league.vip_level < req.lvl || (daily ? info.is_fetch || league.mouthvip_endtime <= 0 : info.lvl.Contains(req.lvl)))
+        {
+            s.Reply(new FetchVipRewardReturn { ret_code = 1702, type = req.type, lvl = req.lvl });
+            return;
+        }
+        if (daily)
+        {
+            info.is_fetch = true;
+        }
+        else
+        {
+            info.lvl.Add(req.lvl);
+        }
+        s.Player[23 << 16 | 11] = info;
+        ShopGrant(s, daily ? ShopGoods(row["Goods2ID"], row["Number2"]) : ShopGoods(row["Goods1ID"], row["Number1"]));
+        s.Reply(new FetchVipRewardReturn { type = req.type, lvl = req.lvl });
+    }
 }
