@@ -3,7 +3,8 @@
 // for accounts that player.txt marks: a ban (1/3), an activation code to give (3/4) and the
 // anti-addiction timer (3/6). A mark is a player.txt line of three words, "ban ACCOUNT END-TIME",
 // "activation ACCOUNT CODE" or "unadult ACCOUNT ONLINE-SECONDS" (the seed lines have two); its
-// pushes go to each new login of the account, as soon as it has logged in.
+// pushes go to each login of the account, two seconds after it has logged in (its home screen is
+// up: it closes the windows open before it).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +16,8 @@ public static partial class GameServer
 {
     static readonly List<string[]> marks = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "player.txt"))
         .Where(l => !l.StartsWith("#")).Select(l => l.Trim().Split('\t')).Where(w => w.Length == 3).ToList();
-    static readonly HashSet<Session> marked = new HashSet<Session>();
+    /// <summary>The logged-in sessions, with the time they were first seen (null once their marks are sent).</summary>
+    static readonly Dictionary<Session, DateTime?> marked = new Dictionary<Session, DateTime?>();
     static readonly Timer markWatch = new Timer(SendMarks, null, 100, 100);
 
     static string Mark(string kind, string user)
@@ -24,26 +26,40 @@ public static partial class GameServer
         return mark == null ? null : mark[2];
     }
 
-    /// <summary>The pushes for marked accounts, once to each session that has newly logged in.</summary>
+    /// <summary>The pushes for marked accounts, once to each session, two seconds after it has logged in.</summary>
     static void SendMarks(object state)
     {
         lock (leagues)
         {
-            marked.IntersectWith(sessions);
-            foreach (Session s in sessions.Where(s => marked.Add(s)))
+            foreach (Session s in marked.Keys.Except(sessions).ToList())
             {
+                marked.Remove(s);
+            }
+            foreach (Session s in sessions.Where(s => !marked.ContainsKey(s)))
+            {
+                marked[s] = DateTime.Now;
+            }
+            foreach (Session s in marked.Keys.Where(s => marked[s] < DateTime.Now.AddSeconds(-2)).ToList())
+            {
+                marked[s] = null;
                 string end = Mark("ban", s.User), code = Mark("activation", s.User), online = Mark("unadult", s.User);
-                if (end != null)
+                try
                 {
-                    s.Send(1, 3, new ForbidEndTime { forbid_endtime = end });
+                    if (end != null)
+                    {
+                        s.Send(1, 3, new ForbidEndTime { forbid_endtime = end });
+                    }
+                    if (code != null)
+                    {
+                        s.Send(3, 4, new InputActivationCode());
+                    }
+                    if (online != null)
+                    {
+                        s.Send(3, 6, new UnAdultInfo { type = 1, online_seconds = int.Parse(online) });
+                    }
                 }
-                if (code != null)
+                catch (IOException)
                 {
-                    s.Send(3, 4, new InputActivationCode());
-                }
-                if (online != null)
-                {
-                    s.Send(3, 6, new UnAdultInfo { type = 1, online_seconds = int.Parse(online) });
                 }
             }
         }
