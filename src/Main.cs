@@ -89,10 +89,14 @@ public class Main : MonoSingleton<Main>
         gameObject.AddComponent<ResourceMgr>();
         gameObject.AddComponent<Utils>();
         gameObject.AddComponent<GameCounter>();
+        gameObject.AddComponent<CLogger>();
+        gameObject.AddComponent<LogManager>();
         gameObject.AddComponent<PlatformPluginAdapter>();
 
         CameraCtrl = Child(transform, "CameraControl").AddComponent<CameraControl>();
-        Child(CameraCtrl.transform, "Camera").AddComponent<Camera>();
+        GameObject camera = Child(CameraCtrl.transform, "Camera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<AudioSource>();
 
         GameObject uiCamera = Child(Child(transform, "UI Root").transform, "Camera");
         uiCamera.AddComponent<Camera>();

@@ -124,18 +124,144 @@ public class MiscTests : JobTests
     public void GmCommandsAddGoldAndDiamondsToTheBar()
     {
         MiscHome();
+        int gold = int.Parse(Text("UILeague/Gold/Golds")), diamonds = int.Parse(Text("UILeague/Diamond/Diamonds"));
         Start.Run("click UIMain/Panel/btnGM");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIGM));
 
         Start.Run("click Btns/Grid/2");
         Start.Run("type InputValue 500");
         Start.Run("click BtnSend");
-        StepUntil(() => Text("UILeague/Gold/Golds") == "10500");
+        StepUntil(() => Text("UILeague/Gold/Golds") == (gold + 500).ToString());
 
         Wait(100);
         Start.Run("click Btns/Grid/3");
         Start.Run("type InputValue 50");
         Start.Run("click BtnSend");
-        StepUntil(() => Text("UILeague/Diamond/Diamonds") == "150");
+        StepUntil(() => Text("UILeague/Diamond/Diamonds") == (diamonds + 50).ToString());
+    }
+
+    /// <summary>Opens the "more" menu as its spot on the home scene does when tapped (UIHome.cs:123), then clicks NAME.</summary>
+    static void Menu(string name)
+    {
+        UIManager.Instance().CloseAll();
+        UIManager.Instance().OpenWindow(WinID.UIGuide);
+        Start.Run("click UIGuide/" + name);
+    }
+
+    [Fact]
+    public void MoreMenuOpensHeroMapCreditsNoticesAndRankings()
+    {
+        Home();
+        UIManager.Instance().OpenWindow(WinID.UIGuide);
+        Assert.Equal(new[] { "Download resources", "Hero map", "Rankings", "Notices", "Official site", "Credits", "Sound", "Log in again" },
+            new[] { "0", "1", "2", "3", "5", "6", "7", "8" }.Select(b => Text("UIGuide/" + b + "/Label")));
+
+        Menu("1");
+        Assert.Equal("Knight", Text("UIHeroMap/Hero/Grid/0/Objs/heroName"));
+        Menu("6");
+        Assert.Equal("Credits", Text("UICredits/drag_panel/grid/item00"));
+        Menu("3");
+        Assert.Equal("Welcome to the game. Have fun!", Text("UINotice/NoticesRoot/Content/Label_Content"));
+        Menu("2");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UITop));
+    }
+
+    [Fact]
+    public void SoundSwitchesAreSavedAndComeBackWithTheLogin()
+    {
+        MiscHome();
+        Menu("7");
+        Assert.True(Shows("UISound/btnSound/ON"));
+
+        Start.Run("click UISound/btnSound");
+
+        Assert.True(Shows("UISound/btnSound/OFF"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+        Assert.True(Main.audio.mute);
+        // whatever this device keeps, the server's setting (23/2) comes with the next login
+        PlayerPrefs.SetInt("Sound", 1);
+        Wait(10);
+        Main.ReLogin();
+        Assert.True(HelperDataManager.instance.SoundOn);
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
+        Start.Run("click BtnClose");
+        Start.Run("click btnEnter");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Assert.False(HelperDataManager.instance.SoundOn);
+        Assert.True(HelperDataManager.instance.MusicOn);
+    }
+
+    [Fact]
+    public void LogOutFromTheMenuAndLogInAgain()
+    {
+        Home();
+        Menu("8");
+        Assert.Equal("Log in again?", Text("UITipDialog0/panel/content"));
+
+        Start.Run("click UITipDialog0/panel/dialog/left");
+
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIHome));
+        Assert.Equal(StageType.Login, Main.instance.CurStage);
+    }
+
+    [Fact]
+    public void LogWindowOpensWithTheGestureAndShowsTheLog()
+    {
+        MiscHome();
+        // the eight-then-nine-touch gesture ends here (LogManager.StateStep2)
+        LogManager.instance.Invoke();
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIShowLog));
+
+        Start.Run("click UIMain/Panel/btnGM");
+        Start.Run("click Btns/Grid/8");
+        Start.Run("type InputValue 10");
+        Start.Run("click BtnSend");
+
+        Assert.Contains("Send Msg:CMD_MAINSYSTEM---20.", Text("UIShowLog/Panel/text"));
+        LogManager.instance.Invoke();
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIShowLog));
+    }
+
+    [Fact]
+    public void ServerTipAndMarqueeLine()
+    {
+        LogIn("news");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+
+        StepUntil(() => Shows("UITipText/panel/content") && Tip() == "Energy is full");
+        StepUntil(() => Text("UIMain/Panel/ad_module/context/Label") == "Double gold in every dungeon this weekend!");
+    }
+
+    [Fact]
+    public void ClocksCountFromTheServersTime()
+    {
+        Home();
+        double now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+        Assert.InRange(TimeMgr.Instance.CurrentServerSecond, now - 5, now + 5);
+        Assert.InRange(TimeMgr.Instance.OpenServerTime, 1, now);
+        Assert.InRange(TimeMgr.Instance.GameStartPassLength, 0, 30);
+    }
+
+    [Fact]
+    public void AnalyticsEventsAreRecordedAndTheirPostFails()
+    {
+        Home();
+        Assert.Contains("Event(" + GameCounter.LoginOK + ")", Umeng.Analytics.Calls);
+        List<string> log = new List<string>();
+        Application.RegisterLogCallback((text, stack, type) => log.Add(text));
+
+        // as a guide's first step counts it (GuideTemplate.cs:88)
+        StatisticalDataManager.instance.StatisticalData("GUIDEBegin_GuideBattle1", 1);
+
+        Assert.Contains("Event(guide_battle1_begin)", Umeng.Analytics.Calls);
+        Assert.Equal(1, StatisticalDataManager.instance.dataDic["guide_battle1_begin"]);
+        StatisticalDataManager.instance.StartCoroutineSendData();
+        StepUntil(() => StatisticalDataManager.instance.dataDic.Count == 0);
+        Assert.Contains(log, s => s.StartsWith("SendDataError:"));
+        Application.RegisterLogCallback(null);
+        // no platform bridge here: the memory watch has no reading
+        Assert.Equal(-1, MemoryMonitor.Instance.GetFreeMemory());
     }
 }

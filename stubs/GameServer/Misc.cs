@@ -1,8 +1,10 @@
 // The server stand-in's answers for entry, settings and GM commands: the activation code (3/5), the
 // sound settings (23/2), GM commands (23/20, with the league's new figures on 3/3), and the pushes
-// for accounts that player.txt marks: a ban (1/3), an activation code to give (3/4) and the
-// anti-addiction timer (3/6). A mark is a player.txt line of three words, "ban ACCOUNT END-TIME",
-// "activation ACCOUNT CODE" or "unadult ACCOUNT ONLINE-SECONDS" (the seed lines have two); its
+// for accounts that player.txt marks: a ban (1/3), an activation code to give (3/4), the
+// anti-addiction timer (3/6), a tip (2/1) and a marquee line (4/1, the chat module's broadcast). A
+// mark is a player.txt line of three words, "ban ACCOUNT END-TIME", "activation ACCOUNT CODE",
+// "unadult ACCOUNT ONLINE-SECONDS", "tip ACCOUNT PROMPT-ID" or "marquee ACCOUNT TEXT" (the seed
+// lines have two); its
 // pushes go to each login of the account, two seconds after it has logged in (its home screen is
 // up: it closes the windows open before it).
 using System;
@@ -43,6 +45,7 @@ public static partial class GameServer
             {
                 marked[s] = null;
                 string end = Mark("ban", s.User), code = Mark("activation", s.User), online = Mark("unadult", s.User);
+                string tip = Mark("tip", s.User), marquee = Mark("marquee", s.User);
                 try
                 {
                     if (end != null)
@@ -56,6 +59,14 @@ public static partial class GameServer
                     if (online != null)
                     {
                         s.Send(3, 6, new UnAdultInfo { type = 1, online_seconds = int.Parse(online) });
+                    }
+                    if (tip != null)
+                    {
+                        s.Send(2, 1, new retcode.TipsData { tips_id = int.Parse(tip) });
+                    }
+                    if (marquee != null)
+                    {
+                        s.Send(4, 1, new BroadMsgStoC { nChannel = 1, szContent = marquee });
                     }
                 }
                 catch (IOException)

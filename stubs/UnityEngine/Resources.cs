@@ -278,7 +278,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A download: file:// URLs are read at once, http(s) URLs are fetched in the background.</summary>
+    /// <summary>A download: file:// URLs are read at once, http(s) URLs on this machine are fetched in the background,
+    /// others fail.</summary>
     public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient();
@@ -307,7 +308,12 @@ namespace UnityEngine
             }
             else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
-                if (postData == null)
+                if (!new Uri(url).IsLoopback)
+                {
+                    // this machine has no network: only addresses on it are fetched
+                    failure = "Couldn't resolve host " + new Uri(url).Host;
+                }
+                else if (postData == null)
                 {
                     download = http.GetByteArrayAsync(url);
                 }
