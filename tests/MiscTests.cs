@@ -224,6 +224,26 @@ public class MiscTests : JobTests
     }
 
     [Fact]
+    public void HelpWindowsFromTheWindowsThatCallThem()
+    {
+        Home();
+        // the bag's and the activities' spots are on the home scene: opened as their taps do
+        UIManager.Instance().OpenWindow(WinID.UIBag);
+        Start.Run("click Goods/Current/0/Objs/Btn");
+        Assert.Equal("You can get:", Text("UIGoods/Top/Tips"));
+        Assert.Equal("[ffffff]Gold", Text("UIGoods/Goods/Grid/0/Objs/Name"));
+        Assert.Equal("+1000", Text("UIGoods/Goods/Grid/0/Objs/Count"));
+
+        UIManager.Instance().CloseAll();
+        // past the cooldown of UIHome's own login-reward request, which the window sends again
+        Wait(300);
+        UIManager.Instance().OpenWindow(WinID.UIActInfo, null, UIActType.LandRwd);
+        StepUntil(() => Shows("LandRwd/BtnExplain"));
+        Start.Run("click LandRwd/BtnExplain");
+        Assert.Equal("Ends 2035/12/30. Rank 20 to 2.", Text("UIExplain/Info"));
+    }
+
+    [Fact]
     public void ServerTipAndMarqueeLine()
     {
         LogIn("news");
