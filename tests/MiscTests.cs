@@ -262,6 +262,9 @@ public class MiscTests : JobTests
         Assert.InRange(TimeMgr.Instance.CurrentServerSecond, now - 5, now + 5);
         Assert.InRange(TimeMgr.Instance.OpenServerTime, 1, now);
         Assert.InRange(TimeMgr.Instance.GameStartPassLength, 0, 30);
+        // the game clock runs eight hours ahead of the server's epoch seconds, its day starts at its midnight
+        Assert.InRange(CGameTimer.instance.GameCurTime, now + 28800 - 5, now + 28800 + 5);
+        Assert.Equal(0, (CGameTimer.instance.gameCurDayZeroTime) % 86400);
     }
 
     [Fact]
