@@ -89,11 +89,15 @@ public class Main : MonoSingleton<Main>
         gameObject.AddComponent<ResourceMgr>();
         gameObject.AddComponent<Utils>();
         gameObject.AddComponent<GameCounter>();
+        gameObject.AddComponent<CLogger>();
+        gameObject.AddComponent<LogManager>();
         gameObject.AddComponent<PlatformPluginAdapter>();
 
         CameraCtrl = Child(transform, "CameraControl").AddComponent<CameraControl>();
         // the boot scene's main camera (Camera.main)
-        Child(CameraCtrl.transform, "Camera").AddComponent<Camera>().tag = "MainCamera";
+        GameObject camera = Child(CameraCtrl.transform, "Camera");
+        camera.AddComponent<Camera>().tag = "MainCamera";
+        camera.AddComponent<AudioSource>();
 
         GameObject uiCamera = Child(Child(transform, "UI Root").transform, "Camera");
         uiCamera.AddComponent<Camera>();
