@@ -101,15 +101,4 @@ public static partial class GameServer
         s.Player[30 << 16 | 7] = pray;
         s.Reply(new ContinueTodaySignReturn { retcode = 0, current_count = pray.current_count, item_id = 103001 });
     }
-
-    /// <summary>
-    /// The world map's data, the player's stored message: the main bar's task button waits for it
-    /// before it opens the task shortcut, the home screen's way to the goddess. The dungeon area
-    /// owns this id; this answer goes when theirs lands.
-    /// </summary>
-    [Answers(19, 1)]
-    static void WorldMap(Session s)
-    {
-        s.Reply(s.Get<AreaFBDataReturn>(19, 1));
-    }
 }
