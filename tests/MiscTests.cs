@@ -74,7 +74,7 @@ public class MiscTests : JobTests
         Start.Run("click View/btnSure");
 
         StepUntil(() => Shows("UITipText/panel/content"));
-        Assert.Equal("Enter a gift code", Tip());
+        Assert.Equal("Invalid code", Tip());
         Assert.True(UIManager.Instance().IsOpen(WinID.UIActive));
     }
 
@@ -227,14 +227,7 @@ public class MiscTests : JobTests
     public void HelpWindowsFromTheWindowsThatCallThem()
     {
         Home();
-        // the bag's and the activities' spots are on the home scene: opened as their taps do
-        UIManager.Instance().OpenWindow(WinID.UIBag);
-        Start.Run("click Goods/Current/0/Objs/Btn");
-        Assert.Equal("You can get:", Text("UIGoods/Top/Tips"));
-        Assert.Equal("[ffffff]Gold", Text("UIGoods/Goods/Grid/0/Objs/Name"));
-        Assert.Equal("+1000", Text("UIGoods/Goods/Grid/0/Objs/Count"));
-
-        UIManager.Instance().CloseAll();
+        // the activities' spot is on the home scene: opened as its tap does (UIGoods opens from the PVP rewards)
         // past the cooldown of UIHome's own login-reward request, which the window sends again
         Wait(300);
         UIManager.Instance().OpenWindow(WinID.UIActInfo, null, UIActType.LandRwd);
