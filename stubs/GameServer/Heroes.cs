@@ -178,7 +178,7 @@ public static partial class GameServer
 
     /// <summary>
     /// 23/6: gold once (1000 gold), diamond once (free when the timer allows, else 100 diamonds) or
-    /// ten times (900 diamonds). The heroes come one by one (16/3), knights and sorceresses in turn
+    /// ten times (900 diamonds), friendship once or ten times (10 or 90 points). The heroes come one by one (16/3), knights and sorceresses in turn
     /// (hero items 400011, 400021), then the reply; each hero adds 10 to the exchange count (23/15).
     /// Prices as in Price.txt; the free timer (23/8) as UIHeroSummon reads it: free 144000 s
     /// after ntime + 28800.
@@ -201,6 +201,13 @@ public static partial class GameServer
         else if (req.types == LotteryType.Lottery_Diamond_1 || req.types == LotteryType.Lottery_Diamond_10)
         {
             league.diamond -= count == 10 ? 900 : 100;
+        }
+        else
+        {
+            // friendship points, as the friends' answers keep them (23/7)
+            UpdateFriendPointToC friendship = s.Get<UpdateFriendPointToC>(23, 7);
+            friendship.point -= count == 10 ? 90 : 10;
+            s.Send(23, 7, friendship);
         }
         ClientLotteryToC ret = new ClientLotteryToC { types = req.types };
         for (int i = 0; i < count; i++)
