@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -25,8 +26,11 @@ public abstract class JobTests : IDisposable
     protected JobTests()
     {
         EngineLoop.Reset();
-        // each test starts from the players of player.txt
+        // each test starts from the players of player.txt, and the client's tip throttle as a new program has it
         GameServer.Seed();
+        UITipManager.previousTipId = 0;
+        UITipManager.dialogCount = 0;
+        typeof(UITipText).GetField("currentTipCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         // A new player on a new device: no saved account or server.
         PlayerPrefs.FolderPath = prefs;
         LoginScene.SelectCharacter = false;
