@@ -103,6 +103,19 @@ public class SocialTests : JobTests
         StepUntil(() => reward.Find("Sprite_Done").gameObject.activeSelf);
         Assert.Equal("yiwancheng", reward.Find("Sprite_Done").GetComponent<UISprite>().spriteName);
         Assert.False(reward.Find("Button_Draw").gameObject.activeSelf);
+
+        // another player enters this player's code: the second reward (3 invited) can be taken
+        using (TcpClient other = Rival())
+        {
+            Send(other, 23, 18, new GetPromotion_CodeRward { code = "INV1" });
+            // a chat line after it: the server answers one connection in order
+            Send(other, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = "Thanks" });
+            StepUntil(() => MonoSingleton<ChatDataManager>.instance.chatList.Exists(m => m.szContent == "Thanks"));
+        }
+        Start.Run("click Button_Close");
+        UIManager.Instance().OpenWindow(WinID.UIInvite);
+        StepUntil(() => Shows("ItemRoot0/1/Objs/Label_Progress", "进度3/3"));
+        Assert.True(Start.Find("ItemRoot0/1/Objs/Button_Draw").gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -143,14 +156,13 @@ public class SocialTests : JobTests
 
     /// <summary>
     /// The account rival of player.txt logged in on a connection of its own (another device; its
-    /// client would send the same requests), saying LINE on the world chat.
+    /// client would send the same requests).
     /// </summary>
-    static TcpClient Rival(string line)
+    static TcpClient Rival()
     {
         TcpClient rival = new TcpClient("127.0.0.1", 6001);
         Send(rival, 1, 2, new UserLonginRequest { user_name = "rival" });
         Send(rival, 3, 1, new LeagueLoginRequest { user_name = "rival" });
-        Send(rival, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = line });
         return rival;
     }
 
@@ -169,8 +181,9 @@ public class SocialTests : JobTests
     {
         Home();
         Start.Run("click btnChat");
-        using (Rival("Hello"))
+        using (TcpClient other = Rival())
         {
+            Send(other, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = "Hello" });
             StepUntil(() => Shows("Content/Root/Html/part2", "  Hello"));
             int rival = (int)MonoSingleton<ChatDataManager>.instance.chatList[0].uidSender;
             Start.Run("click Content/Root/Html/part0");

@@ -210,15 +210,27 @@ public static partial class GameServer
     /// <summary>The users who have entered another player's invite code.</summary>
     static readonly HashSet<string> invited = new HashSet<string>();
 
-    /// <summary>23/18: another known player's code is taken once (code 1); the own code, an unknown one or a second one is not (0).</summary>
+    /// <summary>
+    /// 23/18: another known player's code is taken once (code 1), and counts for its owner; the own
+    /// code, an unknown one or a second one is not (0).
+    /// </summary>
     [Answers(23, 18)]
     static void EnterInviteCode(Session s, GetPromotion_CodeRward req)
     {
         string prefix = s.Get<RetPromotion_Code>(23, 17).code;
-        int id;
+        int id = 0;
         bool known = req.code != null && req.code.StartsWith(prefix) && int.TryParse(req.code.Substring(prefix.Length), out id)
             && id != s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id && FindPlayer(s, id, null).league_id == id;
-        s.Reply(new GetPromotion_CodeRward_ret { code = known && invited.Add(s.User) ? 1 : 0 });
+        bool taken = known && invited.Add(s.User);
+        foreach (string user in leagues.Keys)
+        {
+            // the owner of the code, an account's league, has invited one more player
+            if (taken && ((LeagueLoginReturn)Message(user, 3 << 16 | 1)).league_basic_info.league_id == id)
+            {
+                ((Request_SpreadInfo_Ret)Message(user, 23 << 16 | 21)).spread_num++;
+            }
+        }
+        s.Reply(new GetPromotion_CodeRward_ret { code = taken ? 1 : 0 });
     }
 
     /// <summary>
