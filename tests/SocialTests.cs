@@ -108,9 +108,9 @@ public class SocialTests : JobTests
         using (TcpClient other = Rival())
         {
             Send(other, 23, 18, new GetPromotion_CodeRward { code = "INV1" });
-            // a chat line after it: the server answers one connection in order
+            // then a first chat line, which the marquee announces here: the server answers one connection in order
             Send(other, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = "Thanks" });
-            StepUntil(() => MonoSingleton<ChatDataManager>.instance.chatList.Exists(m => m.szContent == "Thanks"));
+            StepUntil(() => Shows("UIMain/Panel/ad_module/context/Label", "Seed joins the world chat"));
         }
         Start.Run("click Button_Close");
         UIManager.Instance().OpenWindow(WinID.UIInvite);
