@@ -50,10 +50,10 @@ public abstract class JobTests : IDisposable
         }
     }
 
-    /// <summary>Runs frames until done holds (at most 600), then asserts it.</summary>
+    /// <summary>Runs frames until done holds (at most 1500: the server stand-in answers in real time), then asserts it.</summary>
     protected static void StepUntil(Func<bool> done)
     {
-        for (int i = 0; i < 600 && !done(); i++)
+        for (int i = 0; i < 1500 && !done(); i++)
         {
             EngineLoop.Step();
             Thread.Sleep(5);
