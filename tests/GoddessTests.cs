@@ -120,6 +120,6 @@ public class GoddessTests : JobTests
     {
         TalentNode();
         Start.Run("click Upgrade");
-        Assert.Equal("Not enough talent points", Text("UITipText/panel/content"));
+        StepUntil(() => Shown("UITipText/panel/content") && Text("UITipText/panel/content") == "Not enough talent points");
     }
 }
