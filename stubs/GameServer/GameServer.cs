@@ -99,7 +99,7 @@ public static partial class GameServer
     /// <summary>Pushed after a league logs in, in this order (heroes before the formation that names them).</summary>
     static readonly int[] pushes =
     {
-        16 << 16 | 1, 17 << 16 | 1, 15 << 16 | 1, 18 << 16 | 1, 18 << 16 | 2, 18 << 16 | 16, 18 << 16 | 19, 18 << 16 | 27,
+        16 << 16 | 1, 17 << 16 | 1, 15 << 16 | 1, 15 << 16 | 11, 18 << 16 | 1, 18 << 16 | 2, 18 << 16 | 16, 18 << 16 | 19, 18 << 16 | 27,
         18 << 16 | 37, 20 << 16 | 1, 23 << 16 | 9, 23 << 16 | 4, 23 << 16 | 2, 23 << 16 | 8, 23 << 16 | 15, 22 << 16 | 3,
         9 << 16 | 5, 29 << 16 | 6,
     };
