@@ -391,7 +391,7 @@ public static partial class GameServer
     }
 
     /// <summary>Requests answered on their own id with the player's message (the home screen's start-up burst).</summary>
-    [Answers(30, 1), Answers(30, 5), Answers(30, 7), Answers(30, 9), Answers(30, 11), Answers(30, 13), Answers(30, 15), Answers(30, 17)]
+    [Answers(30, 1), Answers(30, 5), Answers(30, 7), Answers(30, 9), Answers(30, 11), Answers(30, 13), Answers(30, 15)]
     [Answers(30, 19), Answers(27, 1), Answers(23, 15), Answers(9, 3), Answers(9, 1)]
     static void Stored(Session s)
     {

@@ -478,4 +478,41 @@ public static partial class GameServer
         ShopGrant(s, daily ? ShopGoods(row["Goods2ID"], row["Number2"]) : ShopGoods(row["Goods1ID"], row["Number1"]));
         s.Reply(new FetchVipRewardReturn { type = req.type, lvl = req.lvl });
     }
+
+    /// <summary>30/17: the first-charge state, then the wealth bet's state (pushed on 30/36).</summary>
+    [Answers(30, 17)]
+    static void ShopFirstChargeInfo(Session s)
+    {
+        s.Reply(Message(s.User, 30 << 16 | 17));
+        s.Send(30, 36, Message(s.User, 30 << 16 | 36));
+    }
+
+    /// <summary>
+    /// 30/37: one wealth bet at the Godwealth row's price in diamonds; it wins back twice the stake.
+    /// The client applies the diamonds (3/3) when its reels stop.
+    /// </summary>
+    [Answers(30, 37)]
+    static void ShopWealthBet(Session s)
+    {
+        RetWealthInfo wealth = s.Get<RetWealthInfo>(30, 36);
+        Dictionary<string, string> row = ShopRow("Godwealth", wealth.alreay_num + 1);
+        LeagueBasicInfo league = ShopLeague(s);
+        int price = ShopInt(row, "Number");
+        if (row == null || wealth.left_second <= 0 || league.diamond < price)
+        {
+            s.Reply(new RetWealthBet { ret_code = row == null ? 1621 : 20003, alreay_num = wealth.alreay_num });
+            return;
+        }
+        wealth.alreay_num++;
+        league.diamond += price;
+        ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+        s.Reply(new RetWealthBet { alreay_num = wealth.alreay_num, diamond = 2 * price });
+    }
+
+    /// <summary>26/7: a charge order. Payment stays disabled: the order is refused (no order id) and no diamond comes.</summary>
+    [Answers(26, 7)]
+    static void ShopCharge(Session s, ReqBuyDiamond req)
+    {
+        s.Send(26, 8, new ReqBuyDiamondRet());
+    }
 }

@@ -1,0 +1,260 @@
+using System.Linq;
+using HeroEraProto;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shop, charge, VIP, activities, investments and daily tasks, from the home screen of the
+/// account "shopper" (the seed league under its own name, so that what these jobs buy and fetch
+/// leaves the seed account's gold and diamonds as the other jobs expect them).
+/// </summary>
+public class ShopTests : JobTests
+{
+    static LeagueBasicInfo League
+    {
+        get { return MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo; }
+    }
+
+    static void Shopper()
+    {
+        LogIn("shopper");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+    }
+
+    /// <summary>The main bar's task button: the task shortcut, once the world map data is in.</summary>
+    static void TaskShortcut()
+    {
+        Start.Run("click btnTask");
+        Wait(20);
+        if (!UIManager.Instance().IsOpen(WinID.UITaskShortCut))
+        {
+            // the world map data (19/1) is the dungeon area's answer; without it, its reply is given here
+            MonoSingleton<CNetworkManager>.instance.SimulateServerTestMessage(cmd.CmdRootType.CMD_ROOT_FB, (cmd.CmdMainType)1, new AreaFBDataReturn());
+        }
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
+    }
+
+    /// <summary>The shortcut's task "Daily guide" leads to the daily guide.</summary>
+    static void DayGuide()
+    {
+        TaskShortcut();
+        Assert.Equal("Daily guide", Text("Task/Tasks/Grid/0/Objs/Name"));
+        Start.Run("click Tasks/Grid/0/Objs/Btn");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIDayGuide));
+    }
+
+    /// <summary>In the daily guide's task list, the go button of the task named name.</summary>
+    static void GoTo(string name)
+    {
+        Start.Run("click Tab/Task");
+        Start.Run("click " + TaskRow(name) + "/Objs/Btn");
+    }
+
+    static bool Shown(string name)
+    {
+        try
+        {
+            return Start.Find(name) != null;
+        }
+        catch (System.ArgumentException)
+        {
+            return false;
+        }
+    }
+
+    static string TaskRow(string name)
+    {
+        for (int i = 0; i < MonoSingleton<DayGuideDataManager>.instance.taskList.Count; i++)
+        {
+            if (Text("Task/Tasks/Grid/" + i + "/Objs/Name").EndsWith(name))
+            {
+                return "Task/Tasks/Grid/" + i;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The texts of the floating tips shown.</summary>
+    static string[] Tips()
+    {
+        return Main.instance.UICamera.GetComponentsInChildren<UILabel>().Where(l => l.name == "content" && l.transform.parent.parent.name.StartsWith("UITipText")).Select(l => l.text).ToArray();
+    }
+
+    static int Count(int id)
+    {
+        BagGoods goods = MonoSingleton<BagDataManager>.instance.GetBagGoods(BagGoodsType.Prop).FirstOrDefault(g => g.ID == id);
+        return goods == null ? 0 : goods.count;
+    }
+
+    [Fact]
+    public void ShopBuysGoodsFromTheTaskListAndTheBarShowsTheGold()
+    {
+        Shopper();
+        DayGuide();
+        GoTo("Shopper");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIShop));
+        Start.Run("click Tab/Goods");
+        StepUntil(() => Shown("Goods/Grid/0/Objs/NowPrice/NowPrice"));
+        Assert.Equal("100", Text("Goods/Grid/0/Objs/NowPrice/NowPrice"));
+        Assert.Equal("16", Text("Goods/Grid/1/Objs/NowPrice/NowPrice"));
+        int gold = League.gold, potions = Count(100011);
+
+        Start.Run("click Goods/Grid/0/Objs/Btn");
+        Assert.Contains("Small EXP Potion", Text("UIBuy/Icon/Name"));
+        Start.Run("click BtnSure");
+
+        StepUntil(() => !UIManager.Instance().IsOpen(WinID.UIBuy) && League.gold == gold - 100);
+        Assert.Equal(potions + 1, Count(100011));
+        StepUntil(() => Text("UILeague/Gold/Golds") == (gold - 100).ToString());
+    }
+
+    [Fact]
+    public void BuyingWithTooLittleDiamondGivesTheGamesMessage()
+    {
+        Shopper();
+        DayGuide();
+        GoTo("Shopper");
+        Start.Run("click Tab/Packs");
+        StepUntil(() => Shown("Packs/Grid/1/Objs/NowPrice/NowPrice"));
+        Assert.Equal("500", Text("Packs/Grid/1/Objs/NowPrice/NowPrice"));
+        int diamond = League.diamond;
+
+        Start.Run("click Packs/Grid/1/Objs/Btn");
+
+        StepUntil(() => Tips().Contains("Not enough diamonds"));
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIBuy));
+        Wait(10);
+        Assert.Equal(diamond, League.diamond);
+    }
+
+    [Fact]
+    public void ChargeStaysUnpaid()
+    {
+        Shopper();
+        int diamond = League.diamond;
+        Start.Run("click UILeague/Diamond");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UICharge));
+        Assert.Equal("60", Text("Goods/Grid/0/Objs/Diamond/Diamond"));
+
+        Start.Run("click Goods/Grid/0/Objs/Btn");
+        Wait(60);
+
+        Assert.False(PlatformPlugin.IsEnable);
+        Assert.Equal(diamond, League.diamond);
+        Assert.Equal(diamond.ToString(), Text("UILeague/Diamond/Diamonds"));
+    }
+
+    [Fact]
+    public void VipLevelsShowAndTheGiftBagOfTheLevelIsFetched()
+    {
+        Shopper();
+        int gold = League.gold;
+        Start.Run("click Vip/VipListener");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIVip));
+        Assert.Equal("50/100", Text("Header/pbExp/lblExp"));
+        Assert.Equal("VIP 1 privileges.", Text("VipGrid/1/Privileges"));
+
+        Start.Run("click VipGrid/1/giftBag");
+
+        StepUntil(() => League.gold == gold + 1000 && Vip.Instance.HasRecivedGift(1));
+        Assert.False(Shown("VipGrid/1/giftBag"));
+    }
+
+    [Fact]
+    public void DailyTasksAndActivenessAreFetched()
+    {
+        Shopper();
+        DayGuide();
+        Assert.Equal("Lv1Daily battles", Text("Activity/Activities/Grid/0/Objs/Name"));
+        Assert.Equal("Done 3/3", Text("Activity/Activities/Grid/0/Objs/Progress"));
+        int gold = League.gold;
+
+        Start.Run("click Activity/Activities/Grid/0/Objs/BtnReward");
+        StepUntil(() => League.gold == gold + 300 && MonoSingleton<DayGuideDataManager>.instance.curBrisk == 25);
+
+        Start.Run("click Tab/Task");
+        string row = TaskRow("Come back");
+        Start.Run("click " + row + "/Objs/BtnReward");
+        StepUntil(() => League.gold == gold + 500);
+        StepUntil(() => Tips().Contains("Claimed"));
+        Assert.Null(TaskRow("Come back"));
+    }
+
+    [Fact]
+    public void SignInPagesShowTheirRowsAndFetchTheirRewards()
+    {
+        Shopper();
+        DayGuide();
+        GoTo("Sign in");
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIAct));
+        Assert.Equal("Sign in", Text("Btns/Grid/1/Icon/Name"));
+        int gold = League.gold;
+
+        Start.Run("click Btns/Grid/1");
+        Assert.StartsWith("Signed in 0 days", Text("Everyday/Bottom/Info"));
+        Start.Run("click BtnSign");
+        StepUntil(() => League.gold == gold + 500 && Text("Everyday/Bottom/Info").StartsWith("Signed in 1 days"));
+        Assert.Equal("Signed in", Text("Everyday/Bottom/BtnSign/Label"));
+
+        Start.Run("click Everyday/Close");
+        Start.Run("click Btns/Grid/3");
+        Assert.Equal("Reach level 1", Text("ClassRwd/Awards/Grid/0/Objs/Desc"));
+        Start.Run("click ClassRwd/Awards/Grid/0/Objs/Btn");
+        StepUntil(() => League.gold == gold + 1500);
+    }
+
+    [Fact]
+    public void InvestmentIsBoughtAndReturnsItsFirstDiamonds()
+    {
+        Shopper();
+        DayGuide();
+        GoTo("Sign in");
+        int diamond = League.diamond;
+        Start.Run("click Btns/Grid/8");
+        Assert.Equal("Costs 100 diamonds", Text("Invest/CostHints"));
+
+        Start.Run("click UIInvestment/Invest");
+        Start.Run("click dialog/left");
+        StepUntil(() => League.diamond == diamond - 100 && MonoSingleton<InvestmentManager>.instance.InvestmentGroup[0].HasInvested);
+        Start.Run("click GridTemplate/0/Fetch");
+
+        StepUntil(() => League.diamond == diamond - 50);
+        Assert.Equal("Diamond*50", Text("GridTemplate/0/Reward0/Num"));
+    }
+
+    [Fact]
+    public void GiftCodeBringsItsGoodsAndAnEmptyCodeTheGamesMessage()
+    {
+        Shopper();
+        DayGuide();
+        GoTo("Sign in");
+        Start.Run("click Btns/Grid/9");
+        Start.Run("click btnExchange");
+        StepUntil(() => Tips().Contains("Enter a gift code"));
+        int diamond = League.diamond;
+        Wait(100);
+
+        Start.Run("type input 2026121401");
+        Start.Run("click btnExchange");
+
+        StepUntil(() => League.diamond == diamond + 50);
+        StepUntil(() => Tips().Contains("Claimed"));
+    }
+
+    [Fact]
+    public void WealthBetShowsItsTimeAndChances()
+    {
+        Shopper();
+        StepUntil(() => MonoSingleton<ActiveRewardData>.instance.IsWinStoneAvailable());
+        DayGuide();
+        GoTo("Sign in");
+        Assert.Equal("Wealth bet", Text("Btns/Grid/7/Icon/Name"));
+
+        Start.Run("click Btns/Grid/7");
+
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIWinStone));
+        Assert.Equal("3", Text("RemainChance/value"));
+        Assert.Equal("100", Text("GambleBnt/num"));
+        StepUntil(() => Text("ActiveFinishTime/value").StartsWith("0 d 23 h"));
+    }
+}
