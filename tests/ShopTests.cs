@@ -15,10 +15,12 @@ public class ShopTests : JobTests
         get { return MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo; }
     }
 
+    /// <summary>Logs in and lets the home screen's start-up answers of this area come in (the shop's list last).</summary>
     static void Shopper()
     {
         LogIn("shopper");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome) && MonoSingleton<ActiveRewardData>.instance.IsWinStoneAvailable()
+            && MonoSingleton<ShopDataManager>.instance.GetGoods().Count > 0);
     }
 
     /// <summary>The main bar's task button: the task shortcut, once the world map data is in.</summary>
@@ -239,13 +241,18 @@ public class ShopTests : JobTests
 
         StepUntil(() => League.diamond == diamond + 50);
         StepUntil(() => Tips().Contains("Claimed"));
+
+        // a code is taken once
+        Wait(100);
+        Start.Run("click btnExchange");
+        StepUntil(() => Tips().Contains("The gift code is not valid"));
+        Assert.Equal(diamond + 50, League.diamond);
     }
 
     [Fact]
     public void WealthBetShowsItsTimeAndChances()
     {
         Shopper();
-        StepUntil(() => MonoSingleton<ActiveRewardData>.instance.IsWinStoneAvailable());
         DayGuide();
         GoTo("Sign in");
         Assert.Equal("Wealth bet", Text("Btns/Grid/7/Icon/Name"));

@@ -1,5 +1,5 @@
 // The server stand-in's answers for the shop, charge, VIP, activities, investments and daily tasks
-// (modules 20, 26, 27, 30, 31 and 23/1, 23/11-23/13). Prices and rewards come from the client's own
+// (modules 20, 26, 27, 30, 31 and 23/1, 23/11, 23/12). Prices and rewards come from the client's own
 // config tables (src/Resources/Config); the goods bought or fetched arrive as the league's 3/3
 // update or the bag's pushes. A charge grants nothing: payment stays unpaid.
 using System;

@@ -55,8 +55,11 @@ namespace Sellelio.Unity.Net.Client
 
         /// <summary>
         /// C2S/XXTEA密钥数组。
+        /// Kept per thread, as the cipher's block is, so that a sender on another thread (the server
+        /// stand-in in the tests' process) cannot change it between writing it and encrypting with it.
         /// </summary>
-        private static uint[] c2sXXTeaKeyArray = new uint[4];
+        [ThreadStatic]
+        private static uint[] c2sXXTeaKeyArray;
 
         /// <summary>
         /// A crypto random source, used to draw a new per-message key.
@@ -395,6 +398,7 @@ namespace Sellelio.Unity.Net.Client
         private static void RandomStreamXXTeaKeyArray()
         {
             byte[] randomBytes = new byte[4];
+            c2sXXTeaKeyArray = c2sXXTeaKeyArray ?? new uint[4];
             for (int i = 0; i < c2sXXTeaKeyArray.Length; ++i)
             {
                 c2sXXTeaKeyArrayRandom_.GetBytes(randomBytes);
