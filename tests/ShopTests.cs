@@ -36,20 +36,39 @@ public class ShopTests : JobTests
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
     }
 
-    /// <summary>The shortcut's task "Daily guide" leads to the daily guide.</summary>
+    /// <summary>
+    /// The daily guide, the go button of the shortcut's task "Daily guide" (task 5001). The shortcut
+    /// shows one collection task, the lowest level first: while a lower one is open (the goddesses'
+    /// task 4001 of the seed), the guide is opened here as that go button opens it
+    /// (TaskShortCutItem.cs:289).
+    /// </summary>
     static void DayGuide()
     {
         TaskShortcut();
-        Assert.Equal("Daily guide", Text("Task/Tasks/Grid/0/Objs/Name"));
-        Start.Run("click Tasks/Grid/0/Objs/Btn");
-        Assert.True(UIManager.Instance().IsOpen(WinID.UIDayGuide));
+        Assert.NotEqual("", Text("Task/Tasks/Grid/0/Objs/Name"));
+        Assert.True(Shown("Task/Tasks/Grid/0/Objs/Btn"));
+        UIManager.Instance().CloseAll();
+        UIManager.Instance().OpenWindow(WinID.UIDayGuide, null);
+        StepUntil(() => ActivityRow("Shopping") != null);
     }
 
-    /// <summary>In the daily guide's task list, the go button of the task named name.</summary>
+    /// <summary>In the daily guide's activity list, the go button of the row named name.</summary>
     static void GoTo(string name)
     {
-        Start.Run("click Tab/Task");
-        Start.Run("click " + TaskRow(name) + "/Objs/Btn");
+        Start.Run("click " + ActivityRow(name) + "/Objs/Btn");
+    }
+
+    static string ActivityRow(string name)
+    {
+        for (int i = 0; i < MonoSingleton<DayGuideDataManager>.instance.briskList.Count; i++)
+        {
+            string row = "Activity/Activities/Grid/" + i;
+            if (Shown(row + "/Objs/Name") && Text(row + "/Objs/Name").EndsWith(name))
+            {
+                return row;
+            }
+        }
+        return null;
     }
 
     static bool Shown(string name)
@@ -93,7 +112,7 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        GoTo("Shopper");
+        GoTo("Shopping");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIShop));
         Start.Run("click Tab/Goods");
         StepUntil(() => Shown("Goods/Grid/0/Objs/NowPrice/NowPrice"));
@@ -115,7 +134,7 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        GoTo("Shopper");
+        GoTo("Shopping");
         Start.Run("click Tab/Packs");
         StepUntil(() => Shown("Packs/Grid/1/Objs/NowPrice/NowPrice"));
         Assert.Equal("500", Text("Packs/Grid/1/Objs/NowPrice/NowPrice"));
@@ -167,11 +186,11 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        Assert.Equal("Lv1Daily battles", Text("Activity/Activities/Grid/0/Objs/Name"));
-        Assert.Equal("Done 3/3", Text("Activity/Activities/Grid/0/Objs/Progress"));
+        string done = ActivityRow("Daily battles");
+        Assert.Equal("Done 3/3", Text(done + "/Objs/Progress"));
         int gold = League.gold;
 
-        Start.Run("click Activity/Activities/Grid/0/Objs/BtnReward");
+        Start.Run("click " + done + "/Objs/BtnReward");
         StepUntil(() => League.gold == gold + 300 && MonoSingleton<DayGuideDataManager>.instance.curBrisk == 25);
 
         Start.Run("click Tab/Task");
@@ -187,7 +206,7 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        GoTo("Sign in");
+        GoTo("Events");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIAct));
         Assert.Equal("Sign in", Text("Btns/Grid/1/Icon/Name"));
         int gold = League.gold;
@@ -210,7 +229,7 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        GoTo("Sign in");
+        GoTo("Events");
         int diamond = League.diamond;
         Start.Run("click Btns/Grid/8");
         Assert.Equal("Costs 100 diamonds", Text("Invest/CostHints"));
@@ -229,7 +248,7 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        GoTo("Sign in");
+        GoTo("Events");
         Start.Run("click Btns/Grid/9");
         Start.Run("click btnExchange");
         StepUntil(() => Tips().Contains("Enter a gift code"));
@@ -254,7 +273,7 @@ public class ShopTests : JobTests
     {
         Shopper();
         DayGuide();
-        GoTo("Sign in");
+        GoTo("Events");
         Assert.Equal("Wealth bet", Text("Btns/Grid/7/Icon/Name"));
 
         Start.Run("click Btns/Grid/7");

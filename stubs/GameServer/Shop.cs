@@ -435,9 +435,9 @@ public static partial class GameServer
             .Where(l => l.StartsWith("# gift code\t")).Select(l => l.Split('\t')[1].Split(' '))
             .FirstOrDefault(c => c[0] == req.cdk);
         HashSet<string> used;
-        if (!shopUsedCodes.TryGetValue(s.User, out used))
+        if (!shopUsedCodes.TryGetValue(s.Player, out used))
         {
-            shopUsedCodes[s.User] = used = new HashSet<string>();
+            shopUsedCodes[s.Player] = used = new HashSet<string>();
         }
         if (code == null || !used.Add(req.cdk))
         {
@@ -448,7 +448,8 @@ public static partial class GameServer
         s.Send(2, 1, new retcode.TipsData { tips_id = 22002 });
     }
 
-    static readonly Dictionary<string, HashSet<string>> shopUsedCodes = new Dictionary<string, HashSet<string>>();
+    /// <summary>The gift codes each league (its messages) has taken.</summary>
+    static readonly Dictionary<Dictionary<int, object>, HashSet<string>> shopUsedCodes = new Dictionary<Dictionary<int, object>, HashSet<string>>();
 
     /// <summary>
     /// 23/12: a VIP reward of the VIPPackage row lvl: type 1 the level's gift bag (Goods1ID), type 2
