@@ -192,11 +192,16 @@ public class ShopTests : JobTests
 
         Start.Run("click " + done + "/Objs/BtnReward");
         StepUntil(() => League.gold == gold + 300 && MonoSingleton<DayGuideDataManager>.instance.curBrisk == 25);
+        // the first chest (10 points)
+        Start.Run("click Activity/Top/Reward/0");
+        Assert.Equal("+500", Text("UIGoods/Goods/Grid/0/Objs/Count"));
+        Start.Run("click UIGoods/BtnSure");
+        StepUntil(() => League.gold == gold + 800 && MonoSingleton<DayGuideDataManager>.instance.fetchArray[0]);
 
         Start.Run("click Tab/Task");
         string row = TaskRow("Come back");
         Start.Run("click " + row + "/Objs/BtnReward");
-        StepUntil(() => League.gold == gold + 500);
+        StepUntil(() => League.gold == gold + 1000);
         StepUntil(() => Tips().Contains("Claimed"));
         Assert.Null(TaskRow("Come back"));
     }
