@@ -1,5 +1,5 @@
 // The server stand-in's answers for the shop, charge, VIP, activities, investments and daily tasks
-// (modules 20, 26, 27, 30, 31 and 23/1, 23/11-23/13). Prices and rewards come from the client's own
+// (modules 20, 26, 27, 30, 31 and 23/1, 23/11, 23/12). Prices and rewards come from the client's own
 // config tables (src/Resources/Config); the goods bought or fetched arrive as the league's 3/3
 // update or the bag's pushes. A charge grants nothing: payment stays unpaid.
 using System;
@@ -435,9 +435,9 @@ public static partial class GameServer
             .Where(l => l.StartsWith("# gift code\t")).Select(l => l.Split('\t')[1].Split(' '))
             .FirstOrDefault(c => c[0] == req.cdk);
         HashSet<string> used;
-        if (!shopUsedCodes.TryGetValue(s.User, out used))
+        if (!shopUsedCodes.TryGetValue(s.Player, out used))
         {
-            shopUsedCodes[s.User] = used = new HashSet<string>();
+            shopUsedCodes[s.Player] = used = new HashSet<string>();
         }
         if (code == null || !used.Add(req.cdk))
         {
@@ -448,7 +448,8 @@ public static partial class GameServer
         s.Send(2, 1, new retcode.TipsData { tips_id = 22002 });
     }
 
-    static readonly Dictionary<string, HashSet<string>> shopUsedCodes = new Dictionary<string, HashSet<string>>();
+    /// <summary>The gift codes each league (its messages) has taken.</summary>
+    static readonly Dictionary<Dictionary<int, object>, HashSet<string>> shopUsedCodes = new Dictionary<Dictionary<int, object>, HashSet<string>>();
 
     /// <summary>
     /// 23/12: a VIP reward of the VIPPackage row lvl: type 1 the level's gift bag (Goods1ID), type 2
@@ -477,5 +478,42 @@ public static partial class GameServer
         s.Player[23 << 16 | 11] = info;
         ShopGrant(s, daily ? ShopGoods(row["Goods2ID"], row["Number2"]) : ShopGoods(row["Goods1ID"], row["Number1"]));
         s.Reply(new FetchVipRewardReturn { type = req.type, lvl = req.lvl });
+    }
+
+    /// <summary>30/17: the first-charge state, then the wealth bet's state (pushed on 30/36).</summary>
+    [Answers(30, 17)]
+    static void ShopFirstChargeInfo(Session s)
+    {
+        s.Reply(Message(s.User, 30 << 16 | 17));
+        s.Send(30, 36, Message(s.User, 30 << 16 | 36));
+    }
+
+    /// <summary>
+    /// 30/37: one wealth bet at the Godwealth row's price in diamonds; it wins back twice the stake.
+    /// The client applies the diamonds (3/3) when its reels stop.
+    /// </summary>
+    [Answers(30, 37)]
+    static void ShopWealthBet(Session s)
+    {
+        RetWealthInfo wealth = s.Get<RetWealthInfo>(30, 36);
+        Dictionary<string, string> row = ShopRow("Godwealth", wealth.alreay_num + 1);
+        LeagueBasicInfo league = ShopLeague(s);
+        int price = ShopInt(row, "Number");
+        if (row == null || wealth.left_second <= 0 || league.diamond < price)
+        {
+            s.Reply(new RetWealthBet { ret_code = row == null ? 1621 : 20003, alreay_num = wealth.alreay_num });
+            return;
+        }
+        wealth.alreay_num++;
+        league.diamond += price;
+        ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+        s.Reply(new RetWealthBet { alreay_num = wealth.alreay_num, diamond = 2 * price });
+    }
+
+    /// <summary>26/7: a charge order. Payment stays disabled: the order is refused (no order id) and no diamond comes.</summary>
+    [Answers(26, 7)]
+    static void ShopCharge(Session s, ReqBuyDiamond req)
+    {
+        s.Send(26, 8, new ReqBuyDiamondRet());
     }
 }
