@@ -43,7 +43,8 @@ namespace Sellelio.Unity.Net.Client
 
         private byte[] receiveBuffer = new byte[4096];
         private ManualResetEvent waiteForConnectionSignal = new ManualResetEvent(false);
-        private Queue messageQueue = new Queue();
+        // filled on the socket's receive thread, emptied by CNetworkManager on the main thread
+        private Queue messageQueue = Queue.Synchronized(new Queue());
         /// <summary>
         /// 发送完成。
         /// </summary>
