@@ -28,33 +28,21 @@ public class GoddessTests : JobTests
         }
     }
 
-    static bool Shown(string name)
-    {
-        try
-        {
-            return Start.Find(name) != null;
-        }
-        catch (System.ArgumentException)
-        {
-            return false;
-        }
-    }
-
     [Fact]
     public void HubSendsAGoddessToBattleShowsThePrayerBuysFlirtsAndGivesAToy()
     {
         Hub("goddess");
         Turn(false);
         string name = Text("Detail/Name");
-        Assert.False(Shown("Detail/Favor"));
+        Assert.False(Shows("Detail/Favor"));
 
         Start.Run("click BtnBattle");
-        StepUntil(() => Shown("Detail/Favor"));
+        StepUntil(() => Shows("Detail/Favor"));
         Assert.Equal(name, Text("Detail/Name"));
 
         Start.Run("click BtnPray");
         Assert.Equal("Pray 3 days in a row for a reward", Text("Pray/Des"));
-        Assert.True(Shown("Days/0/Heart") && Shown("Days/1/Heart"));
+        Assert.True(Shows("Days/0/Heart") && Shows("Days/1/Heart"));
 
         Start.Run("click Cultivate/Hearts");
         Assert.Equal("Flirts left: 0", Text("FlirtMenu/Header/lblCount"));
@@ -106,11 +94,11 @@ public class GoddessTests : JobTests
         Assert.Equal("1", Text("Slot0/Lv"));
         Start.Run("click Reset");
         Start.Run("click UITipDialog0/panel/dialog/left");
-        StepUntil(() => Shown("Slot0/Learn"));
+        StepUntil(() => Shows("Slot0/Learn"));
         Assert.Equal("Talent points left: 1", Text("Remain"));
 
         Start.Run("click Slot0/Learn");
-        StepUntil(() => Shown("Slot0/Lv"));
+        StepUntil(() => Shows("Slot0/Lv"));
         Assert.Equal("1", Text("Slot0/Lv"));
         Assert.Equal("Talent points left: 0", Text("Remain"));
     }
@@ -120,6 +108,6 @@ public class GoddessTests : JobTests
     {
         TalentNode();
         Start.Run("click Upgrade");
-        StepUntil(() => Shown("UITipText/panel/content") && Text("UITipText/panel/content") == "Not enough talent points");
+        StepUntil(() => Shows("UITipText/panel/content") && Text("UITipText/panel/content") == "Not enough talent points");
     }
 }

@@ -46,18 +46,6 @@ public class ItemTests : JobTests
     }
 
     /// <summary>The text of the visible label NAME, or null while there is none.</summary>
-    static string Shown(string name)
-    {
-        try
-        {
-            return Text(name);
-        }
-        catch (ArgumentException)
-        {
-            return null;
-        }
-    }
-
     [Fact]
     public void AGiftBagIsOpenedFromTheBagAndGivesWhatItShows()
     {

@@ -77,6 +77,25 @@ public abstract class JobTests : IDisposable
         return Start.Find(name).GetComponent<UILabel>().text;
     }
 
+    /// <summary>Whether an active object NAME is shown.</summary>
+    protected static bool Shows(string name)
+    {
+        try
+        {
+            return Start.Find(name) != null;
+        }
+        catch (ArgumentException)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>The text of the label NAME, or null while none is shown.</summary>
+    protected static string Shown(string name)
+    {
+        return Shows(name) ? Text(name) : null;
+    }
+
     /// <summary>Closes the notice, picks the local server and logs in.</summary>
     protected static void LogIn(string user)
     {

@@ -23,18 +23,6 @@ public class MiscTests : JobTests
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
     }
 
-    static bool Shows(string name)
-    {
-        try
-        {
-            return Start.Find(name) != null;
-        }
-        catch (System.ArgumentException)
-        {
-            return false;
-        }
-    }
-
     [Fact]
     public void StartNoticeShowsThePageTheSettingsName()
     {

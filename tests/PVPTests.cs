@@ -14,18 +14,6 @@ public class PVPTests : JobTests
     }
 
     /// <summary>The text of the visible label NAME, or null while there is none.</summary>
-    static string Shown(string name)
-    {
-        try
-        {
-            return Text(name);
-        }
-        catch (System.ArgumentException)
-        {
-            return null;
-        }
-    }
-
     /// <summary>Opens the PVP hub from the main bar and waits for its top three.</summary>
     static void Hub()
     {

@@ -46,7 +46,7 @@ public class ShopTests : JobTests
     {
         TaskShortcut();
         Assert.NotEqual("", Text("Task/Tasks/Grid/0/Objs/Name"));
-        Assert.True(Shown("Task/Tasks/Grid/0/Objs/Btn"));
+        Assert.True(Shows("Task/Tasks/Grid/0/Objs/Btn"));
         UIManager.Instance().CloseAll();
         UIManager.Instance().OpenWindow(WinID.UIDayGuide, null);
         StepUntil(() => ActivityRow("Shopping") != null);
@@ -63,24 +63,12 @@ public class ShopTests : JobTests
         for (int i = 0; i < MonoSingleton<DayGuideDataManager>.instance.briskList.Count; i++)
         {
             string row = "Activity/Activities/Grid/" + i;
-            if (Shown(row + "/Objs/Name") && Text(row + "/Objs/Name").EndsWith(name))
+            if (Shows(row + "/Objs/Name") && Text(row + "/Objs/Name").EndsWith(name))
             {
                 return row;
             }
         }
         return null;
-    }
-
-    static bool Shown(string name)
-    {
-        try
-        {
-            return Start.Find(name) != null;
-        }
-        catch (System.ArgumentException)
-        {
-            return false;
-        }
     }
 
     static string TaskRow(string name)
@@ -115,7 +103,7 @@ public class ShopTests : JobTests
         GoTo("Shopping");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIShop));
         Start.Run("click Tab/Goods");
-        StepUntil(() => Shown("Goods/Grid/0/Objs/NowPrice/NowPrice"));
+        StepUntil(() => Shows("Goods/Grid/0/Objs/NowPrice/NowPrice"));
         Assert.Equal("100", Text("Goods/Grid/0/Objs/NowPrice/NowPrice"));
         Assert.Equal("16", Text("Goods/Grid/1/Objs/NowPrice/NowPrice"));
         int gold = League.gold, potions = Count(100011);
@@ -136,7 +124,7 @@ public class ShopTests : JobTests
         DayGuide();
         GoTo("Shopping");
         Start.Run("click Tab/Packs");
-        StepUntil(() => Shown("Packs/Grid/1/Objs/NowPrice/NowPrice"));
+        StepUntil(() => Shows("Packs/Grid/1/Objs/NowPrice/NowPrice"));
         Assert.Equal("500", Text("Packs/Grid/1/Objs/NowPrice/NowPrice"));
         int diamond = League.diamond;
 
@@ -178,7 +166,7 @@ public class ShopTests : JobTests
         Start.Run("click VipGrid/1/giftBag");
 
         StepUntil(() => League.gold == gold + 1000 && Vip.Instance.HasRecivedGift(1));
-        Assert.False(Shown("VipGrid/1/giftBag"));
+        Assert.False(Shows("VipGrid/1/giftBag"));
     }
 
     [Fact]

@@ -15,22 +15,10 @@ public class SocialTests : JobTests
         Home();
         Start.Run("click btnChat");
         Start.Run("click BtnFriend");
-        StepUntil(() => Shows("Friend/Current/0/Objs/Name", "Ayla"));
+        StepUntil(() => Shown("Friend/Current/0/Objs/Name") == "Ayla");
     }
 
     /// <summary>Whether the visible label NAME shows text (false while there is none).</summary>
-    static bool Shows(string name, string text)
-    {
-        try
-        {
-            return Text(name) == text;
-        }
-        catch (System.ArgumentException)
-        {
-            return false;
-        }
-    }
-
     [Fact]
     public void FriendListGivesAndCollectsStaminaAndShowsATeam()
     {
@@ -40,10 +28,10 @@ public class SocialTests : JobTests
 
         Start.Run("click Friend/Current/0/Objs/BtnR");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnR") == "Collected");
-        StepUntil(() => Shows("UITipText/panel/content", "Stamina collected"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Stamina collected");
         Start.Run("click Friend/Current/0/Objs/BtnL");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnL") == "Given");
-        StepUntil(() => Shows("UITipText/panel/content", "Stamina given"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Stamina given");
         StepUntil(() => MonoSingleton<FriendDataManager>.instance.FriendShip == 10);
         Assert.Equal("[49da23]Acquaintance:11/50", Text("Friend/Current/0/Objs/Favour"));
 
@@ -60,8 +48,8 @@ public class SocialTests : JobTests
         Start.Run("click Friend/Current/1/Objs/BtnDel");
         Assert.Equal("Remove this friend?", Text("UITipDialog0/panel/content"));
         Start.Run("click dialog/left");
-        StepUntil(() => Shows("UITipText/panel/content", "Friend removed"));
-        Assert.False(Shows("Friend/Current/1/Objs/Name", "Bram"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Friend removed");
+        Assert.False(Shown("Friend/Current/1/Objs/Name") == "Bram");
     }
 
     [Fact]
@@ -75,9 +63,9 @@ public class SocialTests : JobTests
         Start.Run("click BtnSend");
 
         // the face atlas is a blank placeholder: the face reads back as its name
-        StepUntil(() => Shows("Content/Root/Html/part2", "  Helloface_1"));
+        StepUntil(() => Shown("Content/Root/Html/part2") == "  Helloface_1");
         Assert.Equal("Seed:", Text("Content/Root/Html/part0"));
-        StepUntil(() => Shows("UIMain/Panel/ad_module/context/Label", "Seed joins the world chat"));
+        StepUntil(() => Shown("UIMain/Panel/ad_module/context/Label") == "Seed joins the world chat");
     }
 
     [Fact]
@@ -86,17 +74,17 @@ public class SocialTests : JobTests
         Home();
         // as the shortcut bar's invite button does (UIShortcut.cs:88): the bar opens only on the MainScene scene
         UIManager.Instance().OpenWindow(WinID.UIInvite);
-        StepUntil(() => Shows("Key/Label_Key", "INV1") && Shows("ItemRoot0/0/Objs/Label_Progress", "进度2/1"));
+        StepUntil(() => Shown("Key/Label_Key") == "INV1" && Shown("ItemRoot0/0/Objs/Label_Progress") == "进度2/1");
         Assert.Equal("Invite 1 friends.", Text("ItemRoot0/0/Objs/Label_Invite"));
         Assert.Equal("进度2/3", Text("ItemRoot0/1/Objs/Label_Progress"));
 
         Start.Run("type Key/FriendKey INV1");
         Start.Run("click Key/Button_Checking");
-        StepUntil(() => Shows("UITipText/panel/content", "Invalid code"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Invalid code");
         Wait(65); // the button's 2 s cooldown
         Start.Run("type Key/FriendKey INV3001");
         Start.Run("click Key/Button_Checking");
-        StepUntil(() => Shows("UITipText/panel/content", "Invite code accepted"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Invite code accepted");
 
         Transform reward = Start.Find("ItemRoot0/0/Objs");
         Start.Run("click ItemRoot0/0/Objs/Button_Draw");
@@ -110,11 +98,11 @@ public class SocialTests : JobTests
             Send(other, 23, 18, new GetPromotion_CodeRward { code = "INV1" });
             // then a first chat line, which the marquee announces here: the server answers one connection in order
             Send(other, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = "Thanks" });
-            StepUntil(() => Shows("UIMain/Panel/ad_module/context/Label", "Seed joins the world chat"));
+            StepUntil(() => Shown("UIMain/Panel/ad_module/context/Label") == "Seed joins the world chat");
         }
         Start.Run("click Button_Close");
         UIManager.Instance().OpenWindow(WinID.UIInvite);
-        StepUntil(() => Shows("ItemRoot0/1/Objs/Label_Progress", "进度3/3"));
+        StepUntil(() => Shown("ItemRoot0/1/Objs/Label_Progress") == "进度3/3");
         Assert.True(Start.Find("ItemRoot0/1/Objs/Button_Draw").gameObject.activeInHierarchy);
     }
 
@@ -124,20 +112,20 @@ public class SocialTests : JobTests
         Home();
         // as the home screen's mail object does (UIHome.cs:57): that object is on the MainScene scene
         UIManager.Instance().OpenWindow(WinID.UIMail);
-        StepUntil(() => Shows("Mail/Grid/1/Objs/Content", "Gift"));
+        StepUntil(() => Shown("Mail/Grid/1/Objs/Content") == "Gift");
         Assert.Equal("Mail:3/20", Text("UIMail/Count"));
         Assert.Equal("Expires in 14 days", Text("Mail/Grid/1/Objs/Time"));
 
         Start.Run("click Mail/Grid/1/Objs/BtnCharge");
         Assert.Equal("+2", Text("UIGoods/Goods/Grid/0/Objs/Count"));
         Start.Run("click BtnSure");
-        StepUntil(() => Shows("UITipText/panel/content", "Claimed"));
-        Assert.False(Shows("Mail/Grid/1/Objs/BtnCharge/Label", "Claim"));
+        StepUntil(() => Shown("UITipText/panel/content") == "Claimed");
+        Assert.False(Shown("Mail/Grid/1/Objs/BtnCharge/Label") == "Claim");
 
         Start.Run("click Top/BtnEdit");
         Start.Run("click Mail/Grid/0/Objs/Check");
         Start.Run("click Edit/BtnDel");
-        StepUntil(() => Shows("UIMail/Count", "Mail:2/20"));
+        StepUntil(() => Shown("UIMail/Count") == "Mail:2/20");
         Assert.Equal("Gift", Text("Mail/Grid/0/Objs/Content"));
     }
 
@@ -150,7 +138,7 @@ public class SocialTests : JobTests
         Start.Run("click BtnSend");
         Start.Run("type Left/Panel/Input Again");
         Start.Run("click BtnSend");
-        StepUntil(() => Shows("UITipText/panel/content", "You are sending too fast, wait a moment"));
+        StepUntil(() => Shown("UITipText/panel/content") == "You are sending too fast, wait a moment");
         Assert.Equal("Again", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
     }
 
@@ -184,13 +172,13 @@ public class SocialTests : JobTests
         using (TcpClient other = Rival())
         {
             Send(other, 4, 4, new ChatMsgCtoS { nChannel = 1, szContent = "Hello" });
-            StepUntil(() => Shows("Content/Root/Html/part2", "  Hello"));
+            StepUntil(() => Shown("Content/Root/Html/part2") == "  Hello");
             int rival = (int)MonoSingleton<ChatDataManager>.instance.chatList[0].uidSender;
             Start.Run("click Content/Root/Html/part0");
             Assert.Equal("Seed", Text("UIPlayerInfo/name"));
 
             Start.Run("click btnApply");
-            StepUntil(() => Shows("UITipText/panel/content", "Friend request sent"));
+            StepUntil(() => Shown("UITipText/panel/content") == "Friend request sent");
             Start.Run("click btnEnemy");
             Assert.Equal("Add Seed to the blacklist?", Text("UITipDialog0/panel/content"));
             Start.Run("click dialog/left");
