@@ -195,6 +195,20 @@ public class HeroTests : JobTests
     }
 
     [Fact]
+    public void SummoningWithFriendshipPoints()
+    {
+        OpenSummon();
+        int heroes = Heroes.HeroList.Count;
+        int points = MonoSingleton<FriendDataManager>.instance.FriendShip;
+
+        Start.Run("click Use/FriendShipCheck");
+        Start.Run("click Bottom/btnOne");
+
+        StepUntil(() => Heroes.HeroList.Count == heroes + 1);
+        StepUntil(() => MonoSingleton<FriendDataManager>.instance.FriendShip == points - 10);
+    }
+
+    [Fact]
     public void ExchangingSummonPointsForAHeroAndASoul()
     {
         OpenSummon();

@@ -26,13 +26,14 @@ public class SocialTests : JobTests
         Assert.Equal("Friends", Text("UIFriend/Title/Topic"));
         Assert.Equal("Level:12", Text("Friend/Current/0/Objs/Level"));
 
+        int points = MonoSingleton<FriendDataManager>.instance.FriendShip;
         Start.Run("click Friend/Current/0/Objs/BtnR");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnR") == "Collected");
         StepUntil(() => Shown("UITipText/panel/content") == "Stamina collected");
         Start.Run("click Friend/Current/0/Objs/BtnL");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnL") == "Given");
         StepUntil(() => Shown("UITipText/panel/content") == "Stamina given");
-        StepUntil(() => MonoSingleton<FriendDataManager>.instance.FriendShip == 10);
+        StepUntil(() => MonoSingleton<FriendDataManager>.instance.FriendShip == points + 10);
         Assert.Equal("[49da23]Acquaintance:11/50", Text("Friend/Current/0/Objs/Favour"));
 
         Start.Run("click Friend/Current/0/Objs/BtnLook");
