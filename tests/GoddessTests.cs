@@ -7,7 +7,10 @@ using Xunit;
 /// </summary>
 public class GoddessTests : JobTests
 {
-    /// <summary>Logs in, opens the task shortcut from the main bar and goes to the goddess task's window.</summary>
+    /// <summary>
+    /// Logs in, opens the task shortcut from the main bar, its task "Daily guide", and on the daily
+    /// guide's task page the go button of the goddess task "Visit the goddess".
+    /// </summary>
     static void Hub(string user)
     {
         LogIn(user);
@@ -15,7 +18,25 @@ public class GoddessTests : JobTests
         Start.Run("click btnTask");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
         Start.Run("click Objs/Btn");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIDayGuide));
+        Start.Run("click UIDayGuide/Tab/Task");
+        string row = null;
+        StepUntil(() => (row = GoddessTask()) != null);
+        Start.Run("click " + row + "/Objs/Btn");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIBeauty));
+    }
+
+    /// <summary>The daily guide's row of the task "Visit the goddess", once it is shown.</summary>
+    static string GoddessTask()
+    {
+        for (int i = 0; Shows("UIDayGuide/Task/Tasks/Grid/" + i); i++)
+        {
+            if ((Shown("UIDayGuide/Task/Tasks/Grid/" + i + "/Objs/Name") ?? "").EndsWith("Visit the goddess"))
+            {
+                return "UIDayGuide/Task/Tasks/Grid/" + i;
+            }
+        }
+        return null;
     }
 
     /// <summary>Turns to the next goddess with the arrow until one in battle (or not) is shown.</summary>

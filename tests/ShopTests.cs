@@ -36,20 +36,12 @@ public class ShopTests : JobTests
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
     }
 
-    /// <summary>
-    /// The daily guide, the go button of the shortcut's task "Daily guide" (task 5001). The shortcut
-    /// shows one collection task, the lowest level first: while a lower one is open (the goddesses'
-    /// task 4001 of the seed), the guide is opened here as that go button opens it
-    /// (TaskShortCutItem.cs:289).
-    /// </summary>
+    /// <summary>The daily guide, from the go button of the shortcut's task "Daily guide" (task 5001, the lowest level).</summary>
     static void DayGuide()
     {
         TaskShortcut();
-        Assert.NotEqual("", Text("Task/Tasks/Grid/0/Objs/Name"));
-        Assert.True(Shows("Task/Tasks/Grid/0/Objs/Btn"));
-        UIManager.Instance().CloseAll();
-        UIManager.Instance().OpenWindow(WinID.UIDayGuide, null);
-        StepUntil(() => ActivityRow("Shopping") != null);
+        Start.Run("click UITaskShortCut/Task/Tasks/Grid/0/Objs/Btn");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIDayGuide) && ActivityRow("Shopping") != null);
     }
 
     /// <summary>In the daily guide's activity list, the go button of the row named name.</summary>
