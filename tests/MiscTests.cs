@@ -270,6 +270,7 @@ public class MiscTests : JobTests
     [Fact]
     public void AnalyticsEventsAreRecordedAndTheirPostFails()
     {
+        Umeng.Analytics.Calls.Clear();
         Home();
         Assert.Contains("Event(" + GameCounter.LoginOK + ")", Umeng.Analytics.Calls);
         List<string> log = new List<string>();
