@@ -4,9 +4,8 @@
 // anti-addiction timer (3/6), a tip (2/1) and a marquee line (4/1, the chat module's broadcast). A
 // mark is a player.txt line of three words, "ban ACCOUNT END-TIME", "activation ACCOUNT CODE",
 // "unadult ACCOUNT ONLINE-SECONDS", "tip ACCOUNT PROMPT-ID" or "marquee ACCOUNT TEXT" (the seed
-// lines have two); its
-// pushes go to each login of the account, two seconds after it has logged in (its home screen is
-// up: it closes the windows open before it).
+// lines have two); its pushes go to each login of the account, two seconds after it has logged in
+// (its home screen is up then: it closes the windows open before it).
 using System;
 using System.Collections.Generic;
 using System.IO;
