@@ -249,6 +249,23 @@ public static partial class GameServer
             return (T)Message(User, module << 16 | command);
         }
 
+        /// <summary>The player's league (3/1).</summary>
+        public LeagueBasicInfo League
+        {
+            get { return Get<LeagueLoginReturn>(3, 1).league_basic_info; }
+        }
+
+        /// <summary>3/3: the league's present values of these fields, as the client applies them.</summary>
+        public void SendLeagueChange(params LeagueInfoType[] types)
+        {
+            UpdateLeagueData update = new UpdateLeagueData();
+            foreach (LeagueInfoType type in types)
+            {
+                update.update_info.Add(new UpdateLeagueInfo { type_id = type, value = LeagueValue(League, type) });
+            }
+            Send(3, 3, update);
+        }
+
         public void Send(int module, int command, object message)
         {
             GameServer.Send(Stream, (ushort)module, (ushort)command, message);
@@ -259,6 +276,30 @@ public static partial class GameServer
         {
             Send(Module, Command, message);
         }
+    }
+
+    static int LeagueValue(LeagueBasicInfo league, LeagueInfoType type)
+    {
+        switch (type)
+        {
+            case LeagueInfoType.league_basic_info_type_LeagueLevel:
+                return league.league_level;
+            case LeagueInfoType.league_basic_info_type_Gold:
+                return league.gold;
+            case LeagueInfoType.league_basic_info_type_Diamond:
+                return league.diamond;
+            case LeagueInfoType.league_basic_info_type_PVEEnergy:
+                return league.pve_energy;
+            case LeagueInfoType.league_basic_info_type_PVPEnergy:
+                return league.pvp_energy;
+            case LeagueInfoType.league_basic_info_type_Prestige:
+                return league.prestige;
+            case LeagueInfoType.league_basic_info_type_Title:
+                return league.title;
+            case LeagueInfoType.league_basic_info_type_TitleLevel:
+                return league.title_level;
+        }
+        throw new ArgumentException("no league field for " + type);
     }
 
     /// <summary>The connections whose user has logged in, for what one player sends to others.</summary>

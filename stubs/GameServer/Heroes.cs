@@ -13,20 +13,6 @@ public static partial class GameServer
         return s.Get<SendAllHero>(16, 1).hero.Find(h => h.recruit_id == recruitId);
     }
 
-    static LeagueBasicInfo HeroLeague(Session s)
-    {
-        return s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
-    }
-
-    /// <summary>Pushes 3/3 with the league's gold and diamond as they now are.</summary>
-    static void HeroSendWealth(Session s)
-    {
-        UpdateLeagueData update = new UpdateLeagueData();
-        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Gold, value = HeroLeague(s).gold });
-        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Diamond, value = HeroLeague(s).diamond });
-        s.Send(3, 3, update);
-    }
-
     /// <summary>Removes heroes from the player and pushes 16/4.</summary>
     static void HeroRemove(Session s, List<int> recruitIds)
     {
@@ -51,7 +37,7 @@ public static partial class GameServer
             if (fed != null)
             {
                 hero.exp += 50 * fed.level;
-                HeroLeague(s).gold -= 20 * fed.level;
+                s.League.gold -= 20 * fed.level;
             }
         }
         while (hero.exp >= 100 * hero.level && hero.level < 10 + 10 * hero.quality)
@@ -63,7 +49,7 @@ public static partial class GameServer
         UpdateHero update = new UpdateHero();
         update.hero.Add(hero);
         s.Send(16, 2, update);
-        HeroSendWealth(s);
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_Diamond);
     }
 
     /// <summary>16/9: the hero goes up one quality (16/2) and the gold is paid (3/3).</summary>
@@ -75,12 +61,12 @@ public static partial class GameServer
         {
             return;
         }
-        HeroLeague(s).gold -= 1000 * hero.quality;
+        s.League.gold -= 1000 * hero.quality;
         hero.quality++;
         UpdateHero update = new UpdateHero();
         update.hero.Add(hero);
         s.Send(16, 2, update);
-        HeroSendWealth(s);
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_Diamond);
     }
 
     /// <summary>16/7: the hero goes (16/4) and its souls are added to the generic souls (18/19).</summary>
@@ -186,7 +172,7 @@ public static partial class GameServer
     [Answers(23, 6)]
     static void HeroLottery(Session s, ClientLotteryToS req)
     {
-        LeagueBasicInfo league = HeroLeague(s);
+        LeagueBasicInfo league = s.League;
         UpdateFreeTimerToC timer = s.Get<UpdateFreeTimerToC>(23, 8);
         int count = req.types == LotteryType.Lottery_Diamond_10 || req.types == LotteryType.Lottery_Friend_10 ? 10 : 1;
         if (req.types == LotteryType.Lottery_GOLD_1)
@@ -215,7 +201,7 @@ public static partial class GameServer
             HeroEraProto.Hero hero = HeroAdd(s, 1 + i % 2);
             ret.items.Add(new LotteryItem { item_id = 400001 + 10 * hero.template_id, num = 1 });
         }
-        HeroSendWealth(s);
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_Diamond);
         UpdateChangerNum points = s.Get<UpdateChangerNum>(23, 15);
         points.item_num += 10 * count;
         s.Send(23, 15, points);

@@ -47,11 +47,8 @@ public static partial class GameServer
     /// <summary>Changes the player's gold by delta and pushes the new amount (3/3).</summary>
     static void BagGold(Session s, int delta)
     {
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
-        league.gold += delta;
-        UpdateLeagueData update = new UpdateLeagueData();
-        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Gold, value = league.gold });
-        s.Send(3, 3, update);
+        s.League.gold += delta;
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
     }
 
     /// <summary>Puts num of the item itemId into the bag (gold, props, equipment, pieces, gems) and pushes it.</summary>
@@ -154,7 +151,7 @@ public static partial class GameServer
     /// </summary>
     static Send_One_Streng_Equip_ToC BagStrengthen(Session s, EquipPropS1 equip, int times)
     {
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        LeagueBasicInfo league = s.League;
         int quality = BagNumber("EquipTemplate", equip.item_id / 10 % 10000, "Quality");
         Send_One_Streng_Equip_ToC done = new Send_One_Streng_Equip_ToC { item_uid = equip.item_uid };
         while ((times == 0 || done.up_lev < times) && equip.lev < league.league_level * 3)
@@ -176,9 +173,7 @@ public static partial class GameServer
         if (done.ndiamond > 0)
         {
             league.diamond -= done.ndiamond;
-            UpdateLeagueData update = new UpdateLeagueData();
-            update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Diamond, value = league.diamond });
-            s.Send(3, 3, update);
+            s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
         }
         return done;
     }
@@ -331,7 +326,7 @@ public static partial class GameServer
     static void OpenGemHole(Session s, AddEquipStoneHole req)
     {
         EquipPropS1 equip = BagEquip(s, req.equip_uid);
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        LeagueBasicInfo league = s.League;
         int price = equip == null || equip.stone_arr.Count == 0 ? 50 : 150 * equip.stone_arr.Count;
         if (equip == null || league.diamond < price)
         {
@@ -340,9 +335,7 @@ public static partial class GameServer
         }
         league.diamond -= price;
         equip.stone_arr.Add(new StoneItemInfo());
-        UpdateLeagueData update = new UpdateLeagueData();
-        update.update_info.Add(new UpdateLeagueInfo { type_id = LeagueInfoType.league_basic_info_type_Diamond, value = league.diamond });
-        s.Send(3, 3, update);
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
         s.Reply(new AddEquipStoneHoleRet { equip_uid = req.equip_uid, is_success = 1 });
     }
 

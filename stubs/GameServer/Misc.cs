@@ -98,34 +98,31 @@ public static partial class GameServer
     [Answers(23, 20)]
     static void GmCommand(Session s, GmCmdRequest req)
     {
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        LeagueBasicInfo league = s.League;
         LeagueInfoType type;
-        int value;
         switch (req.cmd)
         {
             case GmCmd.gm_cmd_Add_LeagueLevel:
                 type = LeagueInfoType.league_basic_info_type_LeagueLevel;
-                value = league.league_level += req.value;
+                league.league_level += req.value;
                 break;
             case GmCmd.gm_cmd_Add_Good:
                 type = LeagueInfoType.league_basic_info_type_Gold;
-                value = league.gold += req.value;
+                league.gold += req.value;
                 break;
             case GmCmd.gm_cmd_Add_Diamond:
                 type = LeagueInfoType.league_basic_info_type_Diamond;
-                value = league.diamond += req.value;
+                league.diamond += req.value;
                 break;
             case GmCmd.gm_cmd_Add_PVEEnergy:
                 type = LeagueInfoType.league_basic_info_type_PVEEnergy;
-                value = league.pve_energy += req.value;
+                league.pve_energy += req.value;
                 break;
             default:
                 s.Reply(new GmCmdReturn { retcode = 1 });
                 return;
         }
-        UpdateLeagueData update = new UpdateLeagueData();
-        update.update_info.Add(new UpdateLeagueInfo { type_id = type, value = value });
-        s.Send(3, 3, update);
+        s.SendLeagueChange(type);
         s.Reply(new GmCmdReturn());
     }
 }

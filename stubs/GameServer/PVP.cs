@@ -11,27 +11,6 @@ public static partial class GameServer
     /// <summary>Retcode of a challenge with no attempts left: the Prompt text "No challenges left".</summary>
     const int PvpNoChallengesLeft = 37063;
 
-    /// <summary>3/3: the league's changed fields, as the client applies them.</summary>
-    static void SendPvpLeagueChange(Session s, params KeyValuePair<LeagueInfoType, int>[] changes)
-    {
-        UpdateLeagueData update = new UpdateLeagueData();
-        foreach (KeyValuePair<LeagueInfoType, int> c in changes)
-        {
-            update.update_info.Add(new UpdateLeagueInfo { type_id = c.Key, value = c.Value });
-        }
-        s.Send(3, 3, update);
-    }
-
-    static KeyValuePair<LeagueInfoType, int> PvpChange(LeagueInfoType type, int value)
-    {
-        return new KeyValuePair<LeagueInfoType, int>(type, value);
-    }
-
-    static LeagueBasicInfo PvpLeague(Session s)
-    {
-        return s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
-    }
-
     #region nobility (29)
     [Answers(29, 1)]
     static void TitleInfo(Session s)
@@ -44,14 +23,14 @@ public static partial class GameServer
     static void TitleReward(Session s)
     {
         ReturnTitleInfo info = s.Get<ReturnTitleInfo>(29, 1);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         if (!info.bFetch)
         {
             info.bFetch = true;
             int level = System.Math.Max(league.title_level, 1);
             league.gold += Config.instance.GetColumn<int[]>(Config.Table.Title, level, PID.Reward1)[1];
             league.diamond += Config.instance.GetColumn<int[]>(Config.Table.Title, level, PID.Reward2)[1];
-            SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+            s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_Diamond);
         }
         s.Reply(new ReturnFetchReward());
     }
@@ -59,10 +38,10 @@ public static partial class GameServer
     [Answers(29, 3)]
     static void UpgradeTitle(Session s)
     {
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         league.title_level = System.Math.Max(league.title_level, 1) + 1;
         league.gold -= Config.instance.GetColumn<int>(Config.Table.Title, league.title_level, PID.NeedGold);
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_TitleLevel, league.title_level));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_TitleLevel);
         s.Reply(new ReturnUpgradeTitle());
     }
 
@@ -104,7 +83,7 @@ public static partial class GameServer
     static ArenaChallengeListReturn PvpArena(Session s)
     {
         ArenaChallengeListReturn arena = s.Get<ArenaChallengeListReturn>(28, 2);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         foreach (AraneRankProp p in arena.data.Where(p => p.league_id == 0))
         {
             p.league_id = league.league_id;
@@ -161,7 +140,7 @@ public static partial class GameServer
     static void ArenaChallenge(Session s, ArenaChallengeRequest req)
     {
         ArenaChallengeListReturn arena = PvpArena(s);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         AraneRankProp rival = arena.data.Find(p => p.league_id == req.league_id);
         AraneRankProp me = arena.data.Find(p => p.league_id == league.league_id);
         if (arena.remain_count <= 0 || rival == null)
@@ -182,7 +161,7 @@ public static partial class GameServer
             league_name = rival.league_name, time = Now(), challenge = true, rank_before = before, rank_now = me.ranking, win_flag = true,
         });
         league.title += 10;
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Title, league.title));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Title);
         ArenaChallengeReturn reply = new ArenaChallengeReturn { win_league_id = league.league_id };
         reply.camp.AddRange(PvpCamps(s, rival));
         s.Reply(reply);
@@ -193,11 +172,11 @@ public static partial class GameServer
     static void BuyArenaCount(Session s)
     {
         ArenaChallengeListReturn arena = PvpArena(s);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         arena.remain_count++;
         arena.had_buy_count++;
         league.diamond -= 20;
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
         s.Reply(new BuyArenaCountReturn { remain_count = arena.remain_count, had_buy_count = arena.had_buy_count });
     }
 
@@ -226,10 +205,10 @@ public static partial class GameServer
                 break;
         }
         Property row = Config.instance.GetTable(Config.Table.Arenadaily).Where(r => r.Key <= rank).OrderBy(r => r.Key).Last().Value;
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         league.gold += row.GetProperty<int>(PID.Gold);
         league.diamond += row.GetProperty<int>(PID.Diamond);
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_Diamond);
         AddPvpConquest(s, row.GetProperty<int>(PID.Conquer));
         s.Reply(new GetArenaAwardReturn());
     }
@@ -248,9 +227,9 @@ public static partial class GameServer
     static void ArenaChest(Session s, GetArenaChestRequest req)
     {
         ArenaChallengeListReturn arena = PvpArena(s);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         league.gold += Config.instance.GetColumn<int>(Config.Table.Arena, (int)req.type, PID.Gold);
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
         switch (req.type)
         {
             case AraneChestType.arane_chest_type_Win_3:
@@ -315,11 +294,11 @@ public static partial class GameServer
     static void SeriesReward(Session s)
     {
         DailyKillListReturn series = s.Get<DailyKillListReturn>(28, 7);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         series.award_flag = GetStatus.get_status_Had_Get;
         league.gold += Config.instance.GetColumn<int>(Config.Table.Beheaded, series.yesterday_kill_num, PID.Gold);
         league.title += Config.instance.GetColumn<int>(Config.Table.Beheaded, series.yesterday_kill_num, PID.Title);
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold), PvpChange(LeagueInfoType.league_basic_info_type_Title, league.title));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold, LeagueInfoType.league_basic_info_type_Title);
         s.Reply(new GetDailyKillAwardReturn());
     }
     #endregion
@@ -345,10 +324,10 @@ public static partial class GameServer
     static void CupInspire(Session s)
     {
         StrengthChestListReturn cup = s.Get<StrengthChestListReturn>(28, 12);
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         cup.inspire_num++;
         league.diamond -= Config.instance.GetColumn<int>(Config.Table.Price, 133, cup.inspire_num, PID.Price, 0);
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Diamond, league.diamond));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
         s.Reply(new StrengthChestInspireReturn { inspire_num = cup.inspire_num });
     }
 
@@ -356,10 +335,10 @@ public static partial class GameServer
     [Answers(28, 15)]
     static void CupReward(Session s, StrengthChestAwardRequest req)
     {
-        LeagueBasicInfo league = PvpLeague(s);
+        LeagueBasicInfo league = s.League;
         s.Get<StrengthChestListReturn>(28, 12).list.Find(c => c.type == req.type).status = GetStatus.get_status_Had_Get;
         league.gold += Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Gold);
-        SendPvpLeagueChange(s, PvpChange(LeagueInfoType.league_basic_info_type_Gold, league.gold));
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
         AddPvpConquest(s, Config.instance.GetColumn<int>(Config.Table.Strength, (int)req.type, PID.Conquer));
         s.Reply(new StrengthChestAwardReturn());
     }

@@ -52,42 +52,20 @@ public static partial class GameServer
         return ids.Split(';').Select((id, i) => new[] { int.Parse(id), int.Parse(n[i]) }).ToList();
     }
 
-    static LeagueBasicInfo ShopLeague(Session s)
-    {
-        return s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
-    }
-
-    /// <summary>Tells the client the league's new values (3/3).</summary>
-    static void ShopLeagueUpdate(Session s, params LeagueInfoType[] types)
-    {
-        LeagueBasicInfo league = ShopLeague(s);
-        UpdateLeagueData update = new UpdateLeagueData();
-        foreach (LeagueInfoType type in types)
-        {
-            int value = type == LeagueInfoType.league_basic_info_type_Gold ? league.gold
-                : type == LeagueInfoType.league_basic_info_type_Diamond ? league.diamond
-                : type == LeagueInfoType.league_basic_info_type_PVEEnergy ? league.pve_energy
-                : type == LeagueInfoType.league_basic_info_type_PVPEnergy ? league.pvp_energy
-                : league.prestige;
-            update.update_info.Add(new UpdateLeagueInfo { type_id = type, value = value });
-        }
-        s.Send(3, 3, update);
-    }
-
     /// <summary>Takes gold (600001) or diamond (600002); false, and nothing taken, when there is too little.</summary>
     static bool ShopPay(Session s, int costType, int price)
     {
-        LeagueBasicInfo league = ShopLeague(s);
+        LeagueBasicInfo league = s.League;
         if (costType == 600001 && league.gold >= price)
         {
             league.gold -= price;
-            ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Gold);
+            s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
             return true;
         }
         if (costType == 600002 && league.diamond >= price)
         {
             league.diamond -= price;
-            ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+            s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
             return true;
         }
         return costType != 600001 && costType != 600002;
@@ -96,28 +74,28 @@ public static partial class GameServer
     /// <summary>Gives goods: gold, diamond, energy and prestige to the league, anything else to the bag.</summary>
     static void ShopGrant(Session s, int id, int num)
     {
-        LeagueBasicInfo league = ShopLeague(s);
+        LeagueBasicInfo league = s.League;
         switch (id)
         {
             case 600001:
                 league.gold += num;
-                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Gold);
+                s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
                 return;
             case 600002:
                 league.diamond += num;
-                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+                s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
                 return;
             case 600003:
                 league.pve_energy += num;
-                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_PVEEnergy);
+                s.SendLeagueChange(LeagueInfoType.league_basic_info_type_PVEEnergy);
                 return;
             case 600004:
                 league.pvp_energy += num;
-                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_PVPEnergy);
+                s.SendLeagueChange(LeagueInfoType.league_basic_info_type_PVPEnergy);
                 return;
             case 600006:
                 league.prestige += num;
-                ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Prestige);
+                s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Prestige);
                 return;
         }
         List<CommonItemProp> items = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr;
@@ -174,7 +152,7 @@ public static partial class GameServer
         }
         // gold of the gold and energy rows comes in the amount the buy window names (BuyGold by league level)
         int goods = ShopInt(row, "GoodsID");
-        ShopGrant(s, goods, special && goods == 600001 ? ShopInt(ShopRow("BuyGold", ShopLeague(s).league_level), "BagGoldNum") * req.num : req.num);
+        ShopGrant(s, goods, special && goods == 600001 ? ShopInt(ShopRow("BuyGold", s.League.league_level), "BagGoldNum") * req.num : req.num);
         count += req.num;
         if (req.shopid == 5001 || req.shopid == 5002 || req.shopid == 5003)
         {
@@ -326,7 +304,7 @@ public static partial class GameServer
     {
         LvlRewardInfoReturn levels = s.Get<LvlRewardInfoReturn>(30, 11);
         Dictionary<string, string> row = ShopRow("Class", req.fetch_id);
-        if (row == null || levels.id.Contains(req.fetch_id) || ShopLeague(s).league_level < ShopInt(row, "Conditions"))
+        if (row == null || levels.id.Contains(req.fetch_id) || s.League.league_level < ShopInt(row, "Conditions"))
         {
             s.Reply(new FetchLvlRewardReturn { ret_code = 1, fetch_id = req.fetch_id });
             return;
@@ -373,7 +351,7 @@ public static partial class GameServer
     static void ShopFirstChargeFetch(Session s)
     {
         FirstRechargeInfoRet first = s.Get<FirstRechargeInfoRet>(30, 17);
-        if (first.is_fetch || ShopLeague(s).pay_diamond <= 0)
+        if (first.is_fetch || s.League.pay_diamond <= 0)
         {
             s.Reply(new FetchFirstRewardRet { ret_code = 1 });
             return;
@@ -459,7 +437,7 @@ public static partial class GameServer
     static void ShopVipReward(Session s, FetchVipRewardRequest req)
     {
         VipRewardInfoReturn info = s.Get<VipRewardInfoReturn>(23, 11);
-        LeagueBasicInfo league = ShopLeague(s);
+        LeagueBasicInfo league = s.League;
         Dictionary<string, string> row = ShopRow("VIPPackage", req.lvl);
         bool daily = req.type == 2;
         if (row == null || league.vip_level < req.lvl || (daily ? info.is_fetch || league.mouthvip_endtime <= 0 : info.lvl.Contains(req.lvl)))
@@ -497,7 +475,7 @@ public static partial class GameServer
     {
         RetWealthInfo wealth = s.Get<RetWealthInfo>(30, 36);
         Dictionary<string, string> row = ShopRow("Godwealth", wealth.alreay_num + 1);
-        LeagueBasicInfo league = ShopLeague(s);
+        LeagueBasicInfo league = s.League;
         int price = ShopInt(row, "Number");
         if (row == null || wealth.left_second <= 0 || league.diamond < price)
         {
@@ -506,7 +484,7 @@ public static partial class GameServer
         }
         wealth.alreay_num++;
         league.diamond += price;
-        ShopLeagueUpdate(s, LeagueInfoType.league_basic_info_type_Diamond);
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Diamond);
         s.Reply(new RetWealthBet { alreay_num = wealth.alreay_num, diamond = 2 * price });
     }
 

@@ -134,7 +134,7 @@ public static partial class GameServer
 
     static ReqInfoProp Self(Session s)
     {
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        LeagueBasicInfo league = s.League;
         return new ReqInfoProp { league_id = league.league_id, league_name = league.league_name, league_lvl = league.league_level, league_icon = league.league_icon, req_time = Now() };
     }
 
@@ -182,7 +182,7 @@ public static partial class GameServer
     [Answers(4, 4)]
     static void Chat(Session s, ChatMsgCtoS req)
     {
-        LeagueBasicInfo league = s.Get<LeagueLoginReturn>(3, 1).league_basic_info;
+        LeagueBasicInfo league = s.League;
         ChatMsgStoC line = new ChatMsgStoC { nChannel = 1, uidSender = league.league_id, szSender = league.league_name, szContent = req.szContent };
         bool first = chatted.Add(s);
         foreach (Session other in sessions)
@@ -204,7 +204,7 @@ public static partial class GameServer
     [Answers(23, 17)]
     static void OwnInviteCode(Session s)
     {
-        s.Reply(new RetPromotion_Code { code = InviteCode(s, s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id) });
+        s.Reply(new RetPromotion_Code { code = InviteCode(s, s.League.league_id) });
     }
 
     /// <summary>The users who have entered another player's invite code.</summary>
@@ -220,7 +220,7 @@ public static partial class GameServer
         string prefix = s.Get<RetPromotion_Code>(23, 17).code;
         int id = 0;
         bool known = req.code != null && req.code.StartsWith(prefix) && int.TryParse(req.code.Substring(prefix.Length), out id)
-            && id != s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id && FindPlayer(s, id, null).league_id == id;
+            && id != s.League.league_id && FindPlayer(s, id, null).league_id == id;
         bool taken = known && invited.Add(s.User);
         foreach (string user in leagues.Keys)
         {
@@ -241,7 +241,7 @@ public static partial class GameServer
     static void SpreadInfo(Session s)
     {
         Request_SpreadInfo_Ret info = s.Get<Request_SpreadInfo_Ret>(23, 21);
-        info.spread_code = InviteCode(s, s.Get<LeagueLoginReturn>(3, 1).league_basic_info.league_id);
+        info.spread_code = InviteCode(s, s.League.league_id);
         List<int>[] flags = { info.spread_num_flag, info.leaguelev_num_flag, info.leagueviplev_num_flag, info.leaguepayrmb_num_flag };
         for (int type = 0; type < flags.Length; type++)
         {
