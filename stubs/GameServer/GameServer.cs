@@ -165,6 +165,46 @@ public static partial class GameServer
         return league;
     }
 
+    static readonly Dictionary<string, List<Dictionary<string, string>>> tables = new Dictionary<string, List<Dictionary<string, string>>>();
+
+    /// <summary>
+    /// The rows of a client config table (src/Resources/Config/NAME.txt: tab-separated, a header row of
+    /// column names, the first one ID), read once.
+    /// </summary>
+    static List<Dictionary<string, string>> TableRows(string name)
+    {
+        List<Dictionary<string, string>> rows;
+        if (tables.TryGetValue(name, out rows))
+        {
+            return rows;
+        }
+        string[] lines = File.ReadAllLines(Path.Combine(UnityEngine.Resources.RootPath, "Config", name + ".txt"));
+        string[] head = lines[0].Split('\t');
+        tables[name] = rows = new List<Dictionary<string, string>>();
+        foreach (string line in lines.Skip(1).Where(l => l.Trim().Length > 0))
+        {
+            string[] cells = line.Split('\t');
+            Dictionary<string, string> row = new Dictionary<string, string>();
+            for (int i = 0; i < head.Length; i++)
+            {
+                row[head[i]] = i < cells.Length ? cells[i] : string.Empty;
+            }
+            rows.Add(row);
+        }
+        return rows;
+    }
+
+    static Dictionary<string, string> TableRow(string table, int id)
+    {
+        return TableRows(table).FirstOrDefault(r => r["ID"] == id.ToString());
+    }
+
+    static int TableInt(Dictionary<string, string> row, string column)
+    {
+        int value;
+        return row != null && row.ContainsKey(column) && int.TryParse(row[column], out value) ? value : 0;
+    }
+
     static int Now()
     {
         return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();

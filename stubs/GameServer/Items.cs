@@ -22,20 +22,12 @@ public static partial class GameServer
         return s.Get<T>(module, command);
     }
 
-    /// <summary>A cell of a config table's row for id, or "" (src/Resources/Config/TABLE.txt).</summary>
+    /// <summary>A cell of a config table's row for id, or "".</summary>
     static string BagCell(string table, int id, string column)
     {
-        string[] lines = File.ReadAllLines(Path.Combine(UnityEngine.Resources.RootPath, "Config", table + ".txt"));
-        int index = Array.IndexOf(lines[0].Split('\t'), column);
-        foreach (string line in lines)
-        {
-            string[] cells = line.Split('\t');
-            if (cells[0] == id.ToString() && index >= 0 && index < cells.Length)
-            {
-                return cells[index].Trim();
-            }
-        }
-        return string.Empty;
+        Dictionary<string, string> row = TableRow(table, id);
+        string cell;
+        return row != null && row.TryGetValue(column, out cell) ? cell.Trim() : string.Empty;
     }
 
     static int BagNumber(string table, int id, string column)

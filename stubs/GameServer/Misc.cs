@@ -5,7 +5,8 @@
 // mark is a player.txt line of three words, "ban ACCOUNT END-TIME", "activation ACCOUNT CODE",
 // "unadult ACCOUNT ONLINE-SECONDS", "tip ACCOUNT PROMPT-ID" or "marquee ACCOUNT TEXT" (the seed
 // lines have two); its pushes go to each login of the account, two seconds after it has logged in
-// (its home screen is up then: it closes the windows open before it).
+// (its home screen is up then: it closes the windows open before it). The shop's gift codes are
+// marks too: "gift CODE GOODS" (Shop.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -10,36 +10,6 @@ using HeroEraProto;
 
 public static partial class GameServer
 {
-    /// <summary>The rows of a client config table (tab-separated, a header row of column names).</summary>
-    static List<Dictionary<string, string>> ShopTable(string name)
-    {
-        string[] lines = File.ReadAllLines(Path.Combine(UnityEngine.Resources.RootPath, "Config", name + ".txt"));
-        string[] head = lines[0].Split('\t');
-        List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
-        foreach (string line in lines.Skip(1).Where(l => l.Trim().Length > 0))
-        {
-            string[] cells = line.Split('\t');
-            Dictionary<string, string> row = new Dictionary<string, string>();
-            for (int i = 0; i < head.Length; i++)
-            {
-                row[head[i]] = i < cells.Length ? cells[i] : string.Empty;
-            }
-            rows.Add(row);
-        }
-        return rows;
-    }
-
-    static Dictionary<string, string> ShopRow(string table, int id)
-    {
-        return ShopTable(table).FirstOrDefault(r => r["ID"] == id.ToString());
-    }
-
-    static int ShopInt(Dictionary<string, string> row, string column)
-    {
-        int value;
-        return row != null && row.ContainsKey(column) && int.TryParse(row[column], out value) ? value : 0;
-    }
-
     /// <summary>Goods lists of the tables: "id,num;id,num" or the parallel columns "id;id" and "num;num".</summary>
     static List<int[]> ShopGoods(string list)
     {
@@ -129,30 +99,30 @@ public static partial class GameServer
     [Answers(26, 5)]
     static void ShopBuy(Session s, reqBuyGoods req)
     {
-        Dictionary<string, string> row = ShopRow("Store", req.shopid);
+        Dictionary<string, string> row = TableRow("Store", req.shopid);
         sendShopInfo shop = s.Get<sendShopInfo>(26, 2);
         bool special = req.shopid == 5001 || req.shopid == 5002 || req.shopid == 5003 || req.shopid == 6001;
         reqBuyGoods bought = shop.myselfLimit.FirstOrDefault(l => l.shopid == req.shopid);
         int count = req.shopid == 5001 ? shop.BuyPVEnum : req.shopid == 5002 ? shop.BuyPVPnum : req.shopid == 5003 ? shop.buyGoldNum
             : bought == null ? 0 : bought.num;
-        int price = ShopInt(row, "Price");
+        int price = TableInt(row, "Price");
         if (special)
         {
-            Dictionary<string, string> step = ShopTable("Price").FirstOrDefault(r => r["ID"] == row["Price"] && r["Times"] == (count + 1).ToString());
-            price = ShopInt(step, "Price");
+            Dictionary<string, string> step = TableRows("Price").FirstOrDefault(r => r["ID"] == row["Price"] && r["Times"] == (count + 1).ToString());
+            price = TableInt(step, "Price");
         }
-        else if (ShopInt(row, "TimeID2") != 0 || ShopInt(row, "Discount") == 1)
+        else if (TableInt(row, "TimeID2") != 0 || TableInt(row, "Discount") == 1)
         {
-            price = ShopInt(row, "DiscountPrice");
+            price = TableInt(row, "DiscountPrice");
         }
-        if (row == null || !ShopPay(s, ShopInt(row, "CostType"), price * req.num))
+        if (row == null || !ShopPay(s, TableInt(row, "CostType"), price * req.num))
         {
             s.Send(26, 6, new retBuyGoods { type = 0 });
             return;
         }
         // gold of the gold and energy rows comes in the amount the buy window names (BuyGold by league level)
-        int goods = ShopInt(row, "GoodsID");
-        ShopGrant(s, goods, special && goods == 600001 ? ShopInt(ShopRow("BuyGold", s.League.league_level), "BagGoldNum") * req.num : req.num);
+        int goods = TableInt(row, "GoodsID");
+        ShopGrant(s, goods, special && goods == 600001 ? TableInt(TableRow("BuyGold", s.League.league_level), "BagGoldNum") * req.num : req.num);
         count += req.num;
         if (req.shopid == 5001 || req.shopid == 5002 || req.shopid == 5003)
         {
@@ -192,7 +162,7 @@ public static partial class GameServer
             return;
         }
         task.task_state = 3;
-        Dictionary<string, string> row = ShopRow("Task", req.task_id);
+        Dictionary<string, string> row = TableRow("Task", req.task_id);
         ShopGrant(s, ShopGoods(row["Reward"]));
         UpdateTaskInfo update = new UpdateTaskInfo();
         update.task_info.Add(task);
@@ -205,15 +175,15 @@ public static partial class GameServer
     {
         ActiveInfoReturn active = s.Get<ActiveInfoReturn>(27, 1);
         ActiveInfo info = active.active_info.FirstOrDefault(a => a.active_task_id == req.task_id);
-        Dictionary<string, string> row = ShopRow("Activity", req.task_id);
-        if (info == null || info.state == 3 || info.cur_num < ShopInt(row, "Times"))
+        Dictionary<string, string> row = TableRow("Activity", req.task_id);
+        if (info == null || info.state == 3 || info.cur_num < TableInt(row, "Times"))
         {
             return;
         }
         info.state = 3;
-        active.active += ShopInt(row, "Activity");
+        active.active += TableInt(row, "Activity");
         ShopGrant(s, ShopGoods(row["GoodsReward"]));
-        ShopGrant(s, 600006, ShopInt(row, "ExpReward"));
+        ShopGrant(s, 600006, TableInt(row, "ExpReward"));
         UpdateActiveInfo update = new UpdateActiveInfo { active = active.active };
         update.active_info.Add(info);
         s.Send(27, 2, update);
@@ -224,12 +194,12 @@ public static partial class GameServer
     static void ShopFetchActiveChest(Session s, FetchActiveRequest req)
     {
         ActiveInfoReturn active = s.Get<ActiveInfoReturn>(27, 1);
-        Dictionary<string, string> row = ShopRow("ActivityReward", req.reward_id);
+        Dictionary<string, string> row = TableRow("ActivityReward", req.reward_id);
         while (active.reward.Count < 3)
         {
             active.reward.Add(false);
         }
-        if (row == null || active.active < ShopInt(row, "Activity") || active.reward[req.reward_id - 1])
+        if (row == null || active.active < TableInt(row, "Activity") || active.reward[req.reward_id - 1])
         {
             s.Reply(new FetchActiveReturn { ret_code = 1, reward_id = req.reward_id });
             return;
@@ -251,7 +221,7 @@ public static partial class GameServer
     static void ShopSignToday(Session s)
     {
         EveryDaySignInfoReturn sign = s.Get<EveryDaySignInfoReturn>(30, 1);
-        Dictionary<string, string> row = ShopRow("Sign", sign.total_sign_day + 1);
+        Dictionary<string, string> row = TableRow("Sign", sign.total_sign_day + 1);
         if (sign.if_sign || row == null)
         {
             s.Reply(new EveryDayTodaySignReturn { retcode = 1 });
@@ -259,7 +229,7 @@ public static partial class GameServer
         }
         sign.if_sign = true;
         sign.total_sign_day++;
-        ShopGrant(s, ShopInt(row, "GoodsID"), ShopInt(row, "Number"));
+        ShopGrant(s, TableInt(row, "GoodsID"), TableInt(row, "Number"));
         s.Reply(new EveryDayTodaySignReturn());
     }
 
@@ -268,7 +238,7 @@ public static partial class GameServer
     static void ShopSevenDayFetch(Session s)
     {
         SevenDayPresntInfoReturn seven = s.Get<SevenDayPresntInfoReturn>(30, 5);
-        Dictionary<string, string> row = ShopRow("Sevenday", seven.total_fetch_day + 1);
+        Dictionary<string, string> row = TableRow("Sevenday", seven.total_fetch_day + 1);
         if (seven.if_fetch || row == null)
         {
             s.Reply(new SevenDayFetchReturn { retcode = row == null ? 1700 : 1, total_fetch_day = seven.total_fetch_day });
@@ -285,7 +255,7 @@ public static partial class GameServer
     static void ShopOnlineFetch(Session s)
     {
         OnlineRewardInfoReturn online = s.Get<OnlineRewardInfoReturn>(30, 9);
-        Dictionary<string, string> row = ShopRow("OnlineReward", online.fetch_id);
+        Dictionary<string, string> row = TableRow("OnlineReward", online.fetch_id);
         if (online.retcode != 0 || online.left_time > 0 || row == null)
         {
             s.Reply(new OnlineRewardFetchReturn { retcode = 1, fetch_id = online.fetch_id });
@@ -293,8 +263,8 @@ public static partial class GameServer
         }
         ShopGrant(s, ShopGoods(row["Reward"], row["Number"]));
         s.Reply(new OnlineRewardFetchReturn { fetch_id = online.fetch_id });
-        Dictionary<string, string> next = ShopRow("OnlineReward", ++online.fetch_id);
-        online.left_time = ShopInt(next, "Time") * 60;
+        Dictionary<string, string> next = TableRow("OnlineReward", ++online.fetch_id);
+        online.left_time = TableInt(next, "Time") * 60;
         online.retcode = next == null ? 1 : 0;
     }
 
@@ -303,8 +273,8 @@ public static partial class GameServer
     static void ShopLevelFetch(Session s, FetchLvlRewardRequest req)
     {
         LvlRewardInfoReturn levels = s.Get<LvlRewardInfoReturn>(30, 11);
-        Dictionary<string, string> row = ShopRow("Class", req.fetch_id);
-        if (row == null || levels.id.Contains(req.fetch_id) || s.League.league_level < ShopInt(row, "Conditions"))
+        Dictionary<string, string> row = TableRow("Class", req.fetch_id);
+        if (row == null || levels.id.Contains(req.fetch_id) || s.League.league_level < TableInt(row, "Conditions"))
         {
             s.Reply(new FetchLvlRewardReturn { ret_code = 1, fetch_id = req.fetch_id });
             return;
@@ -325,7 +295,7 @@ public static partial class GameServer
             return;
         }
         login.is_fetch = true;
-        Dictionary<string, string> row = ShopRow("Daily", 1);
+        Dictionary<string, string> row = TableRow("Daily", 1);
         ShopGrant(s, ShopGoods(row["GoodsID"], row["Number"]));
         s.Reply(new FetchLoginRewardReturn());
     }
@@ -335,7 +305,7 @@ public static partial class GameServer
     static void ShopRankFetch(Session s)
     {
         RankRewardInfoRet rank = s.Get<RankRewardInfoRet>(30, 15);
-        Dictionary<string, string> row = ShopRow("Grade", rank.rank);
+        Dictionary<string, string> row = TableRow("Grade", rank.rank);
         if (rank.is_fetch || row == null)
         {
             s.Reply(new FetchRankRewardRet { ret_code = 1 });
@@ -357,7 +327,7 @@ public static partial class GameServer
             return;
         }
         first.is_fetch = true;
-        Dictionary<string, string> row = ShopRow("Recharge", 1);
+        Dictionary<string, string> row = TableRow("Recharge", 1);
         ShopGrant(s, ShopGoods(row["GoodsID"], row["Number"]));
         s.Reply(new FetchFirstRewardRet());
     }
@@ -369,8 +339,8 @@ public static partial class GameServer
     static void ShopInvest(Session s, ReqBuyInvest req)
     {
         dynamic info = Message(s.User, 31 << 16 | (2 * req.buy_type - 1));
-        Dictionary<string, string> row = ShopRow("Invest", req.buy_type);
-        if (row == null || info.if_buy || !ShopPay(s, 600002, ShopInt(row, "InvestCon")))
+        Dictionary<string, string> row = TableRow("Invest", req.buy_type);
+        if (row == null || info.if_buy || !ShopPay(s, 600002, TableInt(row, "InvestCon")))
         {
             s.Reply(new RetBuyInvest { ret_code = 1, buy_type = req.buy_type });
             return;
@@ -387,7 +357,7 @@ public static partial class GameServer
         int type = s.Command / 2;
         dynamic info = Message(s.User, 31 << 16 | (s.Command - 1));
         dynamic ret = Reply(31 << 16 | s.Command);
-        Dictionary<string, string> row = ShopRow(shopInvestTables[type - 1], info.last_fetch_id + 1);
+        Dictionary<string, string> row = TableRow(shopInvestTables[type - 1], info.last_fetch_id + 1);
         if (!info.if_buy || info.if_fetch || row == null)
         {
             ret.ret_code = 1;
@@ -395,34 +365,32 @@ public static partial class GameServer
             return;
         }
         info.if_fetch = true;
-        info.last_fetch_id = ShopInt(row, "ID");
+        info.last_fetch_id = TableInt(row, "ID");
         ShopGrant(s, ShopGoods(row["Reward"]));
         ret.fetch_id = info.last_fetch_id;
         s.Reply(ret);
     }
 
     /// <summary>
-    /// 23/1: a gift code. The valid codes are the lines "# gift code&lt;TAB&gt;CODE GOODS" of player.txt
+    /// 23/1: a gift code. The valid codes are the marks "gift&lt;TAB&gt;CODE&lt;TAB&gt;GOODS" of player.txt
     /// (GOODS as "id,num;id,num"); each is taken once. Its goods arrive as the league's and the bag's
     /// pushes, with the tip "claimed"; any other code gets the tip "not valid" (2/1).
     /// </summary>
     [Answers(23, 1)]
     static void ShopGiftCode(Session s, ChangeCDKCtoS req)
     {
-        string[] code = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "player.txt"))
-            .Where(l => l.StartsWith("# gift code\t")).Select(l => l.Split('\t')[1].Split(' '))
-            .FirstOrDefault(c => c[0] == req.cdk);
+        string goods = Mark("gift", req.cdk);
         HashSet<string> used;
         if (!shopUsedCodes.TryGetValue(s.Player, out used))
         {
             shopUsedCodes[s.Player] = used = new HashSet<string>();
         }
-        if (code == null || !used.Add(req.cdk))
+        if (goods == null || !used.Add(req.cdk))
         {
             s.Send(2, 1, new retcode.TipsData { tips_id = 27005 });
             return;
         }
-        ShopGrant(s, ShopGoods(code[1]));
+        ShopGrant(s, ShopGoods(goods));
         s.Send(2, 1, new retcode.TipsData { tips_id = 22002 });
     }
 
@@ -438,7 +406,7 @@ public static partial class GameServer
     {
         VipRewardInfoReturn info = s.Get<VipRewardInfoReturn>(23, 11);
         LeagueBasicInfo league = s.League;
-        Dictionary<string, string> row = ShopRow("VIPPackage", req.lvl);
+        Dictionary<string, string> row = TableRow("VIPPackage", req.lvl);
         bool daily = req.type == 2;
         if (row == null || league.vip_level < req.lvl || (daily ? info.is_fetch || league.mouthvip_endtime <= 0 : info.lvl.Contains(req.lvl)))
         {
@@ -474,9 +442,9 @@ public static partial class GameServer
     static void ShopWealthBet(Session s)
     {
         RetWealthInfo wealth = s.Get<RetWealthInfo>(30, 36);
-        Dictionary<string, string> row = ShopRow("Godwealth", wealth.alreay_num + 1);
+        Dictionary<string, string> row = TableRow("Godwealth", wealth.alreay_num + 1);
         LeagueBasicInfo league = s.League;
-        int price = ShopInt(row, "Number");
+        int price = TableInt(row, "Number");
         if (row == null || wealth.left_second <= 0 || league.diamond < price)
         {
             s.Reply(new RetWealthBet { ret_code = row == null ? 1621 : 20003, alreay_num = wealth.alreay_num });
