@@ -1,5 +1,6 @@
-// Stands in for the game server's dungeons and battles: the world map's stages (19/1, 19/19), a
-// stage's entry (19/3) and its helpers (19/17, 19/5), sweeps (19/15) and their cooldown (24/2),
+// Stands in for the game server's dungeons and battles (the world map's stages 19/1, 19/19 and a
+// stage's helpers 19/17 are the player's messages, answered by Stored): a stage's entry (19/3), a
+// helper invited (19/5), sweeps (19/15) and their cooldown (24/2),
 // star chests (19/16), elite attempts (19/12) and reward cards (19/8), the battle's hit points,
 // waves and moves (21/6, 21/1, 21/2) and its surrender (19/14). The seed player's stage is 10101.
 using System;
@@ -9,27 +10,6 @@ using HeroEraProto;
 
 public static partial class GameServer
 {
-    /// <summary>The world map: the last stages won (none yet).</summary>
-    [Answers(19, 1)]
-    static void WorldMap(Session s)
-    {
-        s.Reply(s.Get<AreaFBDataReturn>(19, 1));
-    }
-
-    /// <summary>A zone's stages, as the player's message has them.</summary>
-    [Answers(19, 19)]
-    static void ZoneMap(Session s, BigAreaFBDetailDataRequest req)
-    {
-        s.Reply(s.Get<BigAreaFBDetailDataReturn>(19, 19));
-    }
-
-    /// <summary>Helpers to take into a stage (none in the seed).</summary>
-    [Answers(19, 17)]
-    static void Helpers(Session s, GetInviteListRequest req)
-    {
-        s.Reply(s.Get<GetInviteListReturn>(19, 17));
-    }
-
     /// <summary>A helper invited: it stands on the player's grid 6.</summary>
     [Answers(19, 5)]
     static void InviteHelper(Session s, InviteFriendRequest req)

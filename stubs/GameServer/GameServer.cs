@@ -483,9 +483,15 @@ public static partial class GameServer
         s.Send(26, 2, shop);
     }
 
-    /// <summary>Requests answered on their own id with the player's message (the home screen's start-up burst).</summary>
-    [Answers(30, 1), Answers(30, 5), Answers(30, 7), Answers(30, 9), Answers(30, 11), Answers(30, 13), Answers(30, 15)]
-    [Answers(30, 19), Answers(27, 1), Answers(23, 15), Answers(9, 3)]
+    /// <summary>
+    /// Requests answered on their own id with the player's message, as player.txt and the other
+    /// answers keep it (the home screen's start-up burst, the lists of the areas).
+    /// </summary>
+    [Answers(9, 2), Answers(9, 3), Answers(9, 4), Answers(14, 1), Answers(14, 2), Answers(14, 3), Answers(19, 1)]
+    [Answers(19, 17), Answers(19, 19), Answers(23, 11), Answers(23, 15), Answers(27, 1), Answers(28, 7)]
+    [Answers(28, 12), Answers(28, 16), Answers(29, 1), Answers(30, 1), Answers(30, 5), Answers(30, 7)]
+    [Answers(30, 9), Answers(30, 11), Answers(30, 13), Answers(30, 15), Answers(30, 19), Answers(30, 20)]
+    [Answers(31, 1), Answers(31, 3), Answers(31, 5), Answers(31, 7)]
     static void Stored(Session s)
     {
         s.Reply(Message(s.User, s.Module << 16 | s.Command));

@@ -12,12 +12,6 @@ public static partial class GameServer
     const int PvpNoChallengesLeft = 37063;
 
     #region nobility (29)
-    [Answers(29, 1)]
-    static void TitleInfo(Session s)
-    {
-        s.Reply(s.Get<ReturnTitleInfo>(29, 1));
-    }
-
     /// <summary>The title's daily reward: its gold and diamonds (Title Reward1, Reward2).</summary>
     [Answers(29, 2)]
     static void TitleReward(Session s)
@@ -245,20 +239,9 @@ public static partial class GameServer
         s.Reply(new GetArenaChestReturn());
     }
 
-    [Answers(28, 16)]
-    static void ArenaRecords(Session s)
-    {
-        s.Reply(s.Get<GetRankWarReportReturn>(28, 16));
-    }
     #endregion
 
     #region series, the demon-king hunt (28/7-11)
-    [Answers(28, 7)]
-    static void SeriesList(Session s)
-    {
-        s.Reply(s.Get<DailyKillListReturn>(28, 7));
-    }
-
     [Answers(28, 8)]
     static void SeriesChallenge(Session s, DailyKillChallengeRequest req)
     {
@@ -304,12 +287,6 @@ public static partial class GameServer
     #endregion
 
     #region cup, the sky-fire war (28/12-15)
-    [Answers(28, 12)]
-    static void CupList(Session s)
-    {
-        s.Reply(s.Get<StrengthChestListReturn>(28, 12));
-    }
-
     [Answers(28, 13)]
     static void CupChallenge(Session s, StrengthChestChallengeRequest req)
     {
@@ -344,10 +321,4 @@ public static partial class GameServer
     }
     #endregion
 
-    /// <summary>The level, goddess and arena rankings from player.txt.</summary>
-    [Answers(14, 1), Answers(14, 2), Answers(14, 3)]
-    static void Rankings(Session s)
-    {
-        s.Reply(Message(s.User, s.Module << 16 | s.Command));
-    }
 }

@@ -209,13 +209,6 @@ public static partial class GameServer
         s.Reply(new FetchActiveReturn { reward_id = req.reward_id });
     }
 
-    /// <summary>Requests of this area answered on their own id with the player's message.</summary>
-    [Answers(23, 11), Answers(30, 20), Answers(31, 1), Answers(31, 3), Answers(31, 5), Answers(31, 7)]
-    static void ShopStored(Session s)
-    {
-        s.Reply(Message(s.User, s.Module << 16 | s.Command));
-    }
-
     /// <summary>30/2: today's sign-in, the Sign row of the next day.</summary>
     [Answers(30, 2)]
     static void ShopSignToday(Session s)

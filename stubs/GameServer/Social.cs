@@ -22,12 +22,6 @@ public static partial class GameServer
         s.Reply(list);
     }
 
-    [Answers(9, 2), Answers(9, 4)]
-    static void FriendStored(Session s)
-    {
-        s.Reply(Message(s.User, s.Module << 16 | s.Command));
-    }
-
     /// <summary>9/11: the player goes from the list the request names.</summary>
     [Answers(9, 11)]
     static void DeleteFriend(Session s, ReqDelete req)
