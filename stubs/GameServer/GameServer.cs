@@ -283,7 +283,7 @@ public static partial class GameServer
             get { return leagues[User]; }
         }
 
-        /// <summary>The player's message for this id, or a blank one of the class the client reads.</summary>
+        /// <summary>The player's message for this id (a blank one of the class the client reads, kept, if it has none).</summary>
         public T Get<T>(int module, int command)
         {
             return (T)Message(User, module << 16 | command);
@@ -497,11 +497,15 @@ public static partial class GameServer
         s.Reply(Message(s.User, s.Module << 16 | s.Command));
     }
 
-    /// <summary>The player's message for this id, or a blank one of the class the client reads.</summary>
+    /// <summary>The player's message for this id; a blank one of the class the client reads is kept on first use.</summary>
     static object Message(string user, int id)
     {
         object message;
-        return leagues[user].TryGetValue(id, out message) ? message : Reply(id);
+        if (!leagues[user].TryGetValue(id, out message))
+        {
+            leagues[user][id] = message = Reply(id);
+        }
+        return message;
     }
 
     /// <summary>3/1: the league of the user, or none yet (the client then creates a role); then the pushes.</summary>

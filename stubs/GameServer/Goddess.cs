@@ -26,7 +26,6 @@ public static partial class GameServer
             count.ncount--;
             info.first_love = System.Math.Min(info.first_love + 10, 100);
             info.limit_time = Now();
-            s.Player[15 << 16 | 11] = count;
             s.Send(15, 6, new BeautyTiaodouToC { first_love = info.first_love, limit_time = info.limit_time });
             s.Send(15, 11, count);
         }
@@ -37,7 +36,6 @@ public static partial class GameServer
     {
         UpdateNCountToC count = s.Get<UpdateNCountToC>(15, 11);
         count.ncount += FlirtsBought;
-        s.Player[15 << 16 | 11] = count;
         s.Send(15, 11, count);
     }
 
@@ -98,7 +96,6 @@ public static partial class GameServer
         ContinueSignReturn pray = s.Get<ContinueSignReturn>(30, 7);
         pray.current_count++;
         pray.bFirst = pray.bSecond = true;
-        s.Player[30 << 16 | 7] = pray;
         s.Reply(new ContinueTodaySignReturn { retcode = 0, current_count = pray.current_count, item_id = 103001 });
     }
 }

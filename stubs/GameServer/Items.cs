@@ -12,16 +12,6 @@ public static partial class GameServer
     /// <summary>The uid of the next item the bag makes (the bag's range is 100-999).</summary>
     static int bagNextUid = 900;
 
-    /// <summary>The player's message for this id, kept (a blank one of the class the client reads is stored first).</summary>
-    static T BagMessage<T>(Session s, int module, int command)
-    {
-        if (!s.Player.ContainsKey(module << 16 | command))
-        {
-            s.Player[module << 16 | command] = s.Get<T>(module, command);
-        }
-        return s.Get<T>(module, command);
-    }
-
     /// <summary>A cell of a config table's row for id, or "".</summary>
     static string BagCell(string table, int id, string column)
     {
@@ -55,7 +45,7 @@ public static partial class GameServer
                 }
                 break;
             case 1:
-                foreach (CommonItemProp prop in BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr)
+                foreach (CommonItemProp prop in s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr)
                 {
                     if (prop.item_id == itemId)
                     {
@@ -65,14 +55,14 @@ public static partial class GameServer
                     }
                 }
                 CommonItemProp added = new CommonItemProp { item_uid = bagNextUid++, item_id = itemId, num = num };
-                BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Add(added);
+                s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Add(added);
                 s.Send(18, 13, added);
                 break;
             case 2:
                 for (int i = 0; i < num; i++)
                 {
                     EquipPropS1 equip = new EquipPropS1 { item_uid = bagNextUid++, item_id = itemId, num = 1, lev = 1 };
-                    BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Add(equip);
+                    s.Get<Send_Equips_ToC>(18, 2).equips_arr.Add(equip);
                     s.Send(18, 14, equip);
                 }
                 break;
@@ -80,7 +70,7 @@ public static partial class GameServer
                 for (int i = 0; i < num; i++)
                 {
                     StoneItemInfo gem = new StoneItemInfo { item_uid = bagNextUid++, item_id = itemId };
-                    BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Add(gem);
+                    s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Add(gem);
                     s.Send(18, 34, gem);
                 }
                 break;
@@ -96,7 +86,7 @@ public static partial class GameServer
             s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = prop.item_uid, item_id = prop.item_id, num = prop.num });
             return;
         }
-        BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Remove(prop);
+        s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Remove(prop);
         s.Send(18, 7, new Send_DeleteItem_ToC { item_uid = prop.item_uid, item_id = prop.item_id });
     }
 
@@ -109,7 +99,7 @@ public static partial class GameServer
     [Answers(18, 9)]
     static void UseItem(Session s, Send_UseItem_ToS req)
     {
-        CommonItemProp prop = BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Find(p => p.item_uid == req.item_uid);
+        CommonItemProp prop = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Find(p => p.item_uid == req.item_uid);
         if (prop == null)
         {
             return;
@@ -132,7 +122,7 @@ public static partial class GameServer
     /// <summary>The player's piece of equipment with this uid, or null.</summary>
     static EquipPropS1 BagEquip(Session s, long uid)
     {
-        return BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Find(e => e.item_uid == uid);
+        return s.Get<Send_Equips_ToC>(18, 2).equips_arr.Find(e => e.item_uid == uid);
     }
 
     /// <summary>
@@ -207,7 +197,7 @@ public static partial class GameServer
         }
         Send_Equip_Pos_ToC changes = new Send_Equip_Pos_ToC();
         string type = BagCell("EquipTemplate", equip.item_id / 10 % 10000, "Type");
-        foreach (EquipPropS1 worn in BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr)
+        foreach (EquipPropS1 worn in s.Get<Send_Equips_ToC>(18, 2).equips_arr)
         {
             if (req.pos != 0 && worn != equip && worn.pos == req.pos && BagCell("EquipTemplate", worn.item_id / 10 % 10000, "Type") == type)
             {
@@ -251,35 +241,35 @@ public static partial class GameServer
         foreach (long uid in req.item_uid)
         {
             EquipPropS1 equip = BagEquip(s, uid);
-            ChipProp chip = BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Find(c => c.item_uid == uid);
-            StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == uid);
-            CommonItemProp prop = BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Find(p => p.item_uid == uid)
-                ?? BagMessage<Send_CommonItem_ToC>(s, 18, 37).common_item_arr.Find(p => p.item_uid == uid);
+            ChipProp chip = s.Get<Send_Chips_ToC>(18, 16).chip_arr.Find(c => c.item_uid == uid);
+            StoneItemInfo gem = s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Find(g => g.item_uid == uid);
+            CommonItemProp prop = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Find(p => p.item_uid == uid)
+                ?? s.Get<Send_CommonItem_ToC>(18, 37).common_item_arr.Find(p => p.item_uid == uid);
             if (equip != null)
             {
                 int template = equip.item_id / 10 % 10000;
                 gold += BagNumber("EquipTemplate", template, "GoldSellPrice")
                     + BagNumber("StrengthenGoldBase", equip.lev, "StrengthenAllGold_" + BagNumber("EquipTemplate", template, "Quality"));
-                BagMessage<Send_Equips_ToC>(s, 18, 2).equips_arr.Remove(equip);
+                s.Get<Send_Equips_ToC>(18, 2).equips_arr.Remove(equip);
                 sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = equip.item_id });
             }
             else if (chip != null)
             {
                 gold += BagNumber("EquipPiece", chip.item_id, "SaleGold") * chip.num;
-                BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Remove(chip);
+                s.Get<Send_Chips_ToC>(18, 16).chip_arr.Remove(chip);
                 sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = chip.item_id });
             }
             else if (gem != null)
             {
                 gold += BagNumber("Gem", gem.item_id, "Price");
-                BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Remove(gem);
+                s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Remove(gem);
                 sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = gem.item_id });
             }
             else if (prop != null)
             {
                 gold += (prop.item_id / 100000 == 5 ? BagNumber("HeroSoul", prop.item_id, "SoulSaleGold") : BagNumber("GoodsList", prop.item_id, "SellPrice")) * prop.num;
-                BagMessage<Send_CommonItem_ToC>(s, 18, 1).common_item_arr.Remove(prop);
-                BagMessage<Send_CommonItem_ToC>(s, 18, 37).common_item_arr.Remove(prop);
+                s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Remove(prop);
+                s.Get<Send_CommonItem_ToC>(18, 37).common_item_arr.Remove(prop);
                 sold.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = prop.item_id });
             }
         }
@@ -295,7 +285,7 @@ public static partial class GameServer
     [Answers(18, 24)]
     static void CombinePieces(Session s, Send_Compose_Chip_ToC req)
     {
-        ChipProp chip = BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Find(c => c.item_uid == req.item_uid);
+        ChipProp chip = s.Get<Send_Chips_ToC>(18, 16).chip_arr.Find(c => c.item_uid == req.item_uid);
         int quantity = chip == null ? 0 : BagNumber("EquipPiece", chip.item_id, "PieceQuantity");
         if (chip == null || chip.num < quantity)
         {
@@ -304,7 +294,7 @@ public static partial class GameServer
         chip.num -= quantity;
         if (chip.num <= 0)
         {
-            BagMessage<Send_Chips_ToC>(s, 18, 16).chip_arr.Remove(chip);
+            s.Get<Send_Chips_ToC>(18, 16).chip_arr.Remove(chip);
         }
         s.Reply(req);
         BagGive(s, 200001 + BagNumber("EquipPiece", chip.item_id, "Piece") * 10, 1);
@@ -344,10 +334,10 @@ public static partial class GameServer
         Send_Delete_ArrItem_ToC taken = new Send_Delete_ArrItem_ToC();
         foreach (long uid in uids)
         {
-            StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == uid);
+            StoneItemInfo gem = s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Find(g => g.item_uid == uid);
             if (gem != null)
             {
-                BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Remove(gem);
+                s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Remove(gem);
                 taken.item.Add(new Send_DeleteItem_ToC { item_uid = uid, item_id = gem.item_id });
             }
         }
@@ -359,7 +349,7 @@ public static partial class GameServer
     static void InsertGem(Session s, RequsetFillGemStoneInEquip req)
     {
         EquipPropS1 equip = BagEquip(s, req.item_uid);
-        StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == req.stone_uid);
+        StoneItemInfo gem = s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Find(g => g.item_uid == req.stone_uid);
         if (equip == null || gem == null || req.index >= equip.stone_arr.Count || equip.stone_arr[req.index].item_id != 0)
         {
             s.Reply(new RequsetFillGemStoneInEquip_Ret());
@@ -405,7 +395,7 @@ public static partial class GameServer
     [Answers(18, 28)]
     static void UpgradeGem(Session s, RequsetUpLevGemStone req)
     {
-        StoneItemInfo gem = BagMessage<SendAllStoneItemInfo>(s, 18, 27).stone_item.Find(g => g.item_uid == req.item_uid);
+        StoneItemInfo gem = s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Find(g => g.item_uid == req.item_uid);
         int next = gem == null ? 0 : BagNumber("Gem", gem.item_id, "SynthesisID");
         if (next == 0)
         {

@@ -339,7 +339,6 @@ public static partial class GameServer
             return;
         }
         info.if_buy = true;
-        s.Player[31 << 16 | (2 * req.buy_type - 1)] = info;
         s.Reply(new RetBuyInvest { buy_type = req.buy_type });
     }
 
@@ -414,7 +413,6 @@ public static partial class GameServer
         {
             info.lvl.Add(req.lvl);
         }
-        s.Player[23 << 16 | 11] = info;
         ShopGrant(s, daily ? ShopGoods(row["Goods2ID"], row["Number2"]) : ShopGoods(row["Goods1ID"], row["Number1"]));
         s.Reply(new FetchVipRewardReturn { type = req.type, lvl = req.lvl });
     }
