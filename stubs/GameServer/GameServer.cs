@@ -59,13 +59,14 @@ public static partial class GameServer
         }
     }
 
-    static List<string[]> Read(string file)
+    /// <summary>The lines of a file beside the program that are not comments, as words (tab-separated), of this many words.</summary>
+    static List<string[]> Read(string file, int count = 2)
     {
         List<string[]> lines = new List<string[]>();
         foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, file)))
         {
             string[] words = line.Trim().Split('\t');
-            if (words.Length == 2 && !line.StartsWith("#"))
+            if (words.Length == count && !line.StartsWith("#"))
             {
                 lines.Add(words);
             }

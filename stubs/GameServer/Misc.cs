@@ -16,8 +16,7 @@ using HeroEraProto;
 
 public static partial class GameServer
 {
-    static readonly List<string[]> marks = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "player.txt"))
-        .Where(l => !l.StartsWith("#")).Select(l => l.Trim().Split('\t')).Where(w => w.Length == 3).ToList();
+    static readonly List<string[]> marks = Read("player.txt", 3);
     /// <summary>The logged-in sessions, with the time they were first seen (null once their marks are sent).</summary>
     static readonly Dictionary<Session, DateTime?> marked = new Dictionary<Session, DateTime?>();
     static readonly Timer markWatch = new Timer(SendMarks, null, 100, 100);
