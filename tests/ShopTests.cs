@@ -27,12 +27,6 @@ public class ShopTests : JobTests
     static void TaskShortcut()
     {
         Start.Run("click btnTask");
-        Wait(20);
-        if (!UIManager.Instance().IsOpen(WinID.UITaskShortCut))
-        {
-            // the world map data (19/1) is the dungeon area's answer; without it, its reply is given here
-            MonoSingleton<CNetworkManager>.instance.SimulateServerTestMessage(cmd.CmdRootType.CMD_ROOT_FB, (cmd.CmdMainType)1, new AreaFBDataReturn());
-        }
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
     }
 
