@@ -13,8 +13,7 @@ public class GoddessTests : JobTests
     /// </summary>
     static void Hub(string user)
     {
-        LogIn(user);
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Home(user);
         Start.Run("click btnTask");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UITaskShortCut));
         Start.Run("click Objs/Btn");

@@ -34,16 +34,9 @@ public class HeroTests : JobTests
         throw new ArgumentException("no row " + name + " " + level + " in " + list + ": " + string.Join(", ", Heroes.HeroList.ConvertAll(h => h.name + ((Hero)h).lev)));
     }
 
-    /// <summary>Logs in with the account "heroes" and waits for the home screen.</summary>
-    static void HeroesHome()
-    {
-        LogIn("heroes");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
-    }
-
     static void OpenHeroes()
     {
-        HeroesHome();
+        Home("heroes");
         Start.Run("click Buttons/UIHero");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIHero));
     }
@@ -167,7 +160,7 @@ public class HeroTests : JobTests
     /// </summary>
     static void OpenSummon()
     {
-        HeroesHome();
+        Home("heroes");
         UIManager.Instance().OpenWindow(WinID.UIHeroSummon, null, HeroSummon.Diamond);
         Assert.True(UIManager.Instance().IsOpen(WinID.UIHeroSummon));
     }

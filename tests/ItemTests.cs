@@ -12,8 +12,7 @@ public class ItemTests : JobTests
     /// <summary>Logs in as "items" and opens the bag on TAB (through the equipment menu's combine button).</summary>
     static void Bag(string tab)
     {
-        LogIn("items");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Home("items");
         Start.Run("click Buttons/UIEquip");
         Start.Run("click BtnCombine");
         Start.Run("click Tab/" + tab);
@@ -162,8 +161,7 @@ public class ItemTests : JobTests
     [Fact]
     public void AGemHoleIsOpenedAndItsGemInsertedUpgradedAndTakenOut()
     {
-        LogIn("items");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Home("items");
         Start.Run("click Buttons/UIEquip");
         Start.Run("click BtnInsert");
         Start.Run("click UIEquipInsert/Equip");

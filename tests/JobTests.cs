@@ -107,10 +107,10 @@ public abstract class JobTests : IDisposable
         Start.Run("click btnEnter");
     }
 
-    /// <summary>Logs in with the seed account and waits for the home screen.</summary>
-    protected static void Home()
+    /// <summary>Logs in with the account user (the seed by default) and waits for the home screen.</summary>
+    protected static void Home(string user = "seed")
     {
-        LogIn("seed");
+        LogIn(user);
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
     }
 }

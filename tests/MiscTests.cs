@@ -16,13 +16,6 @@ public class MiscTests : JobTests
         return Text("UITipText/panel/content");
     }
 
-    /// <summary>The home screen of the account "misc", a copy of the seed whose figures the jobs here may change.</summary>
-    static void MiscHome()
-    {
-        LogIn("misc");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
-    }
-
     [Fact]
     public void StartNoticeShowsThePageTheSettingsName()
     {
@@ -91,7 +84,7 @@ public class MiscTests : JobTests
     [Fact]
     public void GoldAndEnergyFromTheBarAskTheShop()
     {
-        MiscHome();
+        Home("misc");
         StepUntil(() => ShopDataManager.instance.GetShopIDByID(600001) != 0);
         List<string> sent = new List<string>();
         Application.RegisterLogCallback((text, stack, type) => sent.Add(text));
@@ -111,7 +104,7 @@ public class MiscTests : JobTests
     [Fact]
     public void GmCommandsAddGoldAndDiamondsToTheBar()
     {
-        MiscHome();
+        Home("misc");
         int gold = int.Parse(Text("UILeague/Gold/Golds")), diamonds = int.Parse(Text("UILeague/Diamond/Diamonds"));
         Start.Run("click UIMain/Panel/btnGM");
         Assert.True(UIManager.Instance().IsOpen(WinID.UIGM));
@@ -157,7 +150,7 @@ public class MiscTests : JobTests
     [Fact]
     public void SoundSwitchesAreSavedAndComeBackWithTheLogin()
     {
-        MiscHome();
+        Home("misc");
         Menu("7");
         Assert.True(Shows("UISound/btnSound/ON"));
 
@@ -196,7 +189,7 @@ public class MiscTests : JobTests
     [Fact]
     public void LogWindowOpensWithTheGestureAndShowsTheLog()
     {
-        MiscHome();
+        Home("misc");
         // the eight-then-nine-touch gesture ends here (LogManager.StateStep2)
         LogManager.instance.Invoke();
         Assert.True(UIManager.Instance().IsOpen(WinID.UIShowLog));
@@ -227,8 +220,7 @@ public class MiscTests : JobTests
     [Fact]
     public void ServerTipAndMarqueeLine()
     {
-        LogIn("news");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Home("news");
 
         StepUntil(() => Shows("UITipText/panel/content") && Tip() == "Energy is full");
         StepUntil(() => Text("UIMain/Panel/ad_module/context/Label") == "Double gold in every dungeon this weekend!");
