@@ -520,6 +520,8 @@ public static partial class GameServer
         if (!sessions.Contains(s))
         {
             sessions.Add(s);
+            // the pushes player.txt marks the account for, once its home screen is up (Misc.cs)
+            System.Threading.Tasks.Task.Delay(2000).ContinueWith(t => SendMarks(s));
         }
         s.Send(3, 1, Message(s.User, 3 << 16 | 1));
         foreach (int id in pushes)

@@ -17,9 +17,6 @@ using HeroEraProto;
 public static partial class GameServer
 {
     static readonly List<string[]> marks = Read("player.txt", 3);
-    /// <summary>The logged-in sessions, with the time they were first seen (null once their marks are sent).</summary>
-    static readonly Dictionary<Session, DateTime?> marked = new Dictionary<Session, DateTime?>();
-    static readonly Timer markWatch = new Timer(SendMarks, null, 100, 100);
 
     static string Mark(string kind, string user)
     {
@@ -27,22 +24,13 @@ public static partial class GameServer
         return mark == null ? null : mark[2];
     }
 
-    /// <summary>The pushes for marked accounts, once to each session, two seconds after it has logged in.</summary>
-    static void SendMarks(object state)
+    /// <summary>The pushes for a marked account, to its session if it is still logged in (SendLeague calls it once, two seconds after the login).</summary>
+    static void SendMarks(Session s)
     {
         lock (leagues)
         {
-            foreach (Session s in marked.Keys.Except(sessions).ToList())
+            if (sessions.Contains(s))
             {
-                marked.Remove(s);
-            }
-            foreach (Session s in sessions.Where(s => !marked.ContainsKey(s)))
-            {
-                marked[s] = DateTime.Now;
-            }
-            foreach (Session s in marked.Keys.Where(s => marked[s] < DateTime.Now.AddSeconds(-2)).ToList())
-            {
-                marked[s] = null;
                 string end = Mark("ban", s.User), code = Mark("activation", s.User), online = Mark("unadult", s.User);
                 string tip = Mark("tip", s.User), marquee = Mark("marquee", s.User);
                 try
