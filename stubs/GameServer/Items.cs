@@ -33,31 +33,11 @@ public static partial class GameServer
         s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
     }
 
-    /// <summary>Puts num of the item itemId into the bag (gold, props, equipment, pieces, gems) and pushes it.</summary>
+    /// <summary>Puts num of the item itemId into the bag (equipment, gems, any other goods as a stack) and pushes it; gold and the other league figures go through ShopGrant.</summary>
     static void BagGive(Session s, int itemId, int num)
     {
         switch (itemId / 100000)
         {
-            case 6:
-                if (itemId == 600001)
-                {
-                    BagGold(s, num);
-                }
-                break;
-            case 1:
-                foreach (CommonItemProp prop in s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr)
-                {
-                    if (prop.item_id == itemId)
-                    {
-                        prop.num += num;
-                        s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = prop.item_uid, item_id = itemId, num = prop.num });
-                        return;
-                    }
-                }
-                CommonItemProp added = new CommonItemProp { item_uid = bagNextUid++, item_id = itemId, num = num };
-                s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Add(added);
-                s.Send(18, 13, added);
-                break;
             case 2:
                 for (int i = 0; i < num; i++)
                 {
@@ -73,6 +53,20 @@ public static partial class GameServer
                     s.Get<SendAllStoneItemInfo>(18, 27).stone_item.Add(gem);
                     s.Send(18, 34, gem);
                 }
+                break;
+            default:
+                foreach (CommonItemProp prop in s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr)
+                {
+                    if (prop.item_id == itemId)
+                    {
+                        prop.num += num;
+                        s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = prop.item_uid, item_id = itemId, num = prop.num });
+                        return;
+                    }
+                }
+                CommonItemProp added = new CommonItemProp { item_uid = bagNextUid++, item_id = itemId, num = num };
+                s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Add(added);
+                s.Send(18, 13, added);
                 break;
         }
     }
@@ -109,7 +103,7 @@ public static partial class GameServer
         foreach (string gift in BagCell("GoodsList", prop.item_id, "GiftList").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
         {
             string[] item = gift.Split(',');
-            BagGive(s, int.Parse(item[0]), int.Parse(item[1]));
+            ShopGrant(s, int.Parse(item[0]), int.Parse(item[1]));
             tips.item_arr.Add(new GainItemTips { item_id = int.Parse(item[0]), num = int.Parse(item[1]) });
         }
         if (tips.item_arr.Count > 0)

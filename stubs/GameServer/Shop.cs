@@ -48,8 +48,7 @@ public static partial class GameServer
         switch (id)
         {
             case 600001:
-                league.gold += num;
-                s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Gold);
+                BagGold(s, num);
                 return;
             case 600002:
                 league.diamond += num;
@@ -68,19 +67,7 @@ public static partial class GameServer
                 s.SendLeagueChange(LeagueInfoType.league_basic_info_type_Prestige);
                 return;
         }
-        List<CommonItemProp> items = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr;
-        CommonItemProp item = items.FirstOrDefault(i => i.item_id == id);
-        if (item != null)
-        {
-            item.num += num;
-            s.Send(18, 4, new Send_ItemChangeNum_ToC { item_uid = item.item_uid, item_id = id, num = item.num });
-            return;
-        }
-        // new goods take uids of the shop's own range, 5000 up
-        long uid = Math.Max(5000, items.Select(i => i.item_uid).Where(u => u >= 5000 && u < 6000).DefaultIfEmpty(4999).Max() + 1);
-        item = new CommonItemProp { item_uid = uid, item_id = id, num = num };
-        items.Add(item);
-        s.Send(18, 13, item);
+        BagGive(s, id, num);
     }
 
     static void ShopGrant(Session s, IEnumerable<int[]> goods)
