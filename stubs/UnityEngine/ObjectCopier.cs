@@ -98,7 +98,7 @@ namespace UnityEngine
         // Unity copies what it serializes: public or [SerializeField] fields that are not [NonSerialized], of a type it
         // can serialize; the other fields keep what the new component's field initializers gave them (so a Dictionary
         // is never shared between original and copy). Built-in engine components copy all their fields.
-        static List<FieldInfo> SerializedFields(Type type)
+        internal static List<FieldInfo> SerializedFields(Type type)
         {
             List<FieldInfo> fields;
             if (fieldCache.TryGetValue(type, out fields))

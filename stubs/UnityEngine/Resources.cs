@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset, AssetBundle and WWW: assets are files below Resources.RootPath;
 // a `.prefab` file is a view (a GameObject tree, one line a node: `<path below root>: <ComponentType> ...`, a word
-// `field=value` after a type setting that component's field), any other
+// `field=value` after a type setting that component's serialized field, private ones too), any other
 // file is a TextAsset. Art that is not there is a blank placeholder object.
 using System;
 using System.Collections.Generic;
@@ -175,9 +175,16 @@ namespace UnityEngine
                     string[] field = typeName.Split('=');
                     if (field.Length == 2 && last != null)
                     {
-                        // a serialized value of the component before it, as a scene file holds it
-                        System.Reflection.FieldInfo f = last.GetType().GetField(field[0]);
-                        f.SetValue(last, Convert.ChangeType(field[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        // a serialized value (public or [SerializeField]) of the component before it, as a scene file holds it
+                        System.Reflection.FieldInfo f = ObjectCopier.SerializedFields(last.GetType()).Find(x => x.Name == field[0]);
+                        if (f == null)
+                        {
+                            Debug.LogWarning("View " + file + ": no serialized field " + typeName);
+                        }
+                        else
+                        {
+                            f.SetValue(last, Parse(field[1], f.FieldType));
+                        }
                     }
                     else if (type == null)
                     {
@@ -190,6 +197,27 @@ namespace UnityEngine
                 }
             }
             return root;
+        }
+
+        // A value as a scene file writes it: a number or a string, an enum's number, a struct as {x:0,y:0,...} (no spaces).
+        static object Parse(string value, Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, value);
+            }
+            if (value.StartsWith("{"))
+            {
+                object o = Activator.CreateInstance(type);
+                foreach (string pair in value.Trim('{', '}').Split(','))
+                {
+                    string[] kv = pair.Split(':');
+                    System.Reflection.FieldInfo f = type.GetField(kv[0]);
+                    f.SetValue(o, Parse(kv[1], f.FieldType));
+                }
+                return o;
+            }
+            return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static void UnloadAsset(Object assetToUnload)
