@@ -99,7 +99,7 @@ public class Main : MonoSingleton<Main>
         camera.AddComponent<Camera>().tag = "MainCamera";
         camera.AddComponent<AudioSource>();
 
-        GameObject uiCamera = Child(Child(transform, "UI Root").transform, "Camera");
+        GameObject uiCamera = Child(Child(transform, "UI Root").AddComponent<UIRoot>().transform, "Camera");
         uiCamera.AddComponent<Camera>();
         uiCamera.AddComponent<AudioSource>();
         UICamera = uiCamera.AddComponent<UICamera>();

@@ -62,6 +62,18 @@ public class UIRoot : MonoBehaviour
 {
     public int manualHeight = 720;
 
+    /// <summary>As NGUI's fixed-size root: scales the UI so that manualHeight units span the UI camera's 2 world units (the screen's height).</summary>
+    void Start()
+    {
+        Update();
+    }
+
+    void Update()
+    {
+        float size = 2f / manualHeight;
+        transform.localScale = new Vector3(size, size, size);
+    }
+
     public float pixelSizeAdjustment
     {
         get
