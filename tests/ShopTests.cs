@@ -261,5 +261,11 @@ public class ShopTests : JobTests
         Assert.Equal("3", Text("RemainChance/value"));
         Assert.Equal("100", Text("GambleBnt/num"));
         StepUntil(() => Text("ActiveFinishTime/value").StartsWith("0 d 23 h"));
+
+        // a bet of 100 wins 200 (30/37); the bar shows them once the five reels have stopped
+        Start.Run("click GambleBnt");
+        StepUntil(() => Text("RemainChance/value") == "2");
+        StepUntil(() => Text("UILeague/Diamond/Diamonds") == "200");
+        Assert.Equal("200", Text("GambleBnt/num"));
     }
 }
