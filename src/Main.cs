@@ -165,7 +165,8 @@ public class Main : MonoSingleton<Main>
     /// <summary>
     /// Back to the login screen with fresh managers, whose Init registers their handlers again.
     /// The scene manager stays: it knows the scene to unload. CloseAll spares the resident bars;
-    /// the main stage's Quit closes UIMain, UILeague is closed here.
+    /// the main stage's Quit closes UIMain, UILeague is closed here. The login windows go as leaving
+    /// the login level destroys them (LoginScene.OnQuit), so that UIServer registers its handlers again.
     /// </summary>
     public static void ReLogin()
     {
@@ -173,6 +174,8 @@ public class Main : MonoSingleton<Main>
         UIManager.Instance().CloseAll();
         UIManager.Instance().CloseWindow(WinID.UILeague);
         UIManager.Instance().CloseWindow(WinID.UIHome);
+        UIManager.Instance().Destroy(WinID.UIServer);
+        UIManager.Instance().Destroy(WinID.UICreateRole);
         foreach (MonoBehaviour m in instance.managers)
         {
             if (m && !(m is SceneManager))

@@ -73,6 +73,21 @@ public class MiscTests : JobTests
     }
 
     [Fact]
+    public void BannedAccountIsStoppedAgainAtItsSecondLogin()
+    {
+        LogIn("banned");
+        StepUntil(() => Shows("UITipDialog0/panel/content"));
+        Start.Run("click UITipDialog0/panel/dialog/mid");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
+
+        Start.Run("click BtnClose");
+        Start.Run("click btnEnter");
+
+        StepUntil(() => Shows("UITipDialog0/panel/content"));
+        Assert.Equal("2027-01-01 00:00", Text("UITipDialog0/panel/content"));
+    }
+
+    [Fact]
     public void AntiAddictionTimerHalvesRewardsAfterThreeHours()
     {
         LogIn("minor");
