@@ -60,7 +60,7 @@ public class MiscTests : JobTests
     }
 
     [Fact]
-    public void BannedAccountSeesTheEndOfItsBanThenLogsInAgain()
+    public void BannedAccountSeesTheEndOfItsBanAgainAtItsSecondLogin()
     {
         LogIn("banned");
         StepUntil(() => Shows("UITipDialog0/panel/content"));
@@ -70,16 +70,8 @@ public class MiscTests : JobTests
 
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
         Assert.False(UIManager.Instance().IsOpen(WinID.UIHome));
-    }
 
-    [Fact]
-    public void BannedAccountIsStoppedAgainAtItsSecondLogin()
-    {
-        LogIn("banned");
-        StepUntil(() => Shows("UITipDialog0/panel/content"));
-        Start.Run("click UITipDialog0/panel/dialog/mid");
-        StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
-
+        // the login window is built afresh after the re-login, so the ban check runs again
         Start.Run("click BtnClose");
         Start.Run("click btnEnter");
 
