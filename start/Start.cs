@@ -9,7 +9,8 @@ using UnityEngine;
 /// stands in for the screen and the hands. Commands, one a line on standard input:
 ///   show               print the visible labels of the open windows (path, tab, text) and the
 ///                      text of a shown web view
-///   click NAME         click the object NAME (a name or the end of a path below the UI root)
+///   click NAME         click the object NAME (a name or the end of a path below the UI root); an
+///                      object whose collider is switched off is not hit
 ///   type NAME TEXT     put TEXT into the UIInput on NAME
 ///   wait N             let N frames (1/30 s each) pass before the next command
 ///   quit
@@ -84,6 +85,10 @@ public static class Start
                 case "click":
                     // a tap, as NGUI delivers it: press, release, click
                     GameObject go = Find(cmd[1]).gameObject;
+                    if (go.collider != null && !go.collider.enabled)
+                    {
+                        throw new ArgumentException("the collider of " + cmd[1] + " is switched off");
+                    }
                     UICamera.Notify(go, "OnPress", true);
                     UICamera.Notify(go, "OnPress", false);
                     UICamera.Notify(go, "OnClick", null);
