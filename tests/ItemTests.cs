@@ -159,6 +159,19 @@ public class ItemTests : JobTests
     }
 
     [Fact]
+    public void AGemCombineWithNoGemPickedSendsNothing()
+    {
+        Bag("Gems");
+        Start.Run("click " + Row("UIBag/Gems/Current", "]Ruby") + "/Objs/Btn");
+        string gem = Text("UIGemCombine/CurGem/Name");
+
+        Start.Run("click UIGemCombine/BtnCombine");
+        Wait(90);
+        Assert.Equal(gem, Text("UIGemCombine/CurGem/Name"));
+        Assert.Null(Row("UIBag/Gems/Current", "Fine Ruby"));
+    }
+
+    [Fact]
     public void AGemHoleIsOpenedAndItsGemInsertedUpgradedAndTakenOut()
     {
         Home("items");

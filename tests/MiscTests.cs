@@ -36,7 +36,9 @@ public class MiscTests : JobTests
         LogIn("invited");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIActive));
 
-        Start.Run("type View/input ABCDEFGHJKLMN");
+        // typed key by key, as NGUI hands keys to the selected input: the sure button is switched
+        // on by those key events (UIActive.cs:33), which the host's "type" does not raise
+        UICamera.Notify(Start.Find("View/input").gameObject, "OnInput", "ABCDEFGHJKLMN");
         Start.Run("click View/btnSure");
 
         StepUntil(() => !UIManager.Instance().IsOpen(WinID.UIActive) && Shows("UITipText/panel/content"));
@@ -46,16 +48,17 @@ public class MiscTests : JobTests
     }
 
     [Fact]
-    public void EmptyActivationCodeGetsTheGamesMessage()
+    public void AnEmptyActivationCodeIsNotSent()
     {
         LogIn("invited2");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIActive));
         Assert.Equal("Enter the activation code", Text("View/input/label"));
 
+        // the sure button is switched off: an answer would bring a tip
         Start.Run("click View/btnSure");
+        Wait(90);
 
-        StepUntil(() => Shows("UITipText/panel/content"));
-        Assert.Equal("Invalid code", Tip());
+        Assert.False(Shows("UITipText/panel/content"));
         Assert.True(UIManager.Instance().IsOpen(WinID.UIActive));
     }
 

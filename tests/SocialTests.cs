@@ -43,6 +43,20 @@ public class SocialTests : JobTests
     }
 
     [Fact]
+    public void ASecondStaminaTapSendsNothing()
+    {
+        OpenFriends();
+        Start.Run("click Friend/Current/0/Objs/BtnR");
+        StepUntil(() => Text("Friend/Current/0/Objs/BtnR") == "Collected");
+        StepUntil(() => !Shows("UITipText/panel/content"));
+
+        // the button is switched off: an answer, taken or refused, would bring a tip
+        Start.Run("click Friend/Current/0/Objs/BtnR");
+        Wait(90);
+        Assert.False(Shows("UITipText/panel/content"));
+    }
+
+    [Fact]
     public void AFriendIsDeletedAfterTheQuestion()
     {
         OpenFriends();
@@ -135,12 +149,17 @@ public class SocialTests : JobTests
     {
         Home();
         Start.Run("click btnChat");
+        // the send button is switched on by the input's submit, which a face does (UIChat.cs:77)
         Start.Run("type Left/Panel/Input Hi");
+        Start.Run("click BtnFace");
+        Start.Run("click Icons/Grid/0");
         Start.Run("click BtnSend");
         Start.Run("type Left/Panel/Input Again");
+        Start.Run("click BtnFace");
+        Start.Run("click Icons/Grid/0");
         Start.Run("click BtnSend");
         StepUntil(() => Shown("UITipText/panel/content") == "You are sending too fast, wait a moment");
-        Assert.Equal("Again", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
+        Assert.Equal("Again[face_1]", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
     }
 
     /// <summary>
