@@ -37,7 +37,7 @@ public class MiscTests : JobTests
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIActive));
 
         // typed key by key, as NGUI hands keys to the selected input: the sure button is switched
-        // on by those key events (UIActive.cs:33), which the host's "type" does not raise
+        // on by those key events (UIActive.cs:34), which the host's "type" does not raise
         UICamera.Notify(Start.Find("View/input").gameObject, "OnInput", "ABCDEFGHJKLMN");
         Start.Run("click View/btnSure");
 
