@@ -92,6 +92,7 @@ public class BattleTests : JobTests
     public void StageConfirmSweepsAThreeStarStageOnce()
     {
         StageConfirm();
+        Wait(90); // the sweep's cooldown (24/1), asked 2 s after the home screen, has come
         Assert.Equal("Forest Road", Text("UIBattleStartConfirm/dunInfo/DunName"));
         Assert.Equal("Energy6", Text("UIBattleStartConfirm/dunInfo/Energy"));
 

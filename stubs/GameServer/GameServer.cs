@@ -469,11 +469,11 @@ public static partial class GameServer
         s.Player[23 << 16 | 9] = req;
     }
 
-    /// <summary>No cooldown runs in this stand-in: it ends now.</summary>
+    /// <summary>No cooldown runs in this stand-in: no seconds are left (the sweep's reader, DunData.SetFastCD, takes end_time as seconds left).</summary>
     [Answers(24, 1)]
     static void CDTime(Session s, GetCDTimeRequest req)
     {
-        s.Reply(new GetCDTimeReturn { type = req.type, end_time = Now() });
+        s.Reply(new GetCDTimeReturn { type = req.type, end_time = 0 });
     }
 
     [Answers(26, 1)]
