@@ -88,12 +88,15 @@ public class GoddessTests : JobTests
 
         Start.Run("click Flowers");
         Assert.Equal("10000", Text("OfferMenu/Options/0/lblGold"));
+        int gold = MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.gold;
         Start.Run("click OfferMenu/Options/0/spFlower");
 
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIBeautyUpgrade));
         Assert.Equal("Level 10: speed 10, attack +2%, defence +2%", Text("Info/Before"));
         Assert.Equal("Level 11: speed 11, attack +3%, defence +3%", Text("Info/After"));
         Assert.Equal("Favor:0/1100", Text("Detail/Favor"));
+        // the rose and the gold the offer menu showed are spent
+        StepUntil(() => Text("Flower/Label") == "19" && MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.gold == gold - 10000);
     }
 
     /// <summary>Opens the seed goddess's talent node of level 10.</summary>

@@ -42,24 +42,29 @@ public static partial class GameServer
     /// <summary>
     /// One favor a flower (ncount 0: all the flowers held); each level needs 100 × level favor, as
     /// BeautyHarem's LimitFavor column has it. A new level is also the goddess's advancement (15/10).
+    /// The roses leave the bag and each costs the NeedMoney of the level it is offered at (none at
+    /// the last level), as the offer menu prices them (BeautyDataManager.GetGoldRequired).
     /// </summary>
     [Answers(15, 5)]
     static void OfferFlowers(Session s, BeautyChongxingToS req)
     {
         SendBeautyInfoToC info = s.Get<SendBeautyInfoToC>(15, 1);
-        int flowers = req.ncount;
-        if (flowers == 0)
+        CommonItemProp roses = s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr.Find(p => p.item_id == 103001);
+        int flowers = req.ncount == 0 && roses != null ? roses.num : req.ncount;
+        int level = info.hougong_lev, gold = 0;
+        for (int i = 0; i < flowers; i++)
         {
-            foreach (CommonItemProp item in s.Get<Send_CommonItem_ToC>(18, 1).common_item_arr)
+            gold += info.hougong_lev < TableRows("BeautyHarem").Count ? TableInt(TableRow("BeautyHarem", info.hougong_lev), "NeedMoney") : 0;
+            if (++info.current_friend >= 100 * info.hougong_lev)
             {
-                flowers += item.item_id == 103001 ? item.num : 0;
+                info.current_friend -= 100 * info.hougong_lev++;
             }
         }
-        int level = info.hougong_lev;
-        for (info.current_friend += flowers; info.current_friend >= 100 * info.hougong_lev; info.hougong_lev++)
+        if (roses != null)
         {
-            info.current_friend -= 100 * info.hougong_lev;
+            BagTake(s, roses, flowers);
         }
+        BagGold(s, -gold);
         s.Send(15, 7, new BeautyChongxingToC { is_success = 1, current_friend = info.current_friend, hougong_lev = info.hougong_lev });
         if (info.hougong_lev > level)
         {
