@@ -74,6 +74,8 @@ public class GoddessTests : JobTests
         Start.Run("click btnToy");
         Assert.Equal("A toy a goddess likes.", Text("UIDetail/Show/Detail"));
         Assert.True(Start.Find("btnToy").GetComponent<CDTime>().IsInCD);
+        // the Music Box's feeling (GoodsList EffectValue 10) on the 40 she had
+        StepUntil(() => Text("Feeling/lblFeeling") == "50");
     }
 
     [Fact]

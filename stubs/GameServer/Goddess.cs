@@ -1,6 +1,6 @@
 // The server stand-in's goddess answers: sending a goddess to battle, flirting and buying flirts,
 // offering flowers (the harem level rises as BeautyHarem's LimitFavor says), talents and today's
-// prayer. The toy gift is a bag item's use (18/9), answered with the bag.
+// prayer. The toy gift is a bag item's use (18/9), answered with the bag, then here (UsedItem).
 using System.Collections.Generic;
 using HeroEraProto;
 
@@ -70,6 +70,23 @@ public static partial class GameServer
         {
             info.jiewei_lev = info.hougong_lev;
             s.Send(15, 10, new BeautyJinjieToC { jiewei_lev = info.jiewei_lev });
+        }
+    }
+
+    /// <summary>
+    /// A used item whose GoodsList row gives an EffectValue, other than a goddess's experience
+    /// (type 8, whose EffectID names the goddess), is a toy: it raises the goddess's feeling by that
+    /// value (to 100 at most), pushed as a flirt's is (15/6).
+    /// </summary>
+    static partial void UsedItem(Session s, int itemId)
+    {
+        int feeling = BagNumber("GoodsList", itemId, "EffectValue");
+        if (feeling > 0 && BagNumber("GoodsList", itemId, "Type") != (int)PropType.GoddessExperience)
+        {
+            SendBeautyInfoToC info = s.Get<SendBeautyInfoToC>(15, 1);
+            info.first_love = System.Math.Min(info.first_love + feeling, 100);
+            info.limit_time = Now();
+            s.Send(15, 6, new BeautyTiaodouToC { first_love = info.first_love, limit_time = info.limit_time });
         }
     }
 
