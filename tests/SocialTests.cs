@@ -27,9 +27,12 @@ public class SocialTests : JobTests
         Assert.Equal("Level:12", Text("Friend/Current/0/Objs/Level"));
 
         int points = MonoSingleton<FriendDataManager>.instance.FriendShip;
+        int energy = MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.pvp_energy;
         Start.Run("click Friend/Current/0/Objs/BtnR");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnR") == "Collected");
         StepUntil(() => Shown("UITipText/panel/content") == "Stamina collected");
+        // the stamina's energy (元气, the PVP energy: 3/3)
+        StepUntil(() => MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.pvp_energy == energy + 1);
         Start.Run("click Friend/Current/0/Objs/BtnL");
         StepUntil(() => Text("Friend/Current/0/Objs/BtnL") == "Given");
         StepUntil(() => Shown("UITipText/panel/content") == "Stamina given");

@@ -41,6 +41,18 @@ public static partial class GameServer
         s.Reply(new DeleteReturn { del_type = req.del_type, league_id = req.league_id });
     }
 
+    /// <summary>Energy (元气, the PVP energy) that a friend's collected stamina gives.</summary>
+    const int StaminaEnergy = 1;
+
+    /// <summary>
+    /// Whether the friend's stamina was given (or collected) as often today as the FriendValue table
+    /// allows to one friend (row 10), counted as the client counts it (FriendDataManager.GetPresentNum).
+    /// </summary>
+    static bool StaminaDone(List<int> done, int leagueId)
+    {
+        return (done.Contains(leagueId) ? 1 : 0) >= TableInt(TableRow("FriendValue", 10), "Value");
+    }
+
     /// <summary>
     /// 9/12: stamina given to a friend, once a day: the friend likes the player one step more (9/20)
     /// and the player gets friendship points (23/7).
@@ -49,10 +61,12 @@ public static partial class GameServer
     static void GiveStamina(Session s, ReqPresent req)
     {
         FriendListReturn list = s.Get<FriendListReturn>(9, 1);
-        if (!list.present_list.Contains(req.league_id))
+        if (StaminaDone(list.present_list, req.league_id))
         {
-            list.present_list.Add(req.league_id);
+            s.Send(2, 1, new retcode.TipsData { tips_id = (int)retcode.RetCodeType.RET_FRIEND_LACK_PRESENT_ONE_NUM });
+            return;
         }
+        list.present_list.Add(req.league_id);
         s.Reply(new ReqPresentReturn { gift_type = GiftType.GIFT_TYPE_PRESENT, update_type = UpdateType.UPDATE_REQ_TYPE_ADD, league_id = req.league_id, add_like_lvl = 1 });
         FriendInfoProp friend = list.friend_info.Find(f => f.league_id == req.league_id);
         if (friend != null)
@@ -66,17 +80,21 @@ public static partial class GameServer
         s.Send(23, 7, points);
     }
 
-    /// <summary>9/13: the stamina a friend gave is collected.</summary>
+    /// <summary>9/13: the stamina a friend gave is collected, once a day: the PVP energy it gives (3/3).</summary>
     [Answers(9, 13)]
     static void CollectStamina(Session s, ReqFetch req)
     {
         FriendListReturn list = s.Get<FriendListReturn>(9, 1);
-        list.can_fetch_list.Remove(req.league_id);
-        if (!list.had_fetch_list.Contains(req.league_id))
+        if (StaminaDone(list.had_fetch_list, req.league_id))
         {
-            list.had_fetch_list.Add(req.league_id);
+            s.Send(2, 1, new retcode.TipsData { tips_id = (int)retcode.RetCodeType.RET_FRIEND_NO_ENERGY_FETCH });
+            return;
         }
+        list.can_fetch_list.Remove(req.league_id);
+        list.had_fetch_list.Add(req.league_id);
         s.Reply(new ReqFetchReturn { league_id = req.league_id });
+        s.League.pvp_energy += StaminaEnergy;
+        s.SendLeagueChange(LeagueInfoType.league_basic_info_type_PVPEnergy);
     }
 
     /// <summary>9/17: a player's team: the hero their list entry names, at the front.</summary>
