@@ -197,6 +197,10 @@ public class PVPTests : JobTests
         Start.Run("click Item1/BtnL");
         StepUntil(() => Text("NeedConquerCoin/num") == (coins - 50).ToString());
         Assert.Equal(NobilityData.GoodsState.GS_GETTED, MonoSingleton<NobilityData>.instance.listGoodsData[0].state);
+        // the taken good's button is off; a tap still asks (29/5), 1.5 s after the first
+        Wait(50);
+        Start.Run("click Item1/BtnL");
+        StepUntil(() => Shown("UITipText/panel/content") == "Sold out");
 
         Start.Run("click Bottom/BntRefresh");
         StepUntil(() => MonoSingleton<NobilityData>.instance.listGoodsData[0].state == NobilityData.GoodsState.GS_NOT_GETTED);

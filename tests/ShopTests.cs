@@ -163,6 +163,10 @@ public class ShopTests : JobTests
         string done = ActivityRow("Daily battles");
         Assert.Equal("Done 3/3", Text(done + "/Objs/Progress"));
         int gold = League.gold;
+        // the 20-point chest with 15 points: its sure button is off, a tap still asks (27/3)
+        Start.Run("click Activity/Top/Reward/1");
+        Start.Run("click UIGoods/BtnSure");
+        StepUntil(() => Tips().Contains("Not enough activeness for this chest"));
 
         Start.Run("click " + done + "/Objs/BtnReward");
         StepUntil(() => League.gold == gold + 300 && MonoSingleton<DayGuideDataManager>.instance.curBrisk == 25);
@@ -201,6 +205,10 @@ public class ShopTests : JobTests
         Assert.Equal("Reach level 1", Text("ClassRwd/Awards/Grid/0/Objs/Desc"));
         Start.Run("click ClassRwd/Awards/Grid/0/Objs/Btn");
         StepUntil(() => League.gold == gold + 1500);
+        // the level 10 reward's button is hidden at level 1; a tap still asks (30/12), 2 s after the first
+        Wait(65);
+        Start.Run("click ClassRwd/Awards/Grid/1/Objs/Btn");
+        StepUntil(() => Tips().Contains("Your level is too low for this reward"));
     }
 
     [Fact]

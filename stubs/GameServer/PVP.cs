@@ -63,7 +63,9 @@ public static partial class GameServer
         int price = Config.instance.GetColumn<int>(Config.Table.PVPShop, req.item_id, PID.Consumption);
         if (item == null || item.state == PvpShopItemState.pvp_shop_state_sell_out || price > info.pvp_conquest)
         {
-            s.Reply(new ReturnPvpExchange { retcode = 12, item_id = req.item_id });
+            retcode.RetCodeType refused = item == null ? retcode.RetCodeType.RET_TITLE_NO_PVP_SHOP_ITEM
+                : item.state == PvpShopItemState.pvp_shop_state_sell_out ? retcode.RetCodeType.RET_TITLE_PVP_SHOP_SELL_OUT : retcode.RetCodeType.RET_TITLE_PVP_SHOP_CONQUEST_LACK;
+            s.Reply(new ReturnPvpExchange { retcode = (int)refused, item_id = req.item_id });
             return;
         }
         item.state = PvpShopItemState.pvp_shop_state_sell_out;

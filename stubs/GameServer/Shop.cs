@@ -188,7 +188,8 @@ public static partial class GameServer
         }
         if (row == null || active.active < TableInt(row, "Activity") || active.reward[req.reward_id - 1])
         {
-            s.Reply(new FetchActiveReturn { ret_code = 1, reward_id = req.reward_id });
+            retcode.RetCodeType refused = row == null || active.active < TableInt(row, "Activity") ? retcode.RetCodeType.RET_ACTIVE_REWARD_CAN_NOT_FETHC : retcode.RetCodeType.RET_ACTIVE_REWARD_ALREADY_FETCH;
+            s.Reply(new FetchActiveReturn { ret_code = (int)refused, reward_id = req.reward_id });
             return;
         }
         active.reward[req.reward_id - 1] = true;
@@ -256,7 +257,8 @@ public static partial class GameServer
         Dictionary<string, string> row = TableRow("Class", req.fetch_id);
         if (row == null || levels.id.Contains(req.fetch_id) || s.League.league_level < TableInt(row, "Conditions"))
         {
-            s.Reply(new FetchLvlRewardReturn { ret_code = 1, fetch_id = req.fetch_id });
+            retcode.RetCodeType refused = levels.id.Contains(req.fetch_id) ? retcode.RetCodeType.RET_LVL_REWARD_FETCH_OVER : retcode.RetCodeType.RET_LVL_REWARD_FETCH_LACK_LVL;
+            s.Reply(new FetchLvlRewardReturn { ret_code = (int)refused, fetch_id = req.fetch_id });
             return;
         }
         levels.id.Add(req.fetch_id);
