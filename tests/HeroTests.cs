@@ -131,6 +131,19 @@ public class HeroTests : JobTests
     }
 
     [Fact]
+    public void AHerosRelationsListTheHeroesTheyNeed()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Knight") + "Icon");
+
+        Start.Run("click UIHeroShow/Skills/2");
+
+        Assert.Equal("Comrades", Text("UIHeroRelation/RelationInfo/name"));
+        Assert.Equal("Knight", Text("NeedItems/Grid/Item1/name"));
+        Assert.Equal("Sorceress", Text("NeedItems/Grid/Item2/name"));
+    }
+
+    [Fact]
     public void PlacingAHeroInTheTeamAndTakingItOut()
     {
         OpenHeroes();

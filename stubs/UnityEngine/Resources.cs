@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset, AssetBundle and WWW: assets are files below Resources.RootPath;
 // a `.prefab` file is a view (a GameObject tree, one line a node: `<path below root>: <ComponentType> ...`, a word
-// `field=value` after a type setting that component's field), any other
+// `field=value` after a type setting that component's field; an array of assets is their paths, comma-separated), any other
 // file is a TextAsset. Art that is not there is a blank placeholder object.
 using System;
 using System.Collections.Generic;
@@ -177,7 +177,21 @@ namespace UnityEngine
                     {
                         // a serialized value of the component before it, as a scene file holds it
                         System.Reflection.FieldInfo f = last.GetType().GetField(field[0]);
-                        f.SetValue(last, Convert.ChangeType(field[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        if (f.FieldType.IsArray)
+                        {
+                            // references to assets (atlases...), as a scene file holds them
+                            string[] paths = field[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                            Array items = Array.CreateInstance(f.FieldType.GetElementType(), paths.Length);
+                            for (int i = 0; i < paths.Length; i++)
+                            {
+                                items.SetValue(Load(paths[i], f.FieldType.GetElementType()), i);
+                            }
+                            f.SetValue(last, items);
+                        }
+                        else
+                        {
+                            f.SetValue(last, Convert.ChangeType(field[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        }
                     }
                     else if (type == null)
                     {
