@@ -177,21 +177,7 @@ namespace UnityEngine
                     {
                         // a serialized value of the component before it, as a scene file holds it
                         System.Reflection.FieldInfo f = last.GetType().GetField(field[0]);
-                        if (f.FieldType.IsArray)
-                        {
-                            // references to assets (atlases...), as a scene file holds them
-                            string[] paths = field[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                            Array items = Array.CreateInstance(f.FieldType.GetElementType(), paths.Length);
-                            for (int i = 0; i < paths.Length; i++)
-                            {
-                                items.SetValue(Load(paths[i], f.FieldType.GetElementType()), i);
-                            }
-                            f.SetValue(last, items);
-                        }
-                        else
-                        {
-                            f.SetValue(last, Convert.ChangeType(field[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-                        }
+                        f.SetValue(last, Parse(field[1], f.FieldType));
                     }
                     else if (type == null)
                     {
@@ -204,6 +190,22 @@ namespace UnityEngine
                 }
             }
             return root;
+        }
+
+        // A value as a scene file writes it: a number or a string; an array of assets (atlases...) their paths, comma-separated.
+        static object Parse(string value, Type type)
+        {
+            if (type.IsArray)
+            {
+                string[] paths = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                Array items = Array.CreateInstance(type.GetElementType(), paths.Length);
+                for (int i = 0; i < paths.Length; i++)
+                {
+                    items.SetValue(Load(paths[i], type.GetElementType()), i);
+                }
+                return items;
+            }
+            return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static void UnloadAsset(Object assetToUnload)
