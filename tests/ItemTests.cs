@@ -204,6 +204,7 @@ public class ItemTests : JobTests
         }
         Start.Run("click UIGemCombine/BtnCombine");
         StepUntil(() => Shown("UIGemCombine/CurGem/Name") == "Fine Ruby");
+        Assert.Equal("Flawless Ruby", Text("UIGemCombine/NextGem/Name"));
         Start.Run("click UIGemCombine/BtnClose");
         Assert.Null(Row("UIBag/Gems/Current", "]Ruby"));
     }
