@@ -227,7 +227,8 @@ public class HeroTests : JobTests
 
         StepUntil(() => Heroes.HeroList.Count == heroes + 1);
         StepUntil(() => Heroes.SummonCount == points - 10);
-        Assert.Equal("Exchanged", Text("UITipText/panel/content"));
+        // the points come (23/15) before the answer that shows the tip
+        StepUntil(() => Shown("UITipText/panel/content") == "Exchanged");
 
         // the same request goes once in 1.5 s (MessageCD)
         Wait(46);
