@@ -131,6 +131,19 @@ public class HeroTests : JobTests
     }
 
     [Fact]
+    public void AHerosRelationsListTheHeroesTheyNeed()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Knight") + "Icon");
+
+        Start.Run("click UIHeroShow/Skills/2");
+
+        Assert.Equal("Comrades", Text("UIHeroRelation/RelationInfo/name"));
+        Assert.Equal("Knight", Text("NeedItems/Grid/Item1/name"));
+        Assert.Equal("Sorceress", Text("NeedItems/Grid/Item2/name"));
+    }
+
+    [Fact]
     public void PlacingAHeroInTheTeamAndTakingItOut()
     {
         OpenHeroes();
@@ -214,7 +227,8 @@ public class HeroTests : JobTests
 
         StepUntil(() => Heroes.HeroList.Count == heroes + 1);
         StepUntil(() => Heroes.SummonCount == points - 10);
-        Assert.Equal("Exchanged", Text("UITipText/panel/content"));
+        // the points come (23/15) before the answer that shows the tip
+        StepUntil(() => Shown("UITipText/panel/content") == "Exchanged");
 
         // the same request goes once in 1.5 s (MessageCD)
         Wait(46);

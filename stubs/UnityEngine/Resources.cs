@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Resources, TextAsset, AssetBundle and WWW: assets are files below Resources.RootPath;
 // a `.prefab` file is a view (a GameObject tree, one line a node: `<path below root>: <ComponentType> ...`, a word
-// `field=value` after a type setting that component's serialized field, private ones too), any other
+// `field=value` after a type setting that component's serialized field, private ones too; an array of assets is their paths, comma-separated), any other
 // file is a TextAsset. Art that is not there is a blank placeholder object.
 using System;
 using System.Collections.Generic;
@@ -199,9 +199,20 @@ namespace UnityEngine
             return root;
         }
 
-        // A value as a scene file writes it: a number or a string, an enum's number, a struct as {x:0,y:0,...} (no spaces).
+        // A value as a scene file writes it: a number or a string, an enum's number, a struct as {x:0,y:0,...} (no spaces);
+        // an array of assets (atlases...) their paths, comma-separated.
         static object Parse(string value, Type type)
         {
+            if (type.IsArray)
+            {
+                string[] paths = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                Array items = Array.CreateInstance(type.GetElementType(), paths.Length);
+                for (int i = 0; i < paths.Length; i++)
+                {
+                    items.SetValue(Load(paths[i], type.GetElementType()), i);
+                }
+                return items;
+            }
             if (type.IsEnum)
             {
                 return Enum.Parse(type, value);
