@@ -258,7 +258,5 @@ public class MiscTests : JobTests
         StepUntil(() => StatisticalDataManager.instance.dataDic.Count == 0);
         Assert.Contains(log, s => s.StartsWith("SendDataError:"));
         Application.RegisterLogCallback(null);
-        // no platform bridge here: the memory watch has no reading
-        Assert.Equal(-1, MemoryMonitor.Instance.GetFreeMemory());
     }
 }

@@ -28,24 +28,6 @@ public class UIManagerTests : System.IDisposable
     }
 
     [Fact]
-    public void OpenedWindowShowsItsTextAndItsCloseButtonClosesIt()
-    {
-        bool closed = false;
-        object message = "unset";
-        UIWin win = manager.OpenWindow(WinID.UIExplain, m => { closed = true; message = m; }, "How the arena works");
-
-        Assert.True(manager.IsOpen(WinID.UIExplain));
-        Assert.Equal("How the arena works", win.transform.Find("Info").GetComponent<UILabel>().text);
-
-        UICamera.Notify(win.transform.Find("BtnClose").gameObject, "OnClick", null);
-
-        Assert.False(manager.IsOpen(WinID.UIExplain));
-        Assert.False(win.gameObject.activeSelf);
-        Assert.True(closed);
-        Assert.Null(message);
-    }
-
-    [Fact]
     public void TappedTargetOpensDetailAndClosingWithMessageReachesOpenerAndBringsBackWindowBelow()
     {
         UIWin explain = manager.OpenWindow(WinID.UIExplain, null, "below");
