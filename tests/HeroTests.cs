@@ -69,7 +69,8 @@ public class HeroTests : JobTests
 
         Start.Run("click Upgrade/BtnUpgrade");
 
-        StepUntil(() => Text("Upgrade/Level") == "3");
+        // the Ranger's level as the client keeps it after 16/2 (the window's label previews 3 before the request)
+        StepUntil(() => Heroes.GetHero(3).lev == 3);
         Assert.Null(Heroes.GetHero(4));
     }
 
