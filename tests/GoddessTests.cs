@@ -48,6 +48,13 @@ public class GoddessTests : JobTests
         }
     }
 
+    /// <summary>How many of the toy (the Music Box, goods 103004) the client's bag holds.</summary>
+    static int Toys()
+    {
+        BagGoods toy = MonoSingleton<BagDataManager>.instance.GetBagGoods(BagGoodsType.Prop).Find(g => g.ID == 103004);
+        return toy == null ? 0 : toy.count;
+    }
+
     [Fact]
     public void HubSendsAGoddessToBattleShowsThePrayerBuysFlirtsAndGivesAToy()
     {
@@ -62,7 +69,9 @@ public class GoddessTests : JobTests
 
         Start.Run("click BtnPray");
         Assert.Equal("Pray 3 days in a row for a reward", Text("Pray/Des"));
+        // the 30/7 answer's two days prayed (the view's hearts are all shown before it)
         Assert.True(Shows("Days/0/Heart") && Shows("Days/1/Heart"));
+        Assert.False(Shows("Days/2/Heart"));
 
         Start.Run("click Cultivate/Hearts");
         Assert.Equal("Flirts left: 0", Text("FlirtMenu/Header/lblCount"));
@@ -71,9 +80,10 @@ public class GoddessTests : JobTests
         StepUntil(() => Text("FlirtMenu/Header/lblCount") == "Flirts left: 10");
 
         Assert.Equal("Music Box", Text("btnToy"));
+        int toys = Toys();
         Start.Run("click btnToy");
         Assert.Equal("A toy a goddess likes.", Text("UIDetail/Show/Detail"));
-        Assert.True(Start.Find("btnToy").GetComponent<CDTime>().IsInCD);
+        StepUntil(() => Toys() == toys - 1);
     }
 
     [Fact]
