@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using HeroEraProto;
 using UnityEngine;
 using Xunit;
@@ -85,6 +86,9 @@ public class BattleTests : JobTests
         Start.Run("click BtnRight");
 
         Assert.Equal("Not enough energy. Buy more?", Text("UITipDialog0/panel/content"));
+        // the stage is not entered: frames later the window is still open and no battle has started
+        Wait(60);
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIRandomCopy));
         Assert.False(Battle.IsBattling);
     }
 
@@ -152,6 +156,10 @@ public class BattleTests : JobTests
         MonoSingleton<BattleVideo>.instance.PreviewAll(() => done = true);
 
         StepUntil(() => Battle.IsInstance && Battle.Instance.BattleType == Battle.Type.Video);
+        // the record Story1: its level and its one wave's strike
+        BattleVideo video = MonoSingleton<BattleVideo>.instance;
+        Assert.Equal(10101, video.baseData.sceneID);
+        Assert.Equal(300, Assert.Single(video.arrayBattleData[0].listWarData).listWarDetail[0].listWarEffect[0].value);
         StepUntil(() => done);
         Assert.False(Battle.IsInstance);
     }
@@ -159,11 +167,25 @@ public class BattleTests : JobTests
     [Fact]
     public void GuideKeepsItsStepsAndMakesItsSpotlightAndSkipButtonAtLogin()
     {
+        List<string> sent = new List<string>();
+        Application.RegisterLogCallback((text, stack, type) => sent.Add(text));
         Home();
 
-        Assert.NotNull(ScreenFocus.Instance);
-        Assert.False(ScreenFocus.Instance.gameObject.activeSelf);
+        // a new player's two empty step words go back to the server (23/10)
+        Assert.Contains(sent, s => s.Contains("MAINSYSTEM---10."));
+        Application.RegisterLogCallback(null);
+        Transform focus = MonoSingleton<GuideMgr>.instance.transform.Find("GuideFocus(Clone)");
+        Assert.Same(focus.GetComponent<ScreenFocus>(), ScreenFocus.Instance);
+        Assert.False(focus.gameObject.activeSelf);
         Transform skip = UIManager.Instance().transform.Find("UISkipGuide(Clone)/BtnSkip");
         Assert.False(skip.gameObject.activeSelf);
+
+        // the next login keeps the steps 23/9 brings back
+        Main.ReLogin();
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UINoticeHTML));
+        Start.Run("click BtnClose");
+        Start.Run("click btnEnter");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UIHome));
+        Assert.Equal(new List<int> { 0, 0 }, typeof(GuideMgr).GetField("guideSteps", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MonoSingleton<GuideMgr>.instance));
     }
 }
