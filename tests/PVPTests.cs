@@ -131,11 +131,11 @@ public class PVPTests : JobTests
         Start.Run("click dialog/left");
         StepUntil(() => Shown("UITipText/panel/content") == "Purchase done");
 
-        // the battle scene "810001" is missing: the code's own branch ends the fight and reopens the list
+        // 28/8 answered, the battle is made; its scene "810001" is missing: the code's own branch ends
+        // the fight as lost and reopens the list
         Start.Run("click Grid/2011");
-        Wait(30);
-        Assert.True(UIManager.Instance().IsOpen(WinID.UITabSeries));
-        Assert.False(Battle.IsBattling);
+        StepUntil(() => Battle.IsInstance);
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabSeries) && !Battle.IsBattling);
     }
 
     [Fact]
@@ -158,10 +158,10 @@ public class PVPTests : JobTests
         StepUntil(() => Text("TopLeft/Note") == "1/1");
         Assert.Equal(diamond - 20, Player.leagueBasicInfo.diamond);
 
+        // as the series: the battle is made for 28/13's answer and ends at once
         Start.Run("click Items1/Grid/0");
-        Wait(30);
-        Assert.True(UIManager.Instance().IsOpen(WinID.UITabCup));
-        Assert.False(Battle.IsBattling);
+        StepUntil(() => Battle.IsInstance);
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabCup) && !Battle.IsBattling);
     }
 
     [Fact]
