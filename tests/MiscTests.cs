@@ -86,19 +86,18 @@ public class MiscTests : JobTests
     {
         Home("misc");
         StepUntil(() => ShopDataManager.instance.GetShopIDByID(600001) != 0);
-        List<string> sent = new List<string>();
-        Application.RegisterLogCallback((text, stack, type) => sent.Add(text));
+        int gold = int.Parse(Text("UILeague/Gold/Golds"));
 
         Start.Run("click UILeague/Gold");
         Assert.Equal("[ffffff]Gold", Text("UIBuy/Icon/Name"));
         Assert.Equal("20", Text("UIBuy/Price/Price"));
         Start.Run("click UIBuy/BtnSure");
-        Assert.Contains(sent, s => s.Contains("Send Msg:CMD_ROOT_SHOP---5."));
+        // the answer (26/6) closes the window and the bar rolls to the gold bought: BuyGold's 1000 at level 1
+        StepUntil(() => !UIManager.Instance().IsOpen(WinID.UIBuy));
+        StepUntil(() => Text("UILeague/Gold/Golds") == (gold + 1000).ToString());
 
-        Start.Run("click UIBuy/BtnCancle");
         Start.Run("click UILeague/Vigor");
         Assert.Equal("[ffffff]Energy", Text("UIBuy/Icon/Name"));
-        Application.RegisterLogCallback(null);
     }
 
     [Fact]
@@ -229,10 +228,13 @@ public class MiscTests : JobTests
     [Fact]
     public void ClocksCountFromTheServersTime()
     {
+        // as a new program has it: no clock from an earlier login
+        typeof(TimeMgr).GetProperty("Instance").SetValue(null, null);
         Home();
         double now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
         Assert.InRange(TimeMgr.Instance.CurrentServerSecond, now - 5, now + 5);
+        // the server's open time, which this machine's clock does not give
         Assert.InRange(TimeMgr.Instance.OpenServerTime, 1, now);
         Assert.InRange(TimeMgr.Instance.GameStartPassLength, 0, 30);
         // the game clock runs eight hours ahead of the server's epoch seconds, its day starts at its midnight
