@@ -165,6 +165,29 @@ public class SocialTests : JobTests
         client.GetStream().Write(frame, 0, frame.Length);
     }
 
+    /// <summary>What reaches the rival's connection, read with its client's friend decoder (module 9).</summary>
+    class Received : GoogleProtobufNetPackageHandler
+    {
+        readonly System.Collections.Generic.List<ICommand> got = new System.Collections.Generic.List<ICommand>();
+
+        public Received()
+        {
+            Add(9, new CProtoBufferDecode_Friend());
+        }
+
+        /// <summary>The message command of module 9 that has come so far, or null.</summary>
+        public object Get(TcpClient client, ushort command)
+        {
+            byte[] buffer = new byte[4096];
+            while (client.Available > 0)
+            {
+                got.AddRange(Put(buffer, 0, client.GetStream().Read(buffer, 0, buffer.Length)));
+            }
+            ProtobufCommand c = (ProtobufCommand)got.Find(g => ((ProtobufCommand)g).MessageHead.CommandId == command);
+            return c == null ? null : c.Object;
+        }
+    }
+
     [Fact]
     public void AnotherPlayersNameInTheChatOpensTheirInfoForAFriendRequestAndTheBlacklist()
     {
@@ -180,6 +203,11 @@ public class SocialTests : JobTests
 
             Start.Run("click btnApply");
             StepUntil(() => Shown("UITipText/panel/content") == "Friend request sent");
+            // the rival's client gets the request, from Seed (9/18)
+            Received received = new Received();
+            UpdateReqInfo request = null;
+            StepUntil(() => (request = (UpdateReqInfo)received.Get(other, 18)) != null);
+            Assert.Equal(ReqType.REQ_TYPE_FROM, request.req_type);
             Start.Run("click btnEnemy");
             Assert.Equal("Add Seed to the blacklist?", Text("UITipDialog0/panel/content"));
             Start.Run("click dialog/left");
