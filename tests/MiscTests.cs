@@ -232,7 +232,7 @@ public class MiscTests : JobTests
         Home("news");
 
         StepUntil(() => Shows("UITipText/panel/content") && Tip() == "Energy is full");
-        StepUntil(() => Text("UIMain/Panel/ad_module/context/Label") == "Double gold in every dungeon this weekend!");
+        StepUntil(() => Shown("UIMain/Panel/ad_module/context/Label") == "Double gold in every dungeon this weekend!");
     }
 
     [Fact]
