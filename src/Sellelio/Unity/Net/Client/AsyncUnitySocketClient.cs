@@ -472,7 +472,6 @@ namespace Sellelio.Unity.Net.Client
 
             receiveBuffer = null;
             messageQueue.Clear();
-            messageQueue = null;
 
             GC.Collect();
         }
