@@ -168,13 +168,10 @@ public class BattleTests : JobTests
     [Fact]
     public void GuideKeepsItsStepsAndMakesItsSpotlightAndSkipButtonAtLogin()
     {
-        List<string> sent = new List<string>();
-        Application.RegisterLogCallback((text, stack, type) => sent.Add(text));
-        Home();
+        List<string> sent = Logged(() => Home());
 
         // a new player's two empty step words go back to the server (23/10)
         Assert.Contains(sent, s => s.Contains("MAINSYSTEM---10."));
-        Application.RegisterLogCallback(null);
         Transform focus = MonoSingleton<GuideMgr>.instance.transform.Find("GuideFocus(Clone)");
         Assert.Same(focus.GetComponent<ScreenFocus>(), ScreenFocus.Instance);
         Assert.False(focus.gameObject.activeSelf);

@@ -61,6 +61,22 @@ public abstract class JobTests : IDisposable
         Assert.True(done());
     }
 
+    /// <summary>The log lines written while act runs (the client logs each message it sends).</summary>
+    protected static System.Collections.Generic.List<string> Logged(Action act)
+    {
+        System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
+        Application.RegisterLogCallback((text, stack, type) => log.Add(text));
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Application.RegisterLogCallback(null);
+        }
+        return log;
+    }
+
     /// <summary>Lets n frames pass, as the host's "wait n" does.</summary>
     protected static void Wait(int n)
     {

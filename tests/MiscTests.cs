@@ -258,17 +258,17 @@ public class MiscTests : JobTests
         Umeng.Analytics.Calls.Clear();
         Home();
         Assert.Contains("Event(" + GameCounter.LoginOK + ")", Umeng.Analytics.Calls);
-        List<string> log = new List<string>();
-        Application.RegisterLogCallback((text, stack, type) => log.Add(text));
 
         // as a guide's first step counts it (GuideTemplate.cs:88)
         StatisticalDataManager.instance.StatisticalData("GUIDEBegin_GuideBattle1", 1);
 
         Assert.Contains("Event(guide_battle1_begin)", Umeng.Analytics.Calls);
         Assert.Equal(1, StatisticalDataManager.instance.dataDic["guide_battle1_begin"]);
-        StatisticalDataManager.instance.StartCoroutineSendData();
-        StepUntil(() => StatisticalDataManager.instance.dataDic.Count == 0);
+        List<string> log = Logged(() =>
+        {
+            StatisticalDataManager.instance.StartCoroutineSendData();
+            StepUntil(() => StatisticalDataManager.instance.dataDic.Count == 0);
+        });
         Assert.Contains(log, s => s.StartsWith("SendDataError:"));
-        Application.RegisterLogCallback(null);
     }
 }

@@ -131,14 +131,13 @@ public class ShopTests : JobTests
         Assert.True(UIManager.Instance().IsOpen(WinID.UICharge));
         Assert.Equal("60", Text("Goods/Grid/0/Objs/Diamond/Diamond"));
 
-        System.Collections.Generic.List<string> sent = new System.Collections.Generic.List<string>();
-        Application.RegisterLogCallback((text, stack, type) => sent.Add(text));
-
-        Start.Run("click Goods/Grid/0/Objs/Btn");
-        Wait(60);
+        System.Collections.Generic.List<string> sent = Logged(() =>
+        {
+            Start.Run("click Goods/Grid/0/Objs/Btn");
+            Wait(60);
+        });
 
         // the Editor bridge has payments off: no order (26/7) is sent
-        Application.RegisterLogCallback(null);
         Assert.False(PlatformPlugin.IsEnable);
         Assert.DoesNotContain(sent, s => s.Contains("SHOP---7."));
         Assert.Equal(diamond, League.diamond);
