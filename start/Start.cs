@@ -10,8 +10,11 @@ using UnityEngine;
 ///   show               print the visible labels of the open windows (path, tab, text) and the
 ///                      text of a shown web view
 ///   click NAME         click the object NAME (a name or the end of a path below the UI root); an
-///                      object whose collider is switched off is not hit
-///   type NAME TEXT     put TEXT into the UIInput on NAME
+///                      object whose collider is switched off is not hit; the tap's mouse button
+///                      is down and up in the two frames after
+///   type NAME TEXT     type TEXT into the UIInput on NAME: the input is selected, what it held is
+///                      replaced by TEXT as typed keys, and the keyboard's done submits it
+///   back               press the device's back key (Escape), down in the next frame
 ///   wait N             let N frames (1/30 s each) pass before the next command
 ///   quit
 /// Argument: the resource folder (default src/Resources below the current folder).
@@ -92,9 +95,18 @@ public static class Start
                     UICamera.Notify(go, "OnPress", true);
                     UICamera.Notify(go, "OnPress", false);
                     UICamera.Notify(go, "OnClick", null);
+                    Input.Tap();
                     return 0;
                 case "type":
-                    Find(cmd[1]).GetComponent<UIInput>().text = cmd.Length > 2 ? cmd[2] : string.Empty;
+                    // as a phone's keyboard types: select, erase, the keys, then done ('\n')
+                    GameObject field = Find(cmd[1]).gameObject;
+                    UIInput input = field.GetComponent<UIInput>();
+                    UICamera.Notify(field, "OnSelect", true);
+                    UICamera.Notify(field, "OnInput", new string('\b', input.text.Length) + (cmd.Length > 2 ? cmd[2] : string.Empty));
+                    UICamera.Notify(field, "OnInput", "\n");
+                    return 0;
+                case "back":
+                    Input.Press(KeyCode.Escape);
                     return 0;
                 case "wait":
                     return int.Parse(cmd[1]);

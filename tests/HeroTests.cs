@@ -55,6 +55,12 @@ public class HeroTests : JobTests
         Assert.Equal("Level：20", Text("UIHeroShow/Property/Level"));
         Start.Run("click UIHeroShow/BtnIntroduce");
         Assert.Contains("Ranger", Text("UIHeroIntroduce/Show/Name"));
+
+        // the device's back key closes the top window (UIManager.LateUpdate)
+        Start.Run("back");
+        Wait(1);
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIHeroIntroduce));
+        Assert.True(UIManager.Instance().IsOpen(WinID.UIHeroShow));
     }
 
     [Fact]
@@ -192,6 +198,12 @@ public class HeroTests : JobTests
         StepUntil(() => Heroes.HeroList.Count == heroes + 1);
         StepUntil(() => MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.gold == gold - 1000);
         Assert.Equal("Summons:" + Heroes.SummonCount, Text("Panel/TopRight/summonLabel"));
+        // the new hero's showcase holds the input lock until the next tap (Utils.cs:257)
+        StepUntil(() => Utils.Instance.actionTouch != null);
+        Assert.NotNull(Main.instance.transform.Find("SeqGetHeroFirst(Clone)"));
+        Start.Run("click MsgWaiting");
+        StepUntil(() => Main.instance.transform.Find("SeqGetHeroFirst(Clone)") == null);
+        Assert.False(Shows("MsgWaiting"));
 
         // the same request goes once in 1.5 s (MessageCD)
         Wait(46);

@@ -36,9 +36,10 @@ public class MiscTests : JobTests
         LogIn("invited");
         StepUntil(() => UIManager.Instance().IsOpen(WinID.UIActive));
 
-        // typed key by key, as NGUI hands keys to the selected input: the sure button is switched
-        // on by those key events (UIActive.cs:34), which the host's "type" does not raise
-        UICamera.Notify(Start.Find("View/input").gameObject, "OnInput", "ABCDEFGHJKLMN");
+        // the sure button is switched on by the typed keys (UIActive.cs:34), for 13 characters only
+        Start.Run("type View/input ABCDEFGHJKLM");
+        Assert.False(Start.Find("View/btnSure").collider.enabled);
+        Start.Run("type View/input ABCDEFGHJKLMN");
         Start.Run("click View/btnSure");
 
         StepUntil(() => !UIManager.Instance().IsOpen(WinID.UIActive) && Shows("UITipText/panel/content"));

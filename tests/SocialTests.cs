@@ -71,17 +71,15 @@ public class SocialTests : JobTests
     }
 
     [Fact]
-    public void AWorldChatLineWithAFaceComesBackAndTheMarqueeAnnouncesIt()
+    public void AWorldChatLineComesBackAndTheMarqueeAnnouncesIt()
     {
         Home();
         Start.Run("click btnChat");
+        // the keyboard's done submits the line, which switches the send button on (UIChat.cs:77)
         Start.Run("type Left/Panel/Input Hello");
-        Start.Run("click BtnFace");
-        Start.Run("click Icons/Grid/0");
         Start.Run("click BtnSend");
 
-        // the face atlas is a blank placeholder: the face reads back as its name
-        StepUntil(() => Shown("Content/Root/Html/part2") == "  Helloface_1");
+        StepUntil(() => Shown("Content/Root/Html/part2") == "  Hello");
         Assert.Equal("Seed:", Text("Content/Root/Html/part0"));
         StepUntil(() => Shown("UIMain/Panel/ad_module/context/Label") == "Seed joins the world chat");
     }
@@ -152,17 +150,12 @@ public class SocialTests : JobTests
     {
         Home();
         Start.Run("click btnChat");
-        // the send button is switched on by the input's submit, which a face does (UIChat.cs:77)
         Start.Run("type Left/Panel/Input Hi");
-        Start.Run("click BtnFace");
-        Start.Run("click Icons/Grid/0");
         Start.Run("click BtnSend");
         Start.Run("type Left/Panel/Input Again");
-        Start.Run("click BtnFace");
-        Start.Run("click Icons/Grid/0");
         Start.Run("click BtnSend");
         StepUntil(() => Shown("UITipText/panel/content") == "You are sending too fast, wait a moment");
-        Assert.Equal("Again[face_1]", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
+        Assert.Equal("Again", Start.Find("Left/Panel/Input").GetComponent<UIInput>().text);
     }
 
     /// <summary>

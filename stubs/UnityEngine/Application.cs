@@ -313,6 +313,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
+        Escape = 27,
         F1 = 282
     }
 
@@ -330,9 +331,16 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    /// <summary>No keyboard, mouse or touch here: the host delivers clicks through the UI instead.</summary>
+    /// <summary>
+    /// No keyboard, mouse or touch here: the host delivers clicks through the UI, and reports a tap's
+    /// mouse button (Tap) and a key of the device (Press) as the engine does in the frames after.
+    /// </summary>
     public static class Input
     {
+        static int tapFrame = -10;
+        static int keyFrame = -10;
+        static KeyCode pressedKey;
+
         public static Vector3 mousePosition
         {
             get { return Vector3.zero; }
@@ -348,19 +356,37 @@ namespace UnityEngine
             throw new ArgumentException("Index out of bounds.");
         }
 
+        /// <summary>A tap in this frame: the left button is down in the next frame and up in the one after.</summary>
+        public static void Tap()
+        {
+            tapFrame = Time.frameCount;
+        }
+
+        /// <summary>A key pressed in this frame: down in the next frame.</summary>
+        public static void Press(KeyCode key)
+        {
+            pressedKey = key;
+            keyFrame = Time.frameCount;
+        }
+
+        internal static void Reset()
+        {
+            tapFrame = keyFrame = -10;
+        }
+
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            return key == pressedKey && Time.frameCount == keyFrame + 1;
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && Time.frameCount == tapFrame + 1;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && Time.frameCount == tapFrame + 2;
         }
     }
 

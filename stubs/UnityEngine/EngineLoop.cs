@@ -758,6 +758,7 @@ namespace UnityEngine
             scaledTime = 0.0;
             realTime = 0.0;
             frameCount = 0;
+            Input.Reset();
         }
     }
 }
