@@ -13,6 +13,7 @@ public class ActionPlayer
     private static VoidCallback onFinished;
     private static IEnumerator<CBattleActionBase> actionItr;
     private static uint CurrendRound = 0;
+    private static int playGeneration = 0;
 
     public static bool IsSkip { private get; set; }
     public static System.Action SkipCallback { private get; set; }
@@ -25,6 +26,7 @@ public class ActionPlayer
     /// </summary>
     public static void Play(List<HeroEraProto.WarData> fightData, VoidCallback onFinish)
     {   
+        playGeneration++;
         onFinished = onFinish;
         actionList.Clear();
         IsSkip = false;
@@ -206,7 +208,8 @@ public class ActionPlayer
 
             // The action must call PlayNext exactly once. A synchronous callback recurses, so a
             // long run of instant actions deepens the stack.
-            actionItr.Current.Execute(PlayNext);
+            int generation = playGeneration;
+            actionItr.Current.Execute(() => { if (generation == playGeneration) PlayNext(); });
             testServerDataCount--;
         }
         catch (System.Exception ex)
