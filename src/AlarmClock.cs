@@ -66,7 +66,9 @@ public class AlarmClock : MonoSingleton<AlarmClock>
 		}
 		if (tempList != null) {
 			foreach (var b in tempList) {
-				ClockData data = dictRecall[b];
+				ClockData data;
+				if (!dictRecall.TryGetValue(b, out data))
+					continue;
 				// The clock is removed before the call, so the callback may add new clocks.
 				RemoveClock(b);
 				if (data.recall != null) {
