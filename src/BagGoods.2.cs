@@ -233,11 +233,11 @@ public class Prop : BagGoods, IComparable
     }
 
     /// <summary>
-    /// Reads the QualityType column but casts the value to PropType.
+    /// Reads the Type column and casts the value to PropType.
     /// </summary>
     public static PropType GetPropType(int ID)
     {
-        int type = Config.instance.GetColumn<int>(Config.Table.GoodsList, ID, PID.QualityType, 0);
+        int type = Config.instance.GetColumn<int>(Config.Table.GoodsList, ID, PID.Type, 0);
         return (PropType)type;
     }
 
