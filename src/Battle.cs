@@ -2353,7 +2353,7 @@ public class Battle : MonoBehaviour
             return;
         }
 
-        MoveGrid(entity, from);
+        MoveGrid(entity, to);
         SendWarOperatorRequest(from, to);
     }
 
