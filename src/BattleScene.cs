@@ -45,7 +45,7 @@ public class BattleScene : Scene
         static public BaeeAssetRectInfo GetCenterRect(int segmentIndex)
 		{
 			var pos = GetArea(segmentIndex);
-			if (Utils.IsPosValid(pos))
+			if (!Utils.IsPosValid(pos))
 			{
 				return null;
 			}
@@ -53,7 +53,7 @@ public class BattleScene : Scene
 			if (segmentIndex == 1)
 			{
 				prev = GetArea(0);
-				if (Utils.IsPosValid(pos))
+				if (!Utils.IsPosValid(prev))
 				{
 					return null;
 				}
