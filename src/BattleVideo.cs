@@ -913,18 +913,19 @@ public static class Buff
             return;
         }
 
-        // The objects are despawned but the list is kept, so the dictionary still holds references
-        // to them until they are removed one by one.
+        // The objects are despawned and the model's entry is dropped, so the dictionary no longer
+        // holds references to them.
         foreach (GameObject go in list)
         {
             ResourceMgr.Instance.DespawnByPool(go, poolType, 0f);
         }
+        buffVfxObjects.Remove(modelID);
     }
 
     public static void RemoveAllVfx(GamePoolType poolType)
     {
-        // Every tracked list is despawned with the same pool type, and the dictionary is left
-        // unchanged.
+        // Every tracked list is despawned with the same pool type, and the dictionary is then
+        // cleared.
         foreach (List<GameObject> list in buffVfxObjects.Values)
         {
             foreach (GameObject go in list)
@@ -932,6 +933,7 @@ public static class Buff
                 ResourceMgr.Instance.DespawnByPool(go, poolType, 0f);
             }
         }
+        buffVfxObjects.Clear();
     }
     #endregion
 }
