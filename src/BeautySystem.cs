@@ -95,9 +95,8 @@ public class BeautySystem
                 Main.LogWarning("出战美女不在开启美女列表中, 如果是绕过新手引导直接去领取的话无视这句话吧");
             }
         }
-        // With one unlocked model there is nothing to switch to; on the first open this returns
-        // null, which Open then unboxes to int.
-        if (openedModeIDs.Count == 1)
+        // With one unlocked model there is nothing to switch to after the first open.
+        if (openedModeIDs.Count == 1 && !firstTime)
         {
             return null;
         }
@@ -153,7 +152,12 @@ public class BeautySystem
         scene.OnNext = NextBeauty;
         scene.OnPrev = PreBeauty;
         scene.OnModelTab = OnTabModel;
-        scene.SetModel(ModelViewType.Beauty, (int)NextBeauty(true), null);
+        object firstModel = NextBeauty(true);
+        if (firstModel == null)
+        {
+            return;
+        }
+        scene.SetModel(ModelViewType.Beauty, (int)firstModel, null);
         scene.ShowModel(ModelViewType.Beauty, delegate(Hero hero)
         {
             MonoSingleton<GuideMgr>.instance.Next(GuideMgr.Evt.ClickButton);
@@ -376,17 +380,17 @@ public class BeautySystem
 
     public void PlaySeqBeauty(int ModelID, BodyPart part)
     {
-        // The flag is cleared only by the sequence's finish callback, so if a sequence already
-        // exists it stays set and later taps play nothing.
+        // The flag is cleared only by the sequence's finish callback, so it is set only when a
+        // sequence is started.
         if (beautyPlaying)
         {
             return;
         }
-        beautyPlaying = true;
         if (ExistSeqBeauty())
         {
             return;
         }
+        beautyPlaying = true;
         // Sequence name is Seq, then the model ID, then _ and the body part, then a variant 1 to 3
         // (Range excludes 4).
         string kPath = string.Format("{0}{1}_{2}{3}", new object[]
