@@ -16,8 +16,8 @@ public class BonusGroup
     {
         get
         {
-            // True only for a group with no items.
-            return ValidCount == 0;
+            // True only for a group with at least one item.
+            return ValidCount > 0;
         }
     }
 
