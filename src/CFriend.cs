@@ -218,10 +218,10 @@ public class CFriend : System.IComparable
         // iLeagueLoginTime_ is multiplied by 60 in int arithmetic before the widening cast, so a
         // large value can overflow first.
         long offDateMinute = (long)(iLeagueLoginTime_ * 60);
-        long DateMinute = (System.DateTime.Now.Ticks - System.DateTime.Parse("1970-01-01 00:00:00").Ticks);
+        long DateMinute = (System.DateTime.Now.Ticks - System.DateTime.Parse("1970-01-01 00:00:00").Ticks) / System.TimeSpan.TicksPerSecond;
         int DValueMinute = (int)(DateMinute - offDateMinute) / 60;
-        // The remainder is taken modulo 60, so DHour is always 0 to 59.
-        int DHour = DValueMinute % 60;
+        // The elapsed minutes are divided by 60, so DHour is the number of whole hours.
+        int DHour = DValueMinute / 60;
 
         return !(DHour >= 24);
     }
