@@ -74,14 +74,15 @@ public class CPlayerDataManger : MonoSingleton<CPlayerDataManger> {
 
     /// <summary>
     /// Counts the stored PvE cooldown down by the real time elapsed since it was last set or
-    /// updated, stopping at 0. Resetting the reference time each call keeps the same time from
-    /// being subtracted twice.
+    /// updated, stopping at 0. Advancing the reference time by the whole seconds counted keeps the
+    /// same time from being subtracted twice.
     /// </summary>
     public void UpdatePveCDTime() {
         if(leagueBasicInfo_ != null) {
             if(leagueBasicInfo.pve_cd_time > 0) {
-                int pveCDTime = (int)(leagueBasicInfo.pve_cd_time - (Time.realtimeSinceStartup - pveCDStartUpTime));
-                pveCDStartUpTime = Time.realtimeSinceStartup;
+                int elapsed = (int)(Time.realtimeSinceStartup - pveCDStartUpTime);
+                int pveCDTime = (int)(leagueBasicInfo.pve_cd_time - elapsed);
+                pveCDStartUpTime += elapsed;
                 if(pveCDTime >= 0) {
                     leagueBasicInfo.pve_cd_time = pveCDTime;
                 } else {
