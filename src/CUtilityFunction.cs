@@ -68,9 +68,9 @@ public static class CUtilityFunction
 
         try
         {
-            // float.Parse uses the current culture, so on a device using a comma decimal separator
-            // "1.5" may parse differently or fail and return 0.
-            return float.Parse(value);
+            // Parsed with the invariant culture, so "1.5" reads the same whatever the device's
+            // decimal separator.
+            return float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
         catch
         {

@@ -627,7 +627,7 @@ public class Utils : MonoBehaviour
         float ret = def;
         if (val is string)
         {
-            float.TryParse((string)val, out ret);
+            float.TryParse((string)val, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ret);
         }
         else if (val is float || val is int)
         {
