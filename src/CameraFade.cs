@@ -18,11 +18,11 @@ class CameraFade : USEventBase
         {
             // FadeIn fades from the full overlay down to clear; otherwise it fades to the overlay
             // over Duration.
-            iTween.CameraFadeFrom(0, Duration);
+            iTween.CameraFadeFrom(1, Duration);
         }
         else
         {
-            iTween.CameraFadeTo(0, Duration);
+            iTween.CameraFadeTo(1, Duration);
         }
     }
 
