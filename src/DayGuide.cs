@@ -106,9 +106,9 @@ public class DayGuide : System.IComparable
             DayGuide other = obj as DayGuide;
             if (iState_ == other.iState_)
             {
-                // Equal levels give 1 both ways, which is not symmetric, so sort order among equal
+                // Equal levels give 0, so sort order among equal
                 // levels is not stable.
-                compareResult = level < other.level ? -1 : 1;
+                compareResult = level.CompareTo(other.level);
             }
             else
             {
