@@ -385,9 +385,9 @@ public class DayGuideDataManager : MonoSingleton<DayGuideDataManager>
             Property pro = Config.Instance.GetTable(Config.Table.ActivityReward)[iRwdId];
             if (pro != null)
             {
-                // This check reads PID.Times, while ActivityFetchNum and GetShowNum read
-                // PID.Activity for the same threshold.
-                int iNeedActive = pro.GetProperty<int>(PID.Times);
+                // This check reads PID.Activity, as ActivityFetchNum and GetShowNum do for the
+                // same threshold.
+                int iNeedActive = pro.GetProperty<int>(PID.Activity);
                 if (curBrisk < iNeedActive)
                 {
                     bSend = false;
