@@ -857,10 +857,8 @@ public class DunData : MonoSingleton<DunData>
         if (dictZoneID2Data[zoneID].isPassed)
         {
             int nextZoneID = zoneID + 1;
-            // Compares a zone ID with the zone count, so with IDs starting at 1 the last zone ID
-            // never passes this test; e.g. 16 zones and zoneID 15 gives nextZoneID 16, which is
-            // not below 16.
-            if (nextZoneID < dictZoneID2Data.Count &&
+            // The next zone opens only when a zone with that ID exists.
+            if (dictZoneID2Data.ContainsKey(nextZoneID) &&
                  !dictZoneID2Data[nextZoneID].isAvailable)
             {
                 dictZoneID2Data[nextZoneID].isAvailable = true;
@@ -901,9 +899,9 @@ public class DunData : MonoSingleton<DunData>
         if (dictZoneID2Data[zoneID].isPassed)
         {
             int nextZoneID = zoneID + 1;
-            // Same bound as in SetLastZoneData: the next zone opens only when its ID is below the
-            // number of zones.
-            if (nextZoneID < dictZoneID2Data.Count && !dictZoneID2Data[nextZoneID].isAvailable)
+            // Same bound as in SetLastZoneData: the next zone opens only when a zone with that ID
+            // exists.
+            if (dictZoneID2Data.ContainsKey(nextZoneID) && !dictZoneID2Data[nextZoneID].isAvailable)
             {
                 dictZoneID2Data[nextZoneID].isAvailable = true;
                 MapScene.selZoneID = nextZoneID;
@@ -1611,8 +1609,8 @@ public class DunData : MonoSingleton<DunData>
         // Availability is recomputed after isPassed changes because later stages' conditions read
         // isPassed of earlier ones.
         UpdateDunAvailable();
-        // Stars are recounted for the selected zone, not the stage's zone.
-        CalcStarData(MapScene.selZoneID);
+        // Stars are recounted for the stage's zone.
+        CalcStarData(dunItemTemp.zoneID);
     }
 
     private void SavePassBattleResult(int prestige, int gold, List<FBSweepRewardInfo> listResult, int retReason)
