@@ -1088,11 +1088,12 @@ public abstract class Entity : MonoBehaviour
                 continue;
             }
 
-            // Same-camp targets such as heal or buff recipients are hit directly without a
-            // projectile.
+            // Same-camp targets such as heal or buff recipients are hit without a projectile;
+            // for rage skills they are hit by Fury.
             if (camp == Camp)
             {
-                HitTarget(target, skillEffectData);
+                if (!context.IsFurySkill)
+                    HitTarget(target, skillEffectData);
                 continue;
             }
 
