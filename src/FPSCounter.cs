@@ -36,6 +36,7 @@ public class FPSCounter : MonoBehaviour
         {
             // Mean of the per-frame rates over the interval, not frames divided by elapsed time.
             float fps = accum / frames;
+            FPS.text = string.Format("{0:F2} FPS", fps);
             // Below 10 red, 10 up to under 30 yellow, 30 and above green.
             if (fps < 10f)
             {
