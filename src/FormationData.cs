@@ -270,21 +270,33 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
             CountFormationUnitChance(units);
             CountHeaderSkillAdd(units);
             CountBeautyTalentAdd(units);
-            foreach (var unit in units)
+            FormationsType lastType = this.currentType;
+            this.currentType = type;
+            try
             {
-                if (unit == null) continue;
-                unit.CountSecondStep();
-                unit.CountLastStep();
-                totalPower += unit.power;
+                foreach (var unit in units)
+                {
+                    if (unit == null) continue;
+                    unit.CountSecondStep();
+                    unit.CountLastStep();
+                    totalPower += unit.power;
+                }
             }
-            if (!inited)
+            finally
             {
-                // Compares the new total with the previous teamPower before it is overwritten, so
-                // these two assignments must stay below this call.
-                Utils.PlayNumAddEffect(Config.instance.GetTextById(37018), totalPower, this.teamPower, true);
+                this.currentType = lastType;
             }
-            this.teamCommand = totalCommand;
-            this.teamPower = totalPower;
+            if (type == this.currentType)
+            {
+                if (!inited)
+                {
+                    // Compares the new total with the previous teamPower before it is overwritten, so
+                    // these two assignments must stay below this call.
+                    Utils.PlayNumAddEffect(Config.instance.GetTextById(37018), totalPower, this.teamPower, true);
+                }
+                this.teamCommand = totalCommand;
+                this.teamPower = totalPower;
+            }
         }
         // Fires even when the type has no line-up, in which case team command and power keep their
         // old values.
