@@ -368,11 +368,12 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	public void RequstQueryList(string inputStr)
 	{
 		ReqFindFriend reqMsg = new ReqFindFriend();
-		// The pattern also matches an empty string, and int.Parse throws on an empty string. A
-		// digit string too long for int also throws.
-		if (Regex.IsMatch(inputStr, "^[0-9]*$"))
+		// The pattern also matches an empty string. An empty string or a digit string too long
+		// for int is sent as a name search instead.
+		int parsedId;
+		if (Regex.IsMatch(inputStr, "^[0-9]*$") && int.TryParse(inputStr, out parsedId))
 		{
-			reqMsg.league_id = int.Parse(inputStr);
+			reqMsg.league_id = parsedId;
 		}
 		else
 		{
@@ -615,10 +616,8 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 						RemoveMOApplyInfo(moInfo.iLeagueId_);
 					}
 				}
-				// The count is reduced by the number sent, even for ids that were not in the list.
-				// RemoveOMApplyInfo has already reset applyNum_ to the list size, so this can push
-				// it below the real count or below zero.
-				applyNum_ -= info.Count;
+				// The count follows the pending list size after the removals.
+				applyNum_ = omApplyList.Count;
 				CheckFriendTipCondition();
 				CSystemEventManager.Invoke(ESystemEventType.EN_APPLY_AGREE_OR_CONFUSE, null);
 			}
@@ -1256,9 +1255,9 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 
 	public string JudgeLoginTime(int minutes)
 	{
-		long num = minutes * 60;
-		long tmpTime = DateTime.Now.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks;
-		minutes = (int)(tmpTime - num) / 60;
+		long num = (long)minutes * 60;
+		long tmpTime = (DateTime.Now.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks) / TimeSpan.TicksPerSecond;
+		minutes = (int)((tmpTime - num) / 60);
 		string timeText = Config.Instance.GetTextById(25010) + ":";
 		if (minutes <= 60)
 		{
