@@ -231,7 +231,7 @@ public class GameCounter : MonoBehaviour
 
         Main.Log(string.Format("GA FailLevel: {0}", level));
 
-        Umeng.GA.FinishLevel(level);
+        Umeng.GA.FailLevel(level);
     }
 
     //用户统计基础数据

@@ -91,6 +91,11 @@ namespace Umeng
             Analytics.Record("GA.FinishLevel", level);
         }
 
+        public static void FailLevel(string level)
+        {
+            Analytics.Record("GA.FailLevel", level);
+        }
+
         public static void SetUserLevel(string level)
         {
             Analytics.Record("GA.SetUserLevel", level);
