@@ -308,6 +308,7 @@ public class ActDataManager : MonoSingleton<ActDataManager>
     /// matching removal.
     /// </summary>
     void OnDestroy() {
+        OnDestory();
         CSystemEventManager.RemoveListener(ESystemEventType.EN_Sevenday_Update, CheckActDataChange);
         CSystemEventManager.RemoveListener(ESystemEventType.OnlineRwdCanGet, CheckActDataChange);
         CSystemEventManager.RemoveListener(ESystemEventType.EN_Online_Reward_Update, CheckActDataChange);

@@ -370,7 +370,7 @@ public class GamePool : MonoBehaviour
         prefabsMap.Clear();
     }
 
-    void OnDestory()
+    void OnDestroy()
     {
         DestroyPrefabs(spawnPrefabs);
 
@@ -412,7 +412,7 @@ public class GamePool : MonoBehaviour
     {
         // The callback is wrapped in a struct and passed to a coroutine run by this pool, so it
         // dies with the pool's GameObject.
-        StartCoroutine(call(new CallBack() { delay = delay, fn = callback }));
+        StartCoroutine("call", new CallBack() { delay = delay, fn = callback });
     }
 
     public void ClearDelayCall()
