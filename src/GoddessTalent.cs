@@ -348,7 +348,7 @@ public class GoddessTalent
         this.ForEach(node => {
             if (node.HasTalentOpened && !node.HasLearned) noLearning += 1;
         });
-        return 0;
+        return noLearning;
     }
 
     public void ForEach(Action<TalentNode> action)
