@@ -362,10 +362,11 @@ public class Grid : MonoBehaviour
         {
             // Snaps to the exact target, since stepping by interval can overshoot it.
             HP.sliderValue = to;
-            gradualChangeCallback();
-            // Cleared after the call, so a callback that starts a new GradualChange would have it
-            // wiped here.
+            VoidCallback callback = gradualChangeCallback;
+            // Cleared before the call, so a callback that starts a new GradualChange keeps the new
+            // callback.
             gradualChangeCallback = null;
+            callback();
         }
     }
 
