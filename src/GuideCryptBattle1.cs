@@ -37,8 +37,9 @@ public class GuideCryptBattle1 : MonoBehaviour
                 GuideMgr.instance.QuitGuide();
             }
             GuideMgr.instance.UncontrolDragAndSwipe();
-            // Advances even if QuitGuide was just called because the model was missing.
-            GuideMgr.instance.Next(GuideMgr.Evt.MoveModel);
+            // Advances only when the guided hero's model was found.
+            if (null != target)
+                GuideMgr.instance.Next(GuideMgr.Evt.MoveModel);
         };
         // Set up immediately, so a matching move made before any hero is selected passes Input a
         // null target.
