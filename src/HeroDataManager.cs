@@ -92,9 +92,14 @@ public class HeroDataManager : MonoSingleton<HeroDataManager>
             UpdateHero netData = (UpdateHero)comm.Object;
             foreach (HeroEraProto.Hero data in netData.hero)
             {
-                // GetHero returns null for an id that is not in the bag. Init then throws, the
-                // catch below logs it, and the rest of the batch is skipped.
+                // GetHero returns null for an id that is not in the bag. Such a hero is created in
+                // the bag from the message instead.
                 Hero hero = GetHero(data.recruit_id);
+                if (hero == null)
+                {
+                    MonoSingleton<BagDataManager>.instance.Create<Hero>(BagGoodsType.Hero, data);
+                    continue;
+                }
                 hero.Init(data);
                 FormationUnit unit = MonoSingleton<FormationDataManager>.instance.GetFormationUnit(hero.onlyID);
                 if (unit != null)
