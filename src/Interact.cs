@@ -131,7 +131,7 @@ public class Interact : MonoBehaviour
         {
             // Objects tagged "temp" are kept active when disabled; only the collider and title are
             // turned off.
-            gameObject.SetActive(tag != "temp");
+            gameObject.SetActive(tag == "temp");
         }
 
         if (title)
