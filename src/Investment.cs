@@ -173,8 +173,6 @@ public class Investment
             LastFetchDate = DateTime.Now;
         }
 
-        //通知UI数据已刷新
-        CSystemEventManager.Invoke(ESystemEventType.UpdateInvestment, null);
         // 检查lastID处于Fetched状态确定是否都已经领取
         // 第一天初始化的是RewardList.First
         bool found = false;
@@ -191,6 +189,8 @@ public class Investment
         if (!found)
         {
             FetchableID = RewardList[0].ID;
+            //通知UI数据已刷新
+            CSystemEventManager.Invoke(ESystemEventType.UpdateInvestment, null);
             return;
         }
 
@@ -212,6 +212,9 @@ public class Investment
                 break;
             }
         }
+
+        //通知UI数据已刷新
+        CSystemEventManager.Invoke(ESystemEventType.UpdateInvestment, null);
     }
 
     #endregion
