@@ -60,10 +60,13 @@ public class InvokeQueue
 
     public void Clear()
     {
-        // Removes the pending timers but does not empty the list.
+        // Removes the pending timers and empties the list.
         foreach(int timeID in listTimerID)
         {
             MonoSingleton<AlarmClock>.instance.RemoveClock(timeID);
         }
+        listTimerID.Clear();
+        listData.Clear();
+        isPlaying = false;
     }
 }
