@@ -47,7 +47,7 @@ public class LightMapScriptableObject : VFXScriptableObject
             {
             }
 
-            if (lightmapNear[i] != null)
+            if (i < lightmapNear.Length && lightmapNear[i] != null)
             {
             }
         }
