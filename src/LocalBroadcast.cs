@@ -198,7 +198,7 @@ public class LocalBroadcast
     {
         var now = DateTime.Now;
 
-        if (now.DayOfYear >= startDate.DayOfYear && now.DayOfYear <= endDate.DayOfYear && now.Ticks < endTime.Ticks)
+        if (now.Date >= startDate.Date && now.Date <= endDate.Date && now.Ticks < endTime.Ticks)
         {
             //The current schedule time
             var sTime = now;
