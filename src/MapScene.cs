@@ -76,8 +76,8 @@ public class MapScene : MonoBehaviour
     Material normalZoneMeshMat;
     /// <summary>
     /// The gray material is built once from "&lt;shader&gt;_Gray" and the current main texture,
-    /// then reused for every zone. Each call first records the zone's shared material as the normal
-    /// one, so restoring puts back the material most recently read.
+    /// then reused for every zone. Each call records the zone's shared material as the normal
+    /// one unless it is the gray one, so restoring puts back the last non-gray material read.
     /// </summary>
     void SetGray(Renderer zoneMesh, Boolean enable)
     {
@@ -85,7 +85,10 @@ public class MapScene : MonoBehaviour
         {
             return;
         }
-        normalZoneMeshMat = zoneMesh.sharedMaterial;
+        if (zoneMesh.sharedMaterial != grayZoneMeshMat)
+        {
+            normalZoneMeshMat = zoneMesh.sharedMaterial;
+        }
         if (!normalZoneMeshMat)
         {
             return;
@@ -314,13 +317,17 @@ public class MapScene : MonoBehaviour
         }
     }
     /// <summary>
-    /// Guarded so the listeners are added only once per instance. The earth must be initialised
+    /// Listeners are added on every call, since OnQuit removes them; the rest is guarded to run
+    /// only once per instance. The earth must be initialised
     /// before the cameras, because InitCameras reads earthRoot.
     /// </summary>
     void Init()
     {
         try
         {
+            CSystemEventManager.AddListener(ESystemEventType.EN_RandomCopy, this.UpdateRemdomCopy);
+            CSystemEventManager.AddListener(ESystemEventType.EN_LEAGUE_FINISH_UPGRADE, UpdateRoute);
+            CSystemEventManager.AddListener(ESystemEventType.OnModelViewChanged, this.OnExitEarth);
             if (this.bInited)
             {
                 return;
@@ -330,10 +337,6 @@ public class MapScene : MonoBehaviour
             goZone = transform.FindChild("ZoneMap").gameObject;
             this.InitCameras();
             pathParent = goZone.transform.FindChild("Path").gameObject;
-
-            CSystemEventManager.AddListener(ESystemEventType.EN_RandomCopy, this.UpdateRemdomCopy);
-            CSystemEventManager.AddListener(ESystemEventType.EN_LEAGUE_FINISH_UPGRADE, UpdateRoute);
-            CSystemEventManager.AddListener(ESystemEventType.OnModelViewChanged, this.OnExitEarth);
         }
         catch (Exception ex)
         {
@@ -937,14 +940,14 @@ public class MapScene : MonoBehaviour
         earthVertObj = earthRoot.transform.Find("Earth/Vert");
 
         // Sized childCount + 1 so zone ids can be used directly as indices, with slot 0 unused.
-        // Bodies whose numeric name is childCount or above are skipped.
+        // Bodies whose numeric name is above childCount are skipped.
         zoneBodys = new Transform[earthObj.childCount +1];
         foreach (Transform zoneBody in earthObj)
         {
             int zoneID;
             if (int.TryParse(zoneBody.name, out zoneID))
             {
-                if (zoneID >= earthObj.childCount)
+                if (zoneID >= zoneBodys.Length)
                 {
                     continue;
                 }
