@@ -49,6 +49,8 @@ abstract public class MemoryAnalyzer
 				forceTime++;
 			} else {
 				OnGetFreeMemory(delegate(long size) {
+					if (breakHelper)
+						return;
 					if (size >= 0) {//just a memory status check
 						FreeMemory = size;
 					} else {//if don't get memory info of system, just consider it as enough memory
