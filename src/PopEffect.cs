@@ -173,6 +173,7 @@ public class PopEffect : MonoBehaviour {
 	public void PrintText(string strText)
 	{
         // The leading space is kept in the output; the queue appends one char every 0.2 s.
+        queue.Clear();
         strOutput = " ";
 
         queue.playInterval = 0.2f;
