@@ -38,7 +38,7 @@ public class PrefabAsset : BaseAsset
         dummy.poolTypeBySeq = poolTypeBySeq;
 
         // 如果自身受时间线控制，需要刷新动画配置
-        USSequencer seq = transform.parent.GetComponent<USSequencer>();
+        USSequencer seq = transform.parent ? transform.parent.GetComponent<USSequencer>() : null;
         if (seq)
         {
             foreach (var tlc in seq.TimelineContainers)
