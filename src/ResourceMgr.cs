@@ -134,6 +134,10 @@ public class ResourceMgr : MonoBehaviour
 
     public Texture2D ColorTexture(ColorTex color)
     {
+        if (colorTextures == null)
+        {
+            initPropgramTextures();
+        }
         return colorTextures[(int)color];
     }
 
@@ -776,15 +780,15 @@ public class ResourceMgr : MonoBehaviour
             {
                 bundle.LoadAll();
                 shareBuddles[sharePkg] = bundle;
+            }
 
-                if (shareBundleCb.ContainsKey(sharePkg))
+            if (shareBundleCb.ContainsKey(sharePkg))
+            {
+                foreach (VoidCallback callback in shareBundleCb[sharePkg])
                 {
-                    foreach (VoidCallback callback in shareBundleCb[sharePkg])
-                    {
-                        callback();
-                    }
-                    shareBundleCb.Remove(sharePkg);
+                    callback();
                 }
+                shareBundleCb.Remove(sharePkg);
             }
 
         }, isUseOld);
@@ -1051,10 +1055,18 @@ public class ResourceMgr : MonoBehaviour
             resourceLoaded = true;
             UIManager.Instance().OpenWindow(WinID.UILoading);
             UIManager.Instance().CloseWindow(WinID.UIServer);
-            Init(cb); //加载完资源
+            Init(ok =>
+            {
+                if (!ok)
+                {
+                    resourceLoaded = false;
+                }
+                cb(ok);
+            }); //加载完资源
         }
         catch (System.Exception e)
         {
+            resourceLoaded = false;
             Main.LogException(e);
         }
     }
