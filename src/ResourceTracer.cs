@@ -127,13 +127,16 @@ public class ResourceTracer
 			if (index < 0 && ext.OpType == TraceInfoExt.OperatorType.Add)
 			{
 				toSync.Add(new ResourceMgr.PreloadInfo(ext.ResourceName, ext.Package, tracer.Pool));
+				tracer.traceList.Add(info);
 			}
 			else
 			if (index >= 0 && ext.OpType == TraceInfoExt.OperatorType.Remove)
 			{
 				pool.Destroy(ext.ResourceName, ext.Package);
+				tracer.traceList.RemoveAt(index);
 			}
 		}
+		tracer.waitForSync.Clear();
 
 		var count = toSync.Count;
 		// Nothing to load means OnSyncCompleted is not called and IsSyncing is left as it was.
