@@ -156,7 +156,7 @@ public class SaleDataManager : MonoSingleton<SaleDataManager>
         int index = 0;
         for (int i = 0; i < pieceList.Count; i++)
         {
-            if (ComparePiece(piece, pieceList[i]))
+            if (ComparePiece(pieceList[i], piece))
             {
                 index = i + 1;
             }
@@ -176,7 +176,7 @@ public class SaleDataManager : MonoSingleton<SaleDataManager>
     }
 
     /// <summary>
-    /// Returns true when prePiece should stay ahead of piece: higher quality first, then higher
+    /// Returns true when piece should stay ahead of prePiece: higher quality first, then higher
     /// haveRobCount, then lower type, then higher onlyID. A null on either side returns false, so
     /// the null is placed at the current stop point.
     /// </summary>
@@ -291,7 +291,7 @@ public class SaleDataManager : MonoSingleton<SaleDataManager>
         int index = 0;
         for (int i = 0; i < soulList.Count; i++)
         {
-            if (CompareSoul(soul, soulList[i]))
+            if (CompareSoul(soulList[i], soul))
             {
                 index = i + 1;
             }

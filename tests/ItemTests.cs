@@ -82,6 +82,15 @@ public class ItemTests : JobTests
     }
 
     [Fact]
+    public void TheSaleWindowListsPiecesHighestQualityFirst()
+    {
+        Bag("Pieces");
+        Start.Run("click UIBag/Sale");
+        Assert.Equal("[3cc6f1]Steel Blade", Text("UISale/Pieces/Current/0/Objs/Name"));
+        Assert.Equal("[49da23]Leather Coat", Text("UISale/Pieces/Current/2/Objs/Name"));
+    }
+
+    [Fact]
     public void EnoughPiecesCombineIntoTheirEquipmentAndTooFewShowWhatIsMissing()
     {
         Bag("Equips");
