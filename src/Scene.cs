@@ -138,9 +138,9 @@ public class Scene : MonoBehaviour
         }
 
         VfxVisible = !VfxVisible;
-        // After turning visible it waits the invisible duration before the next toggle, and the
-        // other way round. With 10/5 and range 2, the wait after showing is 3 to 7 seconds.
-        var d = VfxVisible ? InvisibleDuration : VisibleDuration;
+        // After turning visible it waits the visible duration before the next toggle, and the
+        // other way round. With 10/5 and range 2, the wait after showing is 8 to 12 seconds.
+        var d = VfxVisible ? VisibleDuration : InvisibleDuration;
         d += UnityEngine.Random.Range(-RandomRange, RandomRange);
         Invoke("LaunchScreenVfx", d);
     }
@@ -409,7 +409,7 @@ public class Scene : MonoBehaviour
                 // than linear and reaches the target when the tween completes.
                 cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, targetFOV, it.Percentage);
                 camT.localPosition = Vector3.Slerp(camT.localPosition, pos, it.Percentage);
-                camCtrlT.eulerAngles = Vector3.Slerp(camCtrlT.eulerAngles, euler, it.Percentage);
+                camCtrlT.rotation = Quaternion.Slerp(camCtrlT.rotation, Quaternion.Euler(euler), it.Percentage);
             };
 
         // Stops running camera actions so they do not fight the tween.

@@ -89,7 +89,7 @@ public class SceneSettings : MonoBehaviour
 		VfxVisible = !VfxVisible;
 		// After switching on, the next toggle waits VisibleDuration; after switching off,
 		// InvisibleDuration. Defaults give 10±2 s shown and 5±2 s hidden.
-		float visible = VfxVisible ? InvisibleDuration : VisibleDuration;
+		float visible = VfxVisible ? VisibleDuration : InvisibleDuration;
 		visible += Random.Range(-RandomRange, RandomRange);
 		Invoke("LaunchScreenVfx", visible);
     }

@@ -260,6 +260,30 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
+        /// <summary>
+        /// Turns from a to b along the shorter arc, t clamped to 0..1.
+        /// </summary>
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float cos = Dot(a, b);
+            if (cos < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+                cos = -cos;
+            }
+            float wa = 1f - t, wb = t;
+            if (cos < 0.9995f)
+            {
+                double angle = Math.Acos(cos), sin = Math.Sin(angle);
+                wa = (float)(Math.Sin((1f - t) * angle) / sin);
+                wb = (float)(Math.Sin(t * angle) / sin);
+            }
+            Quaternion q = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+            float n = (float)Math.Sqrt(Dot(q, q));
+            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+        }
+
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
