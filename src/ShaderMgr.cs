@@ -16,21 +16,21 @@ public class ShaderMgr {
                 if(!r) {
                     continue;
                 }
-                // Renderer.material instantiates a per-renderer material copy.
-                Shader s = r.material.shader;
+                // Renderer.sharedMaterial uses the shared material without instantiating a copy.
+                Shader s = r.sharedMaterial.shader;
                 if(!s) {
                     continue;
                 }
                 Shader temp;
                 if(shaders.TryGetValue(s.name, out temp)) {
-                    r.material.shader = temp;
+                    r.sharedMaterial.shader = temp;
                 } else if(s.isSupported) {
                     shaders[s.name] = s;
                 } else {
                     temp = Shader.Find(s.name);
                     if(temp != null && temp.isSupported) {
                         shaders[s.name] = temp;
-                        r.material.shader = temp;
+                        r.sharedMaterial.shader = temp;
                     }
                 }
             } catch(Exception ex) {
