@@ -49,21 +49,20 @@ public class ShopGoods : IComparable
     }
 
     /// <summary>
-    /// Null sorts first. Items with a discount are always reported as greater. Otherwise, higher
-    /// type sorts first, then higher ID. Equal items never return 0, so the ordering is not
-    /// symmetric for them.
+    /// Null sorts first. Items with a discount are reported as greater than items without one. Otherwise, higher
+    /// type sorts first, then higher ID. Equal items return 0.
     /// </summary>
     public int CompareTo(object obj) {
         if (null == obj) return -1;
         try {
-            if (this.discount == 0) {
+            if ((this.discount == 0) == ((obj as ShopGoods).discount == 0)) {
                 if (this.type == (obj as ShopGoods).type)
                 {
-                    return this.ID < (obj as ShopGoods).ID ? 1 : -1;
+                    return (obj as ShopGoods).ID.CompareTo(this.ID);
                 }
-                return this.type < (obj as ShopGoods).type ? 1 : -1;
+                return (obj as ShopGoods).type.CompareTo(this.type);
             }
-            return 1 ;
+            return this.discount != 0 ? 1 : -1;
         } catch (Exception ex) {
             throw new Exception(ex.Message);
         }
