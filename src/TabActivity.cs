@@ -105,7 +105,7 @@ public class TabActivity : WinItem
             Items[i] = activity.GetComponent<DayGuideItem>();
             Items[i].Init();
             // Each row gets three reward slots; ShowReward indexes the slots by reward position,
-            // so a task with more than three rewards including the exp entry runs past the grid.
+            // so rewards beyond three, including the exp entry, are not shown.
             Utils.CopyFixNumChild(Items[i].goodsGrid, 3);
         }
         uiGrid = grid.GetComponent<UIGrid>();
@@ -445,7 +445,7 @@ public class TabActivity : WinItem
         }
 
         GoodsIconItem[] goodItems = new GoodsIconItem[goodlist.Count];
-        for (int i = 0; i < goodlist.Count; i++)
+        for (int i = 0; i < goodlist.Count && i < grid.childCount; i++)
         {
             Transform td = grid.GetChild(i);
             NGUITools.SetActive(td.gameObject, true);
