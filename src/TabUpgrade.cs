@@ -297,14 +297,14 @@ public class TabUpgrade : WinItem
 
     /// <summary>
     /// Per-tick step for the animation: the total distance in bar units (levels gained plus the
-    /// starting fraction) spread over 200 ticks. From level 3 at 0.5 to level 5, rate = 2.5 / 200 =
-    /// 0.0125.
+    /// final fraction minus the starting fraction) spread over 200 ticks. From level 3 at 0.25 to
+    /// level 5 at 0.75, rate = 2.5 / 200 = 0.0125.
     /// </summary>
     private void ChangeBar()
     {
         // Any FlashBar loop still running is stopped before a new one starts, so two loops never
         // advance the bar together.
-        rate = (hero.lev - preLev + preRate) / 200f;
+        rate = (hero.lev - preLev + heroDataMgr.curRate - preRate) / 200f;
 
         uiSlider.sliderValue = preRate;
         StopFlashBar();

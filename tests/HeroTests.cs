@@ -81,6 +81,23 @@ public class HeroTests : JobTests
     }
 
     [Fact]
+    public void FeedingWithoutALevelFillsTheBarFromEmpty()
+    {
+        OpenHeroes();
+        Start.Run("click " + Row("UIHero/Heros", "Sentinel", "Level:5/") + "BtnR");
+        Start.Run("click Upgrade/BtnAdd");
+        Start.Run("click " + Row("UISale/MergeHeros", "Sorceress", "Level:4/").Replace("/Objs/", ""));
+        Start.Run("click UISale/Bottom/BtnSure");
+
+        Start.Run("click Upgrade/BtnUpgrade");
+
+        // 200 of the 500 exp level 5 takes: the bar runs from 0 to 0.4, the level stays 5
+        StepUntil(() => Heroes.GetHero(6).exp == 200);
+        StepUntil(() => Start.Find("Upgrade/BarRate").GetComponent<UISlider>().sliderValue == 0.4f);
+        Assert.Equal("5", Text("Upgrade/Level"));
+    }
+
+    [Fact]
     public void EvolvingAHeroRaisesItsQuality()
     {
         OpenHeroes();
