@@ -89,7 +89,7 @@ public class Task : IComparable
 
     /// <summary>
     /// Sorts tasks with a higher state first and, within the same state, a lower level first. Equal
-    /// levels never return 0, so the order between them is not stable.
+    /// levels return 0.
     /// </summary>
     public int CompareTo(object obj)
     {
@@ -103,7 +103,7 @@ public class Task : IComparable
             Task ft = obj as Task;
             if (this.iTaskState_ == ft.iTaskState_)
             {
-                result = this.level < ft.level ? -1 : 1;
+                result = this.level.CompareTo(ft.level);
             }
             else
             {
