@@ -30,18 +30,18 @@ class TimsScaleCurveEvent : USEventBase
 
     public override void FireEvent()
     {
-        // This uses real Time.time rather than the sequence time, because the event changes
+        // This uses real (unscaled) time rather than the sequence time, because the event changes
         // Time.timeScale, which would otherwise skew its own clock.
         timeScale = Time.timeScale;
         isPlaying = true;
-        beginTime = Time.time;
+        beginTime = Time.realtimeSinceStartup;
     }
 
     public override void ProcessEvent(float deltaTime)
     {
         if (isPlaying)
         {
-            float time = Time.time - beginTime;
+            float time = Time.realtimeSinceStartup - beginTime;
             Time.timeScale = GetScale(time);
         }
     }
