@@ -43,6 +43,11 @@ public class UIAct : UIWin
 
     }
 
+    private void OnDestroy()
+    {
+        Destroy();
+    }
+
     private void Destroy()
     {
         CSystemEventManager.RemoveListener(ESystemEventType.EN_Sevenday_Update, UpdateBtns);
