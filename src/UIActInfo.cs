@@ -15,6 +15,7 @@ public class UIActInfo : UIWin
     private LandRwd landRwd;
     private TopRwd topRwd;
     private WelfareOfWorld welfareOfWorld;
+    private int openSerial;
 
     protected override void OnInit()
     {
@@ -83,6 +84,7 @@ public class UIActInfo : UIWin
     /// </summary>
     private void SwitchTo(UIActType type, bool isTrue = false)
     {
+        int serial = openSerial;
         switch (type)
         {
             case UIActType.Sevenday:
@@ -91,6 +93,8 @@ public class UIActInfo : UIWin
                 // window stays open with every panel hidden.
                 MonoSingleton<ActDataManager>.instance.SevenDayPresentReq(() =>
                 {
+                    if (serial != openSerial)
+                        return;
                     sevenday.gameObject.SetActive(true);
                     sevenday.Open(this, isTrue);
                     sevenday.PlayOpenAnim(0);
@@ -101,6 +105,8 @@ public class UIActInfo : UIWin
 
                 MonoSingleton<ActDataManager>.Instance().EveryDaySignInfoReq(() =>
                 {
+                    if (serial != openSerial)
+                        return;
                     everyday.gameObject.SetActive(true);
                     if (isTrue)
                         everyday.Open(this, isTrue);
@@ -114,6 +120,8 @@ public class UIActInfo : UIWin
 
                 MonoSingleton<ActDataManager>.Instance().OnlineRewardReq(() =>
                 {
+                    if (serial != openSerial)
+                        return;
                     onlineRwd.gameObject.SetActive(true);
                     onlineRwd.Open(this);
                     onlineRwd.PlayOpenAnim(0);
@@ -124,6 +132,8 @@ public class UIActInfo : UIWin
 
                 MonoSingleton<ActDataManager>.instance.LevRewardReq(() =>
                 {
+                    if (serial != openSerial)
+                        return;
                     classRwd.gameObject.SetActive(true);
 
                     classRwd.Open(this);
@@ -135,6 +145,8 @@ public class UIActInfo : UIWin
 
                 MonoSingleton<ActDataManager>.instance.LoginRewardReq(() =>
                 {
+                    if (serial != openSerial)
+                        return;
                     landRwd.gameObject.SetActive(true);
                     landRwd.Open(this);
                     landRwd.PlayOpenAnim(0);
@@ -145,6 +157,8 @@ public class UIActInfo : UIWin
 
                 MonoSingleton<ActDataManager>.instance.TopRewardReq(() =>
                 {
+                    if (serial != openSerial)
+                        return;
                     topRwd.gameObject.SetActive(true);
                     topRwd.Open(this);
                     topRwd.PlayOpenAnim(0);
@@ -167,6 +181,7 @@ public class UIActInfo : UIWin
     protected override void OnClose()
     {
         base.OnClose();
+        openSerial++;
         sevenday.gameObject.SetActive(false);
         everyday.gameObject.SetActive(false);
         onlineRwd.gameObject.SetActive(false);
