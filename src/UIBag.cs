@@ -511,10 +511,11 @@ public class UIBag : UIWin
                     Piece.SendCombineDataToServer(piece.onlyID);
                 };
                 break;
-            // Fragments in the CanRob state only get a label here; the row keeps whatever click
-            // handler it had before.
+            // Fragments in the CanRob state only get a label here; any earlier click handler on
+            // the row is cleared.
             case PieceState.CanRob:
                 cItem.BtnName = Config.Instance.GetTextById(23006);
+                UIEventListener.Get(cItem.GetButton()).onClick = null;
 
                 break;
             case PieceState.NoCombine:
