@@ -25,6 +25,7 @@ public class UIBattleStartFriends : UIWin
     private UnityEngine.GameObject buttonTenPass;
     private UILabel CDTime_;
     private bool isFirst = true;
+    private bool isStartingBattle_ = false;
     private HeroIconItem[] heroIcons = new HeroIconItem[TeamNum];
 
     public int dunID;
@@ -69,6 +70,7 @@ public class UIBattleStartFriends : UIWin
     protected override void OnOpen(object[] args)
     {
         base.OnOpen(args);
+        isStartingBattle_ = false;
 
         UIDunBar uiDunBar = UIManager.GetUI(WinID.UIDunBar) as UIDunBar;
         if (uiDunBar != null)
@@ -97,7 +99,10 @@ public class UIBattleStartFriends : UIWin
             uiDunBar.EnableZoneName(SceneManager.CurrentScene.CameraCtrls["zone"].gameObject.activeSelf);
         }
 
-        UIManager.Instance().OpenWindow(WinID.UIBattleStartConfirm);
+        if (!isStartingBattle_)
+        {
+            UIManager.Instance().OpenWindow(WinID.UIBattleStartConfirm);
+        }
     }
 
     void InitItems()
@@ -469,6 +474,7 @@ public class UIBattleStartFriends : UIWin
 
         // All windows are closed before the resource check and the server requests, so the screen
         // is gone even if the tip at the end is shown.
+        isStartingBattle_ = true;
         UIManager.Instance().CloseAll();
         if (ResourceMgr.Instance.GetResourceIsLoaded(dunResID))
         {

@@ -122,6 +122,18 @@ public class BattleTests : JobTests
     }
 
     [Fact]
+    public void StartingTheBattleFromTheHelperTeamWindowLeavesNoConfirmOpen()
+    {
+        StageConfirm();
+        Start.Run("click UIBattleStartConfirm/battleTeam");
+
+        Start.Run("click UIBattleStartFriends/start_battle_btn/btnStart");
+
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIBattleStartFriends));
+        Assert.False(UIManager.Instance().IsOpen(WinID.UIBattleStartConfirm));
+    }
+
+    [Fact]
     public void ArenaChallengeFightPlaysToItsEnd()
     {
         Home();
