@@ -40,6 +40,10 @@ public class UIDragDropSwitchPageItem : MonoBehaviour
     /// dragged.
     /// </summary>
     private static Transform clonePreant = null;
+    /// <summary>
+    /// The original item this clone was made from.
+    /// </summary>
+    private Transform mOriginal = null;
 
     /// <summary>
     /// Cache the transform.
@@ -134,6 +138,7 @@ public class UIDragDropSwitchPageItem : MonoBehaviour
         UICamera.currentTouch.dragged = go;
 
         UIDragDropSwitchPageItem item = go.GetComponent<UIDragDropSwitchPageItem>();
+        item.mOriginal = mTrans;
         // Start is called by hand because the new component's Start has not run yet, and the clone
         // needs its cached fields now.
         item.Start();
@@ -238,7 +243,7 @@ public class UIDragDropSwitchPageItem : MonoBehaviour
                 // onUpdate fires every tween frame; cleanup waits for the last one.
                 if (finished == false) return;
                 if (mBoxCollider != null) mBoxCollider.enabled = true;
-                clonePreant.GetChild(0).gameObject.SetActive(true);
+                mOriginal.GetChild(0).gameObject.SetActive(true);
                 Destroy(mGo);
             };
             tweenposition.onUpdate = onUpdate;
@@ -250,7 +255,7 @@ public class UIDragDropSwitchPageItem : MonoBehaviour
             {
                 if (finished == false) return;
                 if (mBoxCollider != null) mBoxCollider.enabled = true;
-                clonePreant.GetChild(0).gameObject.SetActive(true);
+                mOriginal.GetChild(0).gameObject.SetActive(true);
                 // Only a successful move raises the page-switch event.
                 CSystemEventManager.Invoke(ESystemEventType.EN_MOVE_SUCCESS, null);
                 Destroy(mGo);
