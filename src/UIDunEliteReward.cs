@@ -243,15 +243,21 @@ public class UIDunEliteReward : UIWin
 	void OnOpenCardSucCallBack(object obj)
 	{
         OpenAPokerReturn ret = (OpenAPokerReturn)obj;
-		// A failed reply is ignored, and clicks stay locked.
+		// A failed reply flips nothing; clicks are allowed again and OK is shown so the window can be left.
 		if(ret.retcode != 0)
 		{
+			goBtnOK.SetActive(true);
+			isCanClickReward = true;
 			return;
 		}
 
 		// 如果没有可以开的牌，则不做任何回复
 		if(ret.item == null)
+		{
+			goBtnOK.SetActive(true);
+			isCanClickReward = true;
 			return;
+		}
 		
 		VoidCallback CurExecuteProcessFinished = delegate() 
 		{
