@@ -170,8 +170,7 @@ public class UIDunWin : UIWin
         {
             labelTip.gameObject.SetActive(true);
             labelTip.text = Config.instance.GetTextById(18036);
-            // Returning here also skips experience, gold and the next-stage button.
-            return;
+            // Experience, gold and the next-stage button are still filled below.
         }
         else
         {
@@ -181,7 +180,7 @@ public class UIDunWin : UIWin
             //统计道具个数
             int i;
             // Repeated ids are merged into a single icon carrying the total count.
-            for (i = 0; i < itemList.Count; i++)
+            for (i = 0; itemList != null && i < itemList.Count; i++)
             {
                 if (dicItem.ContainsKey((int)itemList[i].item_id))
                 {
@@ -276,7 +275,7 @@ public class UIDunWin : UIWin
             }
             else
             {
-                ShowNextDun(true);
+                ShowNextDun(MapScene.selZoneID != DunData.activeDunZonID);
             }
         }
         else
