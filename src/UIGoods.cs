@@ -113,9 +113,8 @@ public class UIGoods : UIWin
     /// </summary>
     private void UpdateGoodsIcon()
     {
-        if (showBagInfo.goodsList == null) return;
         Dictionary<int, int> realList = new Dictionary<int,int>();
-        for (int i = 0; i < showBagInfo.goodsList.Count;i++ )
+        for (int i = 0; showBagInfo.goodsList != null && i < showBagInfo.goodsList.Count;i++ )
         {
             // Entries shorter than two numbers or null are skipped without taking a slot.
             if (showBagInfo.goodsList[i] == null || showBagInfo.goodsList[i].Length < 2) continue;
