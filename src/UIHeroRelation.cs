@@ -247,6 +247,11 @@ public class UIHeroRelation : UIWin
 		if( sel != curSelRelation)
 		{
 			ResetSelect();
+			if( listRelationData.Count == 0 )
+			{
+				DisplaySummary(false);
+				return;
+			}
 			curSelRelation = sel;
 			goNeedItemParent.SetActive(true);
 
