@@ -199,9 +199,8 @@ public class UIHeroSummon : UIWin
             int diamond = MonoSingleton<CPlayerDataManger>.Instance().leagueBasicInfo.diamond;
 
             // Only this branch sets the one-draw cost labels and countOne for diamonds. When
-            // timeToFree is 0, countOne stays 0 and the one-draw labels keep whatever text they
-            // had before.
-            if (timeToFree > 0)
+            // timeToFree is 0, freeTimes is 0 and the diamond cost and count are shown.
+            if (timeToFree >= 0)
             {
 				// Each whole threeDaySecond period that has passed counts as one free draw. With
 				// 300000 elapsed and 144000 per period, that gives 2.
