@@ -220,6 +220,7 @@ public class UILeague : UIWin
         CSystemEventManager.RemoveListener(ESystemEventType.EN_LEAGUE_FINISH_UPGRADE, UpdateLeagueInfo);
         CSystemEventManager.RemoveListener(ESystemEventType.EN_LEAGUE_ATTRIBUTE_CHANGE, UpdateLeagueInfo);
         CSystemEventManager.RemoveListener(ESystemEventType.FormationUpdate, OnFormationUpdate);
+        CPlayerDataManger.instance.actionNobilityLevelChanged -= this.OnNobilityLevelChanged;
     }
 
     void OnFormationUpdate(object obj)

@@ -121,8 +121,7 @@ public class UIPVP : UIWin
                 MonoSingleton<GuideMgr>.instance.Next(GuideMgr.Evt.ClickButton);
             });
 
-            // Subscribed on every init and never removed in the code shown, so the handler keeps a
-            // reference to this window.
+            // Subscribed on every init and removed in OnDestroy.
             MonoSingleton<CPlayerDataManger>.instance.actionNobilityLevelChanged += OnNobilityLevelChanged;
 
             GameObject btnClose = transform.FindChild("BtnClose").gameObject;
@@ -382,5 +381,10 @@ public class UIPVP : UIWin
     private void OnDisable()
     {
         CancelInvoke("RequestPVPInfo");
+    }
+
+    private void OnDestroy()
+    {
+        MonoSingleton<CPlayerDataManger>.instance.actionNobilityLevelChanged -= OnNobilityLevelChanged;
     }
 }
