@@ -68,6 +68,7 @@ public class UILeagueInfo : UIWin
     void OnDestroy()
     {
         CSystemEventManager.RemoveListener(ESystemEventType.EN_LEAGUE_TIME_UPGRADE, OnServerSendDownTime);
+        CPlayerDataManger.instance.actionNobilityLevelChanged -= this.OnNobilityLevelChanged;
     }
 
     public void OnServerSendDownTime(object obj)
