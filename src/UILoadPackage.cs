@@ -277,8 +277,8 @@ public class UILoadPackage:UIWin
 	}
   
 	/// <summary>
-	/// A true result means no plain load follows. With auto, a player at league level 6 gets true
-	/// and nothing else happens here. Without auto, a level of 10 or less returns true without
+	/// A true result means no plain load follows. With auto, a player at league level 6 gets the
+	/// reward window opened and true. Without auto, a level of 10 or less returns true without
 	/// loading, and a higher level loads every pack.
 	/// </summary>
 	public static bool LoadWithReward(bool auto)
@@ -298,7 +298,10 @@ public class UILoadPackage:UIWin
 
 				int level = MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.league_level;
 				if (level == 6)
+				{
+					loadWithReward();
 					return true;
+				}
 			}
 			else
 			{
