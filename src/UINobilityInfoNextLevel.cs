@@ -100,7 +100,7 @@ public class UINobilityInfoNextLevel : UIWin
         UIEventListener.Get(goBntCurrentLevelBg).onClick = OnClickCurrentLevelBg;
 
         // Subscribed once in InitItem, so the window redraws on feat or rank changes even while
-        // closed; no unsubscribe is shown.
+        // closed; the handlers are removed in OnDestroy.
         CPlayerDataManger.instance.actionFeatChanged += UpdateDisplay;
         CPlayerDataManger.instance.actionNobilityLevelChanged += UpdateDisplay;
     }
@@ -117,6 +117,12 @@ public class UINobilityInfoNextLevel : UIWin
     protected override void OnClose()
     {
         isCountTime = false;
+    }
+
+    private void OnDestroy()
+    {
+        CPlayerDataManger.instance.actionFeatChanged -= UpdateDisplay;
+        CPlayerDataManger.instance.actionNobilityLevelChanged -= UpdateDisplay;
     }
 
     /// <summary>
