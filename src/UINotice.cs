@@ -45,10 +45,10 @@ public class UINotice : UIWin
 		labelTitle = transform.Find("NoticesRoot/Label_Name").GetComponent<UILabel>();
 		ReadNoticeFromConfig();
 		InitControlByData();
-		// Selection starts on the first notice, so an empty Notice table makes UpdateDisplay fail
-		// on index 0.
+		// Selection starts on the first notice; an empty Notice table leaves nothing to display.
 		curSel = 0;
-		UpdateDisplay();
+		if (listNoticeData.Count > 0)
+			UpdateDisplay();
 		UIEventListener.Get(goClose).onClick = go =>
 		{
 			CloseUI();
