@@ -681,6 +681,13 @@ public class UIServer : UIWin
                         }
                     });
                 }
+                else
+                {
+                    // LoadResourceFromServer has closed this window for the loading screen.
+                    UIManager.Instance().CloseWindow(WinID.UILoading);
+                    UIManager.Instance().OpenWindow(WinID.UIServer);
+                    SetState(State.LoginFailed);
+                }
             });
     }
 
@@ -758,6 +765,7 @@ public class UIServer : UIWin
         else
         {
             UILoading.Instance.Tip = Config.Instance.GetColumn<string>(Config.Table.Prompt, ret.retcode, PID.Text, "Unknown");
+            SetState(State.EnterGameFailed);
         }
     }
 
