@@ -64,6 +64,13 @@ public class UISkillInfo : UIWin
             return;
         }
 
+        for (int i = 0; i < Num; ++i)
+        {
+            skills[i].Icon = string.Empty;
+            skills[i].Des = string.Empty;
+            skills[i].Name = string.Empty;
+        }
+
         // A skill id of zero or less means no skill, and that slot is not opened.
         if (hero.ActiveSkill > 0)
         {
