@@ -341,6 +341,8 @@ public class UIStoryMode : UIWin
             if (models[i] != null)
             {
                 models[i].RevertLayer();
+                models[i].transform.localEulerAngles = new UnityEngine.Vector3(0, 180, 0);
+                models[i].transform.localScale = new UnityEngine.Vector3(1, 1, 1);
                 models[i].Despawn();
                 models[i] = null;
             }
