@@ -119,8 +119,8 @@ public class UITabCup : UIWin
             SetReward(j, chestReturn.list[j].status == HeroEraProto.GetStatus.get_status_Can_Get);
             UpdateTargets(chestReturn.list[j].data, j);
         }
-        // UpdateTargets clears btnFights and the whole result array on each call, so the current
-        // tier is drawn again last to leave its state and buttons in place. This indexes
+        // UpdateTargets clears btnFights on each call, so the current
+        // tier is drawn again last to leave its buttons in place. This indexes
         // list[currentCup], so the reply must contain at least currentCup + 1 tiers.
         UpdateTargets(chestReturn.list[currentCup].data, currentCup);
     }
@@ -560,10 +560,10 @@ public class UITabCup : UIWin
         try
         {
            
-            // Resets state for all tiers, not just index; see the final call in
+            // Resets btnFights, and the result slots of tier index only; see the final call in
             // OnServerDataUpdate.
             Array.Clear(btnFights, 0, btnFights.Length);
-            Array.Clear(result, 0, result.Length);
+            Array.Clear(result, index * MaxCount, MaxCount);
             int indexTemp = 0;
             Transform targetRoot = this.targetRoots[index];
             foreach (Transform target in targetRoot.transform)
