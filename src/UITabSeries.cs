@@ -49,9 +49,8 @@ public class UITabSeries : UIWin
                     continue;
                 }
 
-                // Keyed by ranking; a duplicate ranking throws and the outer catch stops the
-                // remaining rows.
-                leagueDic.Add(tempObj[itemIdx].ranking , tempObj[itemIdx].league_id);
+                // Keyed by league id, which matches the row name that DisplayPlayerInfo parses.
+                leagueDic[tempObj[itemIdx].league_id] = tempObj[itemIdx].league_id;
                 result[itemIdx] = tempObj[itemIdx].flag;
                 item.gameObject.SetActive(true);
                 int id = tempObj[itemIdx].league_id;
@@ -346,13 +345,19 @@ public class UITabSeries : UIWin
     {
         int idx = index;
         GameObject result = targetRoot.transform.FindChild((index).ToString()).gameObject;
+        UISprite mark = result.transform.FindChild("Objs/Do/BG").GetComponent<UISprite>();
+        mark.gameObject.SetActive(true);
+        UIEventListener.Get(result).onClick = null;
         if (passed)
         {
             UIPVP.SetItemEnable(result, true, string.Empty, string.Empty);
+            winCount++;
+            mark.spriteName = "PVPshengli";
         }
         else
         {
             UIPVP.SetItemEnable(result, true, string.Empty, String.Empty);
+            mark.spriteName = "PVPshibai";
         }
     }
 
@@ -649,7 +654,7 @@ public class UITabSeries : UIWin
                 if (item.ranking == 0)
                 {
                     // Ranking 0 is replaced with 5002 before the rows are built, so it is shown
-                    // and keyed as 5002.
+                    // as 5002.
                     item.ranking = 5002;
                 }
             }
@@ -686,7 +691,7 @@ public class UITabSeries : UIWin
             Main.LogError(string.Format("target's({0}) name must be index!", trans.name));
             return;
         }
-        // Throws KeyNotFoundException if the name is not a ranking key in leagueDic.
+        // Throws KeyNotFoundException if the name is not a league id key in leagueDic.
         int pId = leagueDic[index];
         // Two-second click cooldown stops repeat profile requests; it is cleared when the reply
         // arrives.

@@ -139,6 +139,28 @@ public class PVPTests : JobTests
     }
 
     [Fact]
+    public void ALostSeriesFightMarksItsRivalWhoCanNotBeFoughtAgain()
+    {
+        Hub();
+        Start.Run("click Tab/Series");
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabSeries) && Shown("Grid/2011/Objs/Name") == "Ashlord");
+        Start.Run("click Grid/2011");
+        StepUntil(() => Battle.IsInstance);
+        StepUntil(() => UIManager.Instance().IsOpen(WinID.UITabSeries) && !Battle.IsBattling);
+
+        // the list is not fetched again within ten minutes: the row itself shows the loss and, past
+        // the request's 1.5 s, a tap sends no second fight (28/8)
+        Assert.Equal("PVPshibai", Start.Find("Grid/2011/Objs/Do/BG").GetComponent<UISprite>().spriteName);
+        Wait(60);
+        System.Collections.Generic.List<string> sent = Logged(() =>
+        {
+            Start.Run("click Grid/2011");
+            Wait(30);
+        });
+        Assert.DoesNotContain(sent, s => s.Contains("CMD_ROOT_PVP---8."));
+    }
+
+    [Fact]
     public void CupChestInspirationAndAFightUpToTheBattle()
     {
         Hub();
