@@ -42,9 +42,9 @@ public class UITeamChange : UIWin
         {
             return;
         }
-        // The slot was emptied, so unit is cleared and CheckCondition then judges heroes against
-        // an empty slot.
-        unit = null;
+        // A slot was emptied, not necessarily this one, so unit is read again for this window's
+        // slot before CheckCondition judges heroes against it.
+        unit = MonoSingleton<FormationDataManager>.instance.GetFormationUnitByPos(index);
         UpdatePage();
     }
 
