@@ -109,6 +109,8 @@ public class UITipBroadcast : MonoBehaviour
         for (int i = ListCountValue - TELE_QUEUE_MAX; i >= 0; i--)
         {
             MoveFrist();
+            if (Current == tempObj)
+                MoveNext();
             Delete();
         }
         
