@@ -141,6 +141,7 @@ public class UITipDialog : MonoBehaviour
 	void OnClose(GameObject go)
 	{
 		gameObject.SetActive(false);
+		OnButtonOnClickEvent = null;
 		SetCameraDepth(0);
 
 	}
@@ -151,14 +152,14 @@ public class UITipDialog : MonoBehaviour
 	/// <param name="go">Go.</param>
 	void OnOK(GameObject go)
 	{
+		SetCameraDepth(0);
+		gameObject.SetActive(false);
 		if(OnButtonOnClickEvent != null)
 		{
-			OnButtonOnClickEvent(true);
+			ButtonDelegate callback = OnButtonOnClickEvent;
 			OnButtonOnClickEvent = null;
+			callback(true);
 		}
-		SetCameraDepth(0);
-
-		gameObject.SetActive(false);
 	}
 	
 	/// <summary>
@@ -169,60 +170,60 @@ public class UITipDialog : MonoBehaviour
 	{
 		if(ButtonLeftAction != null)
 		{
-			ButtonLeftAction();
+			VoidCallback action = ButtonLeftAction;
 			ButtonLeftAction = null;
 			ButtonRightAction = null;
 			ButtonMiddleAction = null;
 			ButtonCloseAction = null;
+			SetCameraDepth(0);
+			gameObject.SetActive(false);
+			action();
 		}
-		SetCameraDepth(0);
-		
-		gameObject.SetActive(false);
 	}
 	
 	void BtnRightOnClick(GameObject go)
 	{
 		if(ButtonRightAction != null)
 		{
-			ButtonRightAction();
+			VoidCallback action = ButtonRightAction;
 			ButtonLeftAction = null;
 			ButtonRightAction = null;
 			ButtonMiddleAction = null;
-			ButtonCloseAction = null;		
+			ButtonCloseAction = null;
+			SetCameraDepth(0);
+			gameObject.SetActive(false);
+			action();
 		}
-		SetCameraDepth(0);
-		
-		gameObject.SetActive(false);
 	}
 	
 	void BtnMiddleOnClick(GameObject go)
 	{
 		if(ButtonMiddleAction != null)
 		{
-			ButtonMiddleAction();
+			VoidCallback action = ButtonMiddleAction;
 			ButtonLeftAction = null;
 			ButtonRightAction = null;
 			ButtonMiddleAction = null;
-			ButtonCloseAction = null;			
+			ButtonCloseAction = null;
+			SetCameraDepth(0);
+			gameObject.SetActive(false);
+			action();
 		}
-		SetCameraDepth(0);
-		
-		gameObject.SetActive(false);
 	}
 	
 	void BtnCloseOnClick(GameObject go)
 	{
 		if(ButtonCloseAction != null)
 		{
-			ButtonCloseAction();
+			VoidCallback action = ButtonCloseAction;
 			ButtonLeftAction = null;
 			ButtonRightAction = null;
 			ButtonMiddleAction = null;
 			ButtonCloseAction = null;
+			SetCameraDepth(0);
+			gameObject.SetActive(false);
+			action();
 		}
-		SetCameraDepth(0);
-		
-		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -258,6 +259,10 @@ public class UITipDialog : MonoBehaviour
 		ShowWin(content,Dialogtype,leftStr,rightStr,midStr);
 		
 		OnButtonOnClickEvent = onCallBack;
+		ButtonLeftAction   = null;
+		ButtonRightAction  = null;
+		ButtonMiddleAction = null;
+		ButtonCloseAction  = null;
 	}
 	
 	/// <summary>
