@@ -57,7 +57,7 @@ public class USAttachToBone : USEventBase
                 originalParent = comp.parent;
 				savePos = comp.localPosition;
 				saveRotation = comp.localEulerAngles;
-                comp.parent = tmpBonePoint;
+                comp.SetParent(tmpBonePoint, false);
                 break;
         }
     }
@@ -98,7 +98,7 @@ public class USAttachToBone : USEventBase
                 break;
             case Type.Bind:
                 {
-                    comp.parent = originalParent;
+                    comp.SetParent(originalParent, false);
                     comp.localPosition = savePos;
                     comp.localEulerAngles = saveRotation;
                 }

@@ -97,7 +97,7 @@ namespace UnityEngine
             get { return children.Count; }
         }
 
-        internal void SetParent(Transform newParent, bool worldPositionStays)
+        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == parentTransform)
             {
