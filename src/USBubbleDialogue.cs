@@ -22,8 +22,8 @@ public class USBubbleDialogue : USEventBase
     float elapsedTime;
 
     /// <summary>
-    /// content, posOffset and scale come only from SetParams, which reads them from the sequence
-    /// object itself, not from its children.
+    /// content, posOffset and scale come only from SetParams, which finds the event on the sequence
+    /// object or its children.
     /// </summary>
     public override void FireEvent()
     {
@@ -43,11 +43,10 @@ public class USBubbleDialogue : USEventBase
 
     public override void ProcessEvent(float deltaTime)
     {
-        // elapsedTime adds up deltaTime even though deltaTime is already the time into the event
-        // elsewhere, so the curve is sampled at a running total.
+        // deltaTime is already the time into the event, so the curve is sampled at it directly.
         if (PrintDialogue && printLength < content.Length)
         {
-            elapsedTime += deltaTime;
+            elapsedTime = deltaTime;
             float curveValue = Curve.Evaluate(elapsedTime);
             // A curve value at or below zero prints nothing that frame, which includes the default
             // curve at time 0.
@@ -71,14 +70,17 @@ public class USBubbleDialogue : USEventBase
 
     public override void StopEvent()
     {
-        // The tip is created in FireEvent, so stopping before any fire throws here.
-        GameObject.Destroy(tip.gameObject);
+        // The tip is created in FireEvent, so there may be none to destroy.
+        if (tip != null)
+        {
+            GameObject.Destroy(tip.gameObject);
+        }
         tip = null;
     }
 
     public static void SetParams(USSequencer seq, string content, Vector3 posOffset, Vector3 scale)
     {
-        USBubbleDialogue bubble = seq.GetComponent<USBubbleDialogue>();
+        USBubbleDialogue bubble = seq.GetComponentInChildren<USBubbleDialogue>();
         if (bubble == null)
         {
             Main.LogError("Fail to get USBubbleDialogue sequence event");
