@@ -20,7 +20,7 @@ public class USMoveEvent : USEventBase
         if (AffectedObject != null)
         {
             Vector3 target = Offset + AffectedObject.transform.position;
-            iTween.MoveTo(AffectedObject, iTween.Hash("time", Duration, "position", target, "easetype", EaseType, "islocal", true));
+            iTween.MoveTo(AffectedObject, iTween.Hash("time", Duration, "position", target, "easetype", EaseType, "islocal", false));
         }
         else
         {
