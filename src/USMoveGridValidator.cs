@@ -15,6 +15,8 @@ class USMoveGridValidator : USEventBase
     bool useTouch = true;
     [NonSerialized]
     bool useMouse = true;
+    [NonSerialized]
+    bool inputDisabled;
 
     /// <summary>
     /// While the event runs, only the matching move is accepted. The ftc array holds from, to and
@@ -41,6 +43,7 @@ class USMoveGridValidator : USEventBase
             useMouse = UICamera.current.useMouse;
             UICamera.current.useTouch = false;
             UICamera.current.useMouse = false;
+            inputDisabled = true;
         }
     }
 
@@ -55,6 +58,7 @@ class USMoveGridValidator : USEventBase
         {
             UICamera.current.useTouch = useTouch;
             UICamera.current.useMouse = useMouse;
+            inputDisabled = false;
         }
 
         base.StopEvent();
@@ -78,6 +82,23 @@ class USMoveGridValidator : USEventBase
         if (Battle.Instance)
         {
             Battle.Instance.MoveValidator = null;
+        }
+        if (inputDisabled && UICamera.current != null)
+        {
+            UICamera.current.useTouch = useTouch;
+            UICamera.current.useMouse = useMouse;
+        }
+    }
+
+    /// <summary>
+    /// Input given back by OnDisable while the event runs is switched off again when it resumes.
+    /// </summary>
+    void OnEnable()
+    {
+        if (inputDisabled && UICamera.current != null)
+        {
+            UICamera.current.useTouch = false;
+            UICamera.current.useMouse = false;
         }
     }
 }
