@@ -36,6 +36,9 @@ public class USMoveObjectToScreen : USEventBase
 
 	public override void StopEvent()
 	{
+		if (AffectedObject == null)
+			return;
+		iTween.Stop(AffectedObject, "move");
 		AffectedObject.transform.position = origin;
 	}
 
