@@ -50,7 +50,10 @@ public class USScaleEvent : USEventBase
         if (ResetOnStop)
         {
             if(AffectedObject != null)
+            {
+                iTween.Stop(AffectedObject, "scale");
                 AffectedObject.transform.localScale = From;
+            }
         }
     }
 }

@@ -196,6 +196,20 @@ public class iTween : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Stops the target's tweens of one kind ("move", "rotate", "scale", "value", "shake").
+    /// </summary>
+    public static void Stop(GameObject target, string type)
+    {
+        foreach (iTween tween in target.GetComponents<iTween>())
+        {
+            if (string.Equals(tween.kind.ToString(), type, StringComparison.OrdinalIgnoreCase))
+            {
+                tween.Dispose();
+            }
+        }
+    }
+
     public static void Stop(GameObject target, bool includechildren)
     {
         Stop(target);
