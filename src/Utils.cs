@@ -41,7 +41,7 @@ public class Utils : MonoBehaviour
 
     public static bool IsPosValid(Vector3 pos)
     {
-        return pos.x == InvalidFloat;
+        return pos.x != InvalidFloat;
     }
 
     private static uint TimerID = 1000;
@@ -268,6 +268,8 @@ public class Utils : MonoBehaviour
     /// Keyed by the GameObject's instance ID, so only one repeat can run per object at a time.
     /// </summary>
     Dictionary<int, bool> repeatIDs = new Dictionary<int, bool>();
+    Dictionary<int, int> repeatSerials = new Dictionary<int, int>();
+    int repeatSerial = 0;
 
     /// <summary>
     /// The first call happens after one full interval, not immediately. Stop it with CancelRepeat
@@ -286,6 +288,7 @@ public class Utils : MonoBehaviour
         }
         
 		repeatIDs[instanceID] = true;
+        repeatSerials[instanceID] = ++repeatSerial;
         StartCoroutine(repeat(instanceID, interval, cb));
     }
 
@@ -294,15 +297,19 @@ public class Utils : MonoBehaviour
         if (!obj)
             return;
 
-        // Removing the key ends the coroutine the next time its while condition is tested.
+        // Removing the key ends the coroutine when its current wait finishes, without another call.
         repeatIDs.Remove(obj.GetInstanceID());
     }
 
     IEnumerator repeat(int ID, float interval, VoidCallback cb)
     {
+        int serial = repeatSerials[ID];
         while (repeatIDs.ContainsKey(ID))
         {
             yield return new WaitForSeconds(interval);
+            int current;
+            if (!repeatIDs.ContainsKey(ID) || !repeatSerials.TryGetValue(ID, out current) || current != serial)
+                yield break;
             cb();
         }
     }
@@ -792,7 +799,7 @@ public class Utils : MonoBehaviour
     {
         string name = me.name;
         T t = me.GetComponent<T>();
-        while (me)
+        while (me.parent)
         {
             me = me.parent;
             t = me.GetComponent<T>();
@@ -1027,7 +1034,7 @@ public class Utils : MonoBehaviour
         }
         else
         {
-            dynamicFonts.Add(strFontName, findFont);
+            dynamicFonts[strFontName] = findFont;
         }
         return findFont;
     }
@@ -1401,20 +1408,22 @@ public class Utils : MonoBehaviour
         }
 
         repeatIDs[instanceID] = true;
+        repeatSerials[instanceID] = ++repeatSerial;
         StartCoroutine(repeat(instanceID, interval, cb, doAfterTime));
     }
 
     IEnumerator repeat(int ID, float interval, VoidCallback cb, float doAfterTime)
     {
+        int serial = repeatSerials[ID];
         yield return new WaitForSeconds(doAfterTime);
-        if (!repeatIDs.ContainsKey(ID))
+        if (!repeatIDs.ContainsKey(ID) || repeatSerials[ID] != serial)
             yield break;
 
         cb();
         while (repeatIDs.ContainsKey(ID))
         {
             yield return new WaitForSeconds(interval);
-            if (!repeatIDs.ContainsKey(ID))
+            if (!repeatIDs.ContainsKey(ID) || repeatSerials[ID] != serial)
                 yield break;
             cb();
         }
@@ -1666,9 +1675,9 @@ public class Utils : MonoBehaviour
         }
         else
         {
+            isPlayingFirstHeroEffect = true;
             DoPlayNewHeroEffect(heroID);
         }
-        isPlayingFirstHeroEffect = true;
     }
     void DoPlayNewHeroEffect(int heroID)
     {
@@ -1707,6 +1716,16 @@ public class Utils : MonoBehaviour
                 Main.LogError(string.Format("create model{0} failed!", templateID));
                 GameObject.Destroy(go);
                 Main.instance.MsgWaitingCollider(Main.LockKey.PlaySeq, false);
+                if (listPlayingHeroID.Count > 0)
+                {
+                    int nextHeroID = listPlayingHeroID[0];
+                    listPlayingHeroID.RemoveAt(0);
+                    DoPlayNewHeroEffect(nextHeroID);
+                }
+                else
+                {
+                    isPlayingFirstHeroEffect = false;
+                }
                 return;
             }
 
