@@ -1,70 +1,72 @@
-using UnityEngine;
-using System.Collections;
-using System.Collections.Generic;
+//异步播放工具类
+
 using System;
+using System.Collections.Generic;
 /// <summary>
-/// Runs queued callbacks one after another, starting each once playTime seconds have passed since
-/// the previous one started.
+/// Runs queued items one at a time, spacing each call by playInterval seconds with the alarm clock.
 /// </summary>
-public class InvokeQueue : MonoBehaviour {
-    class InvokQueueData
-    {
-        public object inData;
-        public Action<object> invoke;
-    }
-    private Queue<InvokQueueData> queueInvoke = new Queue<InvokQueueData>();
-    private bool isRuning = false;
-    private float playTime = 0;
-    private float deltaTime = 0;
-    public void Play(object inData,Action<object> invoke)
-    {
-        // When idle with nothing queued, the callback runs immediately; otherwise it waits its
-        // turn.
-        if (queueInvoke.Count == 0 && !isRuning)
-        {
-            if (invoke != null)
-            {
-                deltaTime = 0;
-                isRuning = true;
-                invoke(inData);
-            }
-        }
-        else
-        {
-            InvokQueueData data = new InvokQueueData();
-            data.inData = inData;
-            data.invoke = invoke;
-            queueInvoke.Enqueue(data);
-        }
-    }
+public class InvokeQueue
+{
+    private Action<Object> invokeAction;
+    private bool isPlaying;
+    private List<object> listData = new List<object>();
+    public float playInterval = 0.3f;
+    private bool isFirstTime = true;
+
+    private List<long> listTimerID = new List<long>();
 
     /// <summary>
-    /// Sets the spacing to 0.7 s and re-enables Update.
+    /// The latest callback replaces the previous one for every item still waiting in the queue.
     /// </summary>
-    public void End()
+    public void Play(object data, Action<Object> recall)
     {
-        playTime = 0.7f;
-        enabled = true;
+        invokeAction = recall;
+        listData.Add(data);
+        if (!isPlaying)
+        {
+            isPlaying = true;
+            isFirstTime = true;
+            BeginPlay(null);
+        }
     }
 
-    public void Update()
+    private void BeginPlay(object param)
     {
-        if (isRuning)
+        if (listData.Count == 0)
         {
-            deltaTime += Time.deltaTime;
-            // The timer resets for each callback, so waiting items are spaced at least playTime
-            // apart.
-            if (deltaTime >= playTime)
-            {
-                isRuning = false;
-                if (queueInvoke.Count > 0)
-                {
-                    InvokQueueData data = queueInvoke.Dequeue();
-                    deltaTime = 0;
-                    isRuning = true;
-                    data.invoke(data.inData);
-                }
-            }
+            isPlaying = false;
+            return;
         }
+        // The first run is not started by a timer, so only later runs drop the ID of the timer
+        // that just fired.
+        if (!isFirstTime)
+        {
+            listTimerID.RemoveAt(0);
+        }
+        isFirstTime = false;
+        DoPlay(listData[0]);
+        listData.RemoveAt(0);
+        // A timer is re-armed even after the last item; the next tick finds the list empty and
+        // stops the queue.
+        long timeID = MonoSingleton<AlarmClock>.instance.AddClock(playInterval, this.BeginPlay);
+        listTimerID.Add(timeID);
+    }
+
+    private void DoPlay(object data)
+    {
+        if (invokeAction != null)
+            invokeAction(data);
+    }
+
+    public void Clear()
+    {
+        // Removes the pending timers and empties the list.
+        foreach(int timeID in listTimerID)
+        {
+            MonoSingleton<AlarmClock>.instance.RemoveClock(timeID);
+        }
+        listTimerID.Clear();
+        listData.Clear();
+        isPlaying = false;
     }
 }
