@@ -277,7 +277,7 @@ public class ActDataManager : MonoSingleton<ActDataManager>
     /// <summary>
     /// Cancels the countdown repeater that CutDownTime registers on this GameObject.
     /// </summary>
-    private void OnDestory()
+    private void CancelCutDownRepeat()
     {
         Utils.Instance.CancelRepeat(gameObject);
     }
@@ -308,7 +308,7 @@ public class ActDataManager : MonoSingleton<ActDataManager>
     /// matching removal.
     /// </summary>
     void OnDestroy() {
-        OnDestory();
+        CancelCutDownRepeat();
         CSystemEventManager.RemoveListener(ESystemEventType.EN_Sevenday_Update, CheckActDataChange);
         CSystemEventManager.RemoveListener(ESystemEventType.OnlineRwdCanGet, CheckActDataChange);
         CSystemEventManager.RemoveListener(ESystemEventType.EN_Online_Reward_Update, CheckActDataChange);
