@@ -202,13 +202,13 @@ public class BagDataManager : MonoSingleton<BagDataManager>
         SkillPiece.InitNetwork();
 
         // All bag messages use main command 18, and each sub-id is routed to its handler below.
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle((ushort)18, (ushort)1, CreateFromServer);
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle((ushort)18, (ushort)13, SingleData);
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, (ushort)4, BagGoodsCountUpdate);
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle((ushort)18, (ushort)12, ShowBagGoodsData);
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, (ushort)7, DelSingleBagGoods);
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, (ushort)25, DelManyBagGoods);
-        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, (ushort)36, OnPlayItemEffect);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 1, CreateFromServer);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 13, SingleData);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 4, BagGoodsCountUpdate);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 12, ShowBagGoodsData);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 7, DelSingleBagGoods);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 25, DelManyBagGoods);
+        MonoSingleton<CNetworkManager>.Instance().RegistMessageEventHandle(18, 36, OnPlayItemEffect);
         //注册事件监听--联盟升级时更新红点
         CSystemEventManager.AddListener(ESystemEventType.EN_LEAGUE_FINISH_UPGRADE, OnRefreshTip);
         // The tip is also rechecked whenever an item is deleted.
@@ -571,7 +571,7 @@ public class BagDataManager : MonoSingleton<BagDataManager>
     {
         Send_UseItem_ToS msg = new Send_UseItem_ToS();
         msg.item_uid = onlyID;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<Send_UseItem_ToS>(msg, (ushort)18, (ushort)9, null);
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<Send_UseItem_ToS>(msg, 18, 9, null);
     }
     /// <summary>
     /// 检查能否添加

@@ -406,7 +406,7 @@ public class DayGuideDataManager : MonoSingleton<DayGuideDataManager>
             // Only the latest callback is kept; a second request before the reply replaces the
             // first.
             ActiveFetchReturnCb = cb;
-            MonoSingleton<CNetworkManager>.Instance().SendMessage<FetchActiveRequest>(req, (ushort)27, (ushort)3);
+            MonoSingleton<CNetworkManager>.Instance().SendMessage<FetchActiveRequest>(req, 27, 3);
         }
     }
 
@@ -417,7 +417,7 @@ public class DayGuideDataManager : MonoSingleton<DayGuideDataManager>
 
         FetchActiveTaskRequest req = new FetchActiveTaskRequest();
         req.task_id = activityID;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<FetchActiveTaskRequest>(req, (ushort)27, (ushort)4);
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<FetchActiveTaskRequest>(req, 27, 4);
     }
     Action FetchActivityCallBack;
     Action ActiveFetchReturnCb;

@@ -175,7 +175,7 @@ public class DerbrisExchangeItem : WinItem
             HeroEraProto.RequstChangeHero data = new HeroEraProto.RequstChangeHero();
             data.item_id = id;
 
-            MonoSingleton<CNetworkManager>.instance.SendMessage<HeroEraProto.RequstChangeHero>(data, (ushort)23, (ushort)14, delegate(Sellelio.Unity.Net.Client.ProtobufCommand response)
+            MonoSingleton<CNetworkManager>.instance.SendMessage<HeroEraProto.RequstChangeHero>(data, 23, 14, delegate(Sellelio.Unity.Net.Client.ProtobufCommand response)
             {
                 HeroEraProto.RequstChangeHeroRet herotoken = (HeroEraProto.RequstChangeHeroRet)response.Object;
                 if (herotoken.is_succuss == 1)

@@ -155,7 +155,7 @@ public class DunData : MonoSingleton<DunData>
         request.big_area_id = zoneID;
 
         recallZoneMapData = recall;
-        CNetworkManager.instance.SendMessage(request, (ushort)19, (ushort)19);
+        CNetworkManager.instance.SendMessage(request, 19, 19);
     }
 
     private void OnRequestZoneMapData(Sellelio.Unity.Net.Client.ProtobufCommand comm)
@@ -229,7 +229,7 @@ public class DunData : MonoSingleton<DunData>
         requestInfo.area_fb_id = routeID;
         requestInfo.fb_id = dunID;
 
-        CNetworkManager.instance.SendMessage(requestInfo, (ushort)19, (ushort)3);
+        CNetworkManager.instance.SendMessage(requestInfo, 19, 3);
         // Level and prestige are saved at send time so the result screen can show the gain.
         CPlayerDataManger.instance.levelBeforeEnterDun = CPlayerDataManger.instance.leagueBasicInfo.league_level;
 		CPlayerDataManger.instance.expValueBeforeEnterDun = CPlayerDataManger.instance.leagueBasicInfo.prestige;
@@ -318,7 +318,7 @@ public class DunData : MonoSingleton<DunData>
         GetCDTimeRequest request = new GetCDTimeRequest();
         request.type = 1;
 
-        CNetworkManager.instance.SendMessage<GetCDTimeRequest>(request, (ushort)24, (ushort)1, delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
+        CNetworkManager.instance.SendMessage<GetCDTimeRequest>(request, 24, 1, delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
                                                       {
                                                           if (data == null)
                                                           {
@@ -338,7 +338,7 @@ public class DunData : MonoSingleton<DunData>
     {
         DeleteCDTimeRequest request = new DeleteCDTimeRequest();
         request.type = 1;
-        CNetworkManager.instance.SendMessage<DeleteCDTimeRequest>(request, (ushort)24, (ushort)2, delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
+        CNetworkManager.instance.SendMessage<DeleteCDTimeRequest>(request, 24, 2, delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
         {
             if (data == null)
             {
@@ -395,7 +395,7 @@ public class DunData : MonoSingleton<DunData>
         }
         request.sweep_type = FBSweepType.fb_sweep_type_one;
 
-        CNetworkManager.instance.SendMessage(request, (ushort)19, (ushort)15, delegate(Sellelio.Unity.Net.Client.ProtobufCommand message)
+        CNetworkManager.instance.SendMessage(request, 19, 15, delegate(Sellelio.Unity.Net.Client.ProtobufCommand message)
         {
             if (message == null)
             {
@@ -430,7 +430,7 @@ public class DunData : MonoSingleton<DunData>
         request.fb_type = FBType.fb_type_Common;
 
         request.sweep_type = FBSweepType.fb_sweep_type_ten;
-        CNetworkManager.instance.SendMessage(request, (ushort)19, (ushort)15, delegate(Sellelio.Unity.Net.Client.ProtobufCommand message)
+        CNetworkManager.instance.SendMessage(request, 19, 15, delegate(Sellelio.Unity.Net.Client.ProtobufCommand message)
         {
             if (message == null)
             {
@@ -464,7 +464,7 @@ public class DunData : MonoSingleton<DunData>
         request.fb_id = dunID;
 
         CNetworkManager.instance.SendMessage(request
-        , (ushort)19, (ushort)12
+        , 19, 12
         , delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
         {
             if (data == null)
@@ -519,7 +519,7 @@ public class DunData : MonoSingleton<DunData>
             Main.LogError("wrong type");
         }
 
-        CNetworkManager.instance.SendMessage(request, (ushort)19, (ushort)16, delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
+        CNetworkManager.instance.SendMessage(request, 19, 16, delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
         {
             if (data != null)
             {
@@ -563,7 +563,7 @@ public class DunData : MonoSingleton<DunData>
         //tips:退出副本并且通知服务器战斗失败
         QuitFBBattleRequest request = new QuitFBBattleRequest();
 
-        CNetworkManager.instance.SendMessage(request, (ushort)19, (ushort)14
+        CNetworkManager.instance.SendMessage(request, 19, 14
         , delegate(Sellelio.Unity.Net.Client.ProtobufCommand data)
         {
             if (data == null)

@@ -526,7 +526,7 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
         request.index_id = teamPos;
 
 
-        CNetworkManager.Instance().SendMessage(request, (ushort)17, (ushort)5, this.OutFormationReturn, cmd.CmdMainType.ROOTLEAGUE_CS_MAIN_ACTIVATION_CODE);
+        CNetworkManager.Instance().SendMessage(request, 17, 5, this.OutFormationReturn, cmd.CmdMainType.ROOTLEAGUE_CS_MAIN_ACTIVATION_CODE);
 
     }
 
@@ -558,7 +558,7 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
         HeroEraProto.SetLeaderRequest request = new HeroEraProto.SetLeaderRequest();
         request.hero_recruit_id = (int)recuitID;
 
-        CNetworkManager.Instance().SendMessage(request, (ushort)17, (ushort)6, this.SetHeaderReturn, cmd.CmdMainType.ROOTLEAGUE_SC_MAIN_UNADULT_INFO);
+        CNetworkManager.Instance().SendMessage(request, 17, 6, this.SetHeaderReturn, cmd.CmdMainType.ROOTLEAGUE_SC_MAIN_UNADULT_INFO);
 
     }
 

@@ -75,25 +75,25 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		// Every handler here is keyed by main id 9 and a sub id, apart from the friendship-point
 		// push, which arrives under main id 23. Each sub id must match the one its Requst method
 		// sends; for example, RequestAddEnemy sends 9/9 and InitAddEnemy receives 9/9.
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)1, InitFriendData);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)2, InitEnemyData);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)3, InitBlackListData);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)4, InitApplyPlayerData);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)5, InitApplyNum);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)21, AgreeAll);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)6, InitQueryPlayerData);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)9, InitAddEnemy);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)10, InitAddBlackList);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)11, InitDeleteLeague);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)12, InitDonatedVitality);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)13, InitGetVitality);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)14, InitBuyMaxLimit);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)15, InitUpdateFriendInfo);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)18, InitUpdateApplyInfo);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)17, InitFormation);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)19, InitFriendShip);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)23, (ushort)7, UpdateFriendShip);
-		CNetworkManager.Instance().RegistMessageEventHandle((ushort)9, (ushort)20, InitLikeLevel);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 1, InitFriendData);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 2, InitEnemyData);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 3, InitBlackListData);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 4, InitApplyPlayerData);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 5, InitApplyNum);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 21, AgreeAll);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 6, InitQueryPlayerData);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 9, InitAddEnemy);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 10, InitAddBlackList);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 11, InitDeleteLeague);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 12, InitDonatedVitality);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 13, InitGetVitality);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 14, InitBuyMaxLimit);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 15, InitUpdateFriendInfo);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 18, InitUpdateApplyInfo);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 17, InitFormation);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 19, InitFriendShip);
+		CNetworkManager.Instance().RegistMessageEventHandle(23, 7, UpdateFriendShip);
+		CNetworkManager.Instance().RegistMessageEventHandle(9, 20, InitLikeLevel);
 	}
 
 	private void InitFriendData(ProtobufCommand comm)
@@ -221,7 +221,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	{
 		ReqAddEnemy reqMsg = new ReqAddEnemy();
 		reqMsg.league_id = enemyLeagueId;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)9);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 9);
 	}
 
 	private void InitBlackListData(ProtobufCommand comm)
@@ -264,7 +264,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	{
 		ReqAddBlack reqMsg = new ReqAddBlack();
 		reqMsg.league_id = blackLeagueId;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)10);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 10);
 	}
 
 	private void InitApplyNum(ProtobufCommand comm)
@@ -333,13 +333,13 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		ReqReplyBecomeFriend reqMsg = new ReqReplyBecomeFriend();
 		reqMsg.league_id = intviteLeagueId;
 		reqMsg.reply = eReply;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)8);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 8);
 	}
 
 	public void RequstAgreeAll()
 	{
 		ReqAgreeAllApp reqAgreeAllMsg = new ReqAgreeAllApp();
-		CNetworkManager.Instance().SendMessage(reqAgreeAllMsg, (ushort)9, (ushort)21);
+		CNetworkManager.Instance().SendMessage(reqAgreeAllMsg, 9, 21);
 	}
 
 	public void RequstInviteFriend(int leagueId)
@@ -352,7 +352,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		}
 		ReqBecomeFriend reqMsg = new ReqBecomeFriend();
 		reqMsg.league_id = leagueId;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)7);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 7);
 	}
 
 	private void InitQueryPlayerData(ProtobufCommand comm)
@@ -407,7 +407,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		ReqDelete reqMsg = new ReqDelete();
 		reqMsg.del_type = type;
 		reqMsg.league_id = deleteLeagueId;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)11);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 11);
 		Main.Log("[CS]请求删除(ID)" + deleteLeagueId, new object[0]);
 	}
 
@@ -460,7 +460,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	{
 		ReqPresent reqMsg = new ReqPresent();
 		reqMsg.league_id = leagueId;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)12);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 12);
 		Main.Log("[CS]增元气(ID)" + leagueId, new object[0]);
 	}
 
@@ -481,7 +481,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	{
 		ReqFetch reqMsg = new ReqFetch();
 		reqMsg.league_id = leagueId;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)13);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 13);
 		Main.Log("[CS]领元气(ID)" + leagueId, new object[0]);
 	}
 
@@ -499,7 +499,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	{
 		ReqBuyMaxLimit reqMsg = new ReqBuyMaxLimit();
 		reqMsg.buy_type = type;
-		CNetworkManager.Instance().SendMessage(reqMsg, (ushort)9, (ushort)14);
+		CNetworkManager.Instance().SendMessage(reqMsg, 9, 14);
 		Main.Log("[CS]购买上限(Type)" + type, new object[0]);
 	}
 

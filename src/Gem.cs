@@ -192,7 +192,7 @@ public class Gem : BagGoods, IComparable
 			args.item_arr.Add(arr);
 		}
 
-		CNetworkManager.Instance().SendMessage(args, (ushort)18, (ushort)28);
+		CNetworkManager.Instance().SendMessage(args, 18, 28);
 	}
 	#endregion
 

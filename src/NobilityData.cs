@@ -76,7 +76,7 @@ public class NobilityData : MonoSingleton<NobilityData>
 	public void RequestNobilityLevel(System.Action recall = null)
 	{
 		// Null replies are dropped silently and the callback is not run.
-		MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)29, (ushort)1, new MsgHandle((ret) => {
+		MonoSingleton<CNetworkManager>.Instance().SendMessage(29, 1, new MsgHandle((ret) => {
 			if (ret == null) return;
 			ReturnTitleInfo body = (ReturnTitleInfo)ret.Object;
 			isRewardGet = body.bFetch;
@@ -97,7 +97,7 @@ public class NobilityData : MonoSingleton<NobilityData>
 		{
 			return;
 		}
-		MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)29, (ushort)3, new MsgHandle((ret) => {
+		MonoSingleton<CNetworkManager>.Instance().SendMessage(29, 3, new MsgHandle((ret) => {
 			if (ret == null) return;
 			ReturnUpgradeTitle body = (ReturnUpgradeTitle)ret.Object;
 			// A nonzero retcode shows a tip and skips the callback; local state is left untouched.
@@ -114,7 +114,7 @@ public class NobilityData : MonoSingleton<NobilityData>
 
 	public void RequestGetReward(System.Action recall)
 	{
-		MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)29, (ushort)2, new MsgHandle((ret) => {
+		MonoSingleton<CNetworkManager>.Instance().SendMessage(29, 2, new MsgHandle((ret) => {
 			if (ret == null) return;
 			ReturnFetchReward body = (ReturnFetchReward)ret.Object;
 			if (body.retcode != 0)
@@ -135,7 +135,7 @@ public class NobilityData : MonoSingleton<NobilityData>
 		// while the purchase is pending.
 		body.item_id = listGoodsData[sel].goodsID;
 
-		MonoSingleton<CNetworkManager>.Instance().SendMessage<ReqPvpExchange>(body, (ushort)29, (ushort)5, new MsgHandle((ret) => {
+		MonoSingleton<CNetworkManager>.Instance().SendMessage<ReqPvpExchange>(body, 29, 5, new MsgHandle((ret) => {
 			if (ret == null) return;
 			ReturnPvpExchange b = (ReturnPvpExchange)ret.Object;
 			if (b.retcode != 0)
@@ -152,7 +152,7 @@ public class NobilityData : MonoSingleton<NobilityData>
 
 	public void RequestRefreshGoods(System.Action recall)
 	{
-		MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)29, (ushort)4, new MsgHandle((ret) => {
+		MonoSingleton<CNetworkManager>.Instance().SendMessage(29, 4, new MsgHandle((ret) => {
 			if (ret == null) return;
 			ReturnFreshPvpShop body = (ReturnFreshPvpShop)ret.Object;
 			if (body.retcode != 0)

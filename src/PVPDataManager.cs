@@ -67,7 +67,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
         arenaListCallback = cb;
         ArenaChallengeListRequest req = new ArenaChallengeListRequest();
         req.time_point = timePoint;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<ArenaChallengeListRequest>(req, (ushort)28, (ushort)2);
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<ArenaChallengeListRequest>(req, 28, 2);
     }
 
     void OnArenaChallengeList(ProtobufCommand comm)
@@ -90,13 +90,13 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     {
         ArenaChallengeRequest req = new ArenaChallengeRequest();
         req.league_id = leagueId;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<ArenaChallengeRequest>(req, (ushort)28, (ushort)3,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<ArenaChallengeRequest>(req, 28, 3,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_ARENACHALLENGE_RETURN, 10f, Utils.DefaultTimeout);
     }
 
     public void SendPvpBuyChallengeTime(Action<BuyArenaCountReturn> cb)
     {
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<BuyArenaCountRequest>(new BuyArenaCountRequest(), (ushort)28, (ushort)4,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<BuyArenaCountRequest>(new BuyArenaCountRequest(), 28, 4,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_BUYARENACOUNT_RETURN, 10f, Utils.DefaultTimeout);
     }
 
@@ -104,7 +104,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     {
         GetArenaAwardRequest req = new GetArenaAwardRequest();
         req.type = type;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<GetArenaAwardRequest>(req, (ushort)28, (ushort)5,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<GetArenaAwardRequest>(req, 28, 5,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_GETARENAAWARD_RETURN, 10f, Utils.DefaultTimeout);
     }
 
@@ -112,7 +112,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     {
         GetArenaChestRequest req = new GetArenaChestRequest();
         req.type = type;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<GetArenaChestRequest>(req, (ushort)28, (ushort)6,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<GetArenaChestRequest>(req, 28, 6,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_GETARENACHEST_RETURN, 10f, Utils.DefaultTimeout);
     }
 
@@ -121,7 +121,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     /// </summary>
     public void ReqFightRecord()
     {
-        MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)28, (ushort)16);
+        MonoSingleton<CNetworkManager>.Instance().SendMessage(28, 16);
     }
 
     void OnRankWarReport(ProtobufCommand comm)
@@ -144,7 +144,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
         seriesListCallback = cb;
         DailyKillListRequest req = new DailyKillListRequest();
         req.time_point = timePoint;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<DailyKillListRequest>(req, (ushort)28, (ushort)7);
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<DailyKillListRequest>(req, 28, 7);
     }
 
     void OnDailyKillList(ProtobufCommand comm)
@@ -167,7 +167,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     {
         DailyKillChallengeRequest req = new DailyKillChallengeRequest();
         req.league_id = leagueId;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<DailyKillChallengeRequest>(req, (ushort)28, (ushort)8,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<DailyKillChallengeRequest>(req, 28, 8,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_DAILYKILLCHALLENGE_RETURN, 10f, Utils.DefaultTimeout);
     }
 
@@ -176,13 +176,13 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     /// </summary>
     public void SendSeriesBuyRefreshTime(Action<UpdateDailyKillListReturn> cb)
     {
-        MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)28, (ushort)10,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage(28, 10,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_UPDATEDAILYKILLLIST_RETURN, 10f, Utils.DefaultTimeout);
     }
 
     public void SendSeriesYesterdayReward(Action<GetDailyKillAwardReturn> cb)
     {
-        MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)28, (ushort)11,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage(28, 11,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_GETDAILYKILLAWARD_RETURN, 10f, Utils.DefaultTimeout);
     }
     #endregion
@@ -194,7 +194,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     public void GetCupData(Action cb)
     {
         cupListCallback = cb;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)28, (ushort)12);
+        MonoSingleton<CNetworkManager>.Instance().SendMessage(28, 12);
     }
 
     void OnStrengthChestList(ProtobufCommand comm)
@@ -221,13 +221,13 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
         StrengthChestChallengeRequest req = new StrengthChestChallengeRequest();
         req.league_id = leagueId;
         req.type = (StrengthChestType)(cup + 1);
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<StrengthChestChallengeRequest>(req, (ushort)28, (ushort)13,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<StrengthChestChallengeRequest>(req, 28, 13,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_STRENGTHCHESTCHALLENGE_RETURN, 10f, Utils.DefaultTimeout);
     }
 
     public void SendInspireReq(Action<StrengthChestInspireReturn> cb)
     {
-        MonoSingleton<CNetworkManager>.Instance().SendMessage((ushort)28, (ushort)14,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage(28, 14,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_STRENGTHCHESTINSPIRET_RETURN, 10f, Utils.DefaultTimeout);
     }
 
@@ -235,7 +235,7 @@ public class PVPDataManager : MonoSingleton<PVPDataManager>
     {
         StrengthChestAwardRequest req = new StrengthChestAwardRequest();
         req.type = type;
-        MonoSingleton<CNetworkManager>.Instance().SendMessage<StrengthChestAwardRequest>(req, (ushort)28, (ushort)15,
+        MonoSingleton<CNetworkManager>.Instance().SendMessage<StrengthChestAwardRequest>(req, 28, 15,
             Reply(cb), cmd.CmdMainType.ROOTPVP_SC_GETSTRENGTHCHESTAWARD_RETURN, 10f, Utils.DefaultTimeout);
     }
     #endregion

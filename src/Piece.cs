@@ -211,7 +211,7 @@ public class Piece : BagGoods, IComparable
 
 		args.item_uid = onlyID;
 
-		CNetworkManager.Instance().SendMessage(args, (ushort)18, (ushort)24);
+		CNetworkManager.Instance().SendMessage(args, 18, 24);
 	}
 	#endregion
 

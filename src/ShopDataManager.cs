@@ -220,8 +220,8 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
     {
         if (isGetData == true) { return; }
         MonoSingleton<CNetworkManager>.instance.SendMessage(
-                    (ushort)26,
-                    (ushort)1,
+                    26,
+                    1,
                     null,
                     default(cmd.CmdMainType),
                     10f,
@@ -420,8 +420,8 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
         req.num       = num;
         MonoSingleton<CNetworkManager>.instance.SendMessage<HeroEraProto.reqBuyGoods>(
                         req,
-                        (ushort)26,
-                        (ushort)5,
+                        26,
+                        5,
                         (ProtobufCommand data) => {
                             HeroEraProto.retBuyGoods retData = data.Object as HeroEraProto.retBuyGoods;
 

@@ -77,7 +77,7 @@ public class UIActive : UIWin
                 activation_code = str,
             };
 
-            net.SendMessage<HeroEraProto.ActivationCodeRequest>(_request, (ushort)3, (ushort)5);
+            net.SendMessage<HeroEraProto.ActivationCodeRequest>(_request, 3, 5);
         }
     }
 

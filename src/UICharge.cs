@@ -217,7 +217,7 @@ public class UICharge : UIWin
                     GameCounter.Event("Pay1");
                     var req = new HeroEraProto.ReqBuyDiamond();
                     req.shopid = productID;
-                    MonoSingleton<CNetworkManager>.Instance().SendMessage<HeroEraProto.ReqBuyDiamond>(req, (ushort)26, (ushort)7, data =>
+                    MonoSingleton<CNetworkManager>.Instance().SendMessage<HeroEraProto.ReqBuyDiamond>(req, 26, 7, data =>
                     {
                         var ret = (HeroEraProto.ReqBuyDiamondRet)data.Object;
                         Main.Log("returnBuy : " + ret.ToString());

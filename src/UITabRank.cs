@@ -513,7 +513,7 @@ public class UITabRank : UIWin
             // The challenge list is also requested directly here with message id 28, besides the
             // request through PVPDataManager below, whose callback is the one that updates the
             // screen.
-            MonoSingleton<CNetworkManager>.Instance().SendMessage(req, (ushort)28, 2, null);
+            MonoSingleton<CNetworkManager>.Instance().SendMessage(req, 28, 2, null);
 
             MonoSingleton<PVPDataManager>.instance.SendArenaChallengeListRequest(lastUpdatTime, delegate()
             {

@@ -1944,8 +1944,8 @@ public class Utils : MonoBehaviour
         req.tick = RequestHeartBeatCount;
 
         CNetworkManager.instance.SendMessage<HeroEraProto.ReqHeartBeat>(req,
-            (ushort)23,
-            (ushort)16,
+            23,
+            16,
             cmm =>
             {
                 Main.instance.HeartWaiting(false);

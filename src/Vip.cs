@@ -63,7 +63,7 @@ public class Vip
     /// </summary>
     public void RequestRewardInfo(VoidCallback callback)
     {
-        MonoSingleton<CNetworkManager>.instance.SendMessage<VipRewardInfoRequest>(new VipRewardInfoRequest(), (ushort)23, (ushort)11, new MsgHandle((comm) =>
+        MonoSingleton<CNetworkManager>.instance.SendMessage<VipRewardInfoRequest>(new VipRewardInfoRequest(), 23, 11, new MsgHandle((comm) =>
         {
             VipRewardInfoReturn ret = (VipRewardInfoReturn)comm.Object;
             // The day is taken when the reply arrives, not when the request is sent, so a reply
@@ -75,7 +75,7 @@ public class Vip
 
             if (callback != null)
                 callback();
-        }), (CmdMainType)CmdMainType.ROOTFRIEND_CS_DEL, 0f, null);
+        }), CmdMainType.ROOTFRIEND_CS_DEL, 0f, null);
     }
 
     public enum RewardType
@@ -103,10 +103,10 @@ public class Vip
         FetchVipRewardRequest req = new FetchVipRewardRequest();
         req.type = (int)type;
         req.lvl = level;
-        MonoSingleton<CNetworkManager>.instance.SendMessage<FetchVipRewardRequest>(req, (ushort)23, (ushort)12, new MsgHandle(OnReceiveReward), (CmdMainType)CmdMainType.ROOTFRIEND_CS_PRESENT, 0f, null);
+        MonoSingleton<CNetworkManager>.instance.SendMessage<FetchVipRewardRequest>(req, 23, 12, new MsgHandle(OnReceiveReward), CmdMainType.ROOTFRIEND_CS_PRESENT, 0f, null);
         // The same request also goes out through the cooldown-limited channel, with a 2 second
         // cooldown and the same handler.
-        MonoSingleton<CNetworkManager>.instance.SendMessageWithCD<FetchVipRewardRequest>(req, CmdRootType.CMD_ROOT_MAINSYSTEM, (CmdMainType)CmdMainType.ROOTFRIEND_CS_PRESENT, 2.0f, new MsgHandle(OnReceiveReward));
+        MonoSingleton<CNetworkManager>.instance.SendMessageWithCD<FetchVipRewardRequest>(req, CmdRootType.CMD_ROOT_MAINSYSTEM, CmdMainType.ROOTFRIEND_CS_PRESENT, 2.0f, new MsgHandle(OnReceiveReward));
     }
 
     void OnReceiveReward(ProtobufCommand comm)
