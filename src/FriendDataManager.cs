@@ -347,7 +347,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		// Sending is skipped when an outgoing request to this player is already recorded locally.
 		if (GetMOApplyInfo(leagueId) != null)
 		{
-			Main.Log("this player was already applied!(ID:" + leagueId + ")", new object[0]);
+			Main.Log("this player was already applied!(ID:" + leagueId + ")");
 			return;
 		}
 		ReqBecomeFriend reqMsg = new ReqBecomeFriend();
@@ -362,7 +362,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		ReqInfoProp tempInfo = findFriendRet.find_info;
 		queryList_.Add(new CPlayer(tempInfo));
 		CSystemEventManager.Invoke(ESystemEventType.EN_QUERY_PLAYER_INFO, null);
-		Main.Log("[SC]查找返回(ID)" + tempInfo.league_id + ", (Name)" + tempInfo.league_name, new object[0]);
+		Main.Log("[SC]查找返回(ID)" + tempInfo.league_id + ", (Name)" + tempInfo.league_name);
 	}
 
 	public void RequstQueryList(string inputStr)
@@ -382,7 +382,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 			reqMsg.league_name = inputStr;
 		}
 		CNetworkManager.Instance().SendMessageWithCD(reqMsg, CmdRootType.CMD_ROOT_FRIEND, CmdMainType.ROOTLEAGUE_SC_MAIN_UNADULT_INFO);
-		Main.Log("[CS]查找:" + inputStr + "(ID)" + reqMsg.league_id + ", (Name)" + reqMsg.league_name, new object[0]);
+		Main.Log("[CS]查找:" + inputStr + "(ID)" + reqMsg.league_id + ", (Name)" + reqMsg.league_name);
 	}
 
 	private void InitDeleteLeague(ProtobufCommand comm)
@@ -399,7 +399,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		RemoveOMApplyInfo(deleLeagueInfo_.league_id);
 		RemoveLeagueInfo(deleLeagueInfo_.league_id, deleLeagueInfo_.del_type);
 		CSystemEventManager.Invoke(ESystemEventType.EN_DELETE_LEAGUE, deleLeagueInfo_);
-		Main.Log("[SC]删除返回(ID)" + delRet.league_id, new object[0]);
+		Main.Log("[SC]删除返回(ID)" + delRet.league_id);
 	}
 
 	public void RequstDeleteLeague(FriendType type, int deleteLeagueId)
@@ -408,7 +408,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		reqMsg.del_type = type;
 		reqMsg.league_id = deleteLeagueId;
 		CNetworkManager.Instance().SendMessage(reqMsg, 9, 11);
-		Main.Log("[CS]请求删除(ID)" + deleteLeagueId, new object[0]);
+		Main.Log("[CS]请求删除(ID)" + deleteLeagueId);
 	}
 
 	private void InitDonatedVitality(ProtobufCommand comm)
@@ -453,7 +453,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 			CSystemEventManager.Invoke(ESystemEventType.EN_PRESENT_UPDATE, presentReturn);
 			break;
 		}
-		Main.Log("[SC]增元气返回(ID)" + ret.league_id + ", (LikeLV)" + ret.add_like_lvl + ", (UpdateType)" + ret.update_type + ", (GiftType)" + ret.gift_type, new object[0]);
+		Main.Log("[SC]增元气返回(ID)" + ret.league_id + ", (LikeLV)" + ret.add_like_lvl + ", (UpdateType)" + ret.update_type + ", (GiftType)" + ret.gift_type);
 	}
 
 	public void RequstDonatedVitality(int leagueId)
@@ -461,7 +461,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		ReqPresent reqMsg = new ReqPresent();
 		reqMsg.league_id = leagueId;
 		CNetworkManager.Instance().SendMessage(reqMsg, 9, 12);
-		Main.Log("[CS]增元气(ID)" + leagueId, new object[0]);
+		Main.Log("[CS]增元气(ID)" + leagueId);
 	}
 
 	private void InitGetVitality(ProtobufCommand comm)
@@ -474,7 +474,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 			hadFetchList.Add(ret.league_id);
 		}
 		CSystemEventManager.Invoke(ESystemEventType.EN_GET_VITALITY_EVENT, fetchReturn);
-		Main.Log("[SC]领元气返回(ID)" + ret.league_id, new object[0]);
+		Main.Log("[SC]领元气返回(ID)" + ret.league_id);
 	}
 
 	public void RequstGetVitality(int leagueId)
@@ -482,7 +482,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		ReqFetch reqMsg = new ReqFetch();
 		reqMsg.league_id = leagueId;
 		CNetworkManager.Instance().SendMessage(reqMsg, 9, 13);
-		Main.Log("[CS]领元气(ID)" + leagueId, new object[0]);
+		Main.Log("[CS]领元气(ID)" + leagueId);
 	}
 
 	private void InitBuyMaxLimit(ProtobufCommand comm)
@@ -492,7 +492,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		buyMaxLimitReturn.buy_type = ret.buy_type;
 		buyMaxLimitReturn.buy_num = ret.buy_num;
 		CSystemEventManager.Invoke(ESystemEventType.EN_BUY_MAX_LIMIT_EVENT, null);
-		Main.Log("[SC]购买上限返回(Type)" + ret.buy_type + ", (Num)" + ret.buy_num, new object[0]);
+		Main.Log("[SC]购买上限返回(Type)" + ret.buy_type + ", (Num)" + ret.buy_num);
 	}
 
 	public void RequstBuyMaxLimit(BuyType type)
@@ -500,7 +500,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		ReqBuyMaxLimit reqMsg = new ReqBuyMaxLimit();
 		reqMsg.buy_type = type;
 		CNetworkManager.Instance().SendMessage(reqMsg, 9, 14);
-		Main.Log("[CS]购买上限(Type)" + type, new object[0]);
+		Main.Log("[CS]购买上限(Type)" + type);
 	}
 
 	private void InitUpdateFriendInfo(ProtobufCommand comm)
@@ -556,7 +556,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 			CSystemEventManager.Invoke(ESystemEventType.EN_FRIEND_LIST_UPDATE, null);
 			break;
 		}
-		Main.Log("[SC]更新好友(Type)" + ret.type + ", (Count)" + info.Count + ")", new object[0]);
+		Main.Log("[SC]更新好友(Type)" + ret.type + ", (Count)" + info.Count + ")");
 	}
 
 	private void InitUpdateApplyInfo(ProtobufCommand comm)
@@ -648,7 +648,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 						// The entry found in the list is written back over itself; only the
 						// pass_time check below changes state.
 						UpdateOMApplyInfo(tempInfo2);
-						Main.Log("PassTime:" + info[i2].pass_time, new object[0]);
+						Main.Log("PassTime:" + info[i2].pass_time);
 						// pass_time above zero or equal to -1 means the request is finished, so it
 						// leaves the pending list. Zero keeps it pending, as in
 						// InitApplyPlayerData.
@@ -683,7 +683,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		{
 			CSystemEventManager.Invoke(ESystemEventType.EN_APPLY_LIST_UPDATE, null);
 		}
-		Main.Log("[SC]更新好友申请(" + info.Count + "), (type)" + ret.type + ", (ReqType)" + ret.req_type, new object[0]);
+		Main.Log("[SC]更新好友申请(" + info.Count + "), (type)" + ret.type + ", (ReqType)" + ret.req_type);
 	}
 
 	public int FriendShip
@@ -709,7 +709,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		int restValue = curValue - value;
 		if (restValue < 0)
 		{
-			UITipManager.Instance().ShowTip(20001, null, null, null, null, 3f, new object[0]);
+			UITipManager.Instance().ShowTip(20001, null, null, null, null, 3f);
 			return restValue;
 		}
 		_friendShip = restValue;
@@ -750,7 +750,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 			}
 		}
 		CSystemEventManager.Invoke(ESystemEventType.EN_FRIEND_FAVOUR_UPDATE, null);
-		Main.Log("[SC]好感度" + ret.value, new object[0]);
+		Main.Log("[SC]好感度" + ret.value);
 	}
 
 	private void InitFormation(ProtobufCommand comm)
@@ -1209,7 +1209,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		CFriendAttribute friendAtt = MonoSingleton<FriendConfig>.Instance().GetFriendAttribute(configID);
 		if (friendAtt == null)
 		{
-			Main.LogError("can't find ID=" + configID + " in config of FriendAttribute, cur:" + cur, new object[0]);
+			Main.LogError("can't find ID=" + configID + " in config of FriendAttribute, cur:" + cur);
 			return -1;
 		}
 		return friendAtt.name;

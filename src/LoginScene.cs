@@ -21,7 +21,7 @@ public class LoginScene : Scene
             {
                 if (!scene)
                 {
-                    Main.LogError("login scene is null!", new object[0]);
+                    Main.LogError("login scene is null!");
                     OpenUI();
                 }
             },false,true);

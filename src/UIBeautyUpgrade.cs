@@ -78,7 +78,7 @@ public class UIBeautyUpgrade : UIWin
             return string.Format(textStr, haramLV, speed, Mathf.CeilToInt(attack / 100.0f), Mathf.CeilToInt(def / 100.0f));
         }
 
-        return string.Format("字符模板{0}未配置", (int)33014);
+        return string.Format("字符模板{0}未配置", 33014);
     }
 
     protected override void OnClose()
