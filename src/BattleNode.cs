@@ -120,16 +120,16 @@ public class BattleNode : MonoBehaviour
         spriteHero.gameObject.SetActive(bActive);
     }
 
-    public void SetStar(int num)
+    public void SetStar(int count)
     {
         // Above three only logs; the display is capped at three stars.
-        if (num > starNum)
+        if (count > starNum)
         {
             Main.LogError("star num is too more to display!");
         }
         for (int i = 0; i < starNum; i++)
         {
-            if(i < num)
+            if(i < count)
             {
                 spriteStars[i].spriteName = "xingxing0";
             }

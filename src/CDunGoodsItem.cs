@@ -61,7 +61,7 @@ public class CDunGoodsItem : MonoBehaviour
         SetPieceOrSoul(good.goodsType);
     }
 
-    public void SetInfo(int id, int num)
+    public void SetInfo(int id, int count)
     {
         Init();
 
@@ -74,7 +74,7 @@ public class CDunGoodsItem : MonoBehaviour
         parUI.DAtlas.SetSprite(spriteIcon, good.icon);
         spriteBg.spriteName = BagGoods.GetIconOfQualityType(good.qualityType);
 
-        labelNum.text = string.Format("x{0}",num);
+        labelNum.text = string.Format("x{0}",count);
 
         SetPieceOrSoul(good.goodsType);
     }

@@ -106,7 +106,7 @@ public class ClassRwd : WinItem
         }
     }
 
-    void SetIcons(GoodsIconItem Item, int goodsID, int num)
+    void SetIcons(GoodsIconItem Item, int goodsID, int count)
     {
         Item.Open(Parent);
 
@@ -119,7 +119,7 @@ public class ClassRwd : WinItem
 
         // Every goods type is scaled by the produce rate here, unlike AwardItem, which scales only
         // diamond and gold.
-        Item.Num = string.Format("×{0}", (int)(num * MonoSingleton<CPlayerDataManger>.instance.ProduceRate));
+        Item.Num = string.Format("×{0}", (int)(count * MonoSingleton<CPlayerDataManger>.instance.ProduceRate));
         Item.Icon = iconAtlas;
         Item.Quality = qualityAtlas;
         UIDetail.AddListener(Item.gameObject, () => { return goods.GetInfo(); });

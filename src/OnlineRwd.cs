@@ -114,7 +114,7 @@ public class OnlineRwd : WinItem
                 goodsIcons[i].gameObject.SetActive(true);
                 goodsIcons[i].Open(Parent);
                 int goodsID = goodses[i][0];
-                int num = goodses[i][1];
+                int count = goodses[i][1];
                 BagGoods bag = MonoSingleton<BagDataManager>.instance.Create<BagGoods>(goodsID);
                 if (bag != null)
                 {
@@ -134,7 +134,7 @@ public class OnlineRwd : WinItem
                     goodsIcons[i].Icon = bag.icon;
                     goodsIcons[i].Quality = BagGoods.GetIconOfQualityType(bag.qualityType);
                     goodsIcons[i].Name = BagGoods.GetColorTextOfQualityType(bag.qualityType) + bag.name;
-                    goodsIcons[i].Num = string.Format("+{0}", num);
+                    goodsIcons[i].Num = string.Format("+{0}", count);
                     UIDetail.AddListener(goodsIcons[i].gameObject, () => { return bag.GetInfo(); });
                 }
             }
