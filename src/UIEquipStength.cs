@@ -182,10 +182,10 @@ public class UIEquipStength : UIWin
             return;
         }
         // The event payload is the number of levels gained; more than one plays the larger effect.
-        int num = (int)obj;
+        int levelsGained = (int)obj;
         UpdateInfo();
-        message.text = string.Format(Config.Instance.GetTextById(23015), num);
-        if (num > 1)
+        message.text = string.Format(Config.Instance.GetTextById(23015), levelsGained);
+        if (levelsGained > 1)
         {
             Magic.PlayMagic("bash", "@", effectRoot, GamePoolType.UIMagic);
         }

@@ -37,12 +37,12 @@ public class UIGM : UIWin {
             //cmd check value
             int val;
             // The number field is only checked through Check when the item command is selected;
-            // the other commands skip Check and send num as 0, except heroes, which send 1.
+            // the other commands skip Check and send count as 0, except heroes, which send 1.
             if (int.TryParse(inputValue.text, out val)) {
                 if (inputNum.gameObject.activeSelf) {
-                    int num;
-                    if (int.TryParse(inputNum.text, out num)) {
-                        if (Check(cmd, val, num)) Send(cmd, val, num);
+                    int count;
+                    if (int.TryParse(inputNum.text, out count)) {
+                        if (Check(cmd, val, count)) Send(cmd, val, count);
                     } else UITipManager.Instance().ShowText("亲, 数量必须是纯数字", 3);
                 } else {
                    if(cmd == GmCmd.gm_cmd_Add_Hero) Send(cmd, val, 1);
@@ -99,8 +99,8 @@ public class UIGM : UIWin {
     /// Rejects negative inputs, VIP levels above 14, values outside (0, 10000000], and league
     /// levels above the player maximum.
     /// </summary>
-    bool Check(GmCmd cmd, int value, int num) {
-        if (value < 0 || num < 0) {
+    bool Check(GmCmd cmd, int value, int count) {
+        if (value < 0 || count < 0) {
             UITipManager.Instance().ShowText("负值无效",3);
             return false;
         }
@@ -128,11 +128,11 @@ public class UIGM : UIWin {
         if (returnMsg.retcode != 0) UITipManager.Instance().ShowText("亲, GM指令失败", 3);
     };
 
-    void Send(GmCmd cmd, int value, int num) {
+    void Send(GmCmd cmd, int value, int count) {
         GmCmdRequest msg = new GmCmdRequest();
         msg.cmd = cmd;
         msg.value = value;
-        msg.num = num;
+        msg.num = count;
 
         // Sent with a 3-second cooldown; false means the cooldown is still running and nothing was
         // sent.

@@ -294,12 +294,12 @@ public class UINobilityInfoNextLevel : UIWin
                 continue;
             }
             int itemID = reward[i][0];
-            int num = reward[i][1];
+            int count = reward[i][1];
             BagGoods goods = BagDataManager.instance.Create<BagGoods>(itemID);
             rewardGoods[i].Open(this);
             rewardGoods[i].Icon = goods.icon;
             rewardGoods[i].Quality = BagGoods.GetIconOfQualityType(goods.qualityType);
-            rewardGoods[i].Num = "* " + num.ToString();
+            rewardGoods[i].Num = "* " + count.ToString();
         }
 
         // Button text, clickability and the claimed tip all follow isRewardGet, so a successful
