@@ -393,13 +393,13 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
     }
 
     /// <summary>
-    /// The cost is the charged price times num. Local currency is deducted before the request is
+    /// The cost is the charged price times count. Local currency is deducted before the request is
     /// sent, and a negative result from the deduction aborts without sending.
     /// </summary>
-    public void RequstBuyGood(int ID, int num, Action<bool> onBuyServerRet = null)
+    public void RequstBuyGood(int ID, int count, Action<bool> onBuyServerRet = null)
     {
         ShopGoods good = GetShopGoodsByShopID(ID);
-        int price      = GetPrices(ID)[1] * num;
+        int price      = GetPrices(ID)[1] * count;
 
         if (good.costType == 600002) {
             if (MonoSingleton<CPlayerDataManger>.Instance().CostDiamond(price) < 0) {
@@ -417,7 +417,7 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
 
         HeroEraProto.reqBuyGoods req = new HeroEraProto.reqBuyGoods();
         req.shopid  = ID;
-        req.num       = num;
+        req.num       = count;
         MonoSingleton<CNetworkManager>.instance.SendMessage<HeroEraProto.reqBuyGoods>(
                         req,
                         26,
@@ -430,7 +430,7 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
                             Dictionary<string, string> dictionarys = new Dictionary<string, string>();
                             dictionarys["item"] = ID.ToString();
                             if (bRet) {
-                                GameCounter.Buy(ID.ToString(), num, price);
+                                GameCounter.Buy(ID.ToString(), count, price);
                             }
 
                             Main.LogWarning(string.Format("buy good{0} ret {1}", ID, bRet));
@@ -451,8 +451,7 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
     /// </summary>
     public int OneBuyLimitNum(int ID)
     {
-        var num = ShopConfig[ID].GetProperty<int>(PID.MaxBuyNum, 1);
-        return num;
+        return ShopConfig[ID].GetProperty<int>(PID.MaxBuyNum, 1);
     }
 
     /// <summary>
@@ -589,22 +588,22 @@ public class ShopDataManager : MonoSingleton<ShopDataManager>
     /// </summary>
     public int CanBuyFriendNum()
     {
-        var num = LimitNum(2002);
-        num = num < 0 ? 0 : num;
-        return num;
+        var remaining = LimitNum(2002);
+        remaining = remaining < 0 ? 0 : remaining;
+        return remaining;
     }
 
     public int CanBuyHeroNum()
     {
-        var num = LimitNum(2001);
-        num = num < 0 ? 0 : num;
-        return num;
+        var remaining = LimitNum(2001);
+        remaining = remaining < 0 ? 0 : remaining;
+        return remaining;
     }
 
     public int CanBuyGemNum()
     {
-        var num = LimitNum(7004);
-        num = num < 0 ? 0 : num;
-        return num;
+        var remaining = LimitNum(7004);
+        remaining = remaining < 0 ? 0 : remaining;
+        return remaining;
     }
 }

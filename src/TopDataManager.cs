@@ -214,11 +214,11 @@ public class TopDataManager : MonoSingleton<TopDataManager>
     /// </summary>
     /// <param name="leagueName"></param>
     /// <returns></returns>
-    private int MyPosition(string leagueName, int num)
+    private int MyPosition(string leagueName, int index)
     {
         if (myName.Equals(leagueName))
         {
-            return num + 1;
+            return index + 1;
         }
         return 0;
     }
