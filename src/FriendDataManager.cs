@@ -277,8 +277,8 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 	private void AgreeAll(ProtobufCommand comm)
 	{
 		AgreeAllAppReturn agreeAllAppRet = (AgreeAllAppReturn)comm.Object;
-		int num = agreeAllAppRet.nSucNum;
-		if (num == 0)
+		int acceptedCount = agreeAllAppRet.nSucNum;
+		if (acceptedCount == 0)
 		{
 			return;
 		}
@@ -286,7 +286,7 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		// its only format argument.
 		UITipManager.Instance().ShowTip(1628, null, null, null, null, 3f, new object[1]
 		{
-			num
+			acceptedCount
 		});
 	}
 
@@ -516,12 +516,12 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		case UpdateType.UPDATE_REQ_TYPE_ADD:
 			// Duplicate ids are skipped. Each newly added friend is also reported to
 			// BattleHelperData.
-			for (int i3 = 0; i3 < info.Count; i3++)
+			for (int i = 0; i < info.Count; i++)
 			{
-				if (GetFriendInfo(info[i3].league_id) == null)
+				if (GetFriendInfo(info[i].league_id) == null)
 				{
-					friendList_.Add(new CFriend(info[i3]));
-					MonoSingleton<BattleHelperData>.Instance().ListenAddFriendEvent(info[i3].league_id);
+					friendList_.Add(new CFriend(info[i]));
+					MonoSingleton<BattleHelperData>.Instance().ListenAddFriendEvent(info[i].league_id);
 				}
 			}
 			friendList_.Sort();
@@ -530,13 +530,13 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		case UpdateType.UPDATE_REQ_TYPE_CLEAR:
 			break;
 		case UpdateType.UPDATE_REQ_TYPE_DELETE:
-			for (int i2 = 0; i2 < info.Count; i2++)
+			for (int i = 0; i < info.Count; i++)
 			{
-				if (GetFriendInfo(info[i2].league_id) != null)
+				if (GetFriendInfo(info[i].league_id) != null)
 				{
-					RemoveMOApplyInfo(info[i2].league_id);
-					RemoveLeagueInfo(info[i2].league_id, FriendType.FRIEND_TYPE_FRIEND);
-					MonoSingleton<BattleHelperData>.Instance().ListenDeleteFriendEvent(info[i2].league_id);
+					RemoveMOApplyInfo(info[i].league_id);
+					RemoveLeagueInfo(info[i].league_id, FriendType.FRIEND_TYPE_FRIEND);
+					MonoSingleton<BattleHelperData>.Instance().ListenDeleteFriendEvent(info[i].league_id);
 				}
 			}
 			// This passes the last stored deletion result, not the ids deleted by this push.
@@ -640,21 +640,21 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 		case UpdateType.UPDATE_REQ_TYPE_UPDATE:
 			if (ret.req_type == ReqType.REQ_TYPE_FROM)
 			{
-				for (int i2 = 0; i2 < info.Count; i2++)
+				for (int i = 0; i < info.Count; i++)
 				{
-					CPlayer tempInfo2 = GetOMApplyInfo(info[i2].league_id);
+					CPlayer tempInfo2 = GetOMApplyInfo(info[i].league_id);
 					if (tempInfo2 != null)
 					{
 						// The entry found in the list is written back over itself; only the
 						// pass_time check below changes state.
 						UpdateOMApplyInfo(tempInfo2);
-						Main.Log("PassTime:" + info[i2].pass_time);
+						Main.Log("PassTime:" + info[i].pass_time);
 						// pass_time above zero or equal to -1 means the request is finished, so it
 						// leaves the pending list. Zero keeps it pending, as in
 						// InitApplyPlayerData.
-						if (info[i2].pass_time > 0 || info[i2].pass_time == -1)
+						if (info[i].pass_time > 0 || info[i].pass_time == -1)
 						{
-							RemoveOMApplyInfo(info[i2].league_id);
+							RemoveOMApplyInfo(info[i].league_id);
 							CSystemEventManager.Invoke(ESystemEventType.EN_APPLY_AGREE_OR_CONFUSE, null);
 						}
 					}
@@ -666,9 +666,9 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 				{
 					break;
 				}
-				for (int j2 = 0; j2 < info.Count; j2++)
+				for (int j = 0; j < info.Count; j++)
 				{
-					CPlayer tempInfo3 = GetMOApplyInfo(info[j2].league_id);
+					CPlayer tempInfo3 = GetMOApplyInfo(info[j].league_id);
 					if (tempInfo3 != null)
 					{
 						UpdateMOApplyInfo(tempInfo3);
@@ -1255,9 +1255,9 @@ public class FriendDataManager : MonoSingleton<FriendDataManager>
 
 	public string JudgeLoginTime(int minutes)
 	{
-		long num = (long)minutes * 60;
+		long loginSeconds = (long)minutes * 60;
 		long tmpTime = (DateTime.Now.Ticks - DateTime.Parse("1970-01-01 00:00:00").Ticks) / TimeSpan.TicksPerSecond;
-		minutes = (int)((tmpTime - num) / 60);
+		minutes = (int)((tmpTime - loginSeconds) / 60);
 		string timeText = Config.Instance.GetTextById(25010) + ":";
 		if (minutes <= 60)
 		{
