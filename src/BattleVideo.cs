@@ -152,7 +152,7 @@ public class BattleVideo : MonoSingleton<BattleVideo>
             }
         }
     }
-    public void GotoNode(int num)
+    public void GotoNode(int wave)
     {
         // The jump is skipped silently when there is no battle or path, so no characters are
         // created in that case.
@@ -161,14 +161,14 @@ public class BattleVideo : MonoSingleton<BattleVideo>
         {
             return;
         }
-        Battle.Instance.Path.JumpTo(num);
+        Battle.Instance.Path.JumpTo(wave);
 
         if (SceneManager.CurrentScene)
         {
             // Existing units are despawned before the wave is spawned, so jumping between nodes
             // never stacks characters from two waves.
             Battle.DespawnInVideoMode();
-            CreateOneWaveCharacter(num);
+            CreateOneWaveCharacter(wave);
         }
     }
     void MoveToNode(System.Action recall)
@@ -285,15 +285,15 @@ public class BattleVideo : MonoSingleton<BattleVideo>
     }
     private string GetStartSeqName()
     {
-        int num = 0;
+        int seqNumber = 0;
         // Only the last character of the file name is parsed, so "Story1" gives 1. If it is not a
-        // digit, TryParse leaves num at 0 and an empty name is returned.
-        System.Int32.TryParse(xmlFileName.Substring(xmlFileName.Length - 1, 1), out num);
+        // digit, TryParse leaves seqNumber at 0 and an empty name is returned.
+        System.Int32.TryParse(xmlFileName.Substring(xmlFileName.Length - 1, 1), out seqNumber);
         // The range check is 1 to 1, so only a trailing 1 produces a sequence name, e.g.
         // "SeqNewcomer1".
-        if (num >= 1 && num <= 1)
+        if (seqNumber >= 1 && seqNumber <= 1)
         {
-            return "SeqNewcomer" + num.ToString();
+            return "SeqNewcomer" + seqNumber.ToString();
         }
         
         return string.Empty;

@@ -483,17 +483,17 @@ public class ModelView : Scene
 
         bool bTeamMember = IsTeamMemberType(type);
 
-        Interact i2 = GetInteract(WinID.UIDayGuide);
-        if (i2 != null)
-            i2.SetRelatedObjects(!bTeamMember);
+        Interact interact = GetInteract(WinID.UIDayGuide);
+        if (interact != null)
+            interact.SetRelatedObjects(!bTeamMember);
 
-        i2 = GetInteract(WinID.UIAct);
-        if (i2 != null)
-            i2.SetRelatedObjects(false);
+        interact = GetInteract(WinID.UIAct);
+        if (interact != null)
+            interact.SetRelatedObjects(false);
 
-        i2 = GetInteract(WinID.UIGuide);
-        if (i2 != null)
-            i2.SetRelatedObjects(!bTeamMember);
+        interact = GetInteract(WinID.UIGuide);
+        if (interact != null)
+            interact.SetRelatedObjects(!bTeamMember);
 
         ModelViewType cameraType = type;
 
