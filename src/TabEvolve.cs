@@ -264,7 +264,7 @@ public class TabEvolve : WinItem
         for (int i = 0; i < goodsIconInfo.Length; ++i)
         {
             // The count stays 0 for piece materials, so those always show as missing.
-            int num = 0;
+            int ownedCount = 0;
             goodsIconInfo[i].Open(Parent);
             goodsIconInfo[i].gameObject.SetActive(false);
             int id = heroDataMgr.evolutionMaterial[i];
@@ -287,11 +287,11 @@ public class TabEvolve : WinItem
                     var soul = Soul.GetSoul(id);
                     if (soul != null)
                     {
-                        num = soul.count;
+                        ownedCount = soul.count;
                     }
                     else
                     {
-                        num = 0;
+                        ownedCount = 0;
                     }
                 }
                 else
@@ -300,24 +300,24 @@ public class TabEvolve : WinItem
                     var prop = Prop.GetProp(id);
                     if (prop != null)
                     {
-                        num = prop.count;
+                        ownedCount = prop.count;
                     }
                     else
                     {
-                        num = 0;
+                        ownedCount = 0;
                     }
                 }
 
                 goodsIconInfo[i].Icon = goods.icon;
                 goodsIconInfo[i].Quality = BagGoods.GetIconOfQualityType(goods.qualityType);
                 goodsIconInfo[i].Name = BagGoods.GetColorTextOfQualityType(goods.qualityType) + goods.name;
-                goodsIconInfo[i].Num  = string.Format("{0}/{1}", num, needCount);
+                goodsIconInfo[i].Num  = string.Format("{0}/{1}", ownedCount, needCount);
 
                 // Assumes the icon contains a TweenColor; the red label and the blink mark a
                 // material that is short.
                 TweenColor t=goodsIconInfo[i].GetComponentInChildren<TweenColor>();
                 UILabel lbr = t.GetComponent<UILabel>();
-                if ( num >= needCount)
+                if ( ownedCount >= needCount)
                 {
                     t.enabled = false;
                     if(lbr!=null)

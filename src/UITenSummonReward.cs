@@ -147,7 +147,7 @@ public class UITenSummonReward : UIWin
         {
             // Each entry is {goods ID, count}.
             int ID = goodsList[i][0];
-            int num = goodsList[i][1];
+            int goodsCount = goodsList[i][1];
             GoodsItem goodsItem = items[i];
             goodsItem.Open(this, instance);
             BagGoods bagGoods = MonoSingleton<BagDataManager>.instance.Create<BagGoods>(ID);
@@ -171,7 +171,7 @@ public class UITenSummonReward : UIWin
                 goodsItem.Icon = bagGoods.icon;
                 goodsItem.Quality = BagGoods.GetIconOfQualityType(bagGoods.qualityType);
                 goodsItem.Name = BagGoods.GetColorTextOfQualityType(bagGoods.qualityType) + bagGoods.name;
-                goodsItem.Count = string.Format("+{0}", num);
+                goodsItem.Count = string.Format("+{0}", goodsCount);
                 // The detail popup reads bagGoods when it is shown, so it describes this item and
                 // not the last one in the loop.
                 UIDetail.AddListener(goodsItem.gameObject, delegate
