@@ -76,12 +76,12 @@ public class TopRwd : WinItem
             // Grade rows are keyed from 1, so slot i reads row i+1. The value read here is a goods
             // ID despite the variable name.
             int quality = MonoSingleton<ActDataManager>.instance.GradeCfg[i+1].GetProperty<int>(PID.GoodsID);
-            int num = MonoSingleton<ActDataManager>.instance.GradeCfg[i+1].GetProperty<int>(PID.Number);
-            SetIcons(goodsItems[i], quality, num);
+            int count = MonoSingleton<ActDataManager>.instance.GradeCfg[i+1].GetProperty<int>(PID.Number);
+            SetIcons(goodsItems[i], quality, count);
         }
     }
 
-    void SetIcons(GoodsIconItem Item, int goodsID, int num)
+    void SetIcons(GoodsIconItem Item, int goodsID, int count)
     {
         Item.Open(Parent);
         string icon = null;
@@ -89,7 +89,7 @@ public class TopRwd : WinItem
 
         // If the goods ID cannot be resolved the slot keeps its old icon and gets no click
         // handler.
-        BagGoods rwdBagGood = MonoSingleton<BagDataManager>.instance.Create<BagGoods>((int)goodsID);
+        BagGoods rwdBagGood = MonoSingleton<BagDataManager>.instance.Create<BagGoods>(goodsID);
         if (rwdBagGood == null)
         {
             return;
@@ -98,7 +98,7 @@ public class TopRwd : WinItem
         qualityIcon = BagGoods.GetIconOfQualityType(rwdBagGood.qualityType);
         // The shown count is scaled by the player's produce rate and truncated, so 3 at a rate of
         // 1.5 displays ×4.
-        Item.Num = string.Format("×{0}",(int)((int)num * (MonoSingleton<CPlayerDataManger>.instance.ProduceRate)));
+        Item.Num = string.Format("×{0}",(int)(count * (MonoSingleton<CPlayerDataManger>.instance.ProduceRate)));
         Item.Icon = icon;
         Item.Quality = qualityIcon;
 

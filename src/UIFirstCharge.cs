@@ -196,7 +196,7 @@ public class UIFirstCharge : UIWin
         }
     }
 
-    void SetIcons(GoodsIconItem Item, int goodsID, int num)
+    void SetIcons(GoodsIconItem Item, int goodsID, int count)
     {
         Item.Open(this);
         string icon = null;
@@ -205,7 +205,7 @@ public class UIFirstCharge : UIWin
         icon = goods.icon;
         quality = BagGoods.GetIconOfQualityType(goods.qualityType);
 
-        Item.Num = string.Format("×{0}", num);
+        Item.Num = string.Format("×{0}", count);
         Item.Icon = icon;
         Item.Quality = quality;
 
