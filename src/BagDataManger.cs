@@ -359,7 +359,7 @@ public class BagDataManager : MonoSingleton<BagDataManager>
             }
         }
     }
-    private void UpdateBagGoodsNum(long onlyID, int ID, int num)
+    private void UpdateBagGoodsNum(long onlyID, int ID, int count)
     {
         // The list is found by the type encoded in the ID, so a wrong ID will miss the item even
         // if the onlyID matches.
@@ -373,7 +373,7 @@ public class BagDataManager : MonoSingleton<BagDataManager>
         {
             if (bag.onlyID == onlyID)
             {
-                bag.count = num;
+                bag.count = count;
                 bag.UpdateState();
                 // A count of zero or less removes the item after UpdateState has run on it.
                 if (bag.count <= 0)

@@ -168,8 +168,8 @@ public class FormationRequirement : Requirement
 
     static private bool VerifySelectNum(Property property)
     {
-        int num = 0;
-        if (GetParameter(property, 0, ref num))
+        int selectNum = 0;
+        if (GetParameter(property, 0, ref selectNum))
         {
             // Passes only when no member is selected; the parameter value is not used.
             return FormationDataManager.instance.SelectMember == 0;

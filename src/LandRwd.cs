@@ -84,7 +84,7 @@ public class LandRwd : WinItem
         };
     }
 
-    void SetIcons(GoodsIconItem Item, int goodsID, int num)
+    void SetIcons(GoodsIconItem Item, int goodsID, int count)
     {
         Item.Open(Parent);
 
@@ -95,7 +95,7 @@ public class LandRwd : WinItem
         iconAtlas = goods.icon;
         qualityAtlas = BagGoods.GetIconOfQualityType(goods.qualityType);
 
-        Item.Num = string.Format("×{0}", (int)(num * MonoSingleton<CPlayerDataManger>.instance.ProduceRate));
+        Item.Num = string.Format("×{0}", (int)(count * MonoSingleton<CPlayerDataManger>.instance.ProduceRate));
         Item.Name = goods.name;
         // Keeps the previous sprites when an atlas name is null.
         if (iconAtlas != null) { Item.Icon = iconAtlas; }
