@@ -274,11 +274,11 @@ public class BeautySystem
         }
         // The tapped transform's name is mapped to a BodyPart; unknown names give Max and play
         // nothing but still try a flirt.
-        BodyPart bodyPart2 = Utils.ToEnum(bodyPart.name, BodyPart.Max);
-        if (bodyPart2 != BodyPart.Max)
+        BodyPart part = Utils.ToEnum(bodyPart.name, BodyPart.Max);
+        if (part != BodyPart.Max)
         {
             StopRotate();
-            PlaySeqBeauty(ModelView.Current.CurModel.ID, bodyPart2);
+            PlaySeqBeauty(ModelView.Current.CurModel.ID, part);
             UIBeauty uIBeauty = UIManager.GetUI(WinID.UIBeauty) as UIBeauty;
             if (uIBeauty)
             {
@@ -330,13 +330,13 @@ public class BeautySystem
         }
         Action<iTween, object> action = delegate(iTween it, object val)
         {
-            float num = (float)val;
+            float yaw = (float)val;
             // Maps 180 to 360 onto -180 to 0 so the Euler yaw stays in the signed range.
-            if (num > 180f)
+            if (yaw > 180f)
             {
-                num -= 360f;
+                yaw -= 360f;
             }
-            beauty.transform.localEulerAngles = new Vector3(beauty.transform.localEulerAngles.x, num, beauty.transform.localEulerAngles.z);
+            beauty.transform.localEulerAngles = new Vector3(beauty.transform.localEulerAngles.x, yaw, beauty.transform.localEulerAngles.z);
         };
         // One full turn every 5 seconds, looping until StopRotate disposes the tween.
         itRot = iTween.ValueTo(beauty.gameObject, iTween.Hash(new object[]

@@ -849,7 +849,7 @@ public class Equip : BagGoods, System.IComparable
 
     public static int GetGemNumByQuality(QualityType type)//装备上镶嵌的该品质宝石数量
     {
-        int num = 0;
+        int gemCount = 0;
         List<BagGoods> equips = MonoSingleton<BagDataManager>.instance.GetBagGoods(BagGoodsType.Equip);
         foreach (Equip eq in equips)
         {
@@ -858,11 +858,11 @@ public class Equip : BagGoods, System.IComparable
                 // Only values above 0 are gem IDs. The slot codes 0, -1 and -2 are skipped.
                 if (i > 0 && GetQualityTypeByID(i) == type)
                 {
-                    num++;
+                    gemCount++;
                 }
             }
         }
-        return num;
+        return gemCount;
     }
     #endregion
 }

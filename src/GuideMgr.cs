@@ -415,13 +415,13 @@ public class GuideMgr : MonoSingleton<GuideMgr> {
 		int data = (int)step;
 		if(data <= 31) {
 			//本地数据和服务器数据对比，服务器1为该引导已执行，不再执行，0才会执行
-			int num = Conversion(data);
-			if((num & guideSteps[0]) != num) {
+			int mask = Conversion(data);
+			if((mask & guideSteps[0]) != mask) {
 				return true;
 			}
 		} else {
-			int num2 = Conversion(data - 31);
-			if((num2 & guideSteps[1]) != num2) {
+			int mask = Conversion(data - 31);
+			if((mask & guideSteps[1]) != mask) {
 				return true;
 			}
 		}
@@ -432,10 +432,10 @@ public class GuideMgr : MonoSingleton<GuideMgr> {
 	/// <summary>
 	/// Bit mask for a 1-based step number: 1 → 1, 2 → 2, 5 → 16. Values below 1 also give 1.
 	/// </summary>
-	int Conversion(int num){
+	int Conversion(int stepNumber){
 		int result = 1;
-		if(num > 1){
-			result = 1 << (num - 1);
+		if(stepNumber > 1){
+			result = 1 << (stepNumber - 1);
 		}
 		return result;
 	}
@@ -467,7 +467,7 @@ public class GuideMgr : MonoSingleton<GuideMgr> {
 	/// loads. begining is cleared on every exit path. If it stayed set, CheckConditions would block
 	/// all later guides.
 	/// </summary>
-	void Begin(GuideTemplate.Type type, Step step, int num, Action onBegin = null, Action onEnd = null) {
+	void Begin(GuideTemplate.Type type, Step step, int pos, Action onBegin = null, Action onEnd = null) {
 		try {
 			begining = true;
 			switch(type) {
@@ -479,7 +479,7 @@ public class GuideMgr : MonoSingleton<GuideMgr> {
 
 			LoadEffects();
 
-			begin(type, step, num, onBegin, onEnd);
+			begin(type, step, pos, onBegin, onEnd);
 		} catch(Exception ex) {
 			begining = false;
 			Main.LogException(ex);
@@ -490,7 +490,7 @@ public class GuideMgr : MonoSingleton<GuideMgr> {
 	/// The prefab is found by the enum name under Guide/. Renaming a Step value needs a matching
 	/// resource. On failure, input control is released so the player is not left locked.
 	/// </summary>
-	private void begin(GuideTemplate.Type type, Step step, int num, Action onBegin, Action onEnd = null) {
+	private void begin(GuideTemplate.Type type, Step step, int pos, Action onBegin, Action onEnd = null) {
 		try {
 			string path = string.Format("Guide/{0}", Enum.GetName(typeof(Step), step));
 			GameObject res = ResourceMgr.Instance.GetSysResource<GameObject>(path);
@@ -512,7 +512,7 @@ public class GuideMgr : MonoSingleton<GuideMgr> {
 			curTr.localEulerAngles = Vector3.zero;
 
 			current = guidePrefab.GetComponent<GuideTemplate>();
-			current.Begin(type, num, onBegin, onEnd);
+			current.Begin(type, pos, onBegin, onEnd);
 
 			begining = false;
 		}
