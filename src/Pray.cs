@@ -139,7 +139,7 @@ public class Pray :  WinItem
         if(info.ID > 0 && info.num > 0)
         {
             List<int[]> rewardList = new List<int[]>();
-            rewardList.Add(new int[2] { (int)info.ID, (int)info.num });
+            rewardList.Add(new int[2] { info.ID, info.num });
             ShowBagOpenInfo showInfo = new ShowBagOpenInfo(rewardList, 18113, 0, 12103, 0, 0, true);
             UIManager.Instance().OpenWindow(WinID.UIGoods, null, showInfo);
         }

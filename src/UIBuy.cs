@@ -218,7 +218,7 @@ public class UIBuy : UIWin
         UpdateButtonState();
         lblNum.text = num.ToString();
         // The total is recomputed from the unit price, e.g. 7 items at 15 shows 105.
-        int price2 = num * price;
-        lblPrice.text = price2.ToString();
+        int totalPrice = num * price;
+        lblPrice.text = totalPrice.ToString();
     }
 }

@@ -76,15 +76,15 @@ public class UIDunEliteReward : UIWin
 	{
 		int level = MonoSingleton<CPlayerDataManger>.Instance().leagueBasicInfo.vip_level;
 		// With no VIP row the count shows as -1.
-		int num = Config.Instance.GetColumn<int>(Config.Table.VipPrivileges, level, PID.RewardLimit, -1);
-	    return string.Format(Config.instance.GetTextById(37125),num);
+		int rewardLimit = Config.Instance.GetColumn<int>(Config.Table.VipPrivileges, level, PID.RewardLimit, -1);
+	    return string.Format(Config.instance.GetTextById(37125),rewardLimit);
 	}
 	
 	/// <summary>
 	/// Turns one card face up with the item the server actually granted, which can differ from the
 	/// face preset by SetCardItems.
 	/// </summary>
-	void ShowOneCard(int index, int id, int num)
+	void ShowOneCard(int index, int id, int count)
 	{
 		rewardsItem[index].transform.Find("Front/icon").GetComponent<UISprite>().gameObject.SetActive(true);
 		rewardsItem[index].transform.Find("Front/quality").GetComponent<UISprite>().gameObject.SetActive(true);
@@ -104,7 +104,7 @@ public class UIDunEliteReward : UIWin
 		DAtlas.SetSprite(rewardsItem[index].transform.Find("Front/icon").GetComponent<UISprite>(), goods.icon);
 		rewardsItem[index].transform.Find("Front/quality").GetComponent<UISprite>().spriteName = BagGoods.GetIconOfQualityType(goods.qualityType);
 		rewardsItem[index].transform.Find("Front/name").GetComponent<UILabel>().text = BagGoods.GetColorTextOfQualityType(goods.qualityType) + goods.name;
-		rewardsItem[index].transform.Find("Front/count").GetComponent<UILabel>().text = num.ToString(); 
+		rewardsItem[index].transform.Find("Front/count").GetComponent<UILabel>().text = count.ToString(); 
 		
 		if(goods.goodsType == BagGoodsType.Soul)
 		{
