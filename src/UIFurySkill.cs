@@ -73,8 +73,8 @@ public class UIFurySkill : UIWin
             skillItem.Des = Config.Instance.GetTextById(skill.desID);
             skillItem.Name = BagGoods.GetColorTextOfQualityType(skill.qualityType) + skill.name;
             skillItem.Info = hero.finalSkillActive ? string.Empty : string.Format(Config.instance.GetTextById(37024), hero.FinalSkillLevLimit);
-            var num = skillItem.transform.FindChild("Num").GetComponent<UILabel>();
-            num.color = Color.green;
+            var numLabel = skillItem.transform.FindChild("Num").GetComponent<UILabel>();
+            numLabel.color = Color.green;
             var info = skillItem.transform.FindChild("Info").GetComponent<UILabel>();
             info.color = Color.green;
             var icon = skillItem.transform.FindChild("Icon").GetComponent<UISprite>();
@@ -119,7 +119,7 @@ public class UIFurySkill : UIWin
                     {
                         if (!isLevelUpgrade) info.color = Color.red;
                         
-                        num.color = Color.red;
+                        numLabel.color = Color.red;
                         skillItem.BtnLName = Config.instance.GetTextById(11065);
                         Utils.SetButtonEanble(skillItem.BtnL, true);
                         UIEventListener.Get(skillItem.BtnL).onClick = (go) => 

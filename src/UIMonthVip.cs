@@ -81,10 +81,10 @@ public class UIMonthVip : UIWin
     private void UpdateRwds()
     {
         int[] good = Config.instance.GetColumn<int[]>(Config.Table.VIPPackage, Vip.VipLevel, PID.Goods2ID);
-        int[] num = Config.instance.GetColumn<int[]>(Config.Table.VIPPackage, Vip.VipLevel, PID.Number2);
+        int[] counts = Config.instance.GetColumn<int[]>(Config.Table.VIPPackage, Vip.VipLevel, PID.Number2);
         // If either column is missing or the lengths differ, the icons from the last open are left
         // unchanged.
-        if(null == good || null == num || good.Length != num.Length)
+        if(null == good || null == counts || good.Length != counts.Length)
         {
             return;
         }
@@ -108,7 +108,7 @@ public class UIMonthVip : UIWin
             if (i < good.Length)
             {
                 this.rwds[i].gameObject.SetActive(true);
-                SetIcons(this.rwds[i], good[i], num[i]);
+                SetIcons(this.rwds[i], good[i], counts[i]);
             }
             else
             {
@@ -119,7 +119,7 @@ public class UIMonthVip : UIWin
         // Run after the active states change so hidden slots leave no gaps.
         uiGrid.Reposition();
     }
-    private void SetIcons(GoodsIconItem Item, int goodsID,int num)
+    private void SetIcons(GoodsIconItem Item, int goodsID,int count)
     {
         Item.Open(this);
 
@@ -130,7 +130,7 @@ public class UIMonthVip : UIWin
 
         iconName = goods.icon;
         qualityIconName = BagGoods.GetIconOfQualityType(goods.qualityType);
-        Item.Num = string.Format("×{0}", num);
+        Item.Num = string.Format("×{0}", count);
         Item.Icon = iconName;
         Item.Quality = qualityIconName;
         if (goods.goodsType == BagGoodsType.Piece)

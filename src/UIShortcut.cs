@@ -177,7 +177,7 @@ internal class UIShortcut : UIWin
 
     void UpdateSignUp(object o = null)
     {
-        var flag = HasSignUpToday();
+        var signedUpToday = HasSignUpToday();
         btnFunctions[(int)BtnFunction.kSign].SetActive(true);
 
         gridGenerator.Reposition();
@@ -193,7 +193,7 @@ internal class UIShortcut : UIWin
         {
             btnFunctions[(int)BtnFunction.kReward].SetActive(true);
 
-            var flag2 = !MonoSingleton<ActDataManager>.instance.sevenday.fetchToday;
+            var notFetchedToday = !MonoSingleton<ActDataManager>.instance.sevenday.fetchToday;
         }
 
         gridGenerator.Reposition();
@@ -209,10 +209,10 @@ internal class UIShortcut : UIWin
 
     void ShowFirstCharge(object o = null)
     {
-        var flag = MonoSingleton<ActDataManager>.instance.FirstFetch;
+        var firstFetched = MonoSingleton<ActDataManager>.instance.FirstFetch;
         // The first top-up button is shown until the first reward is fetched, and the top-up
         // reward button only after it, so the two are refreshed together.
-        btnFunctions[(int)(BtnFunction.kFirstCharge)].SetActive(!flag);
+        btnFunctions[(int)(BtnFunction.kFirstCharge)].SetActive(!firstFetched);
         UpdateRechargeReward();
     }
 
@@ -223,12 +223,12 @@ internal class UIShortcut : UIWin
     /// </summary>
     bool CheckVisible(bool def = true)
     {
-        bool flag = def;
+        bool open = def;
         if (!IsVisible())
         {
             spOpen.SetActive(false);
             spClose.SetActive(false);
-            flag = false;
+            open = false;
         }
         else
         {
@@ -238,7 +238,7 @@ internal class UIShortcut : UIWin
 
         foreach (var tweener in tweeners)
         {
-            tweener.Play(flag);
+            tweener.Play(open);
         }
 
         return true;
@@ -261,11 +261,11 @@ internal class UIShortcut : UIWin
     bool HasSignUpToday()
     {
         ActEveryDay everyDayInfo = MonoSingleton<ActDataManager>.Instance().everyDayInfo;
-        var flag = MonoSingleton<ActDataManager>.Instance().GetEveryDayInfo;
+        var everyDayInfoReceived = MonoSingleton<ActDataManager>.Instance().GetEveryDayInfo;
 
         // Counts as signed when sign-in info has not been received yet, as well as when today's
         // sign-in is done.
-        return !flag || everyDayInfo.signToday;
+        return !everyDayInfoReceived || everyDayInfo.signToday;
     }
 
 
