@@ -65,14 +65,14 @@ public class AwardItem : WinItem
         grid.GetComponent<UIGrid>().Reposition();
     }
 
-    void SetGoods(GoodsIconItem Item, int goodsID, int num)
+    void SetGoods(GoodsIconItem Item, int goodsID, int count)
     {
         SpecialDataType goodsType = MonoSingleton<BagDataManager>.instance.GetSpecialDataGoodsTypeByID(goodsID);
         // Only diamond and gold amounts are scaled by the player's produce rate, truncated toward
         // zero; for example 100 at a rate of 1.5 shows 150.
         if (goodsType == SpecialDataType.Diamond || goodsType == SpecialDataType.Gold)
         {
-            num = (int)(num * MonoSingleton<CPlayerDataManger>.Instance().ProduceRate);
+            count = (int)(count * MonoSingleton<CPlayerDataManger>.Instance().ProduceRate);
         }
 
         string iconAtlas = null;
@@ -83,7 +83,7 @@ public class AwardItem : WinItem
         iconAtlas = goods.icon;
         qualityAtlas = BagGoods.GetIconOfQualityType(goods.qualityType);
 
-        Item.Num = Config.Instance.GetTextById(13108) + ":" + num;
+        Item.Num = Config.Instance.GetTextById(13108) + ":" + count;
         Item.Icon = iconAtlas;
         Item.Quality = qualityAtlas;
         UIDetail.AddListener(Item.gameObject, () => { return goods.GetInfo(); });

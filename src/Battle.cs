@@ -3889,9 +3889,9 @@ public class Battle : MonoBehaviour
         }
     }
 
-    void OnKillStreak(int num, CampType spon)
+    void OnKillStreak(int killCount, CampType spon)
     {
-        if (num > 1)
+        if (killCount > 1)
         {
             SequencerPlay.PlaySeq("SeqKillStreak", "@", GamePoolType.Battle, UICamera.mainCamera.transform, null,
             (sequencer) =>
@@ -3900,13 +3900,13 @@ public class Battle : MonoBehaviour
                 if (label != null)
                 {
                     label.font = Utils.FindUIFontByName("font_less_blood");
-                    label.text = Config.GetLanguageWithArgs(18667, num);
+                    label.text = Config.GetLanguageWithArgs(18667, killCount);
                 }
             });
 
             // Kill streak cues start at 2 kills. Example: 2 kills give cue 11016, and 3 kills give
             // 11017.
-            int killStreakCueID = 11016 + (num - 2);
+            int killStreakCueID = 11016 + (killCount - 2);
             Utils.PlayEffectSound(Main.audio, killStreakCueID.ToString(), "@", 1.0f);
         }
     }

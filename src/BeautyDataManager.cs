@@ -258,13 +258,13 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
             // Charm takes the raw affection value: it stores it in Feeling and keeps only the
             // derived heart level in charm.
             Feeling = value;
-            int num = charm;
+            int oldCharm = charm;
             charm = GetCharm(value);
-            int num2 = num.CompareTo(charm);
-            if (num2 != 0)
+            int comparison = oldCharm.CompareTo(charm);
+            if (comparison != 0)
             {
                 // The argument is true when the heart level went up and false when it went down.
-                CSystemEventManager.Invoke(ESystemEventType.OnCharmChange, num2 < 0);
+                CSystemEventManager.Invoke(ESystemEventType.OnCharmChange, comparison < 0);
             }
             // This fires on every write, even when the value is unchanged.
             CSystemEventManager.Invoke(ESystemEventType.OnFeelingChange, value);
@@ -425,11 +425,11 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
         BeautyTiaodouToC beautyTiaodouToC = (BeautyTiaodouToC)comm.Object;
         // The change is measured before Charm overwrites Feeling, so listeners get the signed
         // difference.
-        int num = beautyTiaodouToC.first_love - Feeling;
+        int feelingChange = beautyTiaodouToC.first_love - Feeling;
         // The server's timestamp replaces the local decay timer before Charm restarts the check.
         LastFeelingDownTime = beautyTiaodouToC.limit_time;
         Charm = beautyTiaodouToC.first_love;
-        CSystemEventManager.Invoke(ESystemEventType.OnFlirt, num);
+        CSystemEventManager.Invoke(ESystemEventType.OnFlirt, feelingChange);
     }
 
     private void OnOfferBouquetCallBack(ProtobufCommand comm)
@@ -473,26 +473,25 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
         {
             return 0;
         }
-        int num = 0;
-        int num2 = HaremLevel;
+        int gold = 0;
+        int level = HaremLevel;
         if (FriendlyValue > 0)
         {
             Dictionary<int, Property> table = Config.Instance.GetTable(Config.Table.BeautyHarem);
-            int property = table[num2].GetProperty<int>(PID.LimitFavor, 0);
-            int property2 = table[num2].GetProperty<int>(PID.NeedMoney, 0);
-            int num3 = property - FriendlyValue;
-            if (flower <= num3)
+            int property = table[level].GetProperty<int>(PID.LimitFavor, 0);
+            int property2 = table[level].GetProperty<int>(PID.NeedMoney, 0);
+            int flowersToLimit = property - FriendlyValue;
+            if (flower <= flowersToLimit)
             {
-                num = property2 * flower;
-                return num;
+                return property2 * flower;
             }
-            num = property2 * num3;
-            flower -= num3;
-            num2++;
+            gold = property2 * flowersToLimit;
+            flower -= flowersToLimit;
+            level++;
         }
         // With zero favor the whole amount is priced from the current level by the recursive
         // overload.
-        return num + GetGoldRequired(num2, flower);
+        return gold + GetGoldRequired(level, flower);
     }
 
     /// <summary>
@@ -501,7 +500,7 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
     /// </summary>
     public int GetGoldRequired(int level, int flower)
     {
-        int num = 0;
+        int gold = 0;
         if (level < GetMaxHaremLevel())
         {
             if (flower > 0)
@@ -511,16 +510,16 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
                 int property2 = table[level].GetProperty<int>(PID.NeedMoney, 0);
                 if (flower - property >= 0)
                 {
-                    num += property2 * property;
+                    gold += property2 * property;
                 }
                 else
                 {
-                    num += property2 * flower;
+                    gold += property2 * flower;
                 }
-                num += GetGoldRequired(level + 1, flower - property);
+                gold += GetGoldRequired(level + 1, flower - property);
             }
         }
-        return num;
+        return gold;
     }
 
     public int NeedFlower
@@ -586,9 +585,9 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
         Property row = Config.instance.GetRow(Config.Table.Beauty, beautyID);
         int property = row.GetProperty<int>(PID.HaremLVCondition, 0);
         int property2 = row.GetProperty<int>(PID.VIPCondition, 0);
-        bool flag = property > 0 && !(HaremLevel < property);
-        bool flag2 = property2 >= 0 && !(MonoSingleton<CPlayerDataManger>.Instance().leagueBasicInfo.vip_level < property2);
-        return flag && flag2;
+        bool haremLevelMet = property > 0 && !(HaremLevel < property);
+        bool vipLevelMet = property2 >= 0 && !(MonoSingleton<CPlayerDataManger>.Instance().leagueBasicInfo.vip_level < property2);
+        return haremLevelMet && vipLevelMet;
     }
 
     public static string GetSoundName(int goddessID, PID sound)
@@ -603,14 +602,14 @@ public class BeautyDataManager : MonoSingleton<BeautyDataManager>
         {
             return string.Empty;
         }
-        string[] array = property.Split(new char[]
+        string[] soundNames = property.Split(new char[]
         {';'});
-        if (array.Length == 0)
+        if (soundNames.Length == 0)
         {
             return string.Empty;
         }
-        int num = UnityEngine.Random.Range(0, array.Length);
-        return array[num];
+        int index = UnityEngine.Random.Range(0, soundNames.Length);
+        return soundNames[index];
     }
 
     public static int GetModelIDByTemplate(int beautyID)
