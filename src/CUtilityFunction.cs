@@ -195,13 +195,13 @@ public static class CUtilityFunction
         c = ';';
         string[] strTmp = value.Split(c);//c为分割符，c == ';'
         string[][] strResult = new string[strTmp.GetLength(0)][];
-        int num = 0;
+        int index = 0;
         foreach (string str in strTmp)
         {
             char[] c2 = new char[] { ',' };
             // Empty pieces are kept, so "a,b;" gives a last row holding one empty string.
-            strResult[num] = str.Split(c2);
-            num++;
+            strResult[index] = str.Split(c2);
+            index++;
         }
         return strResult;
     }

@@ -334,7 +334,7 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
                 }
             }
         }
-        int num = 0;
+        int activeCount = 0;
         foreach (int id in chances)
         {
             int[] ids = Config.Instance.GetColumn<int[]>(Config.Table.HeroChance, id, PID.HeroID);
@@ -355,7 +355,7 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
             // needs one unit for every listed id.
             if (tempUnits.Count == ids.Length)
             {
-                num++;
+                activeCount++;
                 int[] effectIDs = Config.Instance.GetColumn<int[]>(Config.Table.HeroChance, id, PID.EffectID);
                 int[] effectValues = Config.Instance.GetColumn<int[]>(Config.Table.HeroChance, id, PID.EffectValue);
                 if (effectIDs == null || effectValues == null || effectIDs.Length != effectValues.Length)
@@ -378,11 +378,11 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
         }
         // The tip only shows when the number of active bonds grew since the last count; an equal
         // or smaller number stays silent.
-        if (num > this.activeChancesNum)
+        if (activeCount > this.activeChancesNum)
         {
             UITipManager.Instance().ShowTip(37162);
         }
-        this.activeChancesNum = num;
+        this.activeChancesNum = activeCount;
     }
 
     /// <summary>
@@ -680,15 +680,15 @@ public class FormationDataManager : MonoSingleton<FormationDataManager>
         {
             return 0;
         }
-        int num = 0;
+        int count = 0;
         foreach (FormationUnit unit in this.CurrentFormation)
         {
             if (unit != null)
             {
-                num++;
+                count++;
             }
         }
-        return num;
+        return count;
     }
 
     public bool OnFormation(long onlyID)
@@ -1173,19 +1173,19 @@ public class FormationUnit : Hero
                 {
                     continue;
                 }
-                int num = 0;
+                int matchedCount = 0;
                 for (int i = 0; i < needEquipIDs.Length; i++)
                 {
                     foreach (var equip in equips)
                     {
                         if (equip != null && equip.templateID == needEquipIDs[i])
                         {
-                            num++;
+                            matchedCount++;
                             break;
                         }
                     }
                 }
-                if (num == needEquipIDs.Length)
+                if (matchedCount == needEquipIDs.Length)
                 {
                     equipChancesID.Add(chanceID);
                     int[] effectIDs = pro.GetProperty<int[]>(PID.EffectID);
