@@ -8,11 +8,11 @@ public class GuideBeautySkill : MonoBehaviour
         CSystemEventManager.AddListener(ESystemEventType.DunResult, DunResult);
         // Overwrites any other onPlotPlayed handler. The guide advances only when plot number 1
         // ends.
-        Battle.onPlotPlayed = (Battle.TimeType type, int num) =>
+        Battle.onPlotPlayed = (Battle.TimeType type, int turn) =>
         {
             if (type == Battle.TimeType.end)
             {
-                if (1 == num)
+                if (1 == turn)
                 {
                     GuideMgr.instance.Next(GuideMgr.Evt.ClickButton);
                 }

@@ -257,7 +257,7 @@ public class InviteDataManager : MonoSingleton<InviteDataManager> {
 			});
 	}
 	
-	private void RecordData(List<InviteConfigData> obj, List<int> isReward, int num)
+	private void RecordData(List<InviteConfigData> obj, List<int> isReward, int progress)
 	{
 		// When the server sends fewer flags than there are rows of this type, the whole type is
 		// left unchanged rather than partly filled.
@@ -266,23 +266,23 @@ public class InviteDataManager : MonoSingleton<InviteDataManager> {
 			for(int i =0; i < obj.Count; i++)
 			{
 				obj[i].isRreard = isReward[i];
-				obj[i].Num = num;
+				obj[i].Num = progress;
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Each row takes its own progress value, so num needs at least as many entries as obj; only
-	/// isReward is checked.
+	/// Each row takes its own progress value, so progressList needs at least as many entries as obj;
+	/// only isReward is checked.
 	/// </summary>
-	private void RecordData(List<InviteConfigData> obj, List<int> isReward, List<int> num)
+	private void RecordData(List<InviteConfigData> obj, List<int> isReward, List<int> progressList)
 	{
 		if(obj.Count <= isReward.Count)
 		{
 			for(int i =0; i < obj.Count; i++)
 			{
 				obj[i].isRreard = isReward[i];
-				obj[i].Num = num[i];
+				obj[i].Num = progressList[i];
 			}
 		}
 	}

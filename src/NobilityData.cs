@@ -307,13 +307,13 @@ public class NobilityData : MonoSingleton<NobilityData>
 		{
 			// Each reward entry is read as [itemId, count]; a shorter array throws.
 			int id = reward[i][0];
-			int num = reward[i][1];
+			int count = reward[i][1];
 			// Adds the item count times, each paired with the full count, to match what IsBagFull
 			// expects.
-			for(int j=0;j<num;j++)
+			for(int j=0;j<count;j++)
 			{
 				ids.Add(id);
-				nums.Add(num);
+				nums.Add(count);
 			}
 		}
 		return !MonoSingleton<BagDataManager>.instance.IsBagFull(ids, nums);
