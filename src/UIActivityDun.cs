@@ -431,13 +431,13 @@ public class UIActivityDun : UIWin
         // relies on this order to pair tempList[i] with items[i]. Routes are ordered by the
         // required level of their first difficulty, then by that difficulty's dunID. For example,
         // levels 10 and 20 give 10 - 20 = -10, so the level-10 route comes first.
-        tempList.Sort(delegate(RouteItem obj1, RouteItem obj2)
+        tempList.Sort(delegate(RouteItem route1, RouteItem route2)
         {
-            int level1 = DunData.Instance().GetNeedLevel(obj1.listDun[0]);
-            int level2 = DunData.Instance().GetNeedLevel(obj2.listDun[0]);
+            int level1 = DunData.Instance().GetNeedLevel(route1.listDun[0]);
+            int level2 = DunData.Instance().GetNeedLevel(route2.listDun[0]);
 
-            int unioId1 = obj1.listDun[0].dunID;
-            int unioId2 = obj2.listDun[0].dunID;
+            int unioId1 = route1.listDun[0].dunID;
+            int unioId2 = route2.listDun[0].dunID;
 
             if (level1 != level2)
             {
@@ -446,11 +446,11 @@ public class UIActivityDun : UIWin
             return unioId1 - unioId2;
         });
        
-        int num = tempList.Count;
+        int routeCount = tempList.Count;
 
         // With more routes than item slots, the method returns before any item is updated, and the
         // window keeps its previous contents.
-        if (num > items.Length)
+        if (routeCount > items.Length)
         {
             Main.LogError("too many activity!!!");
             return;
@@ -461,7 +461,7 @@ public class UIActivityDun : UIWin
             UIActiveDunItem item = items[i];
             // Slots beyond the route count are hidden. RefreshTime skips inactive items, so it
             // never indexes past the list.
-            if (i >= num)
+            if (i >= routeCount)
             {
                 item.gameObject.SetActive(false);
                 continue;

@@ -60,8 +60,8 @@ public class UIBeautyInfo : UIWin
         base.OnOpen(args);
         // args[0] must be an int[] of at least four entries: level, story text ID, first skill ID,
         // second skill ID. A shorter array throws here.
-        int[] array = (int[])args[0];
-        int level = array[0];
+        int[] info = (int[])args[0];
+        int level = info[0];
         int iSpeed = Config.Instance.GetColumn<int>(Config.Table.BeautyHarem, level, PID.Speed);
         int iAdd = Config.Instance.GetColumn<int>(Config.Table.BeautyHarem, level, PID.PVPAttack);
         int iCut = Config.Instance.GetColumn<int>(Config.Table.BeautyHarem, level, PID.PVPDef);
@@ -73,13 +73,13 @@ public class UIBeautyInfo : UIWin
         cut.text = Mathf.CeilToInt(iCut / 100.0f).ToString();
 
         int textID;
-        textID = array[1];
+        textID = info[1];
         infoDetail.text = Config.instance.GetTextById(textID);
 
         int skillID;
         ESkillType skillType;
 
-        skillID = array[2];
+        skillID = info[2];
         // Hidden first so a skill ID of zero or less, or one missing from the Skill table, leaves
         // the slot empty instead of showing the previous open's skill.
         skill2.SetActive(false);
@@ -105,7 +105,7 @@ public class UIBeautyInfo : UIWin
 
         // Same rules as the first skill slot; the two slots only differ in which widgets they
         // fill.
-        skillID = array[3];
+        skillID = info[3];
         skill4.SetActive(false);
         if (skillID > 0)
         {

@@ -192,14 +192,14 @@ public class UIInteract : UIWin
         }
     }
 
-    private void UpdatePage(UIInteractType type, int num)
+    private void UpdatePage(UIInteractType type, int pageIndex)
     {
         // Uses the field pageType rather than the parameter; both are the same value when called
         // from OnOpen.
         UIPage page = pages[pageType];
         page.Open(this);
         Sort(type);
-        page.GoToPage(num);
+        page.GoToPage(pageIndex);
     }
 
     /// <summary>
@@ -425,10 +425,10 @@ public class UIInteract : UIWin
     /// </summary>
     string GetFavourOrHatred(EFriendFavourType favourType,EEnemyHatredType hatredType,QualityType quality,int cur,int max = 0)
     {
-        string num = String.Empty;
+        string valueText = String.Empty;
         if (favourType != EFriendFavourType.EN_FRIEND_FAVOUR_ZERO)
         {
-            num = FriendDataManager.Instance().SetFavour(cur, favourType);
+            valueText = FriendDataManager.Instance().SetFavour(cur, favourType);
             if (hatredType != EEnemyHatredType.NONE)
             {
                 Main.LogError("Parameters: favour and hatred must one of them should be none!");
@@ -436,10 +436,10 @@ public class UIInteract : UIWin
         }
         if (hatredType != EEnemyHatredType.NONE)
         {
-            num = FriendDataManager.Instance().SetHatred(cur,max);
+            valueText = FriendDataManager.Instance().SetHatred(cur,max);
         }
 
-        return BagGoods.GetColorTextOfQualityType(quality) + num; 
+        return BagGoods.GetColorTextOfQualityType(quality) + valueText; 
     }
 
     /// <summary>
