@@ -110,7 +110,7 @@ public class UIServer : UIWin
         {
             request.accountid = account.ID;
             request.token = account.token;
-            request.plat_id = (int)PlatformPlugin.Instance.platformID;
+            request.plat_id = PlatformPlugin.Instance.platformID;
         }
         else
         {
@@ -539,9 +539,9 @@ public class UIServer : UIWin
             return;
         if (lastRowList.Count > 0)
             return;
-        int num = MonoSingleton<CNetworkManager>.instance.GetServerCount();
+        int serverCount = MonoSingleton<CNetworkManager>.instance.GetServerCount();
         Transform grid = last.FindChild("last/grid");
-        Utils.CopyFixNumChild(grid, num);
+        Utils.CopyFixNumChild(grid, serverCount);
         int j = 0;
         foreach (CNetworkManager.ServerInfo _info in MonoSingleton<CNetworkManager>.instance.servers.Values)
         {
@@ -589,8 +589,8 @@ public class UIServer : UIWin
             return;
         
         Transform grid = all.FindChild("all/grid");
-        int num = MonoSingleton<CNetworkManager>.instance.GetServerCount();
-        Utils.CopyFixNumChild(grid, num);
+        int serverCount = MonoSingleton<CNetworkManager>.instance.GetServerCount();
+        Utils.CopyFixNumChild(grid, serverCount);
         int j = 0;
         foreach (CNetworkManager.ServerInfo _info in MonoSingleton<CNetworkManager>.instance.servers.Values)
         {
@@ -788,8 +788,8 @@ public class UIServer : UIWin
         StatisticalDataManager statDM = MonoSingleton<StatisticalDataManager>.Instance();
 
         statDM.userID = MonoSingleton<CPlayerDataManger>.Instance().leagueBasicInfo.league_id;
-        statDM.platformid = (int)PlatformPlugin.Instance.platformID;
-        statDM.gameid = (int)PlatformPlugin.Instance.gameId;
+        statDM.platformid = PlatformPlugin.Instance.platformID;
+        statDM.gameid = PlatformPlugin.Instance.gameId;
         MonoSingleton<StatisticalDataManager>.instance.InitUmengConfig();
     }
 

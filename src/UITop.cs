@@ -272,9 +272,9 @@ public class UITop : UIWin
         cItem.Power = beautyData.attack.ToString();
     }
 
-    Color SetColor(int num)
+    Color SetColor(int rank)
     {
-        switch (num)
+        switch (rank)
         {
             case 1:
                 return new Color(1.0f, 0.13333334f, 0.13333334f);
@@ -855,9 +855,9 @@ public class UIVip : UIWin
         uig.sorted = true;
         uig.comparison = delegate(Transform g1, Transform g2)
         {
-            int i1 = g1.GetComponent<VipGrid>().PrivilegeLevel;
-            int i2 = g2.GetComponent<VipGrid>().PrivilegeLevel;
-            return i1.CompareTo(i2);
+            int level1 = g1.GetComponent<VipGrid>().PrivilegeLevel;
+            int level2 = g2.GetComponent<VipGrid>().PrivilegeLevel;
+            return level1.CompareTo(level2);
         };
         uig.Reposition();
     }
