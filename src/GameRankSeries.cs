@@ -330,7 +330,7 @@ public class VPVP
                 UIManager.Instance().OpenWindow(WinID.UIPVPRank);
 
                 UIPVPRank.SetAllyBeautyID(allyGoddess);
-                UIPVPRank.SetEnemyBeautyID((int)EnemyBeautyID);
+                UIPVPRank.SetEnemyBeautyID(EnemyBeautyID);
 
                 // The challenger wins when the winning league ID is not its own.
                 var rankIsWin = challengeData.win_league_id != leagueId ? true : false;

@@ -1029,8 +1029,7 @@ public class HeroDataManager : MonoSingleton<HeroDataManager>
         bool isMaxLev = hero.lev >= hero.MaxLev; // 等级已满
         bool isMainHero = hero.ActiveHero;
 
-        bool ret = isEnough && isEnoughMoney && !isMaxLev && !isMainHero ? true : false;
-        return ret;
+        return isEnough && isEnoughMoney && !isMaxLev && !isMainHero;
     }
 
 
