@@ -98,8 +98,7 @@ public class UIEquipInsert : UIWin
                     if (obj != null)
                     {
                         // The selection is written back into the args array this window was opened
-                        // with, not into the equip field, so nothing here redraws with the chosen
-                        // item.
+                        // with; OnOpen reads it when this window comes back as UIEquipSelect closes.
                         args[1] = obj;
                     }
                 }, UIEquipSelectType.FromInsert, equip);
