@@ -1059,7 +1059,10 @@ public class ResourceMgr : MonoBehaviour
             {
                 if (!ok)
                 {
+                    // The server window comes back in place of the loading screen.
                     resourceLoaded = false;
+                    UIManager.Instance().CloseWindow(WinID.UILoading);
+                    UIManager.Instance().OpenWindow(WinID.UIServer);
                 }
                 cb(ok);
             }); //加载完资源

@@ -683,9 +683,6 @@ public class UIServer : UIWin
                 }
                 else
                 {
-                    // LoadResourceFromServer has closed this window for the loading screen.
-                    UIManager.Instance().CloseWindow(WinID.UILoading);
-                    UIManager.Instance().OpenWindow(WinID.UIServer);
                     SetState(State.LoginFailed);
                 }
             });
