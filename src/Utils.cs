@@ -265,10 +265,10 @@ public class Utils : MonoBehaviour
     }
 
     /// <summary>
-    /// Keyed by the GameObject's instance ID, so only one repeat can run per object at a time.
+    /// Keyed by the GameObject's instance ID, so only one repeat can run per object at a time; the
+    /// value numbers the repeat, so a coroutine of a cancelled one stops when another has started.
     /// </summary>
-    Dictionary<int, bool> repeatIDs = new Dictionary<int, bool>();
-    Dictionary<int, int> repeatSerials = new Dictionary<int, int>();
+    Dictionary<int, int> repeatIDs = new Dictionary<int, int>();
     int repeatSerial = 0;
 
     /// <summary>
@@ -287,8 +287,7 @@ public class Utils : MonoBehaviour
             return;
         }
         
-		repeatIDs[instanceID] = true;
-        repeatSerials[instanceID] = ++repeatSerial;
+		repeatIDs[instanceID] = ++repeatSerial;
         StartCoroutine(repeat(instanceID, interval, cb));
     }
 
@@ -301,14 +300,19 @@ public class Utils : MonoBehaviour
         repeatIDs.Remove(obj.GetInstanceID());
     }
 
+    bool IsRepeatRunning(int ID, int serial)
+    {
+        int current;
+        return repeatIDs.TryGetValue(ID, out current) && current == serial;
+    }
+
     IEnumerator repeat(int ID, float interval, VoidCallback cb)
     {
-        int serial = repeatSerials[ID];
+        int serial = repeatIDs[ID];
         while (repeatIDs.ContainsKey(ID))
         {
             yield return new WaitForSeconds(interval);
-            int current;
-            if (!repeatIDs.ContainsKey(ID) || !repeatSerials.TryGetValue(ID, out current) || current != serial)
+            if (!IsRepeatRunning(ID, serial))
                 yield break;
             cb();
         }
@@ -1407,23 +1411,22 @@ public class Utils : MonoBehaviour
             return;
         }
 
-        repeatIDs[instanceID] = true;
-        repeatSerials[instanceID] = ++repeatSerial;
+        repeatIDs[instanceID] = ++repeatSerial;
         StartCoroutine(repeat(instanceID, interval, cb, doAfterTime));
     }
 
     IEnumerator repeat(int ID, float interval, VoidCallback cb, float doAfterTime)
     {
-        int serial = repeatSerials[ID];
+        int serial = repeatIDs[ID];
         yield return new WaitForSeconds(doAfterTime);
-        if (!repeatIDs.ContainsKey(ID) || repeatSerials[ID] != serial)
+        if (!IsRepeatRunning(ID, serial))
             yield break;
 
         cb();
         while (repeatIDs.ContainsKey(ID))
         {
             yield return new WaitForSeconds(interval);
-            if (!repeatIDs.ContainsKey(ID) || repeatSerials[ID] != serial)
+            if (!IsRepeatRunning(ID, serial))
                 yield break;
             cb();
         }
