@@ -163,6 +163,7 @@ namespace Sellelio.Unity.Net.Client
             catch (Exception ex)
             {
                 UnityEngine.Debug.LogException(ex);
+                callback(false);
             }
         }
 
@@ -208,7 +209,7 @@ namespace Sellelio.Unity.Net.Client
         {
             while (messageQueue.Count != 0 && NewMessage != null)
             {
-                var message = messageQueue.Peek();
+                var message = messageQueue.Dequeue();
                 NewMessage(this, new NewSocketMessageEventArgs() { Message = message });
             }
         }
@@ -225,8 +226,11 @@ namespace Sellelio.Unity.Net.Client
                 if (e.SocketError == SocketError.Success)
                 {
 
+                    // The server closed the connection.
                     if (e.BytesTransferred <= 0)
                     {
+                        RaiseSocketError(SocketError.Disconnecting);
+                        Disconnect();
                         return;
                     }                    
 
@@ -413,16 +417,22 @@ namespace Sellelio.Unity.Net.Client
         }
        
         /// <summary>
-        /// Reuses the single sendArgs, so a second send started before the first one completes
-        /// reuses args that are still in use.
+        /// Each send has args of its own, so a second send started before the first one completes
+        /// does not reuse args that are still in use.
         /// </summary>
         public bool SendMessage(byte[] buffer)
         {
-
-            sendArgs.SetBuffer(buffer, 0, buffer.Length);
+            SocketAsyncEventArgs args = new SocketAsyncEventArgs();
+            args.Completed += new EventHandler<SocketAsyncEventArgs>(sendArg_Completed);
+            args.SetBuffer(buffer, 0, buffer.Length);
             if (clientSocket.Connected)
             {
-                return clientSocket.SendAsync(sendArgs);
+                if (!clientSocket.SendAsync(args))
+                {
+                    // Completed at once: no Completed event follows.
+                    sendArg_Completed(clientSocket, args);
+                }
+                return args.SocketError == SocketError.Success;
             }
             else
             {
