@@ -191,11 +191,10 @@ public class CDungeonFinishDataManager : MonoSingleton<CDungeonFinishDataManager
             seq.transform.localPosition = Vector3.zero;
             seq.transform.localScale = Vector3.one;
             seq.transform.localEulerAngles = Vector3.zero;
+            // Renamed so ClearWinAndFailSeq can find it, the win sequence and the fail sequence alike.
+            seq.gameObject.name = "SeqWinAndFail";
             if (seqDunFinishName == "SeqWin")
             {
-                // Renamed so ClearWinAndFailSeq can find it; only the win sequence gets this name,
-                // so the fail sequence is never removed by it.
-                seq.gameObject.name = "SeqWinAndFail";
                 var star = seq.gameObject.transform.Find("xingxing").GetComponent<NumCtrl>();
                 star.enabled = true;
                 star.Count = MonoSingleton<DunData>.instance.resultData.getStar;
@@ -266,9 +265,6 @@ public class CDungeonFinishDataManager : MonoSingleton<CDungeonFinishDataManager
     {
         MapScene.isBackMapScene = isBackDunScene;
         MapScene.QuitBattle();
-        // This empties the hero list before the loop below reads it, so the loop finds nothing to
-        // play.
-        CDungeonFinishDataManager.Instance().ClearGoodsGetInWar();
         ClearWinAndFailSeq();
         if (Battle.Instance != null)
         {
@@ -278,8 +274,8 @@ public class CDungeonFinishDataManager : MonoSingleton<CDungeonFinishDataManager
                 Utils.Instance.PlayNewHeroEffect(item);
             }
         }
-       
-        listGoodsGetInWar.Clear();
+        // Emptied only once the loop above has played the new heroes' effects.
+        CDungeonFinishDataManager.Instance().ClearGoodsGetInWar();
     }
 
     public void ClearGoodsGetInWar()
