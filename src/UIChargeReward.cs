@@ -63,7 +63,7 @@ public class UIChargeReward : UIWin
             return;
         }
         // Removes all but the last child; that one becomes the template and is destroyed once the
-        // new entries are cloned from it.
+        // new entries are cloned from it. With no entries it is kept, hidden, for the next rebuild.
         while (gridRewardClass.transform.childCount > 1)
         {
             GameObject.DestroyImmediate(gridRewardClass.transform.GetChild(0).gameObject);
@@ -89,14 +89,17 @@ public class UIChargeReward : UIWin
         }
         // DestroyImmediate removes the template at once so child indices start at 0 for the cloned
         // entries.
-        GameObject.DestroyImmediate(goItem);
+        if (gridRewardClass.transform.childCount > 1)
+            GameObject.DestroyImmediate(goItem);
+        else
+            goItem.SetActive(false);
         gridRewardClass.Reposition();
     }
 
     void UpdateSelected()
     {
         Transform tf = gridRewardClass.transform;
-        if (tf.childCount == 0)
+        if (MonoSingleton<ActiveRewardData>.instance.listActiveData.Count == 0)
         {
             return;
         }
@@ -185,7 +188,7 @@ public class UIChargeReward : UIWin
         if(isShowBtnGetReward)
         {
             // Same template-reuse scheme as the event list: keep one child, clone from it, then
-            // destroy it.
+            // destroy it, or hide it when nothing was cloned.
             while (gridReward.transform.childCount > 1)
             {
                 GameObject.DestroyImmediate(gridReward.transform.GetChild(0).gameObject);
@@ -228,7 +231,10 @@ public class UIChargeReward : UIWin
 					goChild.transform.Find("piece").gameObject.SetActive(false);
 				}
             }
-            GameObject.DestroyImmediate(goItem);
+            if (gridReward.transform.childCount > 1)
+                GameObject.DestroyImmediate(goItem);
+            else
+                goItem.SetActive(false);
             gridReward.Reposition();
 
         }
