@@ -1059,9 +1059,10 @@ public class ResourceMgr : MonoBehaviour
             {
                 if (!ok)
                 {
-                    // The server window comes back in place of the loading screen.
+                    // The server window comes back in place of the loading screen, which is
+                    // destroyed, as EndProgress does, so that its timeout does not fire later.
                     resourceLoaded = false;
-                    UIManager.Instance().CloseWindow(WinID.UILoading);
+                    UIManager.Instance().Destroy(WinID.UILoading);
                     UIManager.Instance().OpenWindow(WinID.UIServer);
                 }
                 cb(ok);

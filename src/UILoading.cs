@@ -112,13 +112,13 @@ public class UILoading  : UIWin
 
 	void UpdatePercent()
 	{
-		// Reaching the segment's full time stops both the updates and the timeout.
+		// Reaching the segment's full time stops the updates; the timeout stays armed until the
+		// segment ends.
 		float t = (Time.time - startTime) / timeLen;
 		if(t >= 1)
 		{
 			t = 1;
 			CancelInvoke("UpdatePercent");
-			CancelInvoke("OnTimeOut");
 		}
 		float pr = curSegment <= 0 ? 0 : segments[curSegment - 1]; 
 		Percent = pr + t * curSegmentPercent;
