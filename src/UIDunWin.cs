@@ -405,7 +405,7 @@ public class UIDunWin : UIWin
             BattleHelperData.Instance().SelectRandFriendBattle();
             string resName = DunData.instance.dictDunID2Data[MapScene.selDunID].sceneResID;
             // Entry goes ahead only if the scene resource is already loaded; otherwise a tip is
-            // shown.
+            // shown and the map comes back, since every window is closed.
             if (ResourceMgr.Instance.GetResourceIsLoaded(resName))
             {
                 BattleHelperData.Instance().SendQuestFriendBattlToServer(() =>
@@ -425,6 +425,8 @@ public class UIDunWin : UIWin
             else
             {
                 UITipManager.Instance().ShowTip(37001);
+                MapScene.isBackMapScene = true;
+                MapScene.QuitBattle();
             }
         });
     }

@@ -237,6 +237,9 @@ public class UIRandomCopy : UIWin
             else
             {
                 UITipManager.Instance().ShowTip(37001);    //Notice:"当前场景还没有加载完毕!\n请稍候......"
+                // The windows are closed: the map comes back.
+                MapScene.isBackMapScene = true;
+                MapScene.QuitBattle();
             }
         });
     }
