@@ -16,8 +16,8 @@ public class BagRequirement : Requirement
     }
 
     /// <summary>
-    /// Passes for the first level gift that the league level can open and whose equipment, gems and
-    /// heroes fit within their limits.
+    /// Passes when the level gift named by the first parameter can be opened at the league level and
+    /// its equipment, gems and heroes fit within their limits.
     /// </summary>
     static private bool VerifyLevelGift(Property property)
     {
@@ -25,11 +25,10 @@ public class BagRequirement : Requirement
         if (GetParameter(property, 0, ref giftBagId))
         {
             List<BagGoods> goods = MonoSingleton<BagDataManager>.instance.GetBagGoods(BagGoodsType.Prop);
-            // The loop casts each Prop-type good to Prop; it only checks the first gift that is at
-            // or below the league level.
+            // The loop casts each Prop-type good to Prop.
             foreach(Prop good in goods)
             {
-                if (good.type == PropType.LevelBag)
+                if (good.type == PropType.LevelBag && good.ID == giftBagId)
                 {
                     if (good.useConsume <= MonoSingleton<CPlayerDataManger>.instance.leagueBasicInfo.league_level)
                     {
