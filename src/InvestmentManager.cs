@@ -378,14 +378,14 @@ public class InvestmentManager : MonoSingleton<InvestmentManager>
     }
 
     /// <summary>
-    /// Compares InvestmentID only. It does not read HasInvested, and a null slot would throw here.
+    /// True when the plan with this InvestmentID has been bought. A null slot would throw here.
     /// </summary>
     public bool HasInvested(int investmentID)
     {
         for (var i = 0; i < InvestmentGroup.Length; ++i)
         {
             if (InvestmentGroup[i].InvestmentID == investmentID)
-                return true;
+                return InvestmentGroup[i].HasInvested;
         }
 
         return false;

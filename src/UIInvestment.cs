@@ -86,8 +86,8 @@ class UIInvestment : UIWin
                 return;
             }
 
-            // Diamonds are deducted locally after confirmation; a negative result means the cost
-            // could not be paid and nothing is sent.
+            // CostDiamond only checks the balance (the server takes the diamonds); a negative result
+            // means the cost could not be paid and nothing is sent.
             if (0 > CPlayerDataManger.instance.CostDiamond(inv.DiamondCost))
             {
                 return;
