@@ -136,7 +136,7 @@ public class UIGM : UIWin {
 
         // Sent with a 3-second cooldown; false means the cooldown is still running and nothing was
         // sent.
-        bool bCanSend = MonoSingleton<CNetworkManager>.instance.SendMessageWithCD(msg, CmdRootType.CMD_ROOT_MAINSYSTEM, CmdMainType.ROOTFRIEND_SC_UPDATE_LIKE_LEV, 3, onGmCmdReturn, CmdMainType.ROOTFRIEND_SC_UPDATE_LIKE_LEV);
+        bool bCanSend = MonoSingleton<CNetworkManager>.instance.SendMessageWithCD(msg, CmdRootType.CMD_ROOT_MAINSYSTEM, CmdMainType.ROOTSYSTEM_CS_GM_CMD_REQ, 3, onGmCmdReturn, CmdMainType.ROOTSYSTEM_SC_GM_CMD_RET);
 
         if (!bCanSend) UITipManager.Instance().ShowText("3秒 CD时间...", 3);
     }
