@@ -80,8 +80,9 @@ public class UIInvite : UIWin {
 	override protected void OnInit()
 	{
 		MonoSingleton<InviteDataManager>.Instance().Init();
-		RequestInviteCode();
 		InitItem();
+		// After InitItem, which finds the key's label.
+		RequestInviteCode();
 	}
 
 
