@@ -276,12 +276,11 @@ public class CPlayerDataManger : MonoSingleton<CPlayerDataManger> {
                     leagueBasicInfo_.pay_diamond = leagueInfo.value;
                     break;
                 case LeagueInfoType.league_basic_info_type_Diamond:
-                    // When a diamond handler is registered, it receives the old and new values and
-                    // the whole method returns. The stored diamond count is not updated, later
-                    // entries in the update are skipped, and the final change event is not raised.
+                    // When a diamond handler is registered, it receives the old and new values and the
+                    // stored diamond count is left to it; the later entries are still applied.
                     if(actionWillAddDiamond != null) {
                         actionWillAddDiamond(leagueBasicInfo_.diamond, leagueInfo.value);
-                        return;
+                        break;
                     }
                     Utils.PlayNumAddEffect(GetItemName(600002), leagueInfo.value, leagueBasicInfo_.diamond);
                     leagueBasicInfo_.diamond = leagueInfo.value;
