@@ -14,12 +14,13 @@ public class USMoveEvent : USEventBase
     public iTween.EaseType EaseType = iTween.EaseType.linear;
     public float Distance = 25f;
     Vector3 Offset = Vector3.zero;
+    Vector3 target;
 
     public override void FireEvent()
     {
         if (AffectedObject != null)
         {
-            Vector3 target = Offset + AffectedObject.transform.position;
+            target = Offset + AffectedObject.transform.position;
             iTween.MoveTo(AffectedObject, iTween.Hash("time", Duration, "position", target, "easetype", EaseType, "islocal", false));
         }
         else
@@ -33,13 +34,13 @@ public class USMoveEvent : USEventBase
     }
 
     /// <summary>
-    /// At the end, the object is shifted by Offset once more from where it already is.
+    /// At the end, the object is put where the move ends: its start plus Offset.
     /// </summary>
     public override void EndEvent()
     {
         if (AffectedObject != null)
         {
-            AffectedObject.transform.position = Offset + AffectedObject.transform.position;
+            AffectedObject.transform.position = target;
         }
         base.EndEvent();
     }
