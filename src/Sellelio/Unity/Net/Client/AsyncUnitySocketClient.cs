@@ -29,10 +29,6 @@ namespace Sellelio.Unity.Net.Client
         private Socket clientSocket;
 
         /// <summary>
-        /// 实现异步发送的对象。
-        /// </summary>
-        private SocketAsyncEventArgs sendArgs = new SocketAsyncEventArgs();
-        /// <summary>
         /// 实现异步接收的对象。
         /// </summary>
         private SocketAsyncEventArgs receiveArgs = new SocketAsyncEventArgs();
@@ -104,8 +100,6 @@ namespace Sellelio.Unity.Net.Client
             // IPv4 only, with Nagle turned off so small packets go out at once.
             clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             SetClientOpt(clientSocket);
-
-            sendArgs.Completed += new EventHandler<SocketAsyncEventArgs>(sendArg_Completed);
 
             CommunicationManager.SceneUpdate += new EventHandler(CommunicationManager_SceneUpdate);
 
@@ -422,17 +416,17 @@ namespace Sellelio.Unity.Net.Client
         /// </summary>
         public bool SendMessage(byte[] buffer)
         {
-            SocketAsyncEventArgs args = new SocketAsyncEventArgs();
-            args.Completed += new EventHandler<SocketAsyncEventArgs>(sendArg_Completed);
-            args.SetBuffer(buffer, 0, buffer.Length);
+            SocketAsyncEventArgs sendArgs = new SocketAsyncEventArgs();
+            sendArgs.Completed += new EventHandler<SocketAsyncEventArgs>(sendArg_Completed);
+            sendArgs.SetBuffer(buffer, 0, buffer.Length);
             if (clientSocket.Connected)
             {
-                if (!clientSocket.SendAsync(args))
+                if (!clientSocket.SendAsync(sendArgs))
                 {
                     // Completed at once: no Completed event follows.
-                    sendArg_Completed(clientSocket, args);
+                    sendArg_Completed(clientSocket, sendArgs);
                 }
-                return args.SocketError == SocketError.Success;
+                return sendArgs.SocketError == SocketError.Success;
             }
             else
             {
@@ -477,7 +471,6 @@ namespace Sellelio.Unity.Net.Client
             Disconnect();
 
             connectArgs.Dispose();
-            sendArgs.Dispose();
             receiveArgs.Dispose();
 
             receiveBuffer = null;
